@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using RENRELIO.Business;
 using RENRELIO.Business.Common;
-using RENRELIO.Business.Control;
 using RENRELIO.Business.DatabaseEntities;
 using System;
 using System.Collections.Generic;
@@ -254,7 +253,7 @@ namespace RENRELIO
         public ObservableCollection<Business.Common.DependencyInputValuesModel> LoadInputEnumValues()
         {
             var modelList = new ObservableCollection<Business.Common.DependencyInputValuesModel>();
-            var inputList = Enum.GetNames(typeof(SirenInputs)).ToList();
+            var inputList = Enum.GetValues(typeof(SirenInputs)).Cast<int>().Distinct().ToList();
             if (inputList != null && inputList.Count > 0)
             {
                 // The loop index is used as the enum value, which holds only while SirenInputs

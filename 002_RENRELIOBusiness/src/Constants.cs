@@ -32,8 +32,8 @@ namespace RENRELIO.Business
         public const string SSCFILE_EXTENSION = ".ssc";
         public const string DEFAULT_BUTTON_CONFIG_TEXT = "Button Configuration";
         public const int DEFAULT_PA640_SLIDESWITCH_STEP = 4;
-        public const string SLIDESWITCH_SELECTED_IMG = "/Convergence II;component/Images/SelectedHandle_1.png";
-        public const string SLIDESWITCH_SELECTED_ON_IMG = "/Convergence II;component/Images/OnHandle.png";
+        public const string SLIDESWITCH_SELECTED_IMG = "/RENRELIO;component/Images/SelectedHandle_1.png";
+        public const string SLIDESWITCH_SELECTED_ON_IMG = "/RENRELIO;component/Images/OnHandle.png";
         public const string ONString = "ON";
         public const string OFFString = "OFF";
         public const string Fast = "Fast";

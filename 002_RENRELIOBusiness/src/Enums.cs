@@ -110,7 +110,12 @@ namespace RENRELIO.Business
             /// <summary>
             /// Acitvate_Buttons
             /// </summary>
-            ACTIVATE_BUTTONS = 4
+            ACTIVATE_BUTTONS = 4,
+
+            /// <summary>
+            /// The lightbar pattern nodes, as LightbarViewModel names them.
+            /// </summary>
+            Pattern = LIGHTBAR_PATTERNS
         }
         
         #region TabControl
@@ -161,7 +166,86 @@ namespace RENRELIO.Business
             /// Global settings
             /// </summary>
             [Description("Global Settings")]
-            GLOBAL_SETTINGS = 16
+            GLOBAL_SETTINGS = 16,
+
+            /// <summary>
+            /// The names the view models give these tabs. Each stands for the member it equals, so
+            /// rows saved under one name are found under the others; each carries that member's
+            /// caption, because GetDescription may pick any name of a value.
+            /// </summary>
+            [Description("Button Control")]
+            ButtomControl = BUTTONCONTROL,
+            [Description("Control Head")]
+            ControlHead = CONTROLHEAD,
+            [Description("Lightbar")]
+            Lightbar = LIGHTBAR,
+            [Description("Lightbar")]
+            LightBar = LIGHTBAR,
+            [Description("Lightbar")]
+            LightBars = LIGHTBAR,
+            [Description("Lightbar")]
+            LightbarDynamic = LIGHTBAR,
+            /// <summary>
+            /// Marks the polarity rows of the global settings (CommonMainFunctionId, which the
+            /// file import re-binds when it is 2); 2 is also LIGHTBAR, hence its caption.
+            /// </summary>
+            [Description("Lightbar")]
+            SirenBinding = (int)MainSiren.POLARITY,
+            [Description("Signal Master")]
+            SignalMaster = SIGNALMASTER,
+            [Description("External Relay")]
+            ExternalRelay = EXTERNALRELAY,
+            [Description("Relay SSP3000")]
+            RelaySSP3000 = RELAYSSP3000,
+            [Description("ILS System")]
+            ILS = ILSSYSTEM,
+            [Description("ILS System")]
+            ILSSystem = ILSSYSTEM,
+            [Description("ILS System")]
+            ILS_System = ILSSYSTEM,
+            [Description("ILS System")]
+            ILS_SYSTEM = ILSSYSTEM,
+            [Description("ILS System")]
+            ILSSystemTab = ILSSYSTEM,
+            [Description("ILS System")]
+            Norvinor = ILSSYSTEM,
+            [Description("CN SignalMaster")]
+            CNSignalMaster = CNSIGNALMASTER,
+            [Description("CN SignalMaster")]
+            SMOptions = CNSIGNALMASTER,
+            [Description("CN SignalMaster")]
+            CN_SignalMaster_Options = CNSIGNALMASTER,
+            [Description("Relay SSP2000")]
+            RelaySSP2000 = RELAYSSP2000,
+            [Description("Path Finder Relay")]
+            RelayPA640 = RELAYPA640,
+            [Description("Path Finder Relay")]
+            Relay = RELAYPA640,
+            [Description("Path Finder Relay")]
+            ActiveRelayHL = RELAYPA640,
+            [Description("Path Finder Relay")]
+            PA640_Relay = RELAYPA640,
+            /// <summary>
+            /// The PA640 siren-functions tab; the tones popup and the siren shutdown save under
+            /// Siren, so Siren is this tab too.
+            /// </summary>
+            [Description("Siren Functions")]
+            SirenFunction = SIREN_1,
+            [Description("Siren Functions")]
+            SirenFunctions = SIREN_1,
+            [Description("Siren Functions")]
+            PA640 = SIREN_1,
+            [Description("Siren Functions")]
+            PA640_Siren = SIREN_1,
+            [Description("Siren Functions")]
+            Siren = SIREN_1,
+            [Description("Global Settings")]
+            GlobalConfiguration = GLOBAL_SETTINGS,
+            /// <summary>
+            /// Title of the global lightbar type entry in the global settings tree.
+            /// </summary>
+            [Description("Lightbar Type")]
+            NewLightbarType = 17
         }
 
         /// <summary>
@@ -187,7 +271,14 @@ namespace RENRELIO.Business
             /// </summary>
             Flash_Patterns = 1,
             Intersection_Patterns = 2,
-            Lightbar_Option = 3
+            Lightbar_Option = 3,
+
+            /// <summary>
+            /// NewLightbarViewModel marks its option rows DefaultSelect and its flash pattern row
+            /// OptionalSelect (as the main function id), and tells them apart by it.
+            /// </summary>
+            DefaultSelect = Lightbar_Option,
+            OptionalSelect = Flash_Patterns
         }
 
         #endregion LightBar
@@ -350,8 +441,27 @@ namespace RENRELIO.Business
             /// TONE3
             /// </summary>
             [Description("TONE 3")]
-            TONE_3 = 8
+            TONE_3 = 8,
 
+            /// <summary>
+            /// The names PA640ViewModel compares the dial button text with.
+            /// </summary>
+            [Description("MANUAL")]
+            Manual = MANUAL,
+            [Description("TONE 1")]
+            Tone1 = TONE_1,
+            [Description("TONE 2")]
+            Tone2 = TONE_2,
+
+            /// <summary>
+            /// Traditional dial positions, which change no button-control option.
+            /// </summary>
+            [Description("TRADITIONAL 1")]
+            Traditional_1 = 9,
+            [Description("TRADITIONAL 2")]
+            Traditional_2 = 10,
+            [Description("TRADITIONAL 3")]
+            Traditional_3 = 11
         }
 
         #endregion
@@ -423,7 +533,17 @@ namespace RENRELIO.Business
             /// Channel All
             /// </summary>
             [Description("Channel All")]
-            BOTH = 3
+            BOTH = 3,
+
+            /// <summary>
+            /// The names the siren-functions tab uses; the Description is the row's parent title.
+            /// </summary>
+            [Description("Channel 1")]
+            Channel1 = CHANNEL1,
+            [Description("Channel 2")]
+            Channel2 = CHANNEL2,
+            [Description("Channel All")]
+            Channel1_AND_2 = BOTH
         }
 
         /// <summary>
@@ -477,7 +597,36 @@ namespace RENRELIO.Business
             /// Miscellaneous functions
             /// </summary>
             [Display(Name = "Miscellaneous Functions")]
-            MF = 8
+            MF = 8,
+
+            /// <summary>
+            /// The names of the siren-functions tab and its popups. The popup title is the Display
+            /// name, so HORNRING's names carry one.
+            /// </summary>
+            [Display(Name = "Tones")]
+            Tone = TONES,
+            [Display(Name = "Polarity")]
+            Polarity = POLARITY,
+            [Display(Name = "Horn Ring")]
+            [Description("Horn Ring")]
+            HornRing = HORNRING,
+            [Display(Name = "Horn Ring")]
+            [Description("Horn Ring")]
+            HornOrRing = HORNRING,
+            [Display(Name = "Amplifier Diagnostics")]
+            ADRadio = AD,
+            [Display(Name = "Radio")]
+            Radio = RADIO,
+            [Display(Name = "Radio")]
+            RA1 = RADIO,
+            [Display(Name = "Remote Audio")]
+            RemoteAudio = RA,
+            [Display(Name = "Remote Audio")]
+            RA2 = RA,
+            [Display(Name = "Miscellaneous Functions")]
+            Misc_Functions = MF,
+            [Display(Name = "Miscellaneous Functions")]
+            MISC = MF
         }
 
         /// <summary>
@@ -514,7 +663,31 @@ namespace RENRELIO.Business
             /// MT
             /// </summary>
             [Display(Name = "Mute tone")]
-            MT = 14
+            MT = 14,
+
+            /// <summary>
+            /// The names of the miscellaneous popup; the Display name is the saved function name.
+            /// </summary>
+            [Display(Name = "Battery threshold")]
+            BatteryThreshold = BT,
+            [Display(Name = "Factory reset")]
+            FactoryResetON = FR,
+            [Display(Name = "Siren shutdown")]
+            SirenShutdown = SS,
+            [Display(Name = "Siren reset")]
+            SirenReset = SR,
+            [Display(Name = "Beep on init")]
+            [Description("Beep on init")]
+            SirenBeepOnInitialize = SBI,
+            [Display(Name = "Mute tone")]
+            SirenMuteTone = MT,
+
+            /// <summary>
+            /// The ignition shutdown delay of the properties panel (its own PID, 0xD6), not the
+            /// siren shutdown switch SS.
+            /// </summary>
+            [Display(Name = "Siren shutdown threshold")]
+            Siren_Shutdown_Threshold = 15
         }
 
         /// <summary>
@@ -682,6 +855,8 @@ namespace RENRELIO.Business
 
         /// <summary>
         /// On-Off
+        /// On and Off are the same values; Off is declared before OFF so that the name .NET gives
+        /// each value (the one its binary search over the sorted names finds) is ON and OFF.
         /// </summary>
         public enum ONOFF
         {
@@ -689,10 +864,12 @@ namespace RENRELIO.Business
             /// On
             /// </summary>
             ON=1,
+            Off = OFF,
             /// <summary>
             /// Off
             /// </summary>
-            OFF=0
+            OFF=0,
+            On = ON
         }
 
         /// <summary>
@@ -794,7 +971,37 @@ namespace RENRELIO.Business
             /// Step
             /// </summary>
             [Description("Step")]
-            STEP = 7
+            STEP = 7,
+
+            /// <summary>
+            /// The names DataControl and PA640DataControl give the modes, by the control byte they
+            /// write: 0x01 momentary, 0x02 push on/off, 0x82 exclusive, 0x04 timer, 0x10 security
+            /// timer, 0x40 ignition timer (PA640DataTree reads them back under these captions).
+            /// </summary>
+            [Description("Momentory")]
+            Stop = MOMENTORY,
+            [Description("Momentory")]
+            HavePattern = MOMENTORY,
+            [Description("Push On/Off")]
+            Start = PUSH_ON_OFF,
+            [Description("Push On/Off")]
+            Solid = PUSH_ON_OFF,
+            [Description("Exclusive")]
+            StopMoment = EXCLUSIVE,
+            [Description("Exclusive")]
+            Flash = EXCLUSIVE,
+            [Description("Timer")]
+            StopToggle = TIMER,
+            [Description("Timer")]
+            TalkPress = TIMER,
+            [Description("Security Timer")]
+            StartMoment = SECURITY_TIMER,
+            [Description("Security Timer")]
+            HoldSwitch = SECURITY_TIMER,
+            [Description("Ignition Timer")]
+            StartCancel = IGNITION_TIMER,
+            [Description("Ignition Timer")]
+            HoldTalkPress = IGNITION_TIMER
         }
 
         /// <summary>
@@ -817,7 +1024,16 @@ namespace RENRELIO.Business
             /// <summary>
             /// Remove
             /// </summary>
-            REMOVE = 4
+            REMOVE = 4,
+
+            /// <summary>
+            /// The names the siren and lightbar tabs pass to MainViewModel.FunctionOperations:
+            /// adding an option or function, and removing it.
+            /// </summary>
+            EditOptions = ADD,
+            UpdateData = ADD,
+            NotEditOptions = REMOVE,
+            Delete = REMOVE
         }
 
         /// <summary>
@@ -825,15 +1041,35 @@ namespace RENRELIO.Business
         /// </summary>
         public enum PA640ButtonStatus
         {
+            /// <summary>
+            /// The other names are the same states: None, Normal and Released no status (the
+            /// released look of the status buttons), On, Set_State_as_ON and Continuous ON, Off and
+            /// Set_State_as_OFF OFF. The status's name is the step title ("ON", "OFF"): .NET names
+            /// a value by a binary search over the names sorted by value, and this order makes
+            /// that DEFAULT, ON and OFF.
+            /// </summary>
+            None = DEFAULT,
+            Normal = DEFAULT,
             
             /// <summary>
             /// DEFAULT is 0, so an unset PA640ButtonStatus reads as DEFAULT, not ON or OFF.
             /// </summary>
             DEFAULT = 0,
+            Released = DEFAULT,
             
+            On = ON,
             ON = 1,
+            Set_State_as_ON = ON,
+            Continuous = ON,
 
-            OFF = 2
+            OFF = 2,
+            Off = OFF,
+            Set_State_as_OFF = OFF,
+
+            /// <summary>
+            /// Both states, as the button-control tree loads them.
+            /// </summary>
+            OnAndOff = 3
         }
         
         /// <summary>
@@ -889,8 +1125,20 @@ namespace RENRELIO.Business
             PA640_BUTTON6 = 36,
             PA640_BUTTON7 = 37,
             PA640_BUTTON8 = 38,
-            PA640_BUTTON9 = 39
+            PA640_BUTTON9 = 39,
 
+            /// <summary>
+            /// The PA640 buttons, as PA640ViewModel names them.
+            /// </summary>
+            Button1 = PA640_BUTTON1,
+            Button2 = PA640_BUTTON2,
+            Button3 = PA640_BUTTON3,
+            Button4 = PA640_BUTTON4,
+            Button5 = PA640_BUTTON5,
+            Button6 = PA640_BUTTON6,
+            Button7 = PA640_BUTTON7,
+            Button8 = PA640_BUTTON8,
+            Button9 = PA640_BUTTON9
         }
 
         #endregion HeadHead
@@ -920,7 +1168,23 @@ namespace RENRELIO.Business
             /// <summary>
             /// PA640
             /// </summary>
-            PA640 = 4
+            PA640 = 4,
+
+            /// <summary>
+            /// The names ModulesTabViewModel gives the devices when it picks their tabs: the
+            /// SSP3000 has the SSP3000 relays, the PA300CN no relay tab, the SSP2000 the SSP2000
+            /// relays and the PA640 its siren-functions and relay tabs.
+            /// </summary>
+            TORDALOR50KV = SSP3000,
+            TORDALOR150KVA = PA300CN,
+            LX181 = SSP2000,
+            IND80 = PA640,
+
+            /// <summary>
+            /// A head whose lightbar options go through MainViewModel.FunctionOperations; none of
+            /// the menu's devices is one.
+            /// </summary>
+            FreeCSU = 5
         }
 
         /// <summary>
@@ -951,7 +1215,22 @@ namespace RENRELIO.Business
 
             GlobalSettings = 11,
 
-            ApplicationSettings = 12
+            ApplicationSettings = 12,
+
+            /// <summary>
+            /// The names of the top menu and of the start-up (PA640 loads the PA640 default).
+            /// </summary>
+            PA640 = PA640_DEFAULT,
+            Default_PA640 = PA640_DEFAULT,
+            Default_SSP3000 = SSP3000_DEFAULT,
+            Default_PA300CN = PA300CN_DEFAULT,
+            Default_SSP2000 = SSP2000_DEFAULT,
+            Blank_SSP3000 = SSP3000_BLANK,
+            Blank_PA300CN = PA300CN_BLANK,
+            Blank_SSP2000 = SSP2000_BLANK,
+            Blank_PA640 = PA640_BLANK,
+            ControlHead = GlobalSettings,
+            AppSettings = ApplicationSettings
         }
         #endregion Device
 
@@ -972,6 +1251,23 @@ namespace RENRELIO.Business
             NORVINOR_REAR_LOWER_ILS = 1,
             [Description("Norvinor Rear Upper ILS")]
             NORVINOR_REAR_UPPER_ILS = 2,
+
+            /// <summary>
+            /// The names of the ILS tab and its three views (the selected tab index is saved, so
+            /// the values stay 0-2).
+            /// </summary>
+            [Description("Norvinor Front ILS/SIFZ/SIFM")]
+            NorvinorFront = NORVINOR_FRONT_ILS_SIFZ,
+            [Description("Norvinor Front ILS/SIFZ/SIFM")]
+            FrontILS = NORVINOR_FRONT_ILS_SIFZ,
+            [Description("Norvinor Rear Lower ILS")]
+            NorvinorRearLower = NORVINOR_REAR_LOWER_ILS,
+            [Description("Norvinor Rear Lower ILS")]
+            Norvinoroption = NORVINOR_REAR_LOWER_ILS,
+            [Description("Norvinor Rear Upper ILS")]
+            NorvinorRearUpper = NORVINOR_REAR_UPPER_ILS,
+            [Description("Norvinor Rear Upper ILS")]
+            REAR_UPPER_ILS_SYSTEM = NORVINOR_REAR_UPPER_ILS
         }
 
         /// <summary>
@@ -993,7 +1289,15 @@ namespace RENRELIO.Business
             /// Rear upper ILS
             /// </summary>
             [Description("Rear Upper ILS")]
-            Rear_Upper_ILS = 2
+            Rear_Upper_ILS = 2,
+
+            /// <summary>
+            /// The names of the rear ILS views; the Description is their function name.
+            /// </summary>
+            [Description("Rear Lower ILS")]
+            RearLowerILS = Rear_Lower_ILS,
+            [Description("Rear Upper ILS")]
+            NorviNor_Rear_Upper = Rear_Upper_ILS
         }
 
         /// <summary>
@@ -1010,7 +1314,18 @@ namespace RENRELIO.Business
            /// Front SIFZ is selected
            /// </summary>
            [Description("Front SIFZ")]
-           Front_SIFZ=1           
+           Front_SIFZ=1,
+
+            /// <summary>
+            /// The names of the front ILS view: the ILS mode is saved under NorvinorFrontSPM and
+            /// read back as ILS, so both are Front_ILS.
+            /// </summary>
+            [Description("Front ILS")]
+            ILS = Front_ILS,
+            [Description("Front ILS")]
+            NorvinorFrontSPM = Front_ILS,
+            [Description("Front SIFZ")]
+            NorvinorFrontSIFZ = Front_SIFZ
         }
         #endregion
 
@@ -1048,7 +1363,14 @@ namespace RENRELIO.Business
             /// <summary>
             /// CAN file
             /// </summary>
-            CAN_FILE_TYPE = 2
+            CAN_FILE_TYPE = 2,
+
+            /// <summary>
+            /// The Type word XMLControl writes in the headers of 200_PathFinderConfig.fscfg and
+            /// 201_PathFinderCan.fscfg.
+            /// </summary>
+            CONFIGURATOR = CONFIG_FILE_TYPE,
+            CAN_CONFIGURATOR = CAN_FILE_TYPE
         }
 
         #endregion
@@ -1078,21 +1400,38 @@ namespace RENRELIO.Business
             /// <summary>
             /// BacklightLevel is 0 and also the default. Only SBI carries a Description, so
             /// GetDescription returns null for the rest.
+            /// The other names are the same keys as the app spells them (Default*, *_COLOR/STATE,
+            /// Button_*). Keys are stored as Convert.ToString of the value, and .NET names a value
+            /// by a binary search over the names sorted by value; this order makes that the first
+            /// name of each key (BacklightLevel, ONInputColor, ...), which the tasks query.
             /// </summary>
             BacklightLevel = 0,
+            BackLightLevel = BacklightLevel,
+            DefaultContinuousColor = ONInputColor,
+            ON_COLOR = ONInputColor,
+            Button_Color_ON = ONInputColor,
             ONInputColor = 1,
+            DefaultContinuousState = ONInputState,
+            ON_STATE = ONInputState,
             ONInputState = 2,
+            Button_State_ON = ONInputState,
+            DefaultOtherColor = OFFInputColor,
+            OFF_COLOR = OFFInputColor,
             OFFInputColor = 3,
+            Button_Color_OFF = OFFInputColor,
+            DefaultOtherState = OFFInputState,
             OFFInputState = 4,
+            OFF_STATE = OFFInputState,
+            Button_State_OFF = OFFInputState,
             RelayCommand = 5,
             FontFamily = 6,
             LabelFontSize = 7,
             DropDownFontSize = 8,
             TextBoxFontSize = 9,
             [Description("Beep on init")]
-            SBI = 10
-            
-
+            SBI = 10,
+            [Description("Beep on init")]
+            SirenBeepOnInitialize = SBI
         }
 
         /// <summary>
@@ -1118,6 +1457,210 @@ namespace RENRELIO.Business
 
             True = 1
         }
+
+        /// <summary>
+        /// Row status of the database tables; the tasks read the rows with Status 1.
+        /// </summary>
+        public enum Status
+        {
+            Active = 1
+        }
         #endregion DatabaseService
+
+        #region Device values
+
+        /// <summary>
+        /// MID (Modbus function) of the siren functions, M_CAR = 115.
+        /// </summary>
+        public enum ModbusFunctions_t
+        {
+            MFT_SIREN_FUNCTION = 0x73
+        }
+
+        /// <summary>
+        /// MID of the siren shutdown threshold, the siren MID (M_CAR).
+        /// </summary>
+        public enum Blocks
+        {
+            Serial_Launch = (int)ModbusFunctions_t.MFT_SIREN_FUNCTION
+        }
+
+        /// <summary>
+        /// PIDs of the siren settings (MID M_CAR). Horn ring, battery threshold, factory reset and
+        /// beep on init are the PIDs the siren tab sends; the other three have no PID elsewhere in
+        /// the code and take free PIDs of that range.
+        /// </summary>
+        public enum Settings_t
+        {
+            HORN_RING = 0x84,
+            SIREN_BATTERY_THRESHOLD = 0xC9,
+            SIREN_FACTORY_RESET = 0xD3,
+            SIREN_SOUND_SHUTDOWN = 0xD7,
+            START_SIREN_WITH_BEEP = 0xD8,
+            SIREN_SOUND_RESET = 0xD9,
+            MUTE_TONE = 0xDA
+        }
+
+        /// <summary>
+        /// Data byte of a siren setting that is switched off or on.
+        /// </summary>
+        public enum SirenOFFON_t
+        {
+            SIREN_OFF = 0,
+            SIREN_ON = 1
+        }
+
+        /// <summary>
+        /// Battery threshold codes, one per quarter volt from 10.00 V to 12.00 V.
+        /// </summary>
+        public enum BatteryThreshold
+        {
+            BATTERY_10V = 0,
+            BATTERY_10v25 = 1,
+            BATTERY_10v5 = 2,
+            BATTERY_10v75 = 3,
+            BATTERY_11V = 4,
+            BATTERY_11v25 = 5,
+            BATTERY_11v5 = 6,
+            BATTERY_11v75 = 7,
+            BATTERY_12V = 8
+        }
+
+        /// <summary>
+        /// PID of an ILS flash pattern (the flash PID of the lightbars and signal masters).
+        /// </summary>
+        public enum ILSSystemPID
+        {
+            FlashCode = 0x21
+        }
+
+        /// <summary>
+        /// Pattern byte of the external relay flasher: the function number (1-11, the order of
+        /// ExternalRelayViewModel.AddRelayFunctions and RelayFlasherCommands) in the low nibble,
+        /// and bit 5 set for the alternate (A/B) flash. 0 is off.
+        /// </summary>
+        public enum FresherData
+        {
+            fpf75 = 0x01,
+            fpf75Alt = 0x21,
+            qf75 = 0x02,
+            qf75Alt = 0x22,
+            df150 = 0x03,
+            df150Alt = 0x23,
+            af = 0x04,
+            afAlt = 0x24,
+            hf = 0x05,
+            hfAlt = 0x25,
+            spf70 = 0x06,
+            spf70Alt = 0x26,
+            pf75 = 0x07,
+            pf75Alt = 0x27,
+            pf90 = 0x08,
+            pf90Alt = 0x28,
+            pf120 = 0x09,
+            pf120Alt = 0x29,
+            pf200 = 0x0A,
+            pf200Alt = 0x2A,
+            pf300 = 0x0B,
+            pf300Alt = 0x2B
+        }
+
+        #endregion Device values
+
+        #region Function ids
+
+        /// <summary>
+        /// The external relay's manual ON state: the PA640 ON status.
+        /// </summary>
+        public enum ButtonStatus
+        {
+            ManualOn = (int)PA640ButtonStatus.ON
+        }
+
+        /// <summary>
+        /// Siren kind whose rows are addressed by the PA640 step (the step property type).
+        /// </summary>
+        public enum SirenType
+        {
+            ButtonPanel = (int)SirenPropertyType_t.STEP
+        }
+
+        /// <summary>
+        /// Main function id of the input settings (siren shutdown) saved with the miscellaneous
+        /// functions, which the siren-functions tab hands to the properties panel.
+        /// </summary>
+        public enum MainSirenFunctionId
+        {
+            Inputs = (int)MainSiren.MF
+        }
+
+        /// <summary>
+        /// Tab (TabId) the siren shutdown threshold is saved in: the siren-functions tab.
+        /// </summary>
+        public enum FunctionBlockId
+        {
+            Siren_Shutdown = (int)TabTypes.SIREN_1
+        }
+
+        /// <summary>
+        /// Ids of the step nodes under the button's properties node, as written with ConfigId 4
+        /// and 5 (TreeItem.NumberOfSteps and NumberOfOffSteps).
+        /// </summary>
+        public enum TreeItemPositions
+        {
+            TYPE_Child_StepCount = (int)TreeItem.NumberOfSteps,
+            TYPE_Child_StepOFFS = (int)TreeItem.NumberOfOffSteps
+        }
+
+        /// <summary>
+        /// Polarity inputs of the global settings; the Description is the entry name.
+        /// </summary>
+        public enum SirenGlobalItemId
+        {
+            [Description("Siren On")]
+            SirenOn = 1,
+            [Description("Siren Off")]
+            SirenOff = 2,
+            [Description("Takedown On")]
+            TakedownOn = 3,
+            [Description("Takedown Off")]
+            TakedownOff = 4,
+            [Description("Rear Light")]
+            RearLight = 5,
+            [Description("Quarter Light")]
+            QuarterLight = 6,
+            [Description("Master Siren On")]
+            MasterSirenOn = 7,
+            [Description("Master Siren Off")]
+            MasterSirenOff = 8
+        }
+
+        /// <summary>
+        /// Channel choices of the AD/radio/remote audio/PA popup, the SirenChannelType values.
+        /// </summary>
+        public enum Channel1
+        {
+            Channel1 = (int)SirenChannelType.CHANNEL1
+        }
+
+        public enum Channel2
+        {
+            Channel2 = (int)SirenChannelType.CHANNEL2
+        }
+
+        public enum Both
+        {
+            BOTH = (int)SirenChannelType.BOTH
+        }
+
+        /// <summary>
+        /// Popup kinds the content popup opens (PopupType's values).
+        /// </summary>
+        public enum FunctionsList
+        {
+            Siren = (int)PopupType.SIREN_FUNCTION
+        }
+
+        #endregion Function ids
     }
 }
