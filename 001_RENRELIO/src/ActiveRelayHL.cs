@@ -1,15 +1,13 @@
 using GalaSoft.MvvmLight.Ioc;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Common;
-using RENRELIO.MessageJson;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using Telerik.Windows.Controls.TreeView;
 
 namespace RENRELIO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows;
 using RENRELIO.Business;
-using RENRELIO.Business.DBContext.Repository.Base;
 
 namespace RENRELIO
 {

@@ -9,7 +9,7 @@ using GalaSoft.MvvmLight.Command;
 using System.Collections.ObjectModel;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Business.Tasks;
 using RENRELIO.Common;
 

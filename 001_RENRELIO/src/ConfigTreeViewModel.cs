@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
 using System;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using System.Deployment.Application;
 
 namespace RENRELIO

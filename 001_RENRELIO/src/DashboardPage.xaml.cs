@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using RENRELIO.Business;
-using RENRELIO.Business.Control;
 using System.Windows;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;

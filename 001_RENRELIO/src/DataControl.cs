@@ -1,5 +1,5 @@
 using RENRELIO.Business;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -2,8 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using RENRELIO.Business;
-using RENRELIO.Business.Enums;
-using RENRELIO.Wpf.Utils;
+using static RENRELIO.Business.Enums;
 namespace RENRELIO
 {
     /// <summary>

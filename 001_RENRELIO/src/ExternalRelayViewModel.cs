@@ -1,6 +1,6 @@
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Common;
 using System;
 using System.Collections.Generic;

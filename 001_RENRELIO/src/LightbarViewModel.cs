@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using RENRELIO.Business;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -380,6 +380,9 @@ private void LightbarOptionSelectionChanged (object clickedItem)
 	try {
 		var checkbox = clickedItem as CheckBox;
 		if (checkbox != null) {
+			// The clicked option (LightbarView: Content = OptionName) is the tree entry to add or remove.
+			Session.TreeChildData = MainViewModel.Instance.FindString = Convert.ToString (checkbox.Content);
+			MainViewModel.Instance.SearchSet = true;
 			if (Convert.ToBoolean (checkbox.IsChecked)) {
 				Session.TreePosition = CBLightbar;
 				if (Session.CurrentDevice == DeviceType.FreeCSU) {

@@ -1,4 +1,4 @@
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Views;
 using RENRELIO.Views.TabsComponents;
 using System;

@@ -2,8 +2,7 @@ using System;
 using System.ComponentModel;
 using RENRELIO.Business;
 using System.Windows;
-using RENRELIO.Business.Enums;
-using RENRELIO.Wpf.Utils;
+using static RENRELIO.Business.Enums;
 namespace RENRELIO
 {
     public class PA640DataControl

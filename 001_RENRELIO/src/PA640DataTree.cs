@@ -1,10 +1,8 @@
 using System;
 using RENRELIO.Business;
 using System.Linq;
-using RENRELIO.Business.Enums;
-using RENRELIO.Business.Util;
+using static RENRELIO.Business.Enums;
 using System.Windows;
-using RENRELIO.Business.Models;
 namespace RENRELIO {
     public class PA640DataTree {
         public static void LoadTree() {

@@ -5,8 +5,7 @@ using GalaSoft.MvvmLight.Messaging;
 using RENRELIO.Business;
 using RENRELIO.Business.DatabaseEntities;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
-using RENRELIO.Business.Messages;
+using static RENRELIO.Business.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -1148,7 +1147,7 @@ namespace RENRELIO
         }
 
 
-        private string _pa640SS1Img = "/Convergence II;component/Images/SelectedHandle_1.png";
+        private string _pa640SS1Img = "/RENRELIO;component/Images/SelectedHandle_1.png";
 
         public string PA640SS1Img
         {
@@ -1159,7 +1158,7 @@ namespace RENRELIO
                 RaisePropertyChanged("PA640SS1Img");
             }
         }
-        private string _pa640SS2Img = "/Convergence II;component/Images/SelectedHandle_1.png";
+        private string _pa640SS2Img = "/RENRELIO;component/Images/SelectedHandle_1.png";
         public string PA640SS2Img
         {
             get { return _pa640SS2Img; }
@@ -1169,7 +1168,7 @@ namespace RENRELIO
                 RaisePropertyChanged("PA640SS2Img");
             }
         }
-        private string _pa640SS3Img = "/Convergence II;component/Images/OnHandle.png";
+        private string _pa640SS3Img = "/RENRELIO;component/Images/OnHandle.png";
         public string PA640SS3Img
         {
             get { return _pa640SS3Img; }
@@ -2111,7 +2110,22 @@ namespace RENRELIO
 
         public PA640ViewModel()
         {
+            // A new input has two steps (PropertiesConfigurationViewModel.NumberOfSteps starts at 2,
+            // the first PropertySteps entry).
+            SetSteps(2);
+        }
 
+        /// <summary>
+        /// Fills StepList, and the siren tab's StepList, with the steps of an input that has the given
+        /// number of steps: Ids 1 to n titled "STEP 1" ... "STEP n-1" and, for the last, "STEP OFF", as
+        /// SetColorStateProperty names the function rows of the steps. The first step is selected.
+        /// </summary>
+        public void SetSteps(int numberOfSteps)
+        {
+            StepList = new ObservableCollection<CommonModel>(Enumerable.Range(1, numberOfSteps).Select(i => new CommonModel { Id = i, Title = i == numberOfSteps ? "STEP OFF" : "STEP " + i }));
+            SelectedStepIndex = 0;
+            ViewModelLocator.Instance.SirenViewModelInstance.StepList = StepList;
+            ViewModelLocator.Instance.SirenViewModelInstance.SelectedStepIndex = 0;
         }
 
         private RelayCommand<object> _buttonStatusConfigurationClickCommand;
@@ -3545,7 +3559,7 @@ namespace RENRELIO
 
             PA640SS1Img = PA640SS2Img = PA640SS3Img =
                 PA640SS4Img = PA640SS5Img = PA640SS6Img =
-                    PA640SS7Img = PA640SS8Img = "/Convergence II;component/Images/SelectedHandle_1.png";
+                    PA640SS7Img = PA640SS8Img = "/RENRELIO;component/Images/SelectedHandle_1.png";
 
             switch (PA640SlideSwitchStep)
             {
@@ -3560,7 +3574,7 @@ namespace RENRELIO
                     PA640SS4Visibility =
                     PA640SS3Visibility =
                     PA640SS2Visibility = Visibility.Collapsed;
-                    PA640SS1Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS1Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 2:
                     PA640SS8Visibility =
@@ -3570,7 +3584,7 @@ namespace RENRELIO
                     PA640SS4Visibility =
                     PA640SS3Visibility =
                     PA640SS2Visibility = Visibility.Collapsed;
-                    PA640SS1Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS1Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 3:
                     PA640SS8Visibility =
@@ -3579,7 +3593,7 @@ namespace RENRELIO
                     PA640SS5Visibility =
                     PA640SS4Visibility =
                     PA640SS3Visibility = Visibility.Collapsed;
-                    PA640SS2Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS2Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 4:
                     PA640SS8Visibility =
@@ -3587,32 +3601,32 @@ namespace RENRELIO
                     PA640SS6Visibility =
                     PA640SS5Visibility =
                     PA640SS4Visibility = Visibility.Collapsed;
-                    PA640SS3Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS3Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 5:
                     PA640SS8Visibility =
                     PA640SS7Visibility =
                     PA640SS6Visibility =
                     PA640SS5Visibility = Visibility.Collapsed;
-                    PA640SS4Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS4Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 6:
                     PA640SS8Visibility =
                     PA640SS7Visibility =
                     PA640SS6Visibility = Visibility.Collapsed;
-                    PA640SS5Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS5Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 7:
                     PA640SS8Visibility =
                     PA640SS7Visibility = Visibility.Collapsed;
-                    PA640SS6Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS6Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 8:
                     PA640SS8Visibility = Visibility.Collapsed;
-                    PA640SS7Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS7Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
                 case 9:
-                    PA640SS8Img = "/Convergence II;component/Images/OnHandle.png";
+                    PA640SS8Img = "/RENRELIO;component/Images/OnHandle.png";
                     break;
             }
         }
@@ -4232,7 +4246,7 @@ namespace RENRELIO
                         // leaves both at 0, and the save condition below then skips the write.
                         if (btnStatus == PA640ButtonStatus.ON)
                         {
-                            second = Business.Session.SIREN_MAX_ON_OFF_FUNCTIONS;
+                            second = Session.SIREN_MAX_ON_OFF_FUNCTIONS;
                             if (!(string.IsNullOrEmpty(inputColor)))
                             {
                                 // The chosen colour is also pushed to the app-wide ON/OFF button
@@ -4243,7 +4257,7 @@ namespace RENRELIO
                         }
                         else if (btnStatus == PA640ButtonStatus.OFF)
                         {
-                            first = Business.Session.SIREN_MAX_ON_OFF_FUNCTIONS;
+                            first = Session.SIREN_MAX_ON_OFF_FUNCTIONS;
                             if (!(string.IsNullOrEmpty(inputColor)))
                             {
                                 mainVm.OFFButtonColorSetResource((Color)ColorConverter.ConvertFromString(inputColor));

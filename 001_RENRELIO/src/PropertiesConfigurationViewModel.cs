@@ -1,12 +1,9 @@
 using GalaSoft.MvvmLight.Command;
 using RENRELIO.Business;
-using RENRELIO.Business.Base;
 using RENRELIO.Business.Common;
 using RENRELIO.Business.DatabaseEntities;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
-using RENRELIO.Business.Factory;
-using RENRELIO.Business.Helper;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Business.Tasks;
 using RENRELIO.Common;
 using System;
@@ -604,6 +601,7 @@ namespace RENRELIO
 
                     // Steps are rebuilt and the colour and state saved before the step count is
                     // recorded.
+                    ViewModelLocator.Instance.PA640ViewModelInstance.SetSteps(value.Value);
                     MainViewModel.Instance.AddPA640SirenFunctionSteps();
                     ButtonGlobalSettingsSave();
                     if (Type == SirenPropertyType_t.STEP)

@@ -1,14 +1,9 @@
 using GalaSoft.MvvmLight;
 using RENRELIO.Business.DatabaseEntities;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
-using RENRELIO.Business.Interfaces;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Business;
 using RENRELIO.Business.Tasks;
-using RENRELIO.Business.UICommands;
-using RENRELIO.Config;
-using RENRELIO.HistoryLog;
-using RENRELIO.Peripherals;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

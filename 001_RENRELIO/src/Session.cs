@@ -1,5 +1,4 @@
-using RENRELIO.Business.Enums;
-using RENRELIO.Models;
+using static RENRELIO.Business.Enums;
 using System.Collections.Generic;
 
 namespace RENRELIO

@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Common;
 using System;
 using System.Collections.Generic;

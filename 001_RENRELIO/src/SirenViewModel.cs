@@ -1,9 +1,8 @@
-using CSharpControls;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Business.Tasks;
 using RENRELIO.Views;
 using System;

@@ -1,18 +1,14 @@
 using Newtonsoft.Json;
 using RENRELIO;
 using RENRELIO.Business;
-using RENRELIO.Business.ViewModel;
 using System;
 using System.Text;
 using System.Windows;
-using WrapperCLI;
 using static RENRELIO.Business.Constants;
 using static RENRELIO.Business.CommonHelpers;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using Newtonsoft.Json.Linq;
-using RENRELIO.Models;
 using System.Collections.Generic;
-using RENRELIO.Models.WrapperResponse;
 using System.Windows.Threading;
 
 namespace RENRELIO

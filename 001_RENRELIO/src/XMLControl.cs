@@ -11,7 +11,7 @@ using RENRELIO.Helpers;
 using RENRELIO.Common;
 using System.Windows;
 using Newtonsoft.Json;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using Cpp.CLI;
 namespace RENRELIO
 {

@@ -1,8 +1,6 @@
 using RENRELIO.Business;
-using RENRELIO.Business.CommonMessage_Configuration;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
-using RENRELIO.Business.GlobalConfig;
+using static RENRELIO.Business.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,14 +9,11 @@ using System.Windows.Documents;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
-using Convergence.Core.Extensions;
 using Telerik.Windows.Controls;
 
-using Microsoft.Practices.ServiceLocation;
-using RENRELIO.Model;
+using CommonServiceLocator;
 using RENRELIO.Business.Entities;
 using System.ComponentModel.DataAnnotations;
-using RENRELIO.Business.Managers;
 
 namespace RENRELIO.ViewModel
 {

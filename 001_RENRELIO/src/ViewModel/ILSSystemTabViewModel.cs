@@ -9,7 +9,6 @@ using RENRELIO.Business;
 using System.Windows;
 using System.Windows.Media.Animation;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.DataPersistence;
 using Newtonsoft.Json;
 using RENRELIO.Common;
 
@@ -230,7 +229,7 @@ namespace RENRELIO.ViewModel
                 {
                     // The front tab holds two sections in one view model; the parent title decides
                     // whether the ILS or the SIFZ checkbox is set.
-                    if(commonModel.ParentTitle == GetDescription(NorvinorFrontType.ILS))
+                    if(commonModel.ParentTitle == Enums.GetDescription(NorvinorFrontType.ILS))
                     {
                         // First Assign the SFI_FrontILSChecked flag
                         if (!ViewModelLocator.Instance.Norvinor_Front_ILS_SIFZ_ViewmodelInstance.SFI_FrontILSChecked.HasValue)
@@ -258,7 +257,7 @@ namespace RENRELIO.ViewModel
                     // Unlike the rear tabs, there is no check here for an empty title before
                     // splitting.
                     string[] states = commonModel.Title.Split(':');
-                    if (commonModel.ParentTitle == GetDescription(NorvinorFrontType.ILS))
+                    if (commonModel.ParentTitle == Enums.GetDescription(NorvinorFrontType.ILS))
                     {
                         // First Assign the SFI_FrontILSChecked flag
                         if (!ViewModelLocator.Instance.Norvinor_Front_ILS_SIFZ_ViewmodelInstance.SFI_FrontILSChecked.HasValue)
@@ -477,7 +476,7 @@ namespace RENRELIO.ViewModel
                 ContentView = contentView;
                 // The header is the description text of the tab type, so renaming that description
                 // changes the tab label.
-                Header = GetDescription<ILSSystemTabTypes>(tabType);
+                Header = Enums.GetDescription<ILSSystemTabTypes>(tabType);
             }
         }
     }

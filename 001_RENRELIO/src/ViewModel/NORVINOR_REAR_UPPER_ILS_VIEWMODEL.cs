@@ -248,7 +248,7 @@ namespace RENRELIO.ViewModel
                     subItem.Data = 0x00;
                 }
                 success = FunctionConfiguration.Instance.SaveFunction(functionItem, subItem, Convert.ToInt32(TabTypes.ILS_SYSTEM),
-                    ViewModelLocator.Instance.ILSSystemTabViewModelInstance.SelectedTabIndex, UpdateProperties: false);
+                    ViewModelLocator.Instance.ILSSystemTabViewModelInstance.SelectedTabIndex, false);
                 if (!success)
                 {
                     FunctionConfiguration.Instance.ShowErrorMessage();

@@ -338,7 +338,7 @@ namespace RENRELIO.ViewModel
                     // logs it and isOk stays true.
                     SubItem.Data = _selectedFrontNorvinorILSList.IsChecked.Value == true ? Convert.ToByte(_selectedFrontNorvinorILSList.DAT) : Convert.ToByte(0);
 
-                    isOk = FunctionConfiguration.Instance.SaveFunction(sirenFunction, SubItem, Convert.ToInt32(TabTypes.ILSSystemTab), ViewModelLocator.Instance.ILSSystemTabViewModelInstance.SelectedTabIndex, isStep: false);
+                    isOk = FunctionConfiguration.Instance.SaveFunction(sirenFunction, SubItem, Convert.ToInt32(TabTypes.ILSSystemTab), ViewModelLocator.Instance.ILSSystemTabViewModelInstance.SelectedTabIndex, false);
                 }
             }
             catch (Exception e)

@@ -1,18 +1,15 @@
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using Com.CurtisWright.Syscon.SimpleWrapper.PortableDataTypes;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RENRELIO.Business;
-using RENRELIO.Business.Constants;
 using RENRELIO.Business.Entities;
 using RENRELIO.Business.Tasks;
 using RENRELIO.Common;
-using RENRELIO.Swig;
 using Telerik.Windows.Controls;
 namespace RENRELIO.ViewModel
 {

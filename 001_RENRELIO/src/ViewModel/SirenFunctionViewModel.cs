@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
 using RENRELIO.Common;
-using RENRELIO.View;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -69,6 +68,8 @@ namespace RENRELIO.ViewModel
         {
             // Loads the tone lists before any binding can select from them.
             BindChannelTones();
+            // The buttons of SirenFunctionView that open the siren-function popups.
+            MainSirenFunctions = new ObservableCollection<MainSirenFunction>(LazyInstance<Business.Tasks.SirenFunctionTask>.Instance.GetMainSirenFunctionsList());
         }
 
        
@@ -1279,6 +1280,8 @@ namespace RENRELIO.ViewModel
             // tree and table removals.
             configTreeVM.TreeItemsList[SirenTreeIndex].Children.Clear();
             MainSirenFunctions = new ObservableCollection<MainSirenFunction>();
+            // Refilled with fresh, unmarked entries, so the popup buttons stay after a state or step change.
+            MainSirenFunctions = new ObservableCollection<MainSirenFunction>(LazyInstance<Business.Tasks.SirenFunctionTask>.Instance.GetMainSirenFunctionsList());
             SirenFunctions = new List<SirenFunction>();
             // Must be set before the unchecks, or each unchecked channel and horn option would
             // blank its saved row.

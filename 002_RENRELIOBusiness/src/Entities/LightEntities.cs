@@ -66,12 +66,17 @@ namespace RENRELIO.Business.Entities
     {
         private bool _isSMTypeEnabled;
         private bool _signalMasterTypeChecked;
+        private System.Collections.Generic.List<SignalMasterVersionModel> _signalMasterPatternTypeList;
 
         public int Id { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
         public int MID { get; set; }
-        public System.Collections.Generic.List<SignalMasterVersionModel> SignalMasterPatternTypeList { get; set; }
+        public System.Collections.Generic.List<SignalMasterVersionModel> SignalMasterPatternTypeList
+        {
+            get { return _signalMasterPatternTypeList; }
+            set { _signalMasterPatternTypeList = value; NotifyPropertyChanged("SignalMasterPatternTypeList"); }
+        }
 
         public bool IsSMTypeEnabled
         {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Common;
 
 namespace RENRELIO.ViewModel.PopupViewModel

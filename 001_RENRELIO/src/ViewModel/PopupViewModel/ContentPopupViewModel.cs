@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight;
 using RENRELIO.Views.Popups;
 using System.ComponentModel.DataAnnotations;
 using RENRELIO.Business;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using System.Windows;
 
 namespace RENRELIO.ViewModel.PopupViewModel

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using RENRELIO.Common;
 using System;
 using GalaSoft.MvvmLight.Command;

@@ -4,7 +4,7 @@ using RENRELIO.Common;
 using RENRELIO.Business;
 using RENRELIO.Business.Entities;
 using RENRELIO.Business.Tasks;
-using RENRELIO.Business.Enums;
+using static RENRELIO.Business.Enums;
 using System.Collections.Generic;
 using System;
 using System.Linq;

@@ -5,7 +5,7 @@ namespace RENRELIO.ViewModel.TabsViewModel
 
     using RENRELIO.Business;
     using RENRELIO.Business.Entities;
-    using RENRELIO.Business.Enums;
+    using static RENRELIO.Business.Enums;
     using RENRELIO.Common;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Ioc;

@@ -1,0 +1,1562 @@
+using GalaSoft.MvvmLight.Command;
+using RENRELIO.Business;
+using RENRELIO.Business.Entities;
+using RENRELIO.Helpers;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Media;
+using static RENRELIO.Business.Enums;
+
+namespace RENRELIO
+{
+    /// <summary>
+    /// Main screen model: the configuration tree, the configuration being edited, the device view,
+    /// the button-control panel and the device status of the TCP and USB transfers. SimpleIoc
+    /// creates the single instance (ViewModelLocator); Instance hands out that same object. The
+    /// constructor resolves no other view model that resolves this one (TopMenuViewModel does),
+    /// so the two can be created in either order.
+    /// </summary>
+    public class MainViewModel : ExtendedViewModelBase
+    {
+        #region Construction
+
+        /// <summary>
+        /// Ticks of the countdown timer; timerPop, ProgressTimer and connectTimer drop by one per tick.
+        /// </summary>
+        private const int CountdownInterval = 100;
+
+        /// <summary>
+        /// Ticks of the USB reconnect wait (100 ms each) before the wait gives up: 60 seconds.
+        /// </summary>
+        private const int ReconnectTimeoutTicks = 600;
+
+        private readonly System.Timers.Timer _countdownTimer = new System.Timers.Timer(CountdownInterval);
+
+        /// <summary>
+        /// True while the tree is rebuilt from stored data (file load, input switch); those node
+        /// changes are not edits, so configChange and the SSP3000 data table stay untouched.
+        /// </summary>
+        private bool _isRebuilding;
+
+        private int _reconnectTicks;
+        private int _reconnectBusy;
+
+        /// <summary>
+        /// The tree gets its root nodes here, so view models built later (tab views, CN signal
+        /// master) find them. The countdown timer runs on a pool thread, so the TCP waits end even
+        /// while TCPControl.TCPFunction loops.
+        /// </summary>
+        public MainViewModel()
+        {
+            _buttonConfig = new ButtonConfigViewModel();
+            _countdownTimer.Elapsed += CountdownTimer_Elapsed;
+            BuildTree();
+        }
+
+        /// <summary>
+        /// The instance SimpleIoc hands out, so both ways of reaching the main view model meet on one
+        /// object.
+        /// </summary>
+        public static MainViewModel Instance
+        {
+            get { return ViewModelLocator.Instance.MainViewModelInstance; }
+        }
+
+        #endregion
+
+        #region Configuration tree
+
+        private static ObservableCollection<TreeItems> Roots
+        {
+            get { return ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList; }
+        }
+
+        /// <summary>
+        /// One root node per tab value from Button Control (0) to Global Settings (16), aliases
+        /// counted once, in value order, with TabId and TabType the value (values above 16 are
+        /// captions, not tabs). The values have no gaps, so a root's index equals its TabId: the
+        /// fixed indexes of the callers (lightbar 2, siren 4, relay 5, ILS 7) and the TabId
+        /// look-ups find the same nodes.
+        /// </summary>
+        private static void BuildTree()
+        {
+            var roots = new ObservableCollection<TreeItems>();
+            foreach (TabTypes tab in Enum.GetValues(typeof(TabTypes)).Cast<TabTypes>().Where(x => x <= TabTypes.GLOBAL_SETTINGS).Distinct().OrderBy(x => (int)x))
+            {
+                roots.Add(new TreeItems(Enums.GetDescription(tab)) { TabId = (int)tab, TabType = tab, IsExpanded = true });
+            }
+            ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList = roots;
+        }
+
+        private static int RootIndex(TabTypes tabType)
+        {
+            var roots = Roots;
+            return roots == null ? -1 : roots.IndexOf(roots.FirstOrDefault(x => x.TabId == (int)tabType));
+        }
+
+        /// <summary>
+        /// Index of the Button Control root: the button's properties and its control mode.
+        /// </summary>
+        public int CBButton_Control
+        {
+            get { return RootIndex(TabTypes.BUTTONCONTROL); }
+        }
+
+        /// <summary>
+        /// Index of the Control Head root (SSP3000 activate-button functions).
+        /// </summary>
+        public int CBControl_Head
+        {
+            get { return RootIndex(TabTypes.CONTROLHEAD); }
+        }
+
+        /// <summary>
+        /// Tree index of the parent of the item being picked: the tree position the caller set
+        /// before adding it.
+        /// </summary>
+        public int ParentNode
+        {
+            get { return Session.TreePosition; }
+        }
+
+        /// <summary>
+        /// Set when the last add was refused because the function slots of the input are full.
+        /// </summary>
+        public bool OverLoadBTN { get; set; }
+
+        /// <summary>
+        /// Arms SearchTree; the search runs once and disarms it.
+        /// </summary>
+        public bool SearchSet { get; set; }
+
+        /// <summary>
+        /// Name of the node SearchTree removes.
+        /// </summary>
+        public string FindString { get; set; }
+
+        /// <summary>
+        /// Depth of parent nodes the selected input uses (3 for PA640 inputs).
+        /// </summary>
+        public int MaxParentNode { get; set; }
+
+        /// <summary>
+        /// Adds a function node under the root at treeIndex: under the step node and then the
+        /// parent node when they are given (both made if missing), and under a node named title
+        /// when sub is given (sub is then the function). A configId of 0 or more replaces the node
+        /// with that Id there. For the SSP3000-style heads a pick without step is also written into
+        /// Session.AllData (DataControl.FunctionLookUp), and is refused with OverLoadBTN when
+        /// FunctPosition has reached FunctionQty.
+        /// </summary>
+        public void FunctArrayIndex(int treeIndex, string title, string sub, int configId, string step = "", string parentTitle = "")
+        {
+            FunctArrayIndexAnyState(Convert.ToString(Session.ButtonStatus), treeIndex, title, sub, configId, step, parentTitle);
+        }
+
+        /// <summary>
+        /// FunctArrayIndex for a given button state: the new nodes carry buttonState instead of
+        /// the session's current state.
+        /// </summary>
+        public void FunctArrayIndexAnyState(string buttonState, int treeIndex, string title, string sub, int configId, string step = "", string parentTitle = "")
+        {
+            try
+            {
+                var roots = Roots;
+                if (roots == null || treeIndex < 0 || treeIndex >= roots.Count || string.IsNullOrEmpty(title))
+                {
+                    return;
+                }
+                bool writeData = !_isRebuilding && Session.CurrentDevice != DeviceType.PA640 && string.IsNullOrEmpty(step) && treeIndex != CBButton_Control;
+                if (writeData && FunctionQty > 0 && FunctPosition >= FunctionQty)
+                {
+                    OverLoadBTN = true;
+                    return;
+                }
+                OverLoadBTN = false;
+
+                TreeItems root = roots[treeIndex];
+                TreeItems container = root;
+                if (!string.IsNullOrEmpty(step))
+                {
+                    container = GetOrAddChild(container, step, root, buttonState, step);
+                }
+                if (!string.IsNullOrEmpty(parentTitle))
+                {
+                    container = GetOrAddChild(container, parentTitle, root, buttonState, step);
+                }
+                string name = title;
+                if (!string.IsNullOrEmpty(sub))
+                {
+                    container = GetOrAddChild(container, title, root, buttonState, step);
+                    name = sub;
+                }
+                if (configId >= 0)
+                {
+                    container.Children.Remove(container.Children.FirstOrDefault(x => x.Id == configId));
+                }
+                if (container.Children.Any(x => x.Name == name))
+                {
+                    return;
+                }
+                container.Children.Add(NewNode(name, root, buttonState, step, configId >= 0 ? configId : 0));
+                if (writeData)
+                {
+                    DataControl.FunctionLookUp(name);
+                }
+                MarkChanged();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Adds (ADD) or removes (REMOVE, REMOVE_SINGLE: the node named title; REMOVE_ALL: every
+        /// node) functions of the tab under the step node. An add is refused (false) when the
+        /// input already holds FunctionQty functions in that step.
+        /// </summary>
+        public bool FunctionOperations(TabTypes tabType, string title, string sub, FunctionOperation operation, string step)
+        {
+            try
+            {
+                int index = RootIndex(tabType);
+                if (index < 0)
+                {
+                    return false;
+                }
+                if (operation == FunctionOperation.ADD)
+                {
+                    if (FunctionQty > 0 && CountFunctions(step) >= FunctionQty)
+                    {
+                        return false;
+                    }
+                    FunctArrayIndex(index, title, sub, -1, step, "");
+                    return !OverLoadBTN;
+                }
+                TreeItems container = string.IsNullOrEmpty(step) ? Roots[index] : Roots[index].Children.FirstOrDefault(x => x.Name == step);
+                if (container == null)
+                {
+                    return false;
+                }
+                if (operation == FunctionOperation.REMOVE_ALL)
+                {
+                    container.Children.Clear();
+                    MarkChanged();
+                    return true;
+                }
+                return RemoveNode(container, title);
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Removes the first node named FindString when SearchSet is armed: first under the root of
+        /// the current tree position, then anywhere in the tree. Root nodes are never removed.
+        /// </summary>
+        public void SearchTree()
+        {
+            try
+            {
+                var roots = Roots;
+                if (!SearchSet || roots == null || string.IsNullOrEmpty(FindString))
+                {
+                    return;
+                }
+                SearchSet = false;
+                var ordered = roots.OrderBy(x => roots.IndexOf(x) == Session.TreePosition ? 0 : 1);
+                foreach (TreeItems root in ordered.ToList())
+                {
+                    if (RemoveNode(root, FindString))
+                    {
+                        return;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Counts the functions of the input in the tree again after a removal and clears or sets
+        /// OverLoadBTN to match FunctionQty.
+        /// </summary>
+        public void ButtonFuctionScan()
+        {
+            OverLoadBTN = FunctionQty > 0 && CountFunctions(null) >= FunctionQty;
+        }
+
+        /// <summary>
+        /// The nodes in ascending Name order, as a new collection; each node keeps its children.
+        /// </summary>
+        public ObservableCollection<TreeItems> TreeItemsInOrder(ObservableCollection<TreeItems> items)
+        {
+            return items == null ? new ObservableCollection<TreeItems>() : new ObservableCollection<TreeItems>(items.OrderBy(x => x.Name));
+        }
+
+        /// <summary>
+        /// Rebuilds the Button Control root for the input being edited: the property and mode
+        /// nodes (those without a step) give way to its enabled state, priority, type and number
+        /// of steps; its colour/state functions (under step nodes) stay. The control mode is added
+        /// after it by ButonControl.
+        /// </summary>
+        public void LoadButtonControlITemsTree()
+        {
+            try
+            {
+                int index = CBButton_Control;
+                if (index < 0)
+                {
+                    return;
+                }
+                TreeItems root = Roots[index];
+                foreach (TreeItems node in root.Children.Where(x => string.IsNullOrEmpty(x.Step)).ToList())
+                {
+                    root.Children.Remove(node);
+                }
+                var properties = ButtonConfig == null ? null : ButtonConfig.PropertiesConfiguration;
+                if (properties == null || string.IsNullOrEmpty(properties.ButtonName))
+                {
+                    return;
+                }
+                string state = Convert.ToString(Session.ButtonStatus);
+                int position = 0;
+                root.Children.Insert(position++, NewNode(properties.ButtonName + (properties.IsEnabled ? " : Enabled" : " : Disabled"), root, state, "", (int)TreeItem.IsEnabled));
+                if (properties.Priority.HasValue)
+                {
+                    root.Children.Insert(position++, NewNode("Priority " + properties.Priority.Value, root, state, "", (int)TreeItem.Priority));
+                }
+                root.Children.Insert(position++, NewNode("Type: " + DescriptionToEnum.GetDescription(properties.Type), root, state, "", (int)TreeItem.Type));
+                if (properties.Type == SirenPropertyType_t.STEP && properties.NumberOfSteps.HasValue)
+                {
+                    root.Children.Insert(position, NewNode("Number of Steps " + properties.NumberOfSteps.Value, root, state, "", (int)TreeItem.NumberOfSteps));
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Puts the control mode (e.g. "Push On/Off", "Timer") under the root at treeIndex, in place
+        /// of the previous mode; the node carries exactly that Name.
+        /// </summary>
+        public void ButonControl(int treeIndex, string title)
+        {
+            var roots = Roots;
+            if (roots == null || treeIndex < 0 || treeIndex >= roots.Count || string.IsNullOrEmpty(title))
+            {
+                return;
+            }
+            TreeItems root = roots[treeIndex];
+            foreach (TreeItems mode in root.Children.Where(x => x.TreeValueType == TreeValueType.BUTTON_CONTROLS).ToList())
+            {
+                root.Children.Remove(mode);
+            }
+            TreeItems node = NewNode(title, root, Convert.ToString(Session.ButtonStatus), "", 0);
+            node.TreeValueType = TreeValueType.BUTTON_CONTROLS;
+            root.Children.Add(node);
+        }
+
+        /// <summary>
+        /// Shows TimerList[timerIndex] as the only child of the Timer or Security Timer mode node; an
+        /// index outside the list leaves the mode without a timer.
+        /// </summary>
+        public void AddRemoveTimerInTreeView(int timerIndex)
+        {
+            int index = CBButton_Control;
+            if (index < 0)
+            {
+                return;
+            }
+            string timer = Enums.GetDescription(ButtonControlType.TIMER);
+            string securityTimer = Enums.GetDescription(ButtonControlType.SECURITY_TIMER);
+            TreeItems root = Roots[index];
+            TreeItems mode = root.Children.FirstOrDefault(x => x.TreeValueType == TreeValueType.BUTTON_CONTROLS && (x.Name == timer || x.Name == securityTimer));
+            if (mode == null)
+            {
+                return;
+            }
+            mode.Children.Clear();
+            if (TimerList != null && timerIndex >= 0 && timerIndex < TimerList.Count)
+            {
+                mode.Children.Add(NewNode(TimerList[timerIndex], root, Convert.ToString(Session.ButtonStatus), "", 0));
+            }
+        }
+
+        private static TreeItems NewNode(string name, TreeItems root, string buttonState, string step, int id)
+        {
+            return new TreeItems(name) { TabId = root.TabId, TabType = root.TabType, ButtonState = buttonState, Step = step, Id = id, IsExpanded = true };
+        }
+
+        private static TreeItems GetOrAddChild(TreeItems parent, string name, TreeItems root, string buttonState, string step)
+        {
+            TreeItems node = parent.Children.FirstOrDefault(x => x.Name == name);
+            if (node == null)
+            {
+                node = NewNode(name, root, buttonState, step, 0);
+                parent.Children.Add(node);
+            }
+            return node;
+        }
+
+        /// <summary>
+        /// Removes the first node named name below parent (depth first).
+        /// </summary>
+        private bool RemoveNode(TreeItems parent, string name)
+        {
+            TreeItems node = parent.Children.FirstOrDefault(x => x.Name == name);
+            if (node != null)
+            {
+                parent.Children.Remove(node);
+                MarkChanged();
+                return true;
+            }
+            return parent.Children.ToList().Any(child => RemoveNode(child, name));
+        }
+
+        /// <summary>
+        /// Function nodes (leaves) of the input, in the step node named step when one is given;
+        /// the Button Control and Global Settings roots do not count.
+        /// </summary>
+        private static int CountFunctions(string step)
+        {
+            var roots = Roots;
+            if (roots == null)
+            {
+                return 0;
+            }
+            int count = 0;
+            foreach (TreeItems root in roots.Where(x => x.TabType != TabTypes.BUTTONCONTROL && x.TabType != TabTypes.GLOBAL_SETTINGS))
+            {
+                var nodes = string.IsNullOrEmpty(step) ? root.Children : root.Children.Where(x => x.Name == step).SelectMany(x => x.Children);
+                count += nodes.Sum(x => CountLeaves(x));
+            }
+            return count;
+        }
+
+        private static int CountLeaves(TreeItems node)
+        {
+            return node.Children.Count == 0 ? 1 : node.Children.Sum(x => CountLeaves(x));
+        }
+
+        /// <summary>
+        /// Empties every root except Global Settings (the settings of the whole configuration).
+        /// </summary>
+        private static void ClearFunctionNodes()
+        {
+            var roots = Roots;
+            if (roots == null)
+            {
+                return;
+            }
+            foreach (TreeItems root in roots.Where(x => x.TabType != TabTypes.GLOBAL_SETTINGS))
+            {
+                root.Children.Clear();
+            }
+        }
+
+        private void MarkChanged()
+        {
+            if (!_isRebuilding)
+            {
+                configChange = true;
+            }
+        }
+
+        #endregion
+
+        #region Configuration being edited
+
+        private ButtonConfigViewModel _buttonConfig;
+        /// <summary>
+        /// Configuration of the input being edited (properties, dependencies, function slots).
+        /// </summary>
+        public ButtonConfigViewModel ButtonConfig
+        {
+            get { return _buttonConfig; }
+            set { _buttonConfig = value; RaisePropertyChanged("ButtonConfig"); }
+        }
+
+        private string _filePath;
+        /// <summary>
+        /// Path of the configuration file; FileName follows it.
+        /// </summary>
+        public string FilePath
+        {
+            get { return _filePath; }
+            set
+            {
+                _filePath = value;
+                FileName = string.IsNullOrEmpty(value) ? string.Empty : Path.GetFileName(value);
+                RaisePropertyChanged("FilePath");
+            }
+        }
+
+        private string _fileName;
+        /// <summary>
+        /// Name of the configuration file, also sent to and read from the control head over TCP.
+        /// </summary>
+        public string FileName
+        {
+            get { return _fileName; }
+            set { _fileName = value; RaisePropertyChanged("FileName"); }
+        }
+
+        /// <summary>
+        /// Set before SaveData to make it load the file at FilePath instead of storing the input.
+        /// </summary>
+        public bool OpenFlag { get; set; }
+
+        /// <summary>
+        /// True when the configuration was edited after it was loaded or saved.
+        /// </summary>
+        public bool configChange { get; set; }
+
+        /// <summary>
+        /// Stores the configuration in Session.ButtonConfiguration, in place of the entry with the
+        /// same object or Id (so entry positions, e.g. the global settings at 59, stay), else at
+        /// the end; the blank configuration of no input is not stored. isSave marks the store made
+        /// right before writing the file, which makes the configuration count as unchanged.
+        /// </summary>
+        public void AddConfiguration(ButtonConfigViewModel buttonConfig, bool isSave = true)
+        {
+            if (buttonConfig == null)
+            {
+                return;
+            }
+            var list = Session.ButtonConfiguration;
+            int position = list.IndexOf(buttonConfig);
+            if (position < 0 && buttonConfig.Id != null)
+            {
+                position = list.FindIndex(x => x.Id == buttonConfig.Id);
+            }
+            if (position >= 0)
+            {
+                list[position] = buttonConfig;
+            }
+            else if (buttonConfig.Id != null || buttonConfig != ButtonConfig)
+            {
+                list.Add(buttonConfig);
+            }
+            if (isSave)
+            {
+                configChange = false;
+            }
+        }
+
+        /// <summary>
+        /// With OpenFlag set it loads the configuration file at FilePath (XMLControl.PA640JSONRead);
+        /// otherwise it stores the input being edited and empties its function nodes, so the next
+        /// input starts with its own. isSilent keeps a failed load out of a message box.
+        /// </summary>
+        public void SaveData(bool isSilent = false)
+        {
+            try
+            {
+                if (OpenFlag)
+                {
+                    OpenFlag = false;
+                    LoadConfigurationFile(isSilent);
+                    return;
+                }
+                AddConfiguration(ButtonConfig, false);
+                ClearFunctionNodes();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the configuration with the file's: empty list and tree, then the file's inputs,
+        /// CAN selections and global settings. The property nodes the read leaves in the Button
+        /// Control root belong to no input and are removed.
+        /// </summary>
+        private void LoadConfigurationFile(bool isSilent)
+        {
+            _isRebuilding = true;
+            try
+            {
+                Session.ButtonConfiguration = new List<ButtonConfigViewModel>();
+                ButtonConfig = new ButtonConfigViewModel();
+                foreach (TreeItems root in Roots)
+                {
+                    root.Children.Clear();
+                }
+                if (File.Exists(FilePath))
+                {
+                    XMLControl.PA640JSONRead();
+                }
+                else if (!isSilent)
+                {
+                    MessageBox.Show("Configuration file not found: " + FilePath, "Load Configuration", MessageBoxButton.OK);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+                if (!isSilent)
+                {
+                    MessageBox.Show("The configuration file could not be read: " + FilePath, "Load Configuration", MessageBoxButton.OK);
+                }
+            }
+            finally
+            {
+                _isRebuilding = false;
+                int index = CBButton_Control;
+                if (index >= 0)
+                {
+                    Roots[index].Children.Clear();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gives Session.AllData new button records (StrData of 60 slots each). The SSP3000-style
+        /// heads then get DataControl.ClearAllData's 0xFF "free" marks; the PA640 keeps zeros, which
+        /// PA640DataTree reads as "nothing set".
+        /// </summary>
+        public void InitializeDataArray()
+        {
+            try
+            {
+                for (int i = 0; i < Session.AllData.Length; i++)
+                {
+                    Session.AllData[i] = new ButtonConfiguration();
+                }
+                if (Session.CurrentDevice != DeviceType.PA640)
+                {
+                    DataControl.ClearAllData();
+                }
+                FunctPosition = 0;
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens input tag for editing: its stored configuration, or a new one named title. The
+        /// steps of a step input are set on PA640ViewModel, missing function slots are added, and
+        /// the tree is rebuilt from the configuration's functions.
+        /// </summary>
+        public void OpenSlider(int tag, string title, int type)
+        {
+            _isRebuilding = true;
+            try
+            {
+                ButtonConfigViewModel config = Session.ButtonConfiguration.FirstOrDefault(x => x.Id == tag);
+                if (config == null)
+                {
+                    config = new ButtonConfigViewModel { Id = tag };
+                    config.PropertiesConfiguration.Tag = tag;
+                }
+                if (string.IsNullOrEmpty(config.PropertiesConfiguration.ButtonName))
+                {
+                    config.PropertiesConfiguration.ButtonName = title;
+                }
+                ButtonConfig = config;
+                // A button is open for editing, so its function tabs can be used.
+                ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = true;
+                AddFunctionSlots(config);
+                ClearFunctionNodes();
+                LoadButtonControlITemsTree();
+                foreach (CommonModel function in config.FunctionStepList.Where(x => !string.IsNullOrEmpty(x.Title)).ToList())
+                {
+                    int index = RootIndex(function.TabType);
+                    if (index >= 0)
+                    {
+                        FunctArrayIndexAnyState(Convert.ToString(function.ButtonState), index, function.Title, "", -1, function.Step, function.ParentTitle);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+            finally
+            {
+                _isRebuilding = false;
+            }
+        }
+
+        /// <summary>
+        /// Tops up the free function slots (empty Title) that FunctionConfiguration fills: for a
+        /// step input SIREN_MAX_FUNCTIONS / steps per PA640 step (Id and Step of the step), else
+        /// SIREN_MAX_ON_OFF_FUNCTIONS for ON and for OFF.
+        /// </summary>
+        private static void AddFunctionSlots(ButtonConfigViewModel config)
+        {
+            var properties = config.PropertiesConfiguration;
+            if (properties.Type == SirenPropertyType_t.STEP)
+            {
+                var pa640 = ViewModelLocator.Instance.PA640ViewModelInstance;
+                int steps = properties.NumberOfSteps.HasValue && properties.NumberOfSteps.Value > 0 ? properties.NumberOfSteps.Value : 2;
+                pa640.SetSteps(steps);
+                foreach (CommonModel step in pa640.StepList)
+                {
+                    for (int n = config.FunctionStepList.Count(x => x.Id == step.Id); n < Session.SIREN_MAX_FUNCTIONS / steps; n++)
+                    {
+                        config.FunctionStepList.Add(new CommonModel { Id = step.Id, Step = step.Title });
+                    }
+                }
+                return;
+            }
+            foreach (PA640ButtonStatus state in new[] { PA640ButtonStatus.ON, PA640ButtonStatus.OFF })
+            {
+                for (int n = config.FunctionStepList.Count(x => x.ButtonState == state); n < Session.SIREN_MAX_ON_OFF_FUNCTIONS; n++)
+                {
+                    config.FunctionStepList.Add(new CommonModel { Id = (int)state, Step = Convert.ToString(state), ButtonState = state });
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new property type drops the input's functions: the function nodes are emptied and the
+        /// slots made again for the type.
+        /// </summary>
+        public void CleanTreeandFunctions(SirenPropertyType_t propertyType)
+        {
+            try
+            {
+                ClearFunctionNodes();
+                ButtonConfig.FunctionStepList = new List<CommonModel>();
+                AddFunctionSlots(ButtonConfig);
+                MarkChanged();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// A new number of steps of a step input makes its PA640 steps and their function slots
+        /// again; the functions of the old steps are dropped. Other inputs are left as they are.
+        /// </summary>
+        public void AddPA640SirenFunctionSteps()
+        {
+            if (ButtonConfig == null || ButtonConfig.PropertiesConfiguration.Type != SirenPropertyType_t.STEP)
+            {
+                return;
+            }
+            CleanTreeandFunctions(SirenPropertyType_t.STEP);
+        }
+
+        #endregion
+
+        #region Device view
+
+        private object _deviceView;
+        /// <summary>
+        /// Control-head view of the device, shown by DashboardPage's DeviceComponentContainer.
+        /// </summary>
+        public object DeviceView
+        {
+            get { return _deviceView; }
+            set { _deviceView = value; RaisePropertyChanged("DeviceView"); }
+        }
+
+        /// <summary>
+        /// Shows the device's control-head view (PA640View for the PA640, SSP3000View for the
+        /// SSP3000, SSP2000 and PA300-CN heads) and makes the device the control head type.
+        /// </summary>
+        public void LoadDeviceView(DeviceType deviceType)
+        {
+            switch (deviceType)
+            {
+                case DeviceType.PA640:
+                    DeviceView = new Views.PA640View();
+                    ControlHeadType = "PA640";
+                    break;
+                case DeviceType.SSP3000:
+                    DeviceView = new Views.SSP3000View();
+                    ControlHeadType = "SSP3000";
+                    break;
+                case DeviceType.SSP2000:
+                    DeviceView = new Views.SSP3000View();
+                    ControlHeadType = "SSP2000";
+                    break;
+                case DeviceType.PA300CN:
+                    DeviceView = new Views.SSP3000View();
+                    ControlHeadType = "PA300-CN";
+                    break;
+                default:
+                    DeviceView = null;
+                    break;
+            }
+            ControlHeadVer(ControlHeadType);
+        }
+
+        /// <summary>
+        /// Loads the default configuration of the model ("SSP3000", "SSP2000", "PA300-CN", "PA640")
+        /// through the device menu, on the UI thread (TCPControl calls it from its own).
+        /// </summary>
+        public void LoadDefaults(string controlHeadType)
+        {
+            DeviceMenuId id = DeviceMenuId.Default_PA640;
+            if (controlHeadType == "SSP3000")
+            {
+                id = DeviceMenuId.Default_SSP3000;
+            }
+            else if (controlHeadType == "SSP2000")
+            {
+                id = DeviceMenuId.Default_SSP2000;
+            }
+            else if (controlHeadType == "PA300-CN")
+            {
+                id = DeviceMenuId.Default_PA300CN;
+            }
+            Application.Current.Dispatcher.Invoke(new Action(() => ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute(Convert.ToInt32(id))));
+        }
+
+        /// <summary>
+        /// Makes the CtrlHDVer flag of the model true and the others false.
+        /// </summary>
+        public void ControlHeadVer(string controlHeadType)
+        {
+            CtrlHDVerSSP3000Flag = controlHeadType == "SSP3000";
+            CtrlHDVerSSP2000Flag = controlHeadType == "SSP2000";
+            CtrlHDVerPA300CNFlag = controlHeadType == "PA300-CN";
+            CtrlHDVerPA640Flag = controlHeadType == "PA640";
+        }
+
+        /// <summary>
+        /// Control head type of the configuration: "SSP3000", "SSP2000", "PA300-CN" or "PA640".
+        /// </summary>
+        public string ControlHeadType { get; set; }
+
+        /// <summary>
+        /// Control head type the TCP revision read reported.
+        /// </summary>
+        public string connectionControlHDType { get; set; }
+
+        /// <summary>
+        /// The configuration is for an SSP3000 head.
+        /// </summary>
+        public bool CtrlHDVerSSP3000Flag { get; set; }
+
+        /// <summary>
+        /// The configuration is for an SSP2000 head.
+        /// </summary>
+        public bool CtrlHDVerSSP2000Flag { get; set; }
+
+        /// <summary>
+        /// The configuration is for a PA300-CN head.
+        /// </summary>
+        public bool CtrlHDVerPA300CNFlag { get; set; }
+
+        /// <summary>
+        /// The configuration is for a PA640 head.
+        /// </summary>
+        public bool CtrlHDVerPA640Flag { get; set; }
+
+        #endregion
+
+        #region Button and panel state
+
+        /// <summary>
+        /// Maximum number of functions of the selected input.
+        /// </summary>
+        public int FunctionQty { get; set; }
+
+        /// <summary>
+        /// Next function slot of the selected record in Session.AllData.
+        /// </summary>
+        public int FunctPosition { get; set; }
+
+        /// <summary>
+        /// Running relay data of the relay pick being written.
+        /// </summary>
+        public int PidData { get; set; }
+
+        /// <summary>
+        /// Relay child node being filled by DataTree.
+        /// </summary>
+        public int RelayChildArray { get; set; }
+
+        /// <summary>
+        /// 1 when the relay tab of the head (SSP3000/SSP2000 relays) is open, 2 for the external
+        /// relay tab, 0 otherwise: which relay table DataControl writes.
+        /// </summary>
+        public int RelayDataFlag
+        {
+            get
+            {
+                var modules = ViewModelLocator.Instance.ModulesTabViewModelInstance;
+                if (modules.Tabs == null || modules.SelectedTabIndex < 0 || modules.SelectedTabIndex >= modules.Tabs.Count)
+                {
+                    return 0;
+                }
+                TabTypes tab = modules.Tabs[modules.SelectedTabIndex].TabType;
+                if (tab == TabTypes.RELAYSSP3000 || tab == TabTypes.RELAYSSP2000)
+                {
+                    return 1;
+                }
+                return tab == TabTypes.EXTERNALRELAY ? 2 : 0;
+            }
+        }
+
+        /// <summary>
+        /// Set by DataControl when the pick was a relay option.
+        /// </summary>
+        public int RelayFuncFlag { get; set; }
+
+        /// <summary>
+        /// Set by DataControl when the pick was an external relay option.
+        /// </summary>
+        public int ExtRelayFuncFlag { get; set; }
+
+        /// <summary>
+        /// Number of relay writes allowed for the relay pick.
+        /// </summary>
+        public int RelayPIDFlag { get; set; }
+
+        /// <summary>
+        /// Number of relay writes made for the relay pick.
+        /// </summary>
+        public int RelayPIDFunc { get; set; }
+
+        /// <summary>
+        /// Step positions of the SSP3000 LCRO steps.
+        /// </summary>
+        public int LCROStepPosition1 { get; set; }
+        /// <summary>LCRO step 2 position.</summary>
+        public int LCROStepPosition2 { get; set; }
+        /// <summary>LCRO step 3 position.</summary>
+        public int LCROStepPosition3 { get; set; }
+        /// <summary>LCRO step 4 position.</summary>
+        public int LCROStepPosition4 { get; set; }
+
+        /// <summary>
+        /// Step positions and flags of the SSP3000 signal master steps.
+        /// </summary>
+        public int SigStepPosition1 { get; set; }
+        /// <summary>Signal master step 2 position.</summary>
+        public int SigStepPosition2 { get; set; }
+        /// <summary>Signal master step 3 position.</summary>
+        public int SigStepPosition3 { get; set; }
+        /// <summary>Signal master step 4 position.</summary>
+        public int SigStepPosition4 { get; set; }
+        /// <summary>Signal master step 1 flag.</summary>
+        public int SigStepFlag1 { get; set; }
+        /// <summary>Signal master step 2 flag.</summary>
+        public int SigStepFlag2 { get; set; }
+        /// <summary>Signal master step 3 flag.</summary>
+        public int SigStepFlag3 { get; set; }
+        /// <summary>Signal master step 4 flag.</summary>
+        public int SigStepFlag4 { get; set; }
+
+        /// <summary>
+        /// Number of the lightbar pattern selected on the lightbar tab.
+        /// </summary>
+        public int Position
+        {
+            get { return ViewModelLocator.Instance.LightbarViewModelInstance.SelectedLightbarTypePatternIndex; }
+        }
+
+        /// <summary>
+        /// Pattern list of the lightbar tab for the input kind: "Slide" (slide switch positions)
+        /// gets the lightbar patterns, "Button" the intersection patterns.
+        /// </summary>
+        public void Pattern_Inter(string type)
+        {
+            ViewModelLocator.Instance.LightbarViewModelInstance.LBPatternText = type == "Slide" ? "Select Lightbar Pattern:" : "Select Intersection Pattern:";
+        }
+
+        private RelayCommand<object> _buttonControlRadioSelectionChangedCommand;
+        /// <summary>
+        /// Control mode chosen on the Button Control panel (a ButtonControlType or its description).
+        /// </summary>
+        public RelayCommand<object> ButtonControlRadioSelectionChangedCommand
+        {
+            get
+            {
+                return _buttonControlRadioSelectionChangedCommand
+                    ?? (_buttonControlRadioSelectionChangedCommand = new RelayCommand<object>(ButtonControlRadioSelectionChangedCommandExecute));
+            }
+        }
+
+        /// <summary>
+        /// Sets the mode's radio, puts the mode into the Button Control root, offers the 4-20
+        /// second timers for Timer and Security Timer, and writes the mode into the input's record
+        /// of Session.AllData.
+        /// </summary>
+        public void ButtonControlRadioSelectionChangedCommandExecute(object value)
+        {
+            try
+            {
+                ButtonControlType type = value is ButtonControlType ? (ButtonControlType)value : DescriptionToEnum.GetValueFromDescription<ButtonControlType>(value);
+                string text = Enums.GetDescription(type);
+                RadioMomentary = type == ButtonControlType.MOMENTORY;
+                RadioPushOnOff = type == ButtonControlType.PUSH_ON_OFF;
+                RadioExclusive = type == ButtonControlType.EXCLUSIVE;
+                RadioTimer = type == ButtonControlType.TIMER;
+                RadioSecurityTimer = type == ButtonControlType.SECURITY_TIMER;
+                ButonControl(CBButton_Control, text);
+
+                bool isTimer = RadioTimer || RadioSecurityTimer;
+                if (isTimer)
+                {
+                    TimerList = new ObservableCollection<string>(Enumerable.Range(1, 5).Select(i => (i * 4) + " Seconds"));
+                }
+                DDTimerEnabled = isTimer;
+                CBTimerVisibility = isTimer ? Visibility.Visible : Visibility.Collapsed;
+                ButtonConfig.PropertiesConfiguration.TimerVisiblity = CBTimerVisibility;
+
+                if (Session.AllData[Session.ArrayPosition] != null)
+                {
+                    if (Session.CurrentDevice == DeviceType.PA640)
+                    {
+                        PA640DataControl.FunctionLookUp(text);
+                    }
+                    else
+                    {
+                        DataControl.FunctionLookUp(text);
+                    }
+                }
+                MarkChanged();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        private bool _radioMomentary;
+        /// <summary>Momentary mode chosen.</summary>
+        public bool RadioMomentary
+        {
+            get { return _radioMomentary; }
+            set { _radioMomentary = value; RaisePropertyChanged("RadioMomentary"); }
+        }
+
+        private bool _radioPushOnOff;
+        /// <summary>Push On/Off mode chosen.</summary>
+        public bool RadioPushOnOff
+        {
+            get { return _radioPushOnOff; }
+            set { _radioPushOnOff = value; RaisePropertyChanged("RadioPushOnOff"); }
+        }
+
+        private bool _radioExclusive;
+        /// <summary>Exclusive mode chosen.</summary>
+        public bool RadioExclusive
+        {
+            get { return _radioExclusive; }
+            set { _radioExclusive = value; RaisePropertyChanged("RadioExclusive"); }
+        }
+
+        private bool _radioTimer;
+        /// <summary>Timer mode chosen.</summary>
+        public bool RadioTimer
+        {
+            get { return _radioTimer; }
+            set { _radioTimer = value; RaisePropertyChanged("RadioTimer"); }
+        }
+
+        private bool _radioSecurityTimer;
+        /// <summary>Security Timer mode chosen.</summary>
+        public bool RadioSecurityTimer
+        {
+            get { return _radioSecurityTimer; }
+            set { _radioSecurityTimer = value; RaisePropertyChanged("RadioSecurityTimer"); }
+        }
+
+        private bool _grpButtonControlEnabled;
+        /// <summary>The Button Control panel can be used.</summary>
+        public bool GrpButtonControlEnabled
+        {
+            get { return _grpButtonControlEnabled; }
+            set { _grpButtonControlEnabled = value; RaisePropertyChanged("GrpButtonControlEnabled"); }
+        }
+
+        private Visibility _buttonControlVisibility;
+        /// <summary>Visibility of the Button Control panel.</summary>
+        public Visibility ButtonControlVisibility
+        {
+            get { return _buttonControlVisibility; }
+            set { _buttonControlVisibility = value; RaisePropertyChanged("ButtonControlVisibility"); }
+        }
+
+        private Visibility _activateButtonsVisibility;
+        /// <summary>Visibility of the activate-buttons choices.</summary>
+        public Visibility ActivateButtonsVisibility
+        {
+            get { return _activateButtonsVisibility; }
+            set { _activateButtonsVisibility = value; RaisePropertyChanged("ActivateButtonsVisibility"); }
+        }
+
+        private Visibility _activateSlideSwitchVisibility;
+        /// <summary>Visibility of the activate-slide-switch choices.</summary>
+        public Visibility ActivateSlideSwitchVisibility
+        {
+            get { return _activateSlideSwitchVisibility; }
+            set { _activateSlideSwitchVisibility = value; RaisePropertyChanged("ActivateSlideSwitchVisibility"); }
+        }
+
+        private Visibility _lblIgnitionTimerVisibility;
+        /// <summary>Visibility of the ignition timer label.</summary>
+        public Visibility LblIgnitionTimerVisibility
+        {
+            get { return _lblIgnitionTimerVisibility; }
+            set { _lblIgnitionTimerVisibility = value; RaisePropertyChanged("LblIgnitionTimerVisibility"); }
+        }
+
+        private Visibility _rbMomentoryVisibility;
+        /// <summary>Visibility of the Momentory radio.</summary>
+        public Visibility RBMomentoryVisibility
+        {
+            get { return _rbMomentoryVisibility; }
+            set { _rbMomentoryVisibility = value; RaisePropertyChanged("RBMomentoryVisibility"); }
+        }
+
+        private Visibility _rbPushOnOffVisibility;
+        /// <summary>Visibility of the Push On/Off radio.</summary>
+        public Visibility RBPushOnOffVisibility
+        {
+            get { return _rbPushOnOffVisibility; }
+            set { _rbPushOnOffVisibility = value; RaisePropertyChanged("RBPushOnOffVisibility"); }
+        }
+
+        private Visibility _rbExclusiveVisibility;
+        /// <summary>Visibility of the Exclusive radio.</summary>
+        public Visibility RBExclusiveVisibility
+        {
+            get { return _rbExclusiveVisibility; }
+            set { _rbExclusiveVisibility = value; RaisePropertyChanged("RBExclusiveVisibility"); }
+        }
+
+        private Visibility _rbTimerVisibility;
+        /// <summary>Visibility of the Timer radio.</summary>
+        public Visibility RBTimerVisibility
+        {
+            get { return _rbTimerVisibility; }
+            set { _rbTimerVisibility = value; RaisePropertyChanged("RBTimerVisibility"); }
+        }
+
+        private Visibility _rbSecurityTimerVisibility;
+        /// <summary>Visibility of the Security Timer radio.</summary>
+        public Visibility RBSecurityTimerVisibility
+        {
+            get { return _rbSecurityTimerVisibility; }
+            set { _rbSecurityTimerVisibility = value; RaisePropertyChanged("RBSecurityTimerVisibility"); }
+        }
+
+        private Visibility _rbIgnitionTimerVisibility;
+        /// <summary>Visibility of the Ignition Timer radio.</summary>
+        public Visibility RBIgnitionTimerVisibility
+        {
+            get { return _rbIgnitionTimerVisibility; }
+            set { _rbIgnitionTimerVisibility = value; RaisePropertyChanged("RBIgnitionTimerVisibility"); }
+        }
+
+        private Visibility _rbAdvancedModeVisibility;
+        /// <summary>Visibility of the Advanced Mode radio.</summary>
+        public Visibility RBAdvancedModeVisibility
+        {
+            get { return _rbAdvancedModeVisibility; }
+            set { _rbAdvancedModeVisibility = value; RaisePropertyChanged("RBAdvancedModeVisibility"); }
+        }
+
+        private Visibility _rbStepVisibility;
+        /// <summary>Visibility of the Step radio.</summary>
+        public Visibility RBStepVisibility
+        {
+            get { return _rbStepVisibility; }
+            set { _rbStepVisibility = value; RaisePropertyChanged("RBStepVisibility"); }
+        }
+
+        private double _opacity = 1.0;
+        /// <summary>
+        /// Opacity of the main window (dimmed while a popup is open).
+        /// </summary>
+        public double Opacity
+        {
+            get { return _opacity; }
+            set
+            {
+                _opacity = value;
+                if (Application.Current != null && Application.Current.MainWindow != null)
+                {
+                    Application.Current.MainWindow.Opacity = value;
+                }
+                RaisePropertyChanged("Opacity");
+            }
+        }
+
+        private bool _isPropertiesExpander;
+        /// <summary>
+        /// Properties expander open; PA640ViewModel's copy, which its open/close guards read,
+        /// follows it.
+        /// </summary>
+        public bool IsPropertiesExpander
+        {
+            get { return _isPropertiesExpander; }
+            set
+            {
+                _isPropertiesExpander = value;
+                ViewModelLocator.Instance.PA640ViewModelInstance.IsPropertiesExpander = value;
+                RaisePropertyChanged("IsPropertiesExpander");
+            }
+        }
+
+        private bool _isDependenciesExpander;
+        /// <summary>Dependencies expander open.</summary>
+        public bool IsDependenciesExpander
+        {
+            get { return _isDependenciesExpander; }
+            set { _isDependenciesExpander = value; RaisePropertyChanged("IsDependenciesExpander"); }
+        }
+
+        private bool _isVehicleIntegrationExpander;
+        /// <summary>
+        /// Vehicle Integration expander open; PA640ViewModel guards this expander with its
+        /// IsDependenciesExpander, which follows it.
+        /// </summary>
+        public bool IsVehicleIntegrationExpander
+        {
+            get { return _isVehicleIntegrationExpander; }
+            set
+            {
+                _isVehicleIntegrationExpander = value;
+                ViewModelLocator.Instance.PA640ViewModelInstance.IsDependenciesExpander = value;
+                RaisePropertyChanged("IsVehicleIntegrationExpander");
+            }
+        }
+
+        private bool _isGlobalSettingsExpander;
+        /// <summary>Global Settings expander open.</summary>
+        public bool IsGlobalSettingsExpander
+        {
+            get { return _isGlobalSettingsExpander; }
+            set { _isGlobalSettingsExpander = value; RaisePropertyChanged("IsGlobalSettingsExpander"); }
+        }
+
+        /// <summary>
+        /// Opens or closes the Properties expander.
+        /// </summary>
+        public void PropertiesExpanderCommandExecute()
+        {
+            IsPropertiesExpander = !IsPropertiesExpander;
+        }
+
+        /// <summary>
+        /// Opens or closes the Vehicle Integration expander.
+        /// </summary>
+        public void VehicleIntegrationExpanderCommandExecute()
+        {
+            IsVehicleIntegrationExpander = !IsVehicleIntegrationExpander;
+        }
+
+        /// <summary>
+        /// Reloads the global settings from the database and applies them: the default ON/OFF
+        /// button colours, and the colour/state rows of the input being edited.
+        /// </summary>
+        public void InitGlobalSettings()
+        {
+            try
+            {
+                var globalSettings = ViewModelLocator.Instance.GlobalSettingsViewModelInstance;
+                globalSettings.SetDefaultValues();
+                if (globalSettings.DefaultOnButtonColor != null && globalSettings.DefaultOnButtonColor.InputColor != null)
+                {
+                    OnButtonColorSetResource((Color)ColorConverter.ConvertFromString(globalSettings.DefaultOnButtonColor.InputColor.ColorText));
+                }
+                if (globalSettings.DefaultOffButtonColor != null && globalSettings.DefaultOffButtonColor.InputColor != null)
+                {
+                    OFFButtonColorSetResource((Color)ColorConverter.ConvertFromString(globalSettings.DefaultOffButtonColor.InputColor.ColorText));
+                }
+                if (ButtonConfig.Id != null && ButtonConfig.PropertiesConfiguration.IsColorStateVisible)
+                {
+                    var pa640 = ViewModelLocator.Instance.PA640ViewModelInstance;
+                    pa640.SetColorStateGlobalSettings(pa640.GetColorStateSettings(), PA640ButtonStatus.None);
+                    ButtonConfig.PropertiesConfiguration.SetDefaultColorStateValues();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Colour of buttons in the ON state: application resource "OnButtonColor" (a brush).
+        /// </summary>
+        public void OnButtonColorSetResource(Color color)
+        {
+            Application.Current.Resources["OnButtonColor"] = new SolidColorBrush(color);
+        }
+
+        /// <summary>
+        /// Colour of buttons in the OFF state: application resource "OffButtonColor" (a brush).
+        /// </summary>
+        public void OFFButtonColorSetResource(Color color)
+        {
+            Application.Current.Resources["OffButtonColor"] = new SolidColorBrush(color);
+        }
+
+        #endregion
+
+        #region Device status (TCP and USB)
+
+        private string _connectionStatus;
+        /// <summary>Progress text of the device transfer.</summary>
+        public string ConnectionStatus
+        {
+            get { return _connectionStatus; }
+            set { _connectionStatus = value; RaisePropertyChanged("ConnectionStatus"); }
+        }
+
+        private string _controlHeadStatus;
+        /// <summary>Status of the connected control head.</summary>
+        public string ControlHeadStatus
+        {
+            get { return _controlHeadStatus; }
+            set { _controlHeadStatus = value; RaisePropertyChanged("ControlHeadStatus"); }
+        }
+
+        private string _controlHead2Status;
+        /// <summary>When the control head was last programmed.</summary>
+        public string ControlHead2Status
+        {
+            get { return _controlHead2Status; }
+            set { _controlHead2Status = value; RaisePropertyChanged("ControlHead2Status"); }
+        }
+
+        private int _pbValue;
+        /// <summary>Progress bar value (0-100) of the device transfer.</summary>
+        public int PBValue
+        {
+            get { return _pbValue; }
+            set { _pbValue = value; RaisePropertyChanged("PBValue"); }
+        }
+
+        private bool _menuStripEnabled = true;
+        /// <summary>The menu can be used (false while a TCP transfer runs).</summary>
+        public bool MenuStripEnabled
+        {
+            get { return _menuStripEnabled; }
+            set { _menuStripEnabled = value; RaisePropertyChanged("MenuStripEnabled"); }
+        }
+
+        private bool _isBusy;
+        /// <summary>A device transfer is running.</summary>
+        public bool IsBusy
+        {
+            get { return _isBusy; }
+            set { _isBusy = value; RaisePropertyChanged("IsBusy"); }
+        }
+
+        /// <summary>Set when the last revision read ended.</summary>
+        public bool ErrorFlag { get; set; }
+
+        /// <summary>The connected head runs 1.0 firmware.</summary>
+        public bool VersionOneFlag { get; set; }
+
+        /// <summary>The connected control head is a 1.0 head.</summary>
+        public bool VersionOneCHFlag { get; set; }
+
+        /// <summary>Firmware revision of the connected head ("" when unknown or incompatible).</summary>
+        public string chRevision { get; set; }
+
+        /// <summary>Firmware version text of the connected head.</summary>
+        public string chString { get; set; }
+
+        /// <summary>Last reply of the control head.</summary>
+        public string responseData { get; set; }
+
+        private int _timerPop;
+        /// <summary>Countdown (100 ms ticks) of the TCP connect wait.</summary>
+        public int timerPop
+        {
+            get { return Volatile.Read(ref _timerPop); }
+            set { Volatile.Write(ref _timerPop, value); _countdownTimer.Start(); }
+        }
+
+        private int _progressTimer;
+        /// <summary>Countdown (100 ms ticks) of the TCP transfer pauses and reply wait.</summary>
+        public int ProgressTimer
+        {
+            get { return Volatile.Read(ref _progressTimer); }
+            set { Volatile.Write(ref _progressTimer, value); _countdownTimer.Start(); }
+        }
+
+        private int _connectTimer;
+        /// <summary>Countdown (100 ms ticks) of the TCP revision read.</summary>
+        public int connectTimer
+        {
+            get { return Volatile.Read(ref _connectTimer); }
+            set { Volatile.Write(ref _connectTimer, value); _countdownTimer.Start(); }
+        }
+
+        /// <summary>
+        /// Counts the three countdowns down on a pool thread, and stops once all reach 0.
+        /// </summary>
+        private void CountdownTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            if (Volatile.Read(ref _timerPop) > 0)
+            {
+                Interlocked.Decrement(ref _timerPop);
+            }
+            if (Volatile.Read(ref _progressTimer) > 0)
+            {
+                Interlocked.Decrement(ref _progressTimer);
+            }
+            if (Volatile.Read(ref _connectTimer) > 0)
+            {
+                Interlocked.Decrement(ref _connectTimer);
+            }
+            if (timerPop <= 0 && ProgressTimer <= 0 && connectTimer <= 0)
+            {
+                _countdownTimer.Stop();
+            }
+        }
+
+        private RelayCommand _uploadTCPCommand;
+        /// <summary>
+        /// Sends the configuration and its file name to the control head over TCP.
+        /// </summary>
+        public RelayCommand UploadTCPCommand
+        {
+            get { return _uploadTCPCommand ?? (_uploadTCPCommand = new RelayCommand(UploadTCPCommandExecute)); }
+        }
+
+        /// <summary>
+        /// TCPControl "Send_TCP" then "Send_FileName".
+        /// </summary>
+        public void UploadTCPCommandExecute()
+        {
+            RunTCP("Send_TCP", "Send_FileName");
+        }
+
+        private RelayCommand _downloadTCPCommand;
+        /// <summary>
+        /// Reads the configuration and its file name from the control head over TCP.
+        /// </summary>
+        public RelayCommand DownloadTCPCommand
+        {
+            get { return _downloadTCPCommand ?? (_downloadTCPCommand = new RelayCommand(DownloadTCPCommandExecute)); }
+        }
+
+        /// <summary>
+        /// TCPControl "Receive_TCP" then "Receive_Filname".
+        /// </summary>
+        public void DownloadTCPCommandExecute()
+        {
+            RunTCP("Receive_TCP", "Receive_Filname");
+        }
+
+        private RelayCommand _revisionTCPCommand;
+        /// <summary>
+        /// Reads the firmware revision and model of the control head over TCP.
+        /// </summary>
+        public RelayCommand RevisionTCPCommand
+        {
+            get { return _revisionTCPCommand ?? (_revisionTCPCommand = new RelayCommand(RevisionTCPCommandExecute)); }
+        }
+
+        /// <summary>
+        /// TCPControl "Receive_Revision".
+        /// </summary>
+        public void RevisionTCPCommandExecute()
+        {
+            RunTCP("Receive_Revision");
+        }
+
+        /// <summary>
+        /// Runs the TCPControl steps in order on a background STA thread (their waits loop, and
+        /// they may open the save dialog); the menu is disabled until they end.
+        /// </summary>
+        private void RunTCP(params string[] steps)
+        {
+            if (!MenuStripEnabled)
+            {
+                return;
+            }
+            MenuStripEnabled = false;
+            IsBusy = true;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    foreach (string step in steps)
+                    {
+                        TCPControl.Instance.TCPFunction(step);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger.Log(ex);
+                }
+                finally
+                {
+                    IsBusy = false;
+                    MenuStripEnabled = true;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>
+        /// Tick of the USB reconnect wait after the PA640 was flashed and reset: stops its timer
+        /// once the device is back, or after a minute without it.
+        /// </summary>
+        public void timerConectionWizard_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            if (Interlocked.Exchange(ref _reconnectBusy, 1) == 1)
+            {
+                return;
+            }
+            try
+            {
+                var timer = sender as System.Timers.Timer;
+                if (DeviceHelper.IsDeviceConnected())
+                {
+                    timer?.Stop();
+                    _reconnectTicks = 0;
+                    IsBusy = false;
+                    ConnectionStatus = "PA640 connected.";
+                }
+                else if (++_reconnectTicks >= ReconnectTimeoutTicks)
+                {
+                    timer?.Stop();
+                    _reconnectTicks = 0;
+                    IsBusy = false;
+                    ConnectionStatus = "PA640 not found. Please check the USB connection.";
+                }
+                else
+                {
+                    IsBusy = true;
+                    ConnectionStatus = "Waiting for the PA640 to reconnect...";
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+            finally
+            {
+                Interlocked.Exchange(ref _reconnectBusy, 0);
+            }
+        }
+
+        #endregion
+    }
+}
