@@ -799,6 +799,13 @@ namespace RENRELIO
                     DeviceView = null;
                     break;
             }
+            // The SSP-style heads have no steps: their siren tab files its options under one
+            // unnamed step with the Id of the ON slots (PA640 inputs get theirs from SetSteps).
+            if (deviceType != DeviceType.PA640)
+            {
+                ViewModelLocator.Instance.SirenViewModelInstance.StepList = new ObservableCollection<CommonModel> { new CommonModel { Id = (int)PA640ButtonStatus.ON, Title = string.Empty } };
+                ViewModelLocator.Instance.SirenViewModelInstance.SelectedStepIndex = 0;
+            }
             ControlHeadVer(ControlHeadType);
         }
 
@@ -1424,6 +1431,11 @@ namespace RENRELIO
             if (timerPop <= 0 && ProgressTimer <= 0 && connectTimer <= 0)
             {
                 _countdownTimer.Stop();
+                // A countdown set between the test and Stop (its Start was then a no-op) restarts it.
+                if (timerPop > 0 || ProgressTimer > 0 || connectTimer > 0)
+                {
+                    _countdownTimer.Start();
+                }
             }
         }
 

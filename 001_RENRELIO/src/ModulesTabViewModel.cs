@@ -114,6 +114,8 @@ namespace RENRELIO
             // Returns the selection to the first tab, which is the lightbar for every listed
             // device. If the index was already 0, no change is raised.
             SelectedTabIndex = 0;
+            // No button of the new device is open yet; a button click enables the tabs again.
+            TabBarEnabled = false;
         }
 
         // Reset Tab Button Indicator's ON/OFF status

@@ -2001,9 +2001,11 @@ namespace RENRELIO
             ClearCheckBox();
             foreach (var item in ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Siren && x.CommonMainFunctionId == (int)MainSirenFunctionId.Inputs).ToList())
             {
-                // The entry whose Id equals the current button status is treated as the siren
-                // shutdown value, for non-step types only. Its Title must parse as a number.
-                if (ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.Type != SirenPropertyType_t.STEP && item.Id == (int)Session.ButtonStatus)
+                // The siren shutdown entry (Save_SirenShutdown stores it with ParentId
+                // Siren_Shutdown_Threshold) whose Id equals the current button status is the siren
+                // shutdown value, for non-step types only. The MISC popup rows of the same main
+                // function carry "ON"/"OFF" titles and are not parsed.
+                if (ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.Type != SirenPropertyType_t.STEP && item.Id == (int)Session.ButtonStatus && item.ParentId == (int)MiscellaneousFunctions.Siren_Shutdown_Threshold)
                 {
                     SirenShutDownValue = Convert.ToDouble(item.Title);
                 }

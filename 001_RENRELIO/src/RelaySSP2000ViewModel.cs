@@ -1716,7 +1716,7 @@ namespace RENRELIO
                 n = functTree.Children.Count;
                 //Remove Function
                 if (ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Count >= 1)
-                    for (i = 0; i <= n; n--,i++)
+                    for (i = 0; i < n; i++)
                     {
                         if (n == 0)
                             return;

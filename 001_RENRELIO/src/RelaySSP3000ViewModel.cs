@@ -483,10 +483,10 @@ namespace RENRELIO
             // index 2 gives relay 13.
             RelayH_3_AmpOutputList = new ObservableCollection<ActiveRelayHL>
             {
-                new ActiveRelayHL {OptionName = "Relay 11 Active H/L"},
-                new ActiveRelayHL {OptionName = "Relay 12 Active H/L"},
-                new ActiveRelayHL {OptionName = "Relay 13 Active H/L"},
-                new ActiveRelayHL {OptionName = "Relay 14 Active H/L"}
+                new ActiveRelayHL {OptionName = "Relay 11 Active Hi"},
+                new ActiveRelayHL {OptionName = "Relay 12 Active Hi"},
+                new ActiveRelayHL {OptionName = "Relay 13 Active Hi"},
+                new ActiveRelayHL {OptionName = "Relay 14 Active Hi"}
 
             };
         }

@@ -588,6 +588,9 @@ namespace RENRELIO
                     // edits of the old slot would be taken from the newly selected one.
                     ViewModelLocator.Instance.MainViewModelInstance.SaveData(true);
                     Logger.WriteLine("Save Data End : ");
+                    // The tabs start clean for the new button: the handlers below then show only the
+                    // options of its kind, and the siren timer list exists.
+                    ViewModelLocator.Instance.ModulesTabViewModelInstance.ResetTabContentUI();
                     // Tag must hold a boxed int. A string such as "17" set in XAML makes this
                     // unboxing cast throw InvalidCastException. The outer catch logs it, but the
                     // header, tab bar and save above have already taken effect and no slot is
@@ -693,7 +696,10 @@ namespace RENRELIO
                     }
 
                     Logger.WriteLine("Load Tree Start : ");
-
+                    // The button's functions are kept in its own configuration (Id = Tag) under the
+                    // ON state, the state the function slots of a head without steps are keyed by.
+                    Session.ButtonStatus = Business.Enums.PA640ButtonStatus.ON;
+                    ViewModelLocator.Instance.MainViewModelInstance.OpenSlider((int)btn.Tag, Convert.ToString(btn.Content), (int)btn.Tag);
                     Logger.WriteLine("Load Tree End: ");
 
                 }

@@ -1794,9 +1794,9 @@ namespace RENRELIO
           // Siren functions will work only within sirens tab so directly calling uppdate tree which will save data in right index.
           if (refreshProperties)
           {
-            // The siren branch of the tree sits at index CBSiren - 2, which is 2 when CBSiren is
-            // 4. TimerIndexChanged, by contrast, indexes TreeItemsList[CBSiren] directly.
-            foreach (var _child in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren - 2].Children
+            // The siren branch of the tree sits at index CBSiren, where FunctArrayIndex below adds
+            // the value (index 2 is the lightbar root).
+            foreach (var _child in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children
               .Where(x => x.Name == StepList[SelectedStepIndex].Title.ToString()))
             {
               foreach (var _child_inner in _child.Children.Where(x => x.Name == SelectedSiren.Name.ToString()).ToList())
@@ -1978,7 +1978,7 @@ namespace RENRELIO
         {
           // The tree children are cleared before the rebuild, so only the option just chosen is
           // left showing under the function.
-          foreach (var _child in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren - 2].Children
+          foreach (var _child in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children
                           .Where(x => x.Name == Convert.ToString(Session.ButtonStatus)))
           {
             foreach (var _child_inner in _child.Children.Where(x => x.Name == SelectedSiren.Name.ToString()).ToList())
@@ -2017,7 +2017,7 @@ namespace RENRELIO
         }
         else
         {
-          foreach (var _child in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren - 2].Children
+          foreach (var _child in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children
                           .Where(x => x.Name == StepList[SelectedStepIndex].Title.ToString()))
           {
             foreach (var _child_inner in _child.Children.Where(x => x.Name == SelectedSiren.Name.ToString()).ToList())
@@ -3314,7 +3314,7 @@ namespace RENRELIO
     /// </summary>
     public void ClearCheckBox()
     {
-      ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren - 2].Children.Clear();
+      ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children.Clear();
       SirenFunctions = new ObservableCollection<SirenFunction>();
     }
 

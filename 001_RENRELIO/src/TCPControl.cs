@@ -21,6 +21,15 @@ namespace RENRELIO
         bool closeFlag;
 
         /// <summary>
+        /// Address of the control head: the app setting ControlHeadAddress (App.config), this
+        /// machine when it is not set. A control head on the network answers at 169.254.1.1.
+        /// </summary>
+        private static System.Net.IPAddress ControlHeadAddress
+        {
+            get { return System.Net.IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["ControlHeadAddress"] ?? "127.0.0.1"); }
+        }
+
+        /// <summary>
         /// Stores a checksum byte in each button record from 1 to ArraySize - 1. The value is the
         /// two's-complement low byte of the running total, so total + CHKSum is a multiple of 256.
         /// Example: total 300 gives ((300 ^ 0xFF) + 1) &amp; 0xFF = 212, and 300 + 212 = 512. The
@@ -67,7 +76,7 @@ namespace RENRELIO
                 // as decimal text, then waits for the device to reply "Finished".
                 case "Send_TCP":
                     ClientSocket = new System.Net.Sockets.TcpClient();
-                    DeviceIP = System.Net.IPAddress.Parse("169.254.1.1");
+                    DeviceIP = ControlHeadAddress;
                     try
                     {
                         // BeginConnect returns at once. Completion is polled through returnValue
@@ -253,7 +262,7 @@ namespace RENRELIO
                 // and waits for "Finished".
                 case "Send_FileName":
                     ClientSocket = new System.Net.Sockets.TcpClient();
-                    DeviceIP = System.Net.IPAddress.Parse("169.254.1.1");
+                    DeviceIP = ControlHeadAddress;
                     try
                     {
                         returnValue = ClientSocket.Client.BeginConnect(DeviceIP, 9760, requestCallBack, state);
@@ -434,7 +443,7 @@ namespace RENRELIO
                 // status text and menu are left as they were.
                 case "Receive_TCP":
                     ClientSocket = new System.Net.Sockets.TcpClient();
-                    DeviceIP = System.Net.IPAddress.Parse("169.254.1.1");
+                    DeviceIP = ControlHeadAddress;
                     try
                     {
                         returnValue = ClientSocket.Client.BeginConnect(DeviceIP, 9760, requestCallBack, state);
@@ -575,7 +584,7 @@ namespace RENRELIO
                 // logs only to Trace on a connect exception.
                 case "Receive_Filname":
                     ClientSocket = new System.Net.Sockets.TcpClient();
-                    DeviceIP = System.Net.IPAddress.Parse("169.254.1.1");
+                    DeviceIP = ControlHeadAddress;
                     try
                     {
                         returnValue = ClientSocket.Client.BeginConnect(DeviceIP, 9760, requestCallBack, state);
@@ -650,6 +659,8 @@ namespace RENRELIO
                             // rest stays unread until the socket closes.
                             int numBytes = Data.Read(BufferData, 0, BufferData.Length);
                             dataResponse = Encoding.Default.GetString(BufferData, 0, numBytes);
+                            // The stored "<name>.json <date>" shows as the file name and last-programmed time.
+                            DateStamp(dataResponse);
                         }
                     }
                     catch (Exception ex)
@@ -690,7 +701,7 @@ namespace RENRELIO
                 case "Receive_Revision":
                     ClientSocket = new System.Net.Sockets.TcpClient();
                     ClientSocket.ReceiveTimeout = 300;
-                    DeviceIP = System.Net.IPAddress.Parse("169.254.1.1");
+                    DeviceIP = ControlHeadAddress;
                     try
                     {
                         returnValue = ClientSocket.Client.BeginConnect(DeviceIP, 9760, requestCallBack, state);

@@ -270,8 +270,11 @@ namespace RENRELIO
                     return;
                 }
                 // The read takes its source from FilePath, which is why FilePath is set before
-                // this call.
-                XMLControl.PA640JSONRead();
+                // this call. It goes through SaveData, as LoadFileConfiguration does, so the file's
+                // inputs replace the configuration and tree instead of being added to them.
+                mainVM.OpenFlag = true;
+                mainVM.SaveData();
+                mainVM.InitializeDataArray();
             }
             catch (Exception ex)
             {

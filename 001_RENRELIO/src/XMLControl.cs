@@ -750,6 +750,9 @@ namespace RENRELIO
                 // string that each upload returned.
                 if (!isSaveOnly && DeviceHelper.IsDeviceConnected())
                 {
+                    // The JSON goes to the device as file 203 (Constants.PA640_JSONConfig), the
+                    // file PA640JSONReadUSB reads back.
+                    BinaryWriteFunc(MainViewModel.Instance.FilePath, 203);
                     MessageBox.Show("Flash completed successfully.", "Information", MessageBoxButton.OK);
                 }
             }
@@ -1167,6 +1170,8 @@ namespace RENRELIO
                     // IndexOf returns -1 when no light bar has the saved name.
                     ViewModelLocator.Instance.GlobalSettingsViewModelInstance.SelectedLightbarTypeIndex = ViewModelLocator.Instance.GlobalSettingsViewModelInstance.LightBarTypeList.IndexOf(ViewModelLocator.Instance.GlobalSettingsViewModelInstance.LightBarTypeList.Where(x => x.Name == existingLightBar).FirstOrDefault());
                 }
+                // The import is over: later saves write the polarities again.
+                ViewModelLocator.Instance.GlobalSettingsViewModelInstance.IsImport = false;
             }
         }
 

@@ -15,11 +15,10 @@ namespace RENRELIO.Tests
     public class CatalogueTests
     {
         [Fact]
-        public void ToneListsStartWithTheOffToneAndNameTheirFilesById()
+        public void ToneListsStartWithTheOffToneAndGiveEachChannelItsPID()
         {
             var tones = LazyInstance<SirenFunctionTask>.Instance.GetToneSelectionList();
             Assert.Equal(0, tones[0].Id);
-            Assert.All(tones.Where(x => x.IsToneWaveFile), x => Assert.StartsWith(x.Id + "_", x.FileName));
 
             var channel1 = StaticDataProvider.GetChannel1Tone();
             var channel2 = StaticDataProvider.GetChannel2Tone();

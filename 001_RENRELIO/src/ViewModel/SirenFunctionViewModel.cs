@@ -1946,7 +1946,10 @@ namespace RENRELIO.ViewModel
         /// <param name="commonModel"></param>
         public void BindExistingFunctions(CommonModel commonModel)
         {
-            if (commonModel.CommonMainFunctionId == 1)
+            // Only this tab's own rows are ticked: channel rows (main function 1 filed under the
+            // channel's name) and horn/ring rows (main function 3). The tones, polarity, AD and
+            // MISC popups file rows on the same tab and are left to their popups.
+            if (commonModel.CommonMainFunctionId == 1 && commonModel.ParentTitle == CommonHelpers.GetAttributeOfType<DescriptionAttribute>((Enums.SirenChannelType)commonModel.ParentId)?.Description)
             {
                 if (commonModel.ParentId == 1)
                 {
@@ -1972,7 +1975,7 @@ namespace RENRELIO.ViewModel
                     }
                 }
             }
-            else
+            else if (commonModel.CommonMainFunctionId == 3)
             {
                 if (commonModel.Title == "ON")
                 {
