@@ -6,29 +6,16 @@ using static RENRELIO.Business.Enums;
 namespace RENRELIO.Business.Entities
 {
     /// <summary>
-    /// A siren function of the siren tab: its options and the look of its button.
+    /// A function button of the siren tabs: its name and the look it takes when it is picked.
     /// </summary>
-    public class SirenFunction : BaseViewModel
+    public class FunctionButton : BaseViewModel
     {
         private Color _background;
         private SolidColorBrush _foreground;
-        private SolidColorBrush _popupStyle;
         private Visibility _selectedImageVisibility = Visibility.Collapsed;
-        private string _selectedText;
 
         public int Id { get; set; }
         public string Name { get; set; }
-        public List<SubItems> Options { get; set; } = new List<SubItems>();
-
-        /// <summary>
-        /// Highest value of the slider; 0 keeps the slider's default maximum.
-        /// </summary>
-        public int Max { get; set; }
-
-        /// <summary>
-        /// Visible for the functions that take a value from the slider instead of options.
-        /// </summary>
-        public Visibility SliderVisibility { get; set; } = Visibility.Collapsed;
 
         public Color Background
         {
@@ -42,16 +29,37 @@ namespace RENRELIO.Business.Entities
             set { _foreground = value; NotifyPropertyChanged("Foreground"); }
         }
 
-        public SolidColorBrush PopupStyle
-        {
-            get { return _popupStyle; }
-            set { _popupStyle = value; NotifyPropertyChanged("PopupStyle"); }
-        }
-
         public Visibility SelectedImageVisibility
         {
             get { return _selectedImageVisibility; }
             set { _selectedImageVisibility = value; NotifyPropertyChanged("SelectedImageVisibility"); }
+        }
+    }
+
+    /// <summary>
+    /// A siren function of the siren tab: its options and the look of its button.
+    /// </summary>
+    public class SirenFunction : FunctionButton
+    {
+        private SolidColorBrush _popupStyle;
+        private string _selectedText;
+
+        public List<SubItems> Options { get; set; } = new List<SubItems>();
+
+        /// <summary>
+        /// Highest value of the slider; 0 keeps the slider's default maximum.
+        /// </summary>
+        public int Max { get; set; }
+
+        /// <summary>
+        /// Visible for the functions that take a value from the slider instead of options.
+        /// </summary>
+        public Visibility SliderVisibility { get; set; } = Visibility.Collapsed;
+
+        public SolidColorBrush PopupStyle
+        {
+            get { return _popupStyle; }
+            set { _popupStyle = value; NotifyPropertyChanged("PopupStyle"); }
         }
 
         public string SelectedText
@@ -94,33 +102,9 @@ namespace RENRELIO.Business.Entities
     /// <summary>
     /// A group button of the siren-functions tab (tones, polarity, horn ring, ...), opening its popup.
     /// </summary>
-    public class MainSirenFunction : BaseViewModel
+    public class MainSirenFunction : FunctionButton
     {
-        private Color _background;
-        private SolidColorBrush _foreground;
-        private Visibility _selectedImageVisibility = Visibility.Collapsed;
-
-        public int Id { get; set; }
-        public string Name { get; set; }
         public List<SirenFunctions> SirenFunctions { get; set; } = new List<SirenFunctions>();
-
-        public Color Background
-        {
-            get { return _background; }
-            set { _background = value; NotifyPropertyChanged("Background"); }
-        }
-
-        public SolidColorBrush Foreground
-        {
-            get { return _foreground; }
-            set { _foreground = value; NotifyPropertyChanged("Foreground"); }
-        }
-
-        public Visibility SelectedImageVisibility
-        {
-            get { return _selectedImageVisibility; }
-            set { _selectedImageVisibility = value; NotifyPropertyChanged("SelectedImageVisibility"); }
-        }
     }
 
     /// <summary>
