@@ -1,6 +1,7 @@
 using RENRELIO.Business;
 using static RENRELIO.Business.Enums;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 
@@ -36,6 +37,25 @@ namespace RENRELIO
         /// MID tested in the playback checks of RelayPid, next to MIDs 124 and 128.
         /// </summary>
         const byte PA640Relay = 0x94;
+
+        /// <summary>
+        /// Siren tones of the Siren tab: PID and on data of their MID 115 records, as
+        /// DataTree.LoadSirenState reads them back.
+        /// </summary>
+        private static readonly Dictionary<string, byte[]> sirenTones = new Dictionary<string, byte[]>
+        {
+            { SirenViewModel.SF_Wail, new byte[] { 112, 64 } },
+            { SirenViewModel.SF_Yelp, new byte[] { 112, 32 } },
+            { SirenViewModel.SF_Priority, new byte[] { 112, 128 } },
+            { SirenViewModel.SF_Manual, new byte[] { 112, 2 } },
+            { SirenViewModel.SF_AirHorn, new byte[] { 112, 4 } },
+            { SirenViewModel.SF_Radio, new byte[] { 114, 1 } },
+            { SirenViewModel.PS_HiLow, new byte[] { 112, 16 } },
+            { SirenViewModel.PS_UnitrolHiLow, new byte[] { 112, 17 } },
+            { SirenViewModel.PS_UnitrolUltraHiLow, new byte[] { 112, 18 } },
+            { SirenViewModel.PS_UnitrolHetro, new byte[] { 112, 19 } },
+            { SirenViewModel.PS_UnitrolFutura, new byte[] { 112, 21 } }
+        };
 
         /// <summary>
         /// Turns the display text of one user pick into record data. There are three kinds of pick.
@@ -1197,6 +1217,19 @@ namespace RENRELIO
                             CalcCkSum(MainViewModel.Instance.FunctPosition);
                         }
                     }
+                }
+
+                // Siren tone: MID 115 with its PID and data on, data 0 off, at the FunctPosition pair.
+                if (MainViewModel.Instance.ParentNode == ViewModelLocator.Instance.SirenViewModelInstance.CBSiren && sirenTones.TryGetValue(functionData, out byte[] tone))
+                {
+                    FunctionData on = Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition];
+                    FunctionData off = Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition];
+                    on.FunctMID = off.FunctMID = 115;
+                    on.FunctPID = off.FunctPID = tone[0];
+                    on.FunctData = tone[1];
+                    off.FunctData = 0x00;
+                    on.TabType = off.TabType = TabTypes.SIREN;
+                    CalcCkSum(MainViewModel.Instance.FunctPosition);
                 }
 
                 // Lightbar Pattern Generation.

@@ -205,7 +205,9 @@ namespace RENRELIO
                 container.Children.Add(NewNode(name, root, buttonState, step, configId >= 0 ? configId : 0));
                 if (writeData)
                 {
+                    int slot = FunctPosition;
                     DataControl.FunctionLookUp(name);
+                    KeepPick(root, name, string.IsNullOrEmpty(sub) ? parentTitle : title, slot);
                 }
                 MarkChanged();
             }
@@ -277,6 +279,7 @@ namespace RENRELIO
                 {
                     if (RemoveNode(root, FindString))
                     {
+                        ReleasePick(FindString);
                         return;
                     }
                 }
@@ -306,9 +309,10 @@ namespace RENRELIO
 
         /// <summary>
         /// Rebuilds the Button Control root for the input being edited: the property and mode
-        /// nodes (those without a step) give way to its enabled state, priority, type and number
-        /// of steps; its colour/state functions (under step nodes) stay. The control mode is added
-        /// after it by ButonControl.
+        /// nodes (those without a step) give way to its enabled state, priority, type, numbers of
+        /// steps and OFF steps, beep, beep reminder, delay ON/OFF timers and primary operator and
+        /// value, named as the property setters name them; its colour/state functions (under step
+        /// nodes) stay. The control mode is added after it by ButonControl.
         /// </summary>
         public void LoadButtonControlITemsTree()
         {
@@ -339,7 +343,37 @@ namespace RENRELIO
                 root.Children.Insert(position++, NewNode("Type: " + DescriptionToEnum.GetDescription(properties.Type), root, state, "", (int)TreeItem.Type));
                 if (properties.Type == SirenPropertyType_t.STEP && properties.NumberOfSteps.HasValue)
                 {
-                    root.Children.Insert(position, NewNode("Number of Steps " + properties.NumberOfSteps.Value, root, state, "", (int)TreeItem.NumberOfSteps));
+                    root.Children.Insert(position++, NewNode("Number of Steps " + properties.NumberOfSteps.Value, root, state, "", (int)TreeItem.NumberOfSteps));
+                    root.Children.Insert(position++, NewNode("Number of OFF Steps " + properties.NumberOfOffSteps.GetValueOrDefault(), root, state, "", (int)TreeItem.NumberOfOffSteps));
+                }
+                // The primary value reads as its last setter writes it: the typed CAN value after
+                // the CAN signal, the battery option, the CAN signal and event value, or the number.
+                string primaryValue = properties.PrimaryValue.HasValue ? Convert.ToString(properties.PrimaryValue.Value) : null;
+                if (primaryValue != null && properties.IsCANPropertiesVisible && !string.IsNullOrEmpty(properties.CanEventValueTextValue))
+                {
+                    primaryValue = properties.SelectedCANSignal + properties.CanEventValueTextValue;
+                }
+                else if (primaryValue != null && ViewModelLocator.Instance.PA640ViewModelInstance.PA640BatteryVDetect && properties.SelectedBatteryVoltagePrimaryValue != null && !string.IsNullOrEmpty(properties.SelectedBatteryVoltagePrimaryValue.Description))
+                {
+                    primaryValue = properties.SelectedBatteryVoltagePrimaryValue.Description;
+                }
+                else if (primaryValue != null && properties.SelectedVehicleEventValue != null && !string.IsNullOrEmpty(properties.SelectedCANSignal))
+                {
+                    primaryValue = properties.SelectedCANSignal + properties.SelectedVehicleEventValue.Description;
+                }
+                var operatorModel = properties.PrimaryOperator;
+                var items = new[]
+                {
+                    new { Id = TreeItem.BeepEnabled, Name = properties.BeepEnabled.HasValue ? $"Beep Enabled {properties.BeepEnabled} Seconds" : null },
+                    new { Id = TreeItem.BeepReminder, Name = properties.BeepReminder.HasValue ? $"Beep reminder {properties.BeepReminder} Seconds" : null },
+                    new { Id = TreeItem.DelayOnTimer, Name = properties.DelayOnTimer.HasValue ? $"Delay ON timer {properties.DelayOnTimer} Seconds" : null },
+                    new { Id = TreeItem.DelayOffTimer, Name = properties.DelayOffTimer.HasValue ? $"Delay OFF timer {properties.DelayOffTimer} Seconds" : null },
+                    new { Id = TreeItem.PrimaryOper, Name = operatorModel == null ? null : "Primary Operator : " + (string.IsNullOrEmpty(operatorModel.Description) ? operatorModel.ToString() : operatorModel.Description) },
+                    new { Id = TreeItem.PrimaryValue, Name = primaryValue == null ? null : "Primary Value : " + primaryValue }
+                };
+                foreach (var item in items.Where(x => x.Name != null))
+                {
+                    root.Children.Insert(position++, NewNode(item.Name, root, state, "", (int)item.Id));
                 }
             }
             catch (Exception ex)
@@ -398,6 +432,77 @@ namespace RENRELIO
         private static TreeItems NewNode(string name, TreeItems root, string buttonState, string step, int id)
         {
             return new TreeItems(name) { TabId = root.TabId, TabType = root.TabType, ButtonState = buttonState, Step = step, Id = id, IsExpanded = true };
+        }
+
+        /// <summary>
+        /// A pick of an SSP-style input that went through DataControl.FunctionLookUp: a kept
+        /// function with a title and no step (PA640 and popup functions are kept under a step).
+        /// </summary>
+        public static bool IsDataPick(CommonModel function)
+        {
+            return !string.IsNullOrEmpty(function.Title) && string.IsNullOrEmpty(function.Step);
+        }
+
+        /// <summary>
+        /// Keeps a pick of an SSP-style input in the first free ON slot of the open input: its
+        /// name, parent node, tab and the MID/PID/data FunctionLookUp wrote at slot of the input's
+        /// record, so the input's tree, file and record can be made again from it.
+        /// </summary>
+        private void KeepPick(TreeItems root, string name, string parentTitle, int slot)
+        {
+            CommonModel function = ButtonConfig.FunctionStepList.FirstOrDefault(x => string.IsNullOrEmpty(x.Title) && x.ButtonState == PA640ButtonStatus.ON);
+            if (function == null)
+            {
+                return;
+            }
+            FunctionData data = Session.AllData[Session.ArrayPosition].StrData[slot];
+            function.Title = name;
+            function.ParentTitle = parentTitle;
+            function.TabType = root.TabType;
+            function.Step = string.Empty;
+            function.FunctMID = data.FunctMID;
+            function.FunctPID = data.FunctPID;
+            function.FunctData = data.FunctData;
+        }
+
+        /// <summary>
+        /// On the SSP-style heads, frees the kept pick named name of the open input (a blank slot of
+        /// its state goes to the end of the list, as freed slots do) and writes the input's record
+        /// again without it.
+        /// </summary>
+        private void ReleasePick(string name)
+        {
+            CommonModel function = Session.CurrentDevice == DeviceType.PA640 ? null : ButtonConfig.FunctionStepList.FirstOrDefault(x => IsDataPick(x) && x.Title == name);
+            if (function == null)
+            {
+                return;
+            }
+            ButtonConfig.FunctionStepList.Remove(function);
+            ButtonConfig.FunctionStepList.Add(new CommonModel { Id = function.Id, Step = Convert.ToString(function.ButtonState), ButtonState = function.ButtonState });
+            WriteDataPicks();
+        }
+
+        /// <summary>
+        /// Writes the open input's record of Session.AllData again from its kept picks: the record
+        /// (and record 27, which holds the OFF functions of record 3) is set free (0xFF), then each
+        /// kept pick goes through DataControl.FunctionLookUp again, in the order it was picked.
+        /// </summary>
+        private void WriteDataPicks()
+        {
+            foreach (int record in Session.ArrayPosition == 3 ? new[] { 3, 27 } : new[] { Session.ArrayPosition })
+            {
+                foreach (FunctionData data in Session.AllData[record].StrData.Take(Session.ChildArraySize))
+                {
+                    data.FunctMID = data.FunctPID = data.FunctData = 0xFF;
+                    data.FunctckSum = 0xFF;
+                }
+            }
+            FunctPosition = 0;
+            foreach (CommonModel function in ButtonConfig.FunctionStepList.Where(IsDataPick).ToList())
+            {
+                Session.TreePosition = RootIndex(function.TabType);
+                DataControl.FunctionLookUp(function.Title);
+            }
         }
 
         private static TreeItems GetOrAddChild(TreeItems parent, string name, TreeItems root, string buttonState, string step)
@@ -626,8 +731,8 @@ namespace RENRELIO
 
         /// <summary>
         /// Gives Session.AllData new button records (StrData of 60 slots each). The SSP3000-style
-        /// heads then get DataControl.ClearAllData's 0xFF "free" marks; the PA640 keeps zeros, which
-        /// PA640DataTree reads as "nothing set".
+        /// heads then get DataControl.ClearAllData's 0xFF "free" marks and the picks kept by the
+        /// loaded inputs; the PA640 keeps zeros, which PA640DataTree reads as "nothing set".
         /// </summary>
         public void InitializeDataArray()
         {
@@ -640,6 +745,7 @@ namespace RENRELIO
                 if (Session.CurrentDevice != DeviceType.PA640)
                 {
                     DataControl.ClearAllData();
+                    ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks();
                 }
                 FunctPosition = 0;
             }
@@ -670,9 +776,24 @@ namespace RENRELIO
                     config.PropertiesConfiguration.ButtonName = title;
                 }
                 ButtonConfig = config;
+                // The step selector (with double press) and the ON/OFF buttons show as the Type
+                // setter shows them for the opened input's type; the ON/OFF buttons mark the state
+                // being edited.
+                var pa640 = ViewModelLocator.Instance.PA640ViewModelInstance;
+                bool isStep = config.PropertiesConfiguration.Type == SirenPropertyType_t.STEP;
+                pa640.NumberOfStepVisibility = config.PropertiesConfiguration.NumberOfStepVisibility = config.PropertiesConfiguration.IsDoublePressVisibility = isStep ? Visibility.Visible : Visibility.Collapsed;
+                pa640.PA640OnOffButtonVisibility = isStep ? Visibility.Hidden : Visibility.Visible;
+                pa640.BtnStatusOn = Session.ButtonStatus == PA640ButtonStatus.ON ? PA640ButtonStatus.ON : PA640ButtonStatus.None;
+                pa640.BtnStatusOff = Session.ButtonStatus == PA640ButtonStatus.OFF ? PA640ButtonStatus.OFF : PA640ButtonStatus.None;
                 // A button is open for editing, so its function tabs can be used.
                 ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = true;
                 AddFunctionSlots(config);
+                bool isDataHead = Session.CurrentDevice != DeviceType.PA640;
+                if (isDataHead)
+                {
+                    // The Siren tab and its function popups show this input's ticks.
+                    ViewModelLocator.Instance.SirenViewModelInstance.ButtonStatusChange();
+                }
                 ClearFunctionNodes();
                 LoadButtonControlITemsTree();
                 foreach (CommonModel function in config.FunctionStepList.Where(x => !string.IsNullOrEmpty(x.Title)).ToList())
@@ -682,6 +803,12 @@ namespace RENRELIO
                     {
                         FunctArrayIndexAnyState(Convert.ToString(function.ButtonState), index, function.Title, "", -1, function.Step, function.ParentTitle);
                     }
+                }
+                if (isDataHead && config.FunctionStepList.Any(IsDataPick))
+                {
+                    // The record the click selected holds this input's picks, and the next pick
+                    // goes after them.
+                    WriteDataPicks();
                 }
             }
             catch (Exception ex)
@@ -727,13 +854,17 @@ namespace RENRELIO
 
         /// <summary>
         /// A new property type drops the input's functions: the function nodes are emptied and the
-        /// slots made again for the type.
+        /// slots made again for the type. The property and mode nodes of the Button Control root
+        /// (those without a step) stay.
         /// </summary>
         public void CleanTreeandFunctions(SirenPropertyType_t propertyType)
         {
             try
             {
+                int index = CBButton_Control;
+                var properties = index < 0 ? new List<TreeItems>() : Roots[index].Children.Where(x => string.IsNullOrEmpty(x.Step)).ToList();
                 ClearFunctionNodes();
+                properties.ForEach(x => Roots[index].Children.Add(x));
                 ButtonConfig.FunctionStepList = new List<CommonModel>();
                 AddFunctionSlots(ButtonConfig);
                 MarkChanged();
@@ -805,6 +936,8 @@ namespace RENRELIO
             {
                 ViewModelLocator.Instance.SirenViewModelInstance.StepList = new ObservableCollection<CommonModel> { new CommonModel { Id = (int)PA640ButtonStatus.ON, Title = string.Empty } };
                 ViewModelLocator.Instance.SirenViewModelInstance.SelectedStepIndex = 0;
+                // Their inputs have no ON/OFF states to switch between (the PA640's ON/OFF buttons).
+                ViewModelLocator.Instance.SirenViewModelInstance.PA640OnOffButtonVisibility = Visibility.Collapsed;
             }
             ControlHeadVer(ControlHeadType);
         }
@@ -969,11 +1102,12 @@ namespace RENRELIO
         public int SigStepFlag4 { get; set; }
 
         /// <summary>
-        /// Number of the lightbar pattern selected on the lightbar tab.
+        /// Number of the lightbar pattern selected on the lightbar tab; 0 while the lightbar view
+        /// model is still being created (none selected yet).
         /// </summary>
         public int Position
         {
-            get { return ViewModelLocator.Instance.LightbarViewModelInstance.SelectedLightbarTypePatternIndex; }
+            get { return GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.ContainsCreated<LightbarViewModel>() ? ViewModelLocator.Instance.LightbarViewModelInstance.SelectedLightbarTypePatternIndex : 0; }
         }
 
         /// <summary>
@@ -1271,8 +1405,8 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Reloads the global settings from the database and applies them: the default ON/OFF
-        /// button colours, and the colour/state rows of the input being edited.
+        /// Reloads the global settings from the database and applies them to the colour/state rows
+        /// of the input being edited.
         /// </summary>
         public void InitGlobalSettings()
         {
@@ -1280,14 +1414,6 @@ namespace RENRELIO
             {
                 var globalSettings = ViewModelLocator.Instance.GlobalSettingsViewModelInstance;
                 globalSettings.SetDefaultValues();
-                if (globalSettings.DefaultOnButtonColor != null && globalSettings.DefaultOnButtonColor.InputColor != null)
-                {
-                    OnButtonColorSetResource((Color)ColorConverter.ConvertFromString(globalSettings.DefaultOnButtonColor.InputColor.ColorText));
-                }
-                if (globalSettings.DefaultOffButtonColor != null && globalSettings.DefaultOffButtonColor.InputColor != null)
-                {
-                    OFFButtonColorSetResource((Color)ColorConverter.ConvertFromString(globalSettings.DefaultOffButtonColor.InputColor.ColorText));
-                }
                 if (ButtonConfig.Id != null && ButtonConfig.PropertiesConfiguration.IsColorStateVisible)
                 {
                     var pa640 = ViewModelLocator.Instance.PA640ViewModelInstance;
@@ -1302,19 +1428,17 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Colour of buttons in the ON state: application resource "OnButtonColor" (a brush).
+        /// Colour picked for the ON state; no view shows a colour preview, so it is not kept.
         /// </summary>
         public void OnButtonColorSetResource(Color color)
         {
-            Application.Current.Resources["OnButtonColor"] = new SolidColorBrush(color);
         }
 
         /// <summary>
-        /// Colour of buttons in the OFF state: application resource "OffButtonColor" (a brush).
+        /// Colour picked for the OFF state; no view shows a colour preview, so it is not kept.
         /// </summary>
         public void OFFButtonColorSetResource(Color color)
         {
-            Application.Current.Resources["OffButtonColor"] = new SolidColorBrush(color);
         }
 
         #endregion

@@ -122,6 +122,11 @@ namespace RENRELIO
             {
                 _buttonName = value;
                 RaisePropertyChanged(() => ButtonName);
+                // The panel button of the open input shows its new name.
+                if (this == ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration)
+                {
+                    ViewModelLocator.Instance.PA640ViewModelInstance.SetButtonContent(Tag);
+                }
             }
         }
 
@@ -601,7 +606,6 @@ namespace RENRELIO
 
                     // Steps are rebuilt and the colour and state saved before the step count is
                     // recorded.
-                    ViewModelLocator.Instance.PA640ViewModelInstance.SetSteps(value.Value);
                     MainViewModel.Instance.AddPA640SirenFunctionSteps();
                     ButtonGlobalSettingsSave();
                     if (Type == SirenPropertyType_t.STEP)
@@ -2001,10 +2005,8 @@ namespace RENRELIO
             ClearCheckBox();
             foreach (var item in ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Siren && x.CommonMainFunctionId == (int)MainSirenFunctionId.Inputs).ToList())
             {
-                // The siren shutdown entry (Save_SirenShutdown stores it with ParentId
-                // Siren_Shutdown_Threshold) whose Id equals the current button status is the siren
-                // shutdown value, for non-step types only. The MISC popup rows of the same main
-                // function carry "ON"/"OFF" titles and are not parsed.
+                // Reads the siren shutdown value from the entry Save_SirenShutdown stores (ParentId
+                // Siren_Shutdown_Threshold, Id the current button status), for non-step types only.
                 if (ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.Type != SirenPropertyType_t.STEP && item.Id == (int)Session.ButtonStatus && item.ParentId == (int)MiscellaneousFunctions.Siren_Shutdown_Threshold)
                 {
                     SirenShutDownValue = Convert.ToDouble(item.Title);

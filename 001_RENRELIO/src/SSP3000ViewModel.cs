@@ -588,8 +588,8 @@ namespace RENRELIO
                     // edits of the old slot would be taken from the newly selected one.
                     ViewModelLocator.Instance.MainViewModelInstance.SaveData(true);
                     Logger.WriteLine("Save Data End : ");
-                    // The tabs start clean for the new button: the handlers below then show only the
-                    // options of its kind, and the siren timer list exists.
+                    // Resets the tabs (and makes the siren timer list) for the new button; the
+                    // handlers below then show only the options of its kind.
                     ViewModelLocator.Instance.ModulesTabViewModelInstance.ResetTabContentUI();
                     // Tag must hold a boxed int. A string such as "17" set in XAML makes this
                     // unboxing cast throw InvalidCastException. The outer catch logs it, but the
@@ -710,6 +710,32 @@ namespace RENRELIO
                 // its own exceptions, so a failure inside one never reaches this catch and still
                 // lets the log lines above run.
                 Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Writes the picks kept by the loaded inputs into Session.AllData, each into the record its
+        /// button selects, as a click on each of those buttons does; then no button is open.
+        /// </summary>
+        public void WriteLoadedPicks()
+        {
+            var mainVM = ViewModelLocator.Instance.MainViewModelInstance;
+            string header = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader;
+            bool opened = false;
+            foreach (ButtonConfigViewModel config in Session.ButtonConfiguration.ToArray())
+            {
+                if (config.Id >= 1 && config.Id <= 30 && config.FunctionStepList.Exists(MainViewModel.IsDataPick))
+                {
+                    ConfigurationBtnClick(new Button { Tag = config.Id.Value, Content = config.PropertiesConfiguration.ButtonName });
+                    opened = true;
+                }
+            }
+            if (opened)
+            {
+                mainVM.SaveData(true);
+                mainVM.ButtonConfig = new ButtonConfigViewModel();
+                ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = false;
+                ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = header;
             }
         }
 

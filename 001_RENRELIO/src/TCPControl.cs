@@ -555,6 +555,12 @@ namespace RENRELIO
                             // CHKSum bytes that were just read.
                             TotalUploadCkSum();
                             MainViewModel.Instance.FunctPosition = 0;
+                            // The Siren tab marks the tones the downloaded table already takes.
+                            Application.Current.Dispatcher.Invoke(new Action(() =>
+                            {
+                                DataTree.LoadSirenState();
+                                ViewModelLocator.Instance.SirenViewModelInstance.SirenState();
+                            }));
                         }
                     }
                     catch (Exception ex)

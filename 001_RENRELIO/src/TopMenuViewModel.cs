@@ -270,8 +270,8 @@ namespace RENRELIO
                     return;
                 }
                 // The read takes its source from FilePath, which is why FilePath is set before
-                // this call. It goes through SaveData, as LoadFileConfiguration does, so the file's
-                // inputs replace the configuration and tree instead of being added to them.
+                // this call. SaveData with OpenFlag set, as in LoadFileConfiguration, loads the
+                // file's inputs in place of the configuration and tree.
                 mainVM.OpenFlag = true;
                 mainVM.SaveData();
                 mainVM.InitializeDataArray();

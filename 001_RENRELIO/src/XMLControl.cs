@@ -1170,7 +1170,7 @@ namespace RENRELIO
                     // IndexOf returns -1 when no light bar has the saved name.
                     ViewModelLocator.Instance.GlobalSettingsViewModelInstance.SelectedLightbarTypeIndex = ViewModelLocator.Instance.GlobalSettingsViewModelInstance.LightBarTypeList.IndexOf(ViewModelLocator.Instance.GlobalSettingsViewModelInstance.LightBarTypeList.Where(x => x.Name == existingLightBar).FirstOrDefault());
                 }
-                // The import is over: later saves write the polarities again.
+                // Ends the import; from here on, saves write the polarity rows.
                 ViewModelLocator.Instance.GlobalSettingsViewModelInstance.IsImport = false;
             }
         }

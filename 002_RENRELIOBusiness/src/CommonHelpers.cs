@@ -51,10 +51,6 @@ namespace RENRELIO.Business
         /// </summary>
         public static bool ByteArrayCompare(byte[] first, byte[] second)
         {
-            if (first == null || second == null)
-            {
-                return first == second;
-            }
             return first.SequenceEqual(second);
         }
 

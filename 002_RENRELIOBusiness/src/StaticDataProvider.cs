@@ -71,10 +71,6 @@ namespace RENRELIO.Business
             byte channelPID = 0xB0;
             foreach (MainSiren value in Enum.GetValues(typeof(MainSiren)).Cast<MainSiren>().Distinct())
             {
-                if (list.Any(x => x.Id == (int)value))
-                {
-                    continue;
-                }
                 var function = new MainSirenFunction { Id = (int)value, Name = DisplayName(value) };
                 if (value == MainSiren.POLARITY)
                 {
@@ -97,12 +93,12 @@ namespace RENRELIO.Business
         }
 
         /// <summary>
-        /// The tone files the device can play; FileName starts with the file id, which is the Id.
-        /// Id 0 is no tone.
+        /// The tone files the device can play, named as the siren tab names its tones; FileName
+        /// starts with the file id, which is the Id. Id 0 is no tone.
         /// </summary>
         public static List<ToneSelection> GetToneSelections()
         {
-            var names = new[] { "None", "Wail", "Yelp", "Hi-Lo", "Phaser", "Piercer", "Air Horn", "Priority", "Rumble" };
+            var names = new[] { "None", "Wail", "Yelp", "Hi-Low", "Priority", "Air Horn", "Manual" };
             var list = new List<ToneSelection>();
             for (int i = 0; i < names.Length; i++)
             {
@@ -173,40 +169,31 @@ namespace RENRELIO.Business
         }
 
         /// <summary>
-        /// The options of the rear ILS light bars.
+        /// The options of the rear lower and rear upper ILS light bars: the rear ILS options of the
+        /// other control heads, with the PID DataControl writes for each.
         /// </summary>
         public static List<CommonNorvinorILS> GetCommonNorvinorILS()
         {
-            var names = new[] { "Brake", "Tail", "Turn Left", "Turn Right", "Reverse" };
-            return names.Select((name, index) => new CommonNorvinorILS { Id = index + 1, Name = name, PID = (byte)(0x30 + index), DAT = 1, IsEnabled = true, IsChecked = null }).ToList();
+            return NorvinorILS(Tuple.Create("Dimming", 101), Tuple.Create("Rear Light Cutoff", 98), Tuple.Create("Work Light", 69), Tuple.Create("Cruise Light", 49));
         }
 
         /// <summary>
-        /// The options of the front ILS light bar for the mode: the ILS mode offers all of them, the
-        /// SIFZ mode only the lights; DAT is the value sent for the mode.
+        /// The options of the front ILS light bar: the front ILS options of the other control
+        /// heads, with the PID DataControl writes for each. Both modes offer them all and send data
+        /// 1 when on.
         /// </summary>
         public static List<CommonNorvinorILS> GetCommonNorvinorILS(NorvinorFrontType type)
         {
-            var names = new[] { "Low Beam", "High Beam", "Turn Left", "Turn Right", "Fog" };
-            bool isSIFZ = type == NorvinorFrontType.Front_SIFZ;
-            return names.Select((name, index) => new CommonNorvinorILS
-            {
-                Id = index + 1,
-                Name = name,
-                PID = (byte)(0x20 + index),
-                DAT = isSIFZ ? 2 : 1,
-                IsEnabled = !isSIFZ || index < 2,
-                IsChecked = null
-            }).ToList();
+            return NorvinorILS(Tuple.Create("Dimming", 101), Tuple.Create("Front Light Cutoff", 97), Tuple.Create("Takedown", 66), Tuple.Create("Steady Burn", 48), Tuple.Create("Flashing Takedown", 100),
+                Tuple.Create("White Light Cutoff", 56), Tuple.Create("Scene Light", 70), Tuple.Create("Scene Left", 72), Tuple.Create("Scene Right", 71), Tuple.Create("Cruise Light", 49));
         }
 
         /// <summary>
-        /// The light-bar options of the ILS front tab.
+        /// The light-bar options of the ILS front tab: none, nothing offers them.
         /// </summary>
         public static List<ILSLightBarOption> GetILYLightBarOptions()
         {
-            var names = new[] { "Steady", "Flash" };
-            return names.Select((name, index) => new ILSLightBarOption { Id = index + 1, Name = name, MID = Constants.NorviNor_Front_SIFLILS, PID = (byte)(0x28 + index), DAT = 1, IsEnabled = true, IsChecked = null }).ToList();
+            return new List<ILSLightBarOption>();
         }
 
         /// <summary>
@@ -293,11 +280,12 @@ namespace RENRELIO.Business
         }
 
         /// <summary>
-        /// The PID of a button's colour and state: one PID per input, from ColorStatePID on.
+        /// The PID of a button's colour and state on the control-head MID: the input's number from
+        /// 1 (B1 is 1, as its PIDBtnNum), below the global PIDs BackLightLevelPID and ColorStatePID.
         /// </summary>
         public static byte StaticButtonPID(int buttonId)
         {
-            return (byte)(Constants.ColorStatePID + buttonId);
+            return (byte)(buttonId + 1);
         }
 
         /// <summary>
@@ -323,6 +311,14 @@ namespace RENRELIO.Business
                 id++;
             }
             return list;
+        }
+
+        /// <summary>
+        /// ILS options from name and PID, numbered from 1, on data 1, none chosen yet.
+        /// </summary>
+        private static List<CommonNorvinorILS> NorvinorILS(params Tuple<string, int>[] options)
+        {
+            return options.Select((option, index) => new CommonNorvinorILS { Id = index + 1, Name = option.Item1, PID = (byte)option.Item2, DAT = 1, IsEnabled = true, IsChecked = null }).ToList();
         }
 
         /// <summary>

@@ -3,8 +3,8 @@ using System.ComponentModel;
 namespace RENRELIO.Business
 {
     /// <summary>
-    /// Numbering starts at 1, so default(ThemeType), which is 0, matches no named member.
-    /// None names that unset 0; Light and Dark are the names TopMenuViewModel uses.
+    /// The themes are numbered from 1; default(ThemeType), which is 0, is None, the unset theme.
+    /// Light and Dark are the names TopMenuViewModel uses.
     /// </summary>
     [TypeConverter(typeof(EnumDescriptionTypeConverter))]
     public enum ThemeType

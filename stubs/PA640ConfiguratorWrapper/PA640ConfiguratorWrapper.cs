@@ -30,10 +30,6 @@ namespace Cpp.CLI
         /// <returns>The device's answer.</returns>
         public string EraseFlashWrapper()
         {
-            if (deviceFolder == null)
-            {
-                return "Library not initialized.";
-            }
             foreach (var file in Directory.GetFiles(deviceFolder))
             {
                 File.Delete(file);
@@ -49,10 +45,6 @@ namespace Cpp.CLI
         /// <returns>The device's answer.</returns>
         public string SendWaveFileWrapper(string filePath, int fileId)
         {
-            if (deviceFolder == null)
-            {
-                return "Library not initialized.";
-            }
             if (!File.Exists(filePath))
             {
                 return "File not found: " + filePath;
@@ -69,10 +61,6 @@ namespace Cpp.CLI
         /// <returns>The device's answer.</returns>
         public string GetFile(string targetPath, int fileId)
         {
-            if (deviceFolder == null)
-            {
-                return "Library not initialized.";
-            }
             string storedFile = Path.Combine(deviceFolder, fileId + ".bin");
             if (!File.Exists(storedFile))
             {
@@ -88,10 +76,6 @@ namespace Cpp.CLI
         /// <returns>The device's answer.</returns>
         public string ResetDevice()
         {
-            if (deviceFolder == null)
-            {
-                return "Library not initialized.";
-            }
             return "Device reset.";
         }
     }

@@ -1,8 +1,10 @@
 // Stand-in for Telerik UI for WPF, written for this project: the Material palette with a light and a dark variant.
-// Its colours go into the application resources as brushes: the WPF system brush keys (window, text, control,
-// highlight), which the standard control styles use, and the keys MaterialMainBrush, MaterialMarkerBrush,
-// MaterialAlternativeBrush, MaterialPrimaryNormalBrush and MaterialAccentNormalBrush for {DynamicResource ...} in views.
+// Its colours go into the application resources under the WPF system brush keys (window, text, control, highlight),
+// which the standard control styles use; buttons, combo-box faces and tab controls, whose system styles draw fixed
+// light backgrounds, take the control and window brushes when they load.
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
@@ -27,6 +29,16 @@ namespace Telerik.Windows.Controls
         public static MaterialPalette Palette { get; } = new MaterialPalette();
 
         /// <summary>
+        /// Hooks the loading of buttons, combo boxes and tab controls to OnControlLoaded.
+        /// </summary>
+        static MaterialPalette()
+        {
+            EventManager.RegisterClassHandler(typeof(Button), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
+            EventManager.RegisterClassHandler(typeof(ComboBox), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
+            EventManager.RegisterClassHandler(typeof(TabControl), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
+        }
+
+        /// <summary>
         /// Background colour.
         /// </summary>
         public Color MainColor { get; set; } = Colors.White;
@@ -47,11 +59,6 @@ namespace Telerik.Windows.Controls
         public Color PrimaryNormalColor { get; set; } = Color.FromRgb(0x3F, 0x51, 0xB5);
 
         /// <summary>
-        /// Accent colour.
-        /// </summary>
-        public Color AccentNormalColor { get; set; } = Color.FromRgb(0xFF, 0x40, 0x81);
-
-        /// <summary>
         /// Loads the colours of a variant into Palette and puts them into the application resources.
         /// </summary>
         public static void LoadPreset(ColorVariation variation)
@@ -61,7 +68,6 @@ namespace Telerik.Windows.Controls
             Palette.MarkerColor = dark ? Colors.White : Colors.Black;
             Palette.AlternativeColor = dark ? Color.FromRgb(0x42, 0x42, 0x42) : Color.FromRgb(0xF5, 0xF5, 0xF5);
             Palette.PrimaryNormalColor = dark ? Color.FromRgb(0x5C, 0x6B, 0xC0) : Color.FromRgb(0x3F, 0x51, 0xB5);
-            Palette.AccentNormalColor = Color.FromRgb(0xFF, 0x40, 0x81);
             ApplyToApplication();
         }
 
@@ -75,11 +81,40 @@ namespace Telerik.Windows.Controls
                 return;
             }
             var resources = Application.Current.Resources;
-            resources[SystemColors.WindowBrushKey] = resources["MaterialMainBrush"] = new SolidColorBrush(Palette.MainColor);
-            resources[SystemColors.WindowTextBrushKey] = resources[SystemColors.ControlTextBrushKey] = resources["MaterialMarkerBrush"] = new SolidColorBrush(Palette.MarkerColor);
-            resources[SystemColors.ControlBrushKey] = resources["MaterialAlternativeBrush"] = new SolidColorBrush(Palette.AlternativeColor);
-            resources[SystemColors.HighlightBrushKey] = resources["MaterialPrimaryNormalBrush"] = new SolidColorBrush(Palette.PrimaryNormalColor);
-            resources["MaterialAccentNormalBrush"] = new SolidColorBrush(Palette.AccentNormalColor);
+            resources[SystemColors.WindowBrushKey] = new SolidColorBrush(Palette.MainColor);
+            resources[SystemColors.WindowTextBrushKey] = resources[SystemColors.ControlTextBrushKey] = new SolidColorBrush(Palette.MarkerColor);
+            resources[SystemColors.ControlBrushKey] = new SolidColorBrush(Palette.AlternativeColor);
+            resources[SystemColors.HighlightBrushKey] = new SolidColorBrush(Palette.PrimaryNormalColor);
+        }
+
+        /// <summary>
+        /// Points the background of a loaded button or tab control at the palette's control or window
+        /// brush, so it follows the loaded variant: through a style based on the control's own, so a
+        /// background its style sets or its triggers light stays, as does one set on the control
+        /// itself. The system ComboBox template draws its face in the Border "templateRoot" of its
+        /// ToggleButton "toggleButton", which takes the control brush.
+        /// </summary>
+        private static void OnControlLoaded(object sender, RoutedEventArgs e)
+        {
+            var comboBox = sender as ComboBox;
+            if (comboBox != null)
+            {
+                var toggle = comboBox.Template.FindName("toggleButton", comboBox) as Control;
+                var face = toggle == null ? null : toggle.Template.FindName("templateRoot", toggle) as Border;
+                if (face != null)
+                {
+                    face.SetResourceReference(Border.BackgroundProperty, SystemColors.ControlBrushKey);
+                }
+                return;
+            }
+            var control = (Control)sender;
+            if (control.ReadLocalValue(Control.BackgroundProperty) == DependencyProperty.UnsetValue
+                && (control.Style == null || !control.Style.Setters.OfType<Setter>().Any(x => x.Property == Control.BackgroundProperty)))
+            {
+                var style = new Style(control.GetType(), control.Style);
+                style.Setters.Add(new Setter(Control.BackgroundProperty, new DynamicResourceExtension(control is TabControl ? SystemColors.WindowBrushKey : SystemColors.ControlBrushKey)));
+                control.Style = style;
+            }
         }
     }
 

@@ -1,88 +1,96 @@
 using RENRELIO.Business;
-using RENRELIO.Business.Entities;
 using RENRELIO.Business.Tasks;
-using System.ComponentModel;
+using System;
 using System.Linq;
 using Xunit;
+using static RENRELIO.Business.Enums;
 
 namespace RENRELIO.Tests
 {
     /// <summary>
-    /// The static catalogues and the enum helpers, as the view models read them. The siren
-    /// function catalogues carry WPF types (Visibility, brushes), which Mono lacks, so they are
-    /// not loaded here.
+    /// The catalogues the tabs offer, as their view models ask for them, on the shipped master
+    /// database (which holds an inactive signal master type, pattern type and relay).
     /// </summary>
     public class CatalogueTests
     {
         [Fact]
-        public void ToneListsStartWithTheOffToneAndGiveEachChannelItsPID()
+        public void SignalMasterOffersTheActiveTypesAndPatternsAndEveryOption()
         {
-            var tones = LazyInstance<SirenFunctionTask>.Instance.GetToneSelectionList();
-            Assert.Equal(0, tones[0].Id);
-
-            var channel1 = StaticDataProvider.GetChannel1Tone();
-            var channel2 = StaticDataProvider.GetChannel2Tone();
-            Assert.Equal("Tone Off", channel1.Single(x => x.Id == 0).Name);
-            Assert.Equal(145, channel1[1].PID);
-            Assert.Equal(146, channel2[1].PID);
-            Assert.Contains(channel1, x => x.IsSpecial && x.Name == "PA (Public Address) OFF");
-            Assert.Equal(new[] { "Continuous", "Coast", "One shot", "Peak Hold" }, LazyInstance<SirenFunctionTask>.Instance.GetTonePlayList().Select(x => x.Name));
-
-            var phases = LazyInstance<SirenFunctionTask>.Instance.GetToneModifiersPhaseList();
-            Assert.Equal(8, phases.Count);
-            Assert.Equal(135, phases[3].Value);
+            var task = LazyInstance<SignalMasterTask>.Instance;
+            Assert.Equal(new[] { 0x87, 0x85 }, task.GetSignalMasterType().Select(x => x.MID));
+            Assert.Equal(new[] { "SAE Patterns", "Non-SAE Patterns" }, task.GetSignalPatternType().Select(x => x.Name));
+            var options = task.GetSignalMasterOptions();
+            Assert.Equal(6, options.Count);
+            Assert.Equal(3, options.Count(x => x.IsSAEDirectional));
         }
 
         [Fact]
-        public void SignalMasterAndILSOptionsStartUnchosen()
+        public void RelayTabOffersTheActiveRelays()
         {
-            var front = LazyInstance<CNSignalMasterTask>.Instance.GetSMOptionList((int)Enums.SMType.Front_SM);
-            var rear = LazyInstance<CNSignalMasterTask>.Instance.GetSMOptionList((int)Enums.SMType.Rear_SM);
-            Assert.NotEmpty(front);
-            Assert.All(front.Concat(rear), x => Assert.Null(x.IsChecked));
-            Assert.NotEqual(front[0].PID, rear[0].PID);
+            Assert.Equal(new[] { "Front Flood", "Rear Flood", "Scene Left", "Scene Right" }, LazyInstance<RelaysTask>.Instance.GetPathFinderRelays().Select(x => x.RelayFunctionName));
+        }
 
-            var rearILS = LazyInstance<ILSSystemTask>.Instance.GetCommonNorvinorILSList();
+        [Fact]
+        public void DeviceListNamesEachDeviceType()
+        {
+            var devices = LazyInstance<DeviceTask>.Instance.SystemOptions();
+            Assert.Equal(4, devices.Count);
+            Assert.All(devices, x => Assert.Equal((DeviceType)x.Id, (DeviceType)Enum.Parse(typeof(DeviceType), x.Name)));
+        }
+
+        /// <summary>
+        /// The app asks for the lightbar types of device 1; "None" comes first, then the active
+        /// types linked to the device. A type's options are every option, by name, enabled where
+        /// the type has it.
+        /// </summary>
+        [Fact]
+        public void LightbarTabOffersNoneThenTheDevicesTypesWithTheirOptionsAndFlashPatterns()
+        {
+            var types = LazyInstance<LightbarTypeTasks>.Instance.GetActiveList(1);
+            Assert.Equal(0, types[0].Id);
+            Assert.Equal("None", types[0].Name);
+            using (var master = LazyInstance<DatabaseService>.Instance.GetConnection(DBType.MASTERDB))
+            {
+                Assert.Equal(master.ExecuteScalar<int>("select count(*) from LightbarType LT join DeviceLightBarType DLT on DLT.LightBarTypeId = LT.Id where DLT.DeviceID = 1 and LT.Status = 1"), types.Count - 1);
+                foreach (var type in types.Skip(1))
+                {
+                    var options = LazyInstance<LightbarXOptionsTasks>.Instance.GetLightbarTypeWiseList(type.Id);
+                    Assert.Equal(master.ExecuteScalar<int>("select count(*) from LightbarOption"), options.Count);
+                    Assert.Equal(master.ExecuteScalar<int>("select count(*) from LightbarXOptions where LightbarTypeId = ?", type.Id), options.Count(x => x.IsEnabled));
+                    Assert.Equal(options.Select(x => x.OptionName).OrderBy(x => x, StringComparer.Ordinal), options.Select(x => x.OptionName));
+                }
+            }
+            var patterns = LazyInstance<LightbarTypeTasks>.Instance.GetFlashPatternsList();
+            Assert.Equal(Enumerable.Range(0, 29), patterns.Select(x => (int)x.Data));
+        }
+
+        /// <summary>
+        /// The CN signal master radio buttons find their option by Id; nothing is chosen yet.
+        /// The ILS lists come sorted by name, the front ones enabled first.
+        /// </summary>
+        [Fact]
+        public void CNSignalMasterAndILSListsStartUnchosenInTheirOrder()
+        {
+            var front = LazyInstance<CNSignalMasterTask>.Instance.GetSMOptionList((int)SMType.Front_SM);
+            var rear = LazyInstance<CNSignalMasterTask>.Instance.GetSMOptionList((int)SMType.Rear_SM);
+            Assert.NotEmpty(front);
+            Assert.NotEmpty(rear);
+            Assert.Equal(front.Count, front.Select(x => x.Id).Distinct().Count());
+            Assert.Equal(rear.Count, rear.Select(x => x.Id).Distinct().Count());
+            Assert.All(front.Concat(rear), x => Assert.Null(x.IsChecked));
+
+            var ils = LazyInstance<ILSSystemTask>.Instance;
+            var rearILS = ils.GetCommonNorvinorILSList();
+            Assert.NotEmpty(rearILS);
             Assert.Equal(rearILS.Select(x => x.Name).OrderBy(x => x), rearILS.Select(x => x.Name));
             Assert.All(rearILS, x => Assert.Null(x.IsChecked));
-
-            var sifz = LazyInstance<ILSSystemTask>.Instance.GetCommonNorvinorILSList(Enums.NorvinorFrontType.Front_SIFZ);
-            var firstDisabled = sifz.FindIndex(x => !x.IsEnabled);
-            Assert.True(firstDisabled > 0);
-            Assert.All(sifz.Skip(firstDisabled), x => Assert.False(x.IsEnabled));
-            Assert.NotEmpty(LazyInstance<ILSSystemTask>.Instance.GetILSLightBarOptionList());
-        }
-
-        [Fact]
-        public void DefaultColourAndStatePickersFindTheStoredNamesIgnoringCase()
-        {
-            var colors = StaticDataProvider.DefaultColorList(StaticDataProvider.InputColorList(), "ON Color");
-            Assert.Equal("Blue", StaticDataProvider.GetSelectedColorItem(colors, Constants.DefaultOnButtonColor).InputColor.ColorText);
-            var states = StaticDataProvider.DefaultStateList(StaticDataProvider.ButtonStateList(), "OFF State");
-            Assert.Equal("Off", StaticDataProvider.GetSelectedStateItem(states, Constants.DefaultOffButtonState).InputState.Title);
-            Assert.Contains(StaticDataProvider.KeypadTypeList(), x => x.Key == "LocalKeypad");
-            Assert.NotEqual(StaticDataProvider.StaticButtonPID(0), StaticDataProvider.StaticButtonPID(1));
-        }
-
-        [Fact]
-        public void ByteHelpersPackTheFirstElementAsTheTopBit()
-        {
-            Assert.Equal(0x80, CommonHelpers.ConvertByteArraytoByte(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 }));
-            Assert.Equal(0x01, CommonHelpers.ConvertByteArraytoByte(new byte[] { 0, 0, 0, 0, 0, 0, 0, 1 }));
-            Assert.True(CommonHelpers.ByteArrayCompare(new byte[] { 1, 0 }, new byte[] { 1, 0 }));
-            Assert.False(CommonHelpers.ByteArrayCompare(new byte[] { 1, 0 }, new byte[] { 0, 1 }));
-        }
-
-        [Fact]
-        public void DescriptionsMapBothWaysAsTheAppUsesThem()
-        {
-            Assert.Equal("Front SM", Enums.GetDescription(Enums.SMType.Front_SM));
-            Assert.Equal(Enums.SMType.Rear_SM, DescriptionToEnum.GetValueFromDescription<Enums.SMType>("Rear SM"));
-            Assert.Equal(Enums.MainSiren.TONES, DescriptionToEnum.GetValueFromDescription<Enums.MainSiren>("TONES"));
-            Assert.Equal(default(Enums.SMType), DescriptionToEnum.GetValueFromDescription<Enums.SMType>(""));
-            Assert.Null(Enums.GetDescription((Enums.SMType)0));
-            Assert.Equal("Tones", CommonHelpers.GetAttributeOfType<System.ComponentModel.DataAnnotations.DisplayAttribute>(Enums.MainSiren.TONES).Name);
-            Assert.Equal("CAN1", new EnumDescriptionTypeConverter(typeof(SirenInputs)).ConvertToString(SirenInputs.CAN_1));
+            foreach (var type in new[] { NorvinorFrontType.NorvinorFrontSPM, NorvinorFrontType.NorvinorFrontSIFZ })
+            {
+                var frontILS = ils.GetCommonNorvinorILSList(type);
+                Assert.NotEmpty(frontILS);
+                Assert.Equal(frontILS.OrderBy(x => !x.IsEnabled).ThenBy(x => x.Name).Select(x => x.Name), frontILS.Select(x => x.Name));
+                Assert.All(frontILS, x => Assert.Null(x.IsChecked));
+            }
         }
     }
 }

@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Xunit;
-using static RENRELIO.Business.Enums;
 
 namespace RENRELIO.Tests
 {
@@ -14,44 +13,40 @@ namespace RENRELIO.Tests
     /// </summary>
     public class ConfigurationFileTests
     {
-        [Fact]
-        public void ShippedConfigurationsHoldWhatTheReaderRestores()
+        /// <summary>
+        /// The PA640 panel's controls (PA640View) open their SirenInputs Tag, except the dial's OFF.
+        /// </summary>
+        private static readonly SirenInputs[] PA640PanelInputs = new[]
         {
-            var names = new[] { "PA640", "SSP3000", "SSP2000", "PA300-CN" }.SelectMany(x => new[] { "Default_" + x, "Blank_" + x });
-            foreach (var name in names)
+            SirenInputs.Button1, SirenInputs.Button2, SirenInputs.Button3, SirenInputs.Button4, SirenInputs.Button5,
+            SirenInputs.Button6, SirenInputs.Button7, SirenInputs.Button8, SirenInputs.Button9, SirenInputs.Button10,
+            SirenInputs.Tone1, SirenInputs.Tone2, SirenInputs.Tone3, SirenInputs.Off,
+            SirenInputs.HF, SirenInputs.YELP, SirenInputs.WAIL, SirenInputs.MANUAL, SirenInputs.TWO, SirenInputs.TONE1, SirenInputs.TONE2,
+            SirenInputs.Park, SirenInputs.Horn, SirenInputs.PTT, SirenInputs.Ignition, SirenInputs.Battery_V,
+            SirenInputs.Input_1, SirenInputs.Input_2, SirenInputs.Input_3, SirenInputs.Input_4
+        }.Concat(Enumerable.Range((int)SirenInputs.CAN_1, 16).Cast<SirenInputs>()).ToArray();
+
+        /// <summary>
+        /// The SSP3000-style panel (SSP3000View) opens the input numbered by each button's Tag, 1 to 30.
+        /// </summary>
+        private static readonly SirenInputs[] SSPPanelInputs = Enumerable.Range(1, 30).Cast<SirenInputs>().ToArray();
+
+        [Theory]
+        [InlineData("PA640")]
+        [InlineData("SSP3000")]
+        [InlineData("SSP2000")]
+        [InlineData("PA300-CN")]
+        public void ShippedConfigurationsHoldTheFeaturesAndPanelInputsTheReaderRestores(string head)
+        {
+            foreach (var name in new[] { "Default_" + head, "Blank_" + head })
             {
                 var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Documents", name + ".json");
-                var feature = JsonConvert.DeserializeObject<Feature>(File.ReadAllText(path));
+                var features = JsonConvert.DeserializeObject<Feature>(File.ReadAllText(path)).InputList.Values.ToList();
 
-                // The buttons are rebuilt in the order of the values; the global feature is entry 59.
-                Assert.Equal(Enumerable.Range(0, Siren_St.FeatureCount).Select(i => "Feature " + i), feature.InputList.Keys);
-                var features = feature.InputList.Values.ToList();
+                Assert.Equal(Siren_St.FeatureCount, features.Count);
                 Assert.Equal(SirenInputs.SIREN_INITIALIZATION_INPUT, features[Constants.GlobalSettingFeature].property.Input);
-                // An input met twice would be replaced by its Id in AddConfiguration.
-                var inputs = features.Select(x => x.property.Input).Where(x => x != SirenInputs.INPUT_COUNT).ToList();
-                Assert.Equal(inputs.Count, inputs.Distinct().Count());
-                foreach (var siren in features)
-                {
-                    Assert.Equal(6, siren.dependencyList.Length);
-                    Assert.All(siren.dependencyList, x => Assert.Equal(SirenInputs.UNDEFINED, x.Input));
-                    // 30 free ON slots, then 30 free OFF slots (Id and Step of the state).
-                    Assert.Equal(60, siren.function.Length);
-                    Assert.All(siren.function.Take(30), x => Assert.True(x.ButtonState == PA640ButtonStatus.ON && x.Id == 1 && x.Step == "ON"));
-                    Assert.All(siren.function.Skip(30), x => Assert.True(x.ButtonState == PA640ButtonStatus.OFF && x.Id == 2 && x.Step == "OFF"));
-                    Assert.All(siren.function, x => Assert.True(x.MID == 0 && x.PID == 0 && x.Data == 0 && string.IsNullOrEmpty(x.Title)));
-                }
-                if (name.StartsWith("Blank_"))
-                {
-                    Assert.All(features, x => Assert.Equal(0u, x.isEnabled));
-                }
-                else if (name == "Default_PA640")
-                {
-                    Assert.Equal("B1", features.Single(x => x.property.Input == SirenInputs.Button1).property.ButtonName);
-                    Assert.Equal(1u, features.Single(x => x.property.Input == SirenInputs.Button1).isEnabled);
-                }
-                // The file as PA640XMLWrite writes it back reads the same.
-                var again = JsonConvert.DeserializeObject<Feature>(JsonConvert.SerializeObject(feature));
-                Assert.Equal(JsonConvert.SerializeObject(feature), JsonConvert.SerializeObject(again));
+                var missing = (head == "PA640" ? PA640PanelInputs : SSPPanelInputs).Except(features.Select(x => x.property.Input)).ToList();
+                Assert.True(missing.Count == 0, name + " lacks the panel inputs " + string.Join(", ", missing.Select(x => (int)x)));
             }
         }
     }

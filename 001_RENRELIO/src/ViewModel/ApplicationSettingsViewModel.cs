@@ -11,7 +11,6 @@ using GalaSoft.MvvmLight.Command;
 
 using Telerik.Windows.Controls;
 
-using CommonServiceLocator;
 using RENRELIO.Business.Entities;
 using System.ComponentModel.DataAnnotations;
 

@@ -1280,7 +1280,7 @@ namespace RENRELIO.ViewModel
             // tree and table removals.
             configTreeVM.TreeItemsList[SirenTreeIndex].Children.Clear();
             MainSirenFunctions = new ObservableCollection<MainSirenFunction>();
-            // Refilled with fresh, unmarked entries, so the popup buttons stay after a state or step change.
+            // The popup buttons are refilled with fresh, unmarked entries.
             MainSirenFunctions = new ObservableCollection<MainSirenFunction>(LazyInstance<Business.Tasks.SirenFunctionTask>.Instance.GetMainSirenFunctionsList());
             SirenFunctions = new List<SirenFunction>();
             // Must be set before the unchecks, or each unchecked channel and horn option would
@@ -1946,9 +1946,8 @@ namespace RENRELIO.ViewModel
         /// <param name="commonModel"></param>
         public void BindExistingFunctions(CommonModel commonModel)
         {
-            // Only this tab's own rows are ticked: channel rows (main function 1 filed under the
-            // channel's name) and horn/ring rows (main function 3). The tones, polarity, AD and
-            // MISC popups file rows on the same tab and are left to their popups.
+            // Ticks this tab's own rows: channel rows (main function 1 filed under the channel's
+            // name) and horn/ring rows (main function 3).
             if (commonModel.CommonMainFunctionId == 1 && commonModel.ParentTitle == CommonHelpers.GetAttributeOfType<DescriptionAttribute>((Enums.SirenChannelType)commonModel.ParentId)?.Description)
             {
                 if (commonModel.ParentId == 1)

@@ -52,14 +52,20 @@ namespace RENRELIO.Business.Tasks
         }
 
         /// <summary>
-        /// The CAN inputs of the control head (CAN1 to CAN16), one row each, with Id the SirenInputs value.
+        /// The CAN inputs of the control head (CAN1 to CAN16, rows 1 to 16 as the CAN file counts
+        /// them), then the vehicle signals a dependency can test (IGNITION, CARBURATED_SPEED to
+        /// VEH_AMBER_LIGHTS), one row each, with Id the SirenInputs value. The vehicle event chosen
+        /// for a signal's row gives a dependency on that signal its values.
         /// </summary>
         public List<VehicleEvents> GetVehicleCANConfigList()
         {
             var dataList = new List<VehicleEvents>();
             try
             {
-                for (var input = SirenInputs.CAN_1; input <= SirenInputs.CAN_16; input++)
+                var inputs = Enumerable.Range((int)SirenInputs.CAN_1, SirenInputs.CAN_16 - SirenInputs.CAN_1 + 1)
+                    .Concat(new[] { (int)SirenInputs.IGNITION })
+                    .Concat(Enumerable.Range((int)SirenInputs.CARBURATED_SPEED, SirenInputs.VEH_AMBER_LIGHTS - SirenInputs.CARBURATED_SPEED + 1));
+                foreach (SirenInputs input in inputs)
                 {
                     dataList.Add(new VehicleEvents { Id = (int)input, Title = Enums.GetDescription(input), IsActive = true, Status = 1 });
                 }
