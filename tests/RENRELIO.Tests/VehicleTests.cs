@@ -24,6 +24,11 @@ namespace RENRELIO.Tests
 
             // The CAN file writes one record per row, the first 16 rows being CAN1 to CAN16.
             Assert.Equal(Enumerable.Range((int)SirenInputs.CAN_1, 16), task.GetVehicleCANConfigList().Take(16).Select(x => x.Id));
+            // Then a row per vehicle signal a dependency can test, found by the signal's value
+            // (ButtonConfigViewModel.DisplayCANSelections).
+            var signals = task.GetVehicleCANConfigList().Skip(16).Select(x => x.Id).ToList();
+            Assert.Contains((int)SirenInputs.IGNITION, signals);
+            Assert.Contains((int)SirenInputs.VEH_PARK_BRAKE, signals);
         }
 
         /// <summary>

@@ -10,11 +10,17 @@ namespace RENRELIO.Converters
     /// </summary>
     public class NullAsFalseConverter : IValueConverter
     {
+        /// <summary>
+        /// True ticks the box; false and null leave it unticked.
+        /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return true.Equals(value);
         }
 
+        /// <summary>
+        /// The box's value, unchanged.
+        /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return value;
