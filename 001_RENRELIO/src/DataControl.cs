@@ -39,23 +39,42 @@ namespace RENRELIO
         const byte PA640Relay = 0x94;
 
         /// <summary>
-        /// Siren tones of the Siren tab: PID and on data of their MID 115 records, as
-        /// DataTree.LoadSirenState reads them back.
+        /// Siren tab picks (by the name SirenViewModel gives them): PID and on data of their MID 115
+        /// records, as PA640DataTree.LoadTree and DataTree.LoadSirenState read them back.
         /// </summary>
         private static readonly Dictionary<string, byte[]> sirenTones = new Dictionary<string, byte[]>
         {
             { SirenViewModel.SF_Wail, new byte[] { 112, 64 } },
+            { SirenViewModel.PS_UnitrolWail, new byte[] { 112, 66 } },
             { SirenViewModel.SF_Yelp, new byte[] { 112, 32 } },
+            { SirenViewModel.PS_UnitrolYelp, new byte[] { 112, 34 } },
             { SirenViewModel.SF_Priority, new byte[] { 112, 128 } },
             { SirenViewModel.SF_Manual, new byte[] { 112, 2 } },
             { SirenViewModel.SF_AirHorn, new byte[] { 112, 4 } },
-            { SirenViewModel.SF_Radio, new byte[] { 114, 1 } },
-            { SirenViewModel.PS_HiLow, new byte[] { 112, 16 } },
+            { SirenViewModel.PS_UnitrolAirHorn, new byte[] { 112, 5 } },
+            { "HiLow", new byte[] { 112, 16 } },
             { SirenViewModel.PS_UnitrolHiLow, new byte[] { 112, 17 } },
             { SirenViewModel.PS_UnitrolUltraHiLow, new byte[] { 112, 18 } },
             { SirenViewModel.PS_UnitrolHetro, new byte[] { 112, 19 } },
-            { SirenViewModel.PS_UnitrolFutura, new byte[] { 112, 21 } }
+            { SirenViewModel.PS_UnitrolFutura, new byte[] { 112, 21 } },
+            { SirenViewModel.SC_StandBy, new byte[] { 112, 1 } },
+            { SirenViewModel.PS_ManualCoastDown, new byte[] { 118, 2 } },
+            { "HiLow Coast Down", new byte[] { 118, 16 } },
+            { SirenViewModel.PS_YelpCoastDown, new byte[] { 118, 32 } },
+            { SirenViewModel.PS_WailCoastDown, new byte[] { 118, 64 } },
+            { SirenViewModel.PS_PriorityCoastDown, new byte[] { 118, 128 } },
+            { SirenViewModel.SF_Radio, new byte[] { 114, 1 } },
+            { SirenViewModel.HC_HornRingTransfer, new byte[] { 116, 1 } },
+            { SirenViewModel.SC_AutoSweep, new byte[] { 120, 1 } },
+            { SirenViewModel.SC_ManualSweep, new byte[] { 121, 1 } },
+            { SirenViewModel.IC_SirenMute, new byte[] { 122, 1 } }
         };
+
+        /// <summary>
+        /// Slot of the on record whose checksum CalcCkSum computed last, which is the record the last
+        /// pick wrote.
+        /// </summary>
+        public static int LastOnPosition { get; set; }
 
         /// <summary>
         /// Turns the display text of one user pick into record data. There are three kinds of pick.
@@ -1219,7 +1238,7 @@ namespace RENRELIO
                     }
                 }
 
-                // Siren tone: MID 115 with its PID and data on, data 0 off, at the FunctPosition pair.
+                // Siren tab pick: MID 115 with its PID and data on, data 0 off, at the FunctPosition pair.
                 if (MainViewModel.Instance.ParentNode == ViewModelLocator.Instance.SirenViewModelInstance.CBSiren && sirenTones.TryGetValue(functionData, out byte[] tone))
                 {
                     FunctionData on = Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition];
@@ -2186,6 +2205,7 @@ namespace RENRELIO
         // Checksum Calculation.
         public static void CalcCkSum(int positionCK)
         {
+            LastOnPosition = positionCK;
             // Recomputes the checksum of one on/off pair: the on record at positionCK in the
             // current array, and the off record at positionCK + DataOffPosition in
             // endArrayPosition. endArrayPosition is a static field set only by FunctionLookUp, so

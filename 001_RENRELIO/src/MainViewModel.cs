@@ -205,9 +205,9 @@ namespace RENRELIO
                 container.Children.Add(NewNode(name, root, buttonState, step, configId >= 0 ? configId : 0));
                 if (writeData)
                 {
-                    int slot = FunctPosition;
+                    DataControl.LastOnPosition = FunctPosition;
                     DataControl.FunctionLookUp(name);
-                    KeepPick(root, name, string.IsNullOrEmpty(sub) ? parentTitle : title, slot);
+                    KeepPick(root, name, string.IsNullOrEmpty(sub) ? parentTitle : title, DataControl.LastOnPosition);
                 }
                 MarkChanged();
             }
@@ -466,21 +466,55 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// On the SSP-style heads, frees the kept pick named name of the open input (a blank slot of
-        /// its state goes to the end of the list, as freed slots do) and writes the input's record
-        /// again without it.
+        /// On the SSP-style heads, frees the kept pick named name of the open input and the picks
+        /// under it (a blank slot of their state goes to the end of the list, as freed slots do) and
+        /// writes the input's record again without them.
         /// </summary>
         private void ReleasePick(string name)
         {
-            CommonModel function = Session.CurrentDevice == DeviceType.PA640 ? null : ButtonConfig.FunctionStepList.FirstOrDefault(x => IsDataPick(x) && x.Title == name);
-            if (function == null)
+            List<CommonModel> functions = Session.CurrentDevice == DeviceType.PA640 ? new List<CommonModel>() : ButtonConfig.FunctionStepList.Where(x => IsDataPick(x) && (x.Title == name || x.ParentTitle == name)).ToList();
+            if (functions.Count == 0)
             {
                 return;
             }
-            ButtonConfig.FunctionStepList.Remove(function);
-            ButtonConfig.FunctionStepList.Add(new CommonModel { Id = function.Id, Step = Convert.ToString(function.ButtonState), ButtonState = function.ButtonState });
+            foreach (CommonModel function in functions)
+            {
+                ButtonConfig.FunctionStepList.Remove(function);
+                ButtonConfig.FunctionStepList.Add(new CommonModel { Id = function.Id, Step = Convert.ToString(function.ButtonState), ButtonState = function.ButtonState });
+            }
             WriteDataPicks();
         }
+
+        /// <summary>
+        /// The Siren tab's check boxes, by the name their picks are kept under.
+        /// </summary>
+        private static readonly Dictionary<string, Action<SirenViewModel>> sirenTicks = new Dictionary<string, Action<SirenViewModel>>
+        {
+            { SirenViewModel.SF_Wail, x => x.SFWailChecked = true },
+            { SirenViewModel.PS_UnitrolWail, x => x.PSUWailChecked = true },
+            { SirenViewModel.SF_Yelp, x => x.SFYelpChecked = true },
+            { SirenViewModel.PS_UnitrolYelp, x => x.PSUYelpChecked = true },
+            { SirenViewModel.SF_Priority, x => x.SFPriorityChecked = true },
+            { SirenViewModel.SF_Manual, x => x.SFManualChecked = true },
+            { SirenViewModel.SF_AirHorn, x => x.SFAirHornChecked = true },
+            { SirenViewModel.PS_UnitrolAirHorn, x => x.PSUAirHornChecked = true },
+            { "HiLow", x => x.PSHiLowChecked = true },
+            { SirenViewModel.PS_UnitrolHiLow, x => x.PSUHiLowChecked = true },
+            { SirenViewModel.PS_UnitrolUltraHiLow, x => x.PSUUHiLowChecked = true },
+            { SirenViewModel.PS_UnitrolHetro, x => x.PSUHetroChecked = true },
+            { SirenViewModel.PS_UnitrolFutura, x => x.PSUFuturaChecked = true },
+            { SirenViewModel.SC_StandBy, x => x.SSCStandbyChecked = true },
+            { SirenViewModel.PS_ManualCoastDown, x => x.PSManualCDChecked = true },
+            { "HiLow Coast Down", x => x.PSHiLowCDChecked = true },
+            { SirenViewModel.PS_YelpCoastDown, x => x.PSYelpCDChecked = true },
+            { SirenViewModel.PS_WailCoastDown, x => x.PSWailCDChecked = true },
+            { SirenViewModel.PS_PriorityCoastDown, x => x.PSPriorityCDChecked = true },
+            { SirenViewModel.SF_Radio, x => x.SFRadioChecked = true },
+            { SirenViewModel.HC_HornRingTransfer, x => x.SCHornRingTransferChecked = true },
+            { SirenViewModel.SC_AutoSweep, x => x.SSCAutoSweepChecked = true },
+            { SirenViewModel.SC_ManualSweep, x => x.SSCManualSweepChecked = true },
+            { SirenViewModel.IC_SirenMute, x => x.ICSirenMuteChecked = true }
+        };
 
         /// <summary>
         /// Writes the open input's record of Session.AllData again from its kept picks: the record
@@ -746,6 +780,9 @@ namespace RENRELIO
                 {
                     DataControl.ClearAllData();
                     ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks();
+                    // The Siren tab marks the tones the loaded inputs already take.
+                    DataTree.LoadSirenState();
+                    ViewModelLocator.Instance.SirenViewModelInstance.SirenState();
                 }
                 FunctPosition = 0;
             }
@@ -789,6 +826,10 @@ namespace RENRELIO
                 ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = true;
                 AddFunctionSlots(config);
                 bool isDataHead = Session.CurrentDevice != DeviceType.PA640;
+                if (isDataHead && !isStep)
+                {
+                    SetSingleSirenStep();
+                }
                 if (isDataHead)
                 {
                     // The Siren tab and its function popups show this input's ticks.
@@ -809,6 +850,13 @@ namespace RENRELIO
                     // The record the click selected holds this input's picks, and the next pick
                     // goes after them.
                     WriteDataPicks();
+                    // The Siren tab ticks this input's picks, each free to untick, as a click on it does.
+                    var siren = ViewModelLocator.Instance.SirenViewModelInstance;
+                    foreach (CommonModel function in config.FunctionStepList.Where(x => IsDataPick(x) && sirenTicks.ContainsKey(x.Title)))
+                    {
+                        sirenTicks[function.Title](siren);
+                        siren.CheckBoxEnable(function.Title);
+                    }
                 }
             }
             catch (Exception ex)
@@ -819,6 +867,16 @@ namespace RENRELIO
             {
                 _isRebuilding = false;
             }
+        }
+
+        /// <summary>
+        /// The SSP-style heads have no steps: their siren tab files its options under one unnamed
+        /// step with the Id of the ON slots (PA640 inputs, and STEP inputs, get theirs from SetSteps).
+        /// </summary>
+        private static void SetSingleSirenStep()
+        {
+            ViewModelLocator.Instance.SirenViewModelInstance.StepList = new ObservableCollection<CommonModel> { new CommonModel { Id = (int)PA640ButtonStatus.ON, Title = string.Empty } };
+            ViewModelLocator.Instance.SirenViewModelInstance.SelectedStepIndex = 0;
         }
 
         /// <summary>
@@ -930,12 +988,9 @@ namespace RENRELIO
                     DeviceView = null;
                     break;
             }
-            // The SSP-style heads have no steps: their siren tab files its options under one
-            // unnamed step with the Id of the ON slots (PA640 inputs get theirs from SetSteps).
             if (deviceType != DeviceType.PA640)
             {
-                ViewModelLocator.Instance.SirenViewModelInstance.StepList = new ObservableCollection<CommonModel> { new CommonModel { Id = (int)PA640ButtonStatus.ON, Title = string.Empty } };
-                ViewModelLocator.Instance.SirenViewModelInstance.SelectedStepIndex = 0;
+                SetSingleSirenStep();
                 // Their inputs have no ON/OFF states to switch between (the PA640's ON/OFF buttons).
                 ViewModelLocator.Instance.SirenViewModelInstance.PA640OnOffButtonVisibility = Visibility.Collapsed;
             }

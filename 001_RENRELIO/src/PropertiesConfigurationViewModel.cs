@@ -122,8 +122,9 @@ namespace RENRELIO
             {
                 _buttonName = value;
                 RaisePropertyChanged(() => ButtonName);
-                // The panel button of the open input shows its new name.
-                if (this == ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration)
+                // The PA640 panel button of the open input shows its new name.
+                var open = ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig;
+                if (this == open.PropertiesConfiguration && open.Id.HasValue && Session.CurrentDevice == DeviceType.PA640)
                 {
                     ViewModelLocator.Instance.PA640ViewModelInstance.SetButtonContent(Tag);
                 }

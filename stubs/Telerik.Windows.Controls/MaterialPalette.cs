@@ -92,18 +92,24 @@ namespace Telerik.Windows.Controls
         /// brush, so it follows the loaded variant: through a style based on the control's own, so a
         /// background its style sets or its triggers light stays, as does one set on the control
         /// itself. The system ComboBox template draws its face in the Border "templateRoot" of its
-        /// ToggleButton "toggleButton", which takes the control brush.
+        /// ToggleButton "toggleButton", which takes the control brush; the templates are applied
+        /// first, as a combo box still collapsed has none yet.
         /// </summary>
         private static void OnControlLoaded(object sender, RoutedEventArgs e)
         {
             var comboBox = sender as ComboBox;
             if (comboBox != null)
             {
+                comboBox.ApplyTemplate();
                 var toggle = comboBox.Template.FindName("toggleButton", comboBox) as Control;
-                var face = toggle == null ? null : toggle.Template.FindName("templateRoot", toggle) as Border;
-                if (face != null)
+                if (toggle != null)
                 {
-                    face.SetResourceReference(Border.BackgroundProperty, SystemColors.ControlBrushKey);
+                    toggle.ApplyTemplate();
+                    var face = toggle.Template.FindName("templateRoot", toggle) as Border;
+                    if (face != null)
+                    {
+                        face.SetResourceReference(Border.BackgroundProperty, SystemColors.ControlBrushKey);
+                    }
                 }
                 return;
             }
