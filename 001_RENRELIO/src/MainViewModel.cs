@@ -826,12 +826,12 @@ namespace RENRELIO
                 ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = true;
                 AddFunctionSlots(config);
                 bool isDataHead = Session.CurrentDevice != DeviceType.PA640;
-                if (isDataHead && !isStep)
-                {
-                    SetSingleSirenStep();
-                }
                 if (isDataHead)
                 {
+                    if (!isStep)
+                    {
+                        SetSingleSirenStep();
+                    }
                     // The Siren tab and its function popups show this input's ticks.
                     ViewModelLocator.Instance.SirenViewModelInstance.ButtonStatusChange();
                 }
