@@ -1460,15 +1460,13 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Reloads the global settings from the database and applies them to the colour/state rows
-        /// of the input being edited.
+        /// Applies the saved global settings to the colour/state rows of the input being edited.
+        /// The Global Settings view model keeps what the user set, so it is not reset here.
         /// </summary>
         public void InitGlobalSettings()
         {
             try
             {
-                var globalSettings = ViewModelLocator.Instance.GlobalSettingsViewModelInstance;
-                globalSettings.SetDefaultValues();
                 if (ButtonConfig.Id != null && ButtonConfig.PropertiesConfiguration.IsColorStateVisible)
                 {
                     var pa640 = ViewModelLocator.Instance.PA640ViewModelInstance;

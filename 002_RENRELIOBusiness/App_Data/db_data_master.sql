@@ -13,6 +13,14 @@ INSERT INTO "Device" VALUES (2, 'PA300CN', 'PA300CN control head', 1);
 INSERT INTO "Device" VALUES (3, 'SSP2000', 'SSP2000 control head', 1);
 INSERT INTO "Device" VALUES (4, 'PA640', 'PA640 control head', 1);
 
+-- ModuleType (ModuleTasks.GetConfigureationCatagoryList): the function modules a configuration takes.
+CREATE TABLE "ModuleType" ("Id" integer primary key autoincrement not null, "Configuration" varchar, "IsEnable" integer, "IsActive" integer);
+INSERT INTO "ModuleType" VALUES (1, 'Siren', 1, 1);
+INSERT INTO "ModuleType" VALUES (2, 'Lightbar', 1, 1);
+INSERT INTO "ModuleType" VALUES (3, 'Signal Master', 1, 1);
+INSERT INTO "ModuleType" VALUES (4, 'External Relay', 1, 1);
+INSERT INTO "ModuleType" VALUES (5, 'ILS System', 1, 1);
+
 -- Signal master (SignalMasterTask). Type MIDs = Constants.FrontSM_MID 0x87 / RearSM_MID 0x85.
 -- Pattern type names end in "Patterns": the view model strips that word to name the function
 -- ("SAE Patterns" + option "Left" -> "SAE Left"). PIDs 87/88 are taken by Low Power/Fast.

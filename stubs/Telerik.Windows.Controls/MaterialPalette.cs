@@ -1,7 +1,7 @@
 // Stand-in for Telerik UI for WPF, written for this project: the Material palette with a light and a dark variant.
 // Its colours go into the application resources under the WPF system brush keys (window, text, control, highlight),
-// which the standard control styles use; buttons, combo-box faces and tab controls, whose system styles draw fixed
-// light backgrounds, take the control and window brushes when they load.
+// which the standard control styles use; buttons, combo-box faces, list boxes and tab controls, whose system styles
+// draw fixed light backgrounds, take the control and window brushes when they load.
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -29,13 +29,14 @@ namespace Telerik.Windows.Controls
         public static MaterialPalette Palette { get; } = new MaterialPalette();
 
         /// <summary>
-        /// Hooks the loading of buttons, combo boxes and tab controls to OnControlLoaded.
+        /// Hooks the loading of buttons, combo boxes, list boxes and tab controls to OnControlLoaded.
         /// </summary>
         static MaterialPalette()
         {
             EventManager.RegisterClassHandler(typeof(Button), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
             EventManager.RegisterClassHandler(typeof(ComboBox), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
             EventManager.RegisterClassHandler(typeof(TabControl), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
+            EventManager.RegisterClassHandler(typeof(ListBox), FrameworkElement.LoadedEvent, new RoutedEventHandler(OnControlLoaded));
         }
 
         /// <summary>
@@ -88,7 +89,7 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
-        /// Points the background of a loaded button or tab control at the palette's control or window
+        /// Points the background of a loaded button, list box or tab control at the palette's control or window
         /// brush, so it follows the loaded variant: through a style based on the control's own, so a
         /// background its style sets or its triggers light stays, as does one set on the control
         /// itself. The system ComboBox template draws its face in the Border "templateRoot" of its

@@ -31,11 +31,12 @@ namespace RENRELIO.Tests
         }
 
         [Fact]
-        public void DeviceListNamesEachDeviceType()
+        public void DeviceListNamesEachDeviceTypeAndModuleListEachModule()
         {
             var devices = LazyInstance<DeviceTask>.Instance.SystemOptions();
             Assert.Equal(4, devices.Count);
             Assert.All(devices, x => Assert.Equal((DeviceType)x.Id, (DeviceType)Enum.Parse(typeof(DeviceType), x.Name)));
+            Assert.Equal(new[] { "Siren", "Lightbar", "Signal Master", "External Relay", "ILS System" }, LazyInstance<ModuleTasks>.Instance.GetConfigureationCatagoryList().Select(x => x.Configuration));
         }
 
         /// <summary>

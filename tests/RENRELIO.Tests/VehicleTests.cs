@@ -26,9 +26,10 @@ namespace RENRELIO.Tests
             Assert.Equal(Enumerable.Range((int)SirenInputs.CAN_1, 16), task.GetVehicleCANConfigList().Take(16).Select(x => x.Id));
             // Then a row per vehicle signal a dependency can test, found by the signal's value
             // (ButtonConfigViewModel.DisplayCANSelections).
-            var signals = task.GetVehicleCANConfigList().Skip(16).Select(x => x.Id).ToList();
-            Assert.Contains((int)SirenInputs.IGNITION, signals);
-            Assert.Contains((int)SirenInputs.VEH_PARK_BRAKE, signals);
+            var signals = new[] { SirenInputs.IGNITION, SirenInputs.CARBURATED_SPEED, SirenInputs.VEH_ENGINE_RUN, SirenInputs.VEH_EMERGENCY_ON, SirenInputs.VEH_PARK_BRAKE,
+                SirenInputs.VEH_RIGHT_TURN, SirenInputs.VEH_LEFT_TURN, SirenInputs.VEH_REVERSE, SirenInputs.VEH_TAIL_LIGHTS, SirenInputs.VEH_BRAKE_LIGHTS, SirenInputs.VEH_WORK_LIGHTS,
+                SirenInputs.VEH_FOG_LIGHTS, SirenInputs.VEH_STEADY_BURN_LIGHTS, SirenInputs.VEH_MARKER_LIGHTS, SirenInputs.VEH_AMBER_LIGHTS };
+            Assert.Equal(signals.Select(x => (int)x), task.GetVehicleCANConfigList().Skip(16).Select(x => x.Id));
         }
 
         /// <summary>
