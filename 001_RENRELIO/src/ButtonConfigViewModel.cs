@@ -172,6 +172,30 @@ namespace RENRELIO
                 }
             }
         }
+
+        /// <summary>
+        /// Shows each dependency row with the value picker DisplayCANSelections gives its input; a CAN
+        /// value picker selects the row's stored value.
+        /// </summary>
+        public void DisplayDependencySelections()
+        {
+            try
+            {
+                foreach (DependencyCANConfig row in DependencyCANConfigList)
+                {
+                    DisplayCANSelections(row.RowIndex, row.SelectedInputIndex);
+                    if (row.IsCANEventValueSelectionVisible)
+                    {
+                        row.SelectedCANEventValue = row.CanEventValueSelection.FirstOrDefault(x => x.Value == row.PrimaryValue);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
         /// <summary>
         /// method to fetch the input value from UI and set it back to selected dependency
         /// </summary>

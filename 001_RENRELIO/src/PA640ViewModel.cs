@@ -2265,6 +2265,7 @@ namespace RENRELIO
                            CloseFSVehicleExpander();
                            OpenPropertiesExpander();
                            MainViewModel.Instance.LoadButtonControlITemsTree();
+                           BindOpenInput(PA640ButtonStatus.OFF);
                        }));
             }
         }
@@ -2333,6 +2334,7 @@ namespace RENRELIO
                                                       MainViewModel.Instance.AddConfiguration(MainViewModel.Instance.ButtonConfig, false);
                                                       ViewModelLocator.Instance.MainViewModelInstance.OpenSlider((int)checkitem.Tag, checkitem.Content.ToString(), type);
                                                       MainViewModel.Instance.LoadButtonControlITemsTree();
+                                                      BindOpenInput(PA640ButtonStatus.OFF);
                                                   }
                                               }));
             }
@@ -2718,6 +2720,9 @@ namespace RENRELIO
                 {
                     ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.IsCANPropertiesVisible = false;
                 }
+
+                // Every input opens in its OFF state, and its tabs and dependency rows show its own picks.
+                BindOpenInput(PA640ButtonStatus.OFF);
             }
         }
 
@@ -2934,6 +2939,35 @@ namespace RENRELIO
             catch (Exception ex)
             {
                 Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Makes status the edited and lit state of the open input, as a click on ON or OFF does, and
+        /// re-binds the function tabs to the input's picks: of that state, or for a step input (whose
+        /// tabs the ON/OFF click leaves alone) of the step the step selector shows, as closing it does.
+        /// The dependency rows show their value pickers again. Re-binding is no edit, so the
+        /// configuration stays marked changed only as it was.
+        /// </summary>
+        public void BindOpenInput(PA640ButtonStatus status)
+        {
+            bool changed = MainViewModel.Instance.configChange;
+            try
+            {
+                ButtonStatusConfiguration(new RadButton { Tag = status });
+                if (MainViewModel.Instance.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.STEP)
+                {
+                    StepChange(null);
+                }
+                MainViewModel.Instance.ButtonConfig.DisplayDependencySelections();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+            finally
+            {
+                MainViewModel.Instance.configChange = changed;
             }
         }
 
@@ -3532,6 +3566,7 @@ namespace RENRELIO
                     SetButtonStatus(PA640ButtonStatus.OFF);
                     MainViewModel.Instance.LoadButtonControlITemsTree();
                 }
+                BindOpenInput(PA640ButtonStatus.OFF);
             }
         }
 

@@ -531,6 +531,8 @@ namespace RENRELIO
                     {
                         //clesn up all tree
                         ViewModelLocator.Instance.MainViewModelInstance.CleanTreeandFunctions(value);
+                        // The tabs drop the picks of the old type and show the state or step the panel shows.
+                        ViewModelLocator.Instance.PA640ViewModelInstance.BindOpenInput(Session.ButtonStatus);
                     }
                     string descr = DescriptionToEnum.GetDescription(value);
                     if (!string.IsNullOrEmpty(descr))
@@ -608,6 +610,11 @@ namespace RENRELIO
                     // Steps are rebuilt and the colour and state saved before the step count is
                     // recorded.
                     MainViewModel.Instance.AddPA640SirenFunctionSteps();
+                    // The tabs show the picks of the step the rebuilt step list selects (STEP 1).
+                    if (!string.IsNullOrEmpty(ViewModelLocator.Instance.PA640ViewModelInstance.Btn_Selected))
+                    {
+                        ViewModelLocator.Instance.PA640ViewModelInstance.BindOpenInput(Session.ButtonStatus);
+                    }
                     ButtonGlobalSettingsSave();
                     if (Type == SirenPropertyType_t.STEP)
                     {

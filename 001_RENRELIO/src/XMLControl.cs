@@ -773,6 +773,10 @@ namespace RENRELIO
             var lstSiren = JsonConvert.DeserializeObject<Feature>(File.ReadAllText(MainViewModel.Instance.FilePath));
             var objPA640ViewModelInstance = ViewModelLocator.Instance.PA640ViewModelInstance;
             var objMainViewmodelInstance = MainViewModel.Instance;
+            // No panel control is selected while the file is read, as at start, so every input gets
+            // the type list of no selection (PropertyType) and keeps its type.
+            objPA640ViewModelInstance.DeselectAllControls();
+            objPA640ViewModelInstance.Btn_Selected = null;
             if (lstSiren.CanProperty != null && lstSiren.CanProperty.Count > 0)
             {
                 // Only the first CAN entry's VehicleId is used to choose the vehicle.
