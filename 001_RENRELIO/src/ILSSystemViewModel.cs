@@ -2269,6 +2269,80 @@ namespace RENRELIO
         }
 
         /// <summary>
+        /// Ticks a kept pick of the input being opened (name, filed under the section parent) and
+        /// its section, as the clicks that made it do; a pattern or SIFZ drop-down pick selects its
+        /// entry, on the field with the state its pick left (the setters search the entries out).
+        /// </summary>
+        public void TickPick(string name, string parent)
+        {
+            ILSParent = parent;
+            switch (parent)
+            {
+                case "Front ILS":
+                case "Front SIFZ":
+                    ILSType = parent;
+                    SFI_FrontILSChecked = parent == "Front ILS";
+                    SFI_FrontSIFZChecked = parent == "Front SIFZ";
+                    Grp_SFI_FrontEnabled = true;
+                    break;
+
+                case "Rear Lower ILS":
+                    SRI_RearLowerILSChecked = Grp_SRI_RearLowerILSEnabled = true;
+                    break;
+
+                case "Rear Upper ILS":
+                    SRU_RearUpperILSChecked = Grp_SRU_RearUpperILSEnabled = true;
+                    break;
+            }
+            var ticks = new Dictionary<string, Action>
+            {
+                { "ILS Front Dimming", () => SFI_DimmingChecked = true },
+                { "ILS Flashing Takedown", () => SFI_FlashTakedownChecked = true },
+                { "ILS Front Light Cutoff", () => SFI_FrontLCChecked = true },
+                { "ILS White Light Cutoff", () => SFI_WhiteLCChecked = true },
+                { "ILS Scene Light", () => SFI_SceneLightChecked = true },
+                { "ILS Scene Left", () => SFI_SceneLeftChecked = true },
+                { "ILS Scene Right", () => SFI_SceneRightChecked = true },
+                { "ILS Takedown", () => SFI_TakedownChecked = true },
+                { "ILS SteadyBurn", () => SFI_SteadyBurnChecked = true },
+                { "ILS Cruise Light", () => SFI_CruiseLightChecked = true },
+                { "ILS RearL Dimming", () => SRI_RLDimmingChecked = true },
+                { "ILS RearL Light Cutoff", () => SRI_RLRearLCChecked = true },
+                { "ILS RearL Work Light", () => SRI_RLWorkLightChecked = true },
+                { "ILS RearL Cruise Light", () => SRI_RLCruiseLightChecked = true },
+                { "ILS RearU Dimming", () => SRU_RUDimmingChecked = true },
+                { "ILS URear Light Cutoff", () => SRU_RURearLCChecked = true },
+                { "ILS RearU Work Light", () => SRU_RUWorkLightChecked = true },
+                { "ILS RearU Cruise Light", () => SRU_RUCruiseLightChecked = true }
+            };
+            var lists = new Dictionary<ObservableCollection<string>, Action<int>>
+            {
+                { SFI_FrontPatterList, x => { _sFI_ILSFrontPatterSelectedIndex = ilsfPosition = x; ilsFFlag = true; RaisePropertyChanged("SFI_ILSFrontPatterSelectedIndex"); } },
+                { SFI_FrontPatterIntersectionList, x => { _sFI_ILSFrontPatterIntersectionSelectedIndex = ilsfPosition = x; ilsFFlag = true; RaisePropertyChanged("SFI_ILSFrontPatterIntersectionSelectedIndex"); } },
+                { SRI_RLPatternList, x => { _sRI_ILSRLPatternSelectedIndex = ilsRLPosition = x; ilsRLFlag = true; RaisePropertyChanged("SRI_ILSRLPatternSelectedIndex"); } },
+                { SRI_RLIPatternList, x => { _sRI_ILSRLIPatternSelectedIndex = ilsRLPosition = x; ilsRLFlag = true; RaisePropertyChanged("SRI_ILSRLIPatternSelectedIndex"); } },
+                { SRU_RUPatternList, x => { _sRU_ILSRUPatternSelectedIndex = ilsRUPosition = x; ilsRUFlag = true; RaisePropertyChanged("SRU_ILSRUPatternSelectedIndex"); } },
+                { SRU_RUIPatternList, x => { _sRU_ILSRUIPatternSelectedIndex = ilsRUPosition = x; ilsRUFlag = true; RaisePropertyChanged("SRU_ILSRUIPatternSelectedIndex"); } },
+                { SFI_SceneLightList, x => { _sFI_SceneLightSelectedIndex = x; RaisePropertyChanged("SFI_SceneLightSelectedIndex"); SFI_SceneLightChecked = true; SFI_Cmb_SceneLightVisible = Visibility.Visible; } },
+                { SFI_SceneLeftList, x => { _sFI_SceneLeftSelectedIndex = x; RaisePropertyChanged("SFI_SceneLeftSelectedIndex"); SFI_SceneLeftChecked = true; SFI_Cmb_SceneLeftVisible = Visibility.Visible; } },
+                { SFI_SceneRightList, x => { _sFI_SceneRightSelectedIndex = x; RaisePropertyChanged("SFI_SceneRightSelectedIndex"); SFI_SceneRightChecked = true; SFI_Cmb_SceneRightVisible = Visibility.Visible; } },
+                { SFI_TakedownList, x => { _sFI_TakedownSelectedIndex = x; RaisePropertyChanged("SFI_TakedownSelectedIndex"); SFI_TakedownChecked = true; SFI_Cmb_TakedownVisible = Visibility.Visible; } },
+                { SFI_SteadyBurnList, x => { _sFI_SteadyBurnSelectedIndex = x; RaisePropertyChanged("SFI_SteadyBurnSelectedIndex"); SFI_SteadyBurnChecked = true; SFI_Cmb_SteadyBurnVisible = Visibility.Visible; } },
+                { SFI_CruiseLightList, x => { _sFI_CruiseLightSelectedIndex = x; RaisePropertyChanged("SFI_CruiseLightSelectedIndex"); SFI_CruiseLightChecked = true; SFI_Cmb_CruiseLightVisible = Visibility.Visible; } }
+            };
+            if (ticks.ContainsKey(name))
+            {
+                ticks[name]();
+            }
+            foreach (var list in lists.Where(x => x.Key.Contains(name)))
+            {
+                // The last child handed on, as the drop-down's own pick leaves it.
+                Session.TreeChildData = name;
+                list.Value(list.Key.IndexOf(name));
+            }
+        }
+
+        /// <summary>
         /// Central reset and lock table keyed by name. "Front ILS", "Front SIFZ", "Rear Lower ILS"
         /// and "Rear Upper ILS" untick a section's options and zero its pattern indexes. Those
         /// index setters remove tracked pattern entries. A SIFZ drop-down name disables every other

@@ -295,12 +295,15 @@ public RelayCommand<object> LightBarOptionCommand {
 #region Methods
 
 /// <summary>
-/// Always clears the pattern, then sets the enabled and error flags from LightBarType: "None"
-/// depends on whether DefaultLBarType is set, "empty" always flags an error.
+/// Always clears the pattern and the option ticks, then sets the enabled and error flags from
+/// LightBarType: "None" depends on whether DefaultLBarType is set, "empty" always flags an error.
 /// </summary>
 public void ResetUI()
 {
 	SelectedLightbarTypePatternIndex = 0;
+	foreach (var option in LightBarOptionsList) {
+		option.IsChecked = null;
+	}
 	CMLBPatternEnabled = true;
 	if (this.LightBarType == "None") {
 		if (CommonHelpers.IsEmpty (this.DefaultLBarType)) {
@@ -317,6 +320,20 @@ public void ResetUI()
 		IsLightbarError = true;
 	} else if (!CommonHelpers.IsEmpty(this.LightBarType)) {
 		LBLBOptionEnabled = true;
+	}
+}
+/// <summary>
+/// Ticks the option, or selects the pattern, that a kept pick of the input being opened names, as a
+/// click on it does (IsChecked null, as ResetUI leaves it, ticks on true).
+/// </summary>
+public void TickPick (string name)
+{
+	foreach (var option in LightBarOptionsList.Where (x => x.OptionName == name)) {
+		option.IsChecked = true;
+	}
+	LightbarXPatterns pattern = LightBarTypePatternList.FirstOrDefault (x => x.PatternName == name);
+	if (pattern != null) {
+		SelectedLightbarTypePatternIndex = LightBarTypePatternList.IndexOf (pattern);
 	}
 }
 /// <summary>

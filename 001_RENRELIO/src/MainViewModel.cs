@@ -208,6 +208,7 @@ namespace RENRELIO
                     DataControl.LastOnPosition = FunctPosition;
                     DataControl.FunctionLookUp(name);
                     KeepPick(root, name, string.IsNullOrEmpty(sub) ? parentTitle : title, DataControl.LastOnPosition);
+                    CalcRecordCkSum();
                 }
                 MarkChanged();
             }
@@ -446,7 +447,9 @@ namespace RENRELIO
         /// <summary>
         /// Keeps a pick of an SSP-style input in the first free ON slot of the open input: its
         /// name, parent node, tab and the MID/PID/data FunctionLookUp wrote at slot of the input's
-        /// record, so the input's tree, file and record can be made again from it.
+        /// record, so the input's tree, file and record can be made again from it. ParentId keeps
+        /// the RelayDataFlag the lookup saw, which WriteDataPicks gives it again. A slot of -1 (a
+        /// mode, which FunctionLookUp writes into the record's CTRLBtn) keeps the bytes of a blank slot.
         /// </summary>
         private void KeepPick(TreeItems root, string name, string parentTitle, int slot)
         {
@@ -455,7 +458,7 @@ namespace RENRELIO
             {
                 return;
             }
-            FunctionData data = Session.AllData[Session.ArrayPosition].StrData[slot];
+            FunctionData data = slot < 0 ? new FunctionData() : Session.AllData[Session.ArrayPosition].StrData[slot];
             function.Title = name;
             function.ParentTitle = parentTitle;
             function.TabType = root.TabType;
@@ -463,6 +466,7 @@ namespace RENRELIO
             function.FunctMID = data.FunctMID;
             function.FunctPID = data.FunctPID;
             function.FunctData = data.FunctData;
+            function.ParentId = RelayDataFlag;
         }
 
         /// <summary>
@@ -486,14 +490,15 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// The Siren tab's check boxes, by the name their picks are kept under.
+        /// The Siren tab's check boxes, by the name their picks are kept under, with the options a
+        /// tick of them disables (as a click and PA640DataTree.LoadTree disable them).
         /// </summary>
         private static readonly Dictionary<string, Action<SirenViewModel>> sirenTicks = new Dictionary<string, Action<SirenViewModel>>
         {
-            { SirenViewModel.SF_Wail, x => x.SFWailChecked = true },
-            { SirenViewModel.PS_UnitrolWail, x => x.PSUWailChecked = true },
-            { SirenViewModel.SF_Yelp, x => x.SFYelpChecked = true },
-            { SirenViewModel.PS_UnitrolYelp, x => x.PSUYelpChecked = true },
+            { SirenViewModel.SF_Wail, x => { x.SFWailChecked = true; x.PSWailCDEnabled = false; } },
+            { SirenViewModel.PS_UnitrolWail, x => { x.PSUWailChecked = true; x.PSWailCDEnabled = false; } },
+            { SirenViewModel.SF_Yelp, x => { x.SFYelpChecked = true; x.PSYelpCDEnabled = false; } },
+            { SirenViewModel.PS_UnitrolYelp, x => { x.PSUYelpChecked = true; x.PSYelpCDEnabled = false; } },
             { SirenViewModel.SF_Priority, x => x.SFPriorityChecked = true },
             { SirenViewModel.SF_Manual, x => x.SFManualChecked = true },
             { SirenViewModel.SF_AirHorn, x => x.SFAirHornChecked = true },
@@ -506,8 +511,8 @@ namespace RENRELIO
             { SirenViewModel.SC_StandBy, x => x.SSCStandbyChecked = true },
             { SirenViewModel.PS_ManualCoastDown, x => x.PSManualCDChecked = true },
             { "HiLow Coast Down", x => x.PSHiLowCDChecked = true },
-            { SirenViewModel.PS_YelpCoastDown, x => x.PSYelpCDChecked = true },
-            { SirenViewModel.PS_WailCoastDown, x => x.PSWailCDChecked = true },
+            { SirenViewModel.PS_YelpCoastDown, x => { x.PSYelpCDChecked = true; x.SFYelpEnabled = x.PSUYelpEnabled = false; } },
+            { SirenViewModel.PS_WailCoastDown, x => { x.PSWailCDChecked = true; x.SFWailEnabled = x.PSUWailEnabled = false; } },
             { SirenViewModel.PS_PriorityCoastDown, x => x.PSPriorityCDChecked = true },
             { SirenViewModel.SF_Radio, x => x.SFRadioChecked = true },
             { SirenViewModel.HC_HornRingTransfer, x => x.SCHornRingTransferChecked = true },
@@ -519,7 +524,8 @@ namespace RENRELIO
         /// <summary>
         /// Writes the open input's record of Session.AllData again from its kept picks: the record
         /// (and record 27, which holds the OFF functions of record 3) is set free (0xFF), then each
-        /// kept pick goes through DataControl.FunctionLookUp again, in the order it was picked.
+        /// kept pick goes through DataControl.FunctionLookUp again, in the order it was picked, with
+        /// the relay tab and rear-lower ILS state it was picked in; then the checksums are made.
         /// </summary>
         private void WriteDataPicks()
         {
@@ -532,11 +538,33 @@ namespace RENRELIO
                 }
             }
             FunctPosition = 0;
+            var ils = ViewModelLocator.Instance.ILSSystemViewModelInstance;
+            bool rearLower = ils.SRI_RearLowerILSChecked;
             foreach (CommonModel function in ButtonConfig.FunctionStepList.Where(IsDataPick).ToList())
             {
                 Session.TreePosition = RootIndex(function.TabType);
+                _keptRelayDataFlag = function.ParentId;
+                ils.SRI_RearLowerILSChecked = function.ParentTitle == "Rear Lower ILS";
                 DataControl.FunctionLookUp(function.Title);
             }
+            _keptRelayDataFlag = null;
+            ils.SRI_RearLowerILSChecked = rearLower;
+            CalcRecordCkSum();
+        }
+
+        /// <summary>
+        /// Computes the header checksum (DataControl.TotalCalcCkSum) of the open input's record, and
+        /// of record 27, which holds the OFF functions of record 3.
+        /// </summary>
+        private static void CalcRecordCkSum()
+        {
+            int open = Session.ArrayPosition;
+            foreach (int record in open == 3 ? new[] { 3, 27 } : new[] { open })
+            {
+                Session.ArrayPosition = record;
+                DataControl.TotalCalcCkSum();
+            }
+            Session.ArrayPosition = open;
         }
 
         private static TreeItems GetOrAddChild(TreeItems parent, string name, TreeItems root, string buttonState, string step)
@@ -832,6 +860,8 @@ namespace RENRELIO
                     {
                         SetSingleSirenStep();
                     }
+                    // The mode radios show this input's kept mode (ticked below), or none.
+                    SetModeRadios(null);
                     // The Siren tab and its function popups show this input's ticks.
                     ViewModelLocator.Instance.SirenViewModelInstance.ButtonStatusChange();
                 }
@@ -850,12 +880,29 @@ namespace RENRELIO
                     // The record the click selected holds this input's picks, and the next pick
                     // goes after them.
                     WriteDataPicks();
-                    // The Siren tab ticks this input's picks, each free to untick, as a click on it does.
+                    // The Siren, Lightbar and ILS tabs tick this input's picks, each free to untick, as
+                    // a click on it does, and the kept mode is the mode node a new mode replaces.
                     var siren = ViewModelLocator.Instance.SirenViewModelInstance;
-                    foreach (CommonModel function in config.FunctionStepList.Where(x => IsDataPick(x) && sirenTicks.ContainsKey(x.Title)))
+                    foreach (CommonModel function in config.FunctionStepList.Where(IsDataPick))
                     {
-                        sirenTicks[function.Title](siren);
-                        siren.CheckBoxEnable(function.Title);
+                        if (function.TabType == TabTypes.LIGHTBAR)
+                        {
+                            ViewModelLocator.Instance.LightbarViewModelInstance.TickPick(function.Title);
+                        }
+                        else if (function.TabType == TabTypes.ILSSYSTEM)
+                        {
+                            ViewModelLocator.Instance.ILSSystemViewModelInstance.TickPick(function.Title, function.ParentTitle);
+                        }
+                        else if (function.TabType == TabTypes.BUTTONCONTROL)
+                        {
+                            Roots[CBButton_Control].Children.First(x => x.Name == function.Title).TreeValueType = TreeValueType.BUTTON_CONTROLS;
+                            SetModeRadios(DescriptionToEnum.GetValueFromDescription<ButtonControlType>(function.Title));
+                        }
+                        else if (sirenTicks.ContainsKey(function.Title))
+                        {
+                            siren.CheckBoxEnable(function.Title);
+                            sirenTicks[function.Title](siren);
+                        }
                     }
                 }
             }
@@ -1085,13 +1132,23 @@ namespace RENRELIO
         public int RelayChildArray { get; set; }
 
         /// <summary>
+        /// The RelayDataFlag kept with the pick WriteDataPicks writes again; null otherwise.
+        /// </summary>
+        private int? _keptRelayDataFlag;
+
+        /// <summary>
         /// 1 when the relay tab of the head (SSP3000/SSP2000 relays) is open, 2 for the external
-        /// relay tab, 0 otherwise: which relay table DataControl writes.
+        /// relay tab, 0 otherwise: which relay table DataControl writes. While WriteDataPicks
+        /// writes a kept pick again, the value kept with it.
         /// </summary>
         public int RelayDataFlag
         {
             get
             {
+                if (_keptRelayDataFlag.HasValue)
+                {
+                    return _keptRelayDataFlag.Value;
+                }
                 var modules = ViewModelLocator.Instance.ModulesTabViewModelInstance;
                 if (modules.Tabs == null || modules.SelectedTabIndex < 0 || modules.SelectedTabIndex >= modules.Tabs.Count)
                 {
@@ -1198,11 +1255,7 @@ namespace RENRELIO
             {
                 ButtonControlType type = value is ButtonControlType ? (ButtonControlType)value : DescriptionToEnum.GetValueFromDescription<ButtonControlType>(value);
                 string text = Enums.GetDescription(type);
-                RadioMomentary = type == ButtonControlType.MOMENTORY;
-                RadioPushOnOff = type == ButtonControlType.PUSH_ON_OFF;
-                RadioExclusive = type == ButtonControlType.EXCLUSIVE;
-                RadioTimer = type == ButtonControlType.TIMER;
-                RadioSecurityTimer = type == ButtonControlType.SECURITY_TIMER;
+                SetModeRadios(type);
                 ButonControl(CBButton_Control, text);
 
                 bool isTimer = RadioTimer || RadioSecurityTimer;
@@ -1222,7 +1275,15 @@ namespace RENRELIO
                     }
                     else
                     {
+                        // The input keeps its mode as a pick, in place of the one before, so its
+                        // record gets the mode again on reopening and after Open.
+                        CommonModel mode = ButtonConfig.FunctionStepList.FirstOrDefault(x => IsDataPick(x) && x.TabType == TabTypes.BUTTONCONTROL);
+                        if (mode != null)
+                        {
+                            ReleasePick(mode.Title);
+                        }
                         DataControl.FunctionLookUp(text);
+                        KeepPick(Roots[CBButton_Control], text, string.Empty, -1);
                     }
                 }
                 MarkChanged();
@@ -1231,6 +1292,18 @@ namespace RENRELIO
             {
                 Logger.Log(ex);
             }
+        }
+
+        /// <summary>
+        /// Ticks the radio of the mode type, or none for null.
+        /// </summary>
+        private void SetModeRadios(ButtonControlType? type)
+        {
+            RadioMomentary = type == ButtonControlType.MOMENTORY;
+            RadioPushOnOff = type == ButtonControlType.PUSH_ON_OFF;
+            RadioExclusive = type == ButtonControlType.EXCLUSIVE;
+            RadioTimer = type == ButtonControlType.TIMER;
+            RadioSecurityTimer = type == ButtonControlType.SECURITY_TIMER;
         }
 
         private bool _radioMomentary;

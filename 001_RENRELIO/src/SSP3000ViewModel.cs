@@ -719,7 +719,6 @@ namespace RENRELIO
         /// </summary>
         public void WriteLoadedPicks()
         {
-            var mainVM = ViewModelLocator.Instance.MainViewModelInstance;
             string header = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader;
             bool opened = false;
             foreach (ButtonConfigViewModel config in Session.ButtonConfiguration.ToArray())
@@ -732,11 +731,22 @@ namespace RENRELIO
             }
             if (opened)
             {
-                mainVM.SaveData(true);
-                mainVM.ButtonConfig = new ButtonConfigViewModel();
-                ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = false;
+                CloseInput();
                 ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = header;
             }
+        }
+
+        /// <summary>
+        /// Leaves no input open: the open one is stored and the tabs and mode radios wait for a click
+        /// on an input, which selects its record again.
+        /// </summary>
+        public void CloseInput()
+        {
+            var mainVM = ViewModelLocator.Instance.MainViewModelInstance;
+            mainVM.SaveData(true);
+            mainVM.ButtonConfig = new ButtonConfigViewModel();
+            ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = false;
+            mainVM.ButtonControlVisibility = Visibility.Hidden;
         }
 
         /// <summary>

@@ -555,11 +555,13 @@ namespace RENRELIO
                             // CHKSum bytes that were just read.
                             TotalUploadCkSum();
                             MainViewModel.Instance.FunctPosition = 0;
-                            // The Siren tab marks the tones the downloaded table already takes.
+                            // The Siren tab marks the tones the downloaded table already takes, and
+                            // no input stays open on the record position TotalUploadCkSum left (1).
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
                                 DataTree.LoadSirenState();
                                 ViewModelLocator.Instance.SirenViewModelInstance.SirenState();
+                                ViewModelLocator.Instance.SSP3000ViewModelInstance.CloseInput();
                             }));
                         }
                     }
