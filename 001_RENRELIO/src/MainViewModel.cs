@@ -529,7 +529,7 @@ namespace RENRELIO
         /// </summary>
         private void WriteDataPicks()
         {
-            foreach (int record in Session.ArrayPosition == 3 ? new[] { 3, 27 } : new[] { Session.ArrayPosition })
+            foreach (int record in OpenRecords())
             {
                 foreach (FunctionData data in Session.AllData[record].StrData.Take(Session.ChildArraySize))
                 {
@@ -553,13 +553,22 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Computes the header checksum (DataControl.TotalCalcCkSum) of the open input's record, and
-        /// of record 27, which holds the OFF functions of record 3.
+        /// The records of Session.AllData the open input writes: its own, and record 27, which holds
+        /// the OFF functions of record 3.
+        /// </summary>
+        private static int[] OpenRecords()
+        {
+            return Session.ArrayPosition == 3 ? new[] { 3, 27 } : new[] { Session.ArrayPosition };
+        }
+
+        /// <summary>
+        /// Computes the header checksum (DataControl.TotalCalcCkSum) of each of the open input's
+        /// records (OpenRecords).
         /// </summary>
         private static void CalcRecordCkSum()
         {
             int open = Session.ArrayPosition;
-            foreach (int record in open == 3 ? new[] { 3, 27 } : new[] { open })
+            foreach (int record in OpenRecords())
             {
                 Session.ArrayPosition = record;
                 DataControl.TotalCalcCkSum();
