@@ -540,9 +540,8 @@ namespace RENRELIO
             var sirenFunction = new SirenFunctions();
             var subItem = new SubItems();
 
-            // The keypad type is reset to the first entry in the list on every call, and that
-            // saves the keypad setting again as well.
-            KeypadType = KeypadTypeList.FirstOrDefault();
+            // The keypad setting is saved again as well, of the keypad type the user picked.
+            SetKeypadFunction(KeypadType);
             sirenFunction.Name = "BackLight Level";
             sirenFunction.Id = 2; 
 

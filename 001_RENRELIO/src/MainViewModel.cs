@@ -1563,17 +1563,21 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Colour picked for the ON state; no view shows a colour preview, so it is not kept.
+        /// Colour picked for the ON state: the application's ON button brush, with which the lit ON
+        /// status button of the PA640 panel draws.
         /// </summary>
         public void OnButtonColorSetResource(Color color)
         {
+            Application.Current.Resources["OnButtonBrush"] = new SolidColorBrush(color);
         }
 
         /// <summary>
-        /// Colour picked for the OFF state; no view shows a colour preview, so it is not kept.
+        /// Colour picked for the OFF state: the application's OFF button brush, with which the lit
+        /// OFF status button of the PA640 panel draws.
         /// </summary>
         public void OFFButtonColorSetResource(Color color)
         {
+            Application.Current.Resources["OFFButtonBrush"] = new SolidColorBrush(color);
         }
 
         #endregion

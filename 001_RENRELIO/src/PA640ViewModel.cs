@@ -2808,7 +2808,7 @@ namespace RENRELIO
 
         /// <summary>
         /// Copies the edited name back to the on-screen label of the matching input. Tags that are
-        /// not listed, such as Button10 and the CAN inputs, keep their label.
+        /// not listed, such as the CAN inputs, keep their label.
         /// </summary>
         public void SetButtonContent(int tag)
         {
@@ -2841,6 +2841,9 @@ namespace RENRELIO
                 case (int)SirenInputs.Button9:
                     PA640Button9Text = MainViewModel.Instance.ButtonConfig.PropertiesConfiguration.ButtonName;
                     break;
+                case (int)SirenInputs.Button10:
+                    PA640Button10Text = MainViewModel.Instance.ButtonConfig.PropertiesConfiguration.ButtonName;
+                    break;
                 case (int)SirenInputs.Park:
                     PA640ParkText = MainViewModel.Instance.ButtonConfig.PropertiesConfiguration.ButtonName;
                     break;
@@ -2872,7 +2875,7 @@ namespace RENRELIO
         }
 
         // Function For Status Label
-        public void ButtonStatusConfiguration(object clickedItem)
+        public void ButtonStatusConfiguration(object clickedItem, bool isOpening = false)
         {
             var eagleEyeVm = ViewModelLocator.Instance.MainViewModelInstance;
 
@@ -2909,9 +2912,10 @@ namespace RENRELIO
                 {
                     if (ViewModelLocator.Instance.PA640ViewModelInstance.PA640IgnitionDetect)
                     {
-                        // With ignition detect on, OFF reveals the shutdown delay, and values
-                        // below 1 are forced to 0.
-                        if (ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutDownValue < 1)
+                        // With ignition detect on, OFF reveals the shutdown delay, and on a click
+                        // values below 1 are forced to 0 (which stores 0). Opening an input
+                        // (isOpening) leaves the value to the re-bind below, which shows the stored one.
+                        if (!isOpening && ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutDownValue < 1)
                         { ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutDownValue = 0; }
                         ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutdownVisibility = Visibility.Visible;
                     }
@@ -2954,7 +2958,7 @@ namespace RENRELIO
             bool changed = MainViewModel.Instance.configChange;
             try
             {
-                ButtonStatusConfiguration(new RadButton { Tag = status });
+                ButtonStatusConfiguration(new RadButton { Tag = status }, true);
                 if (MainViewModel.Instance.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.STEP)
                 {
                     StepChange(null);
@@ -3432,6 +3436,9 @@ namespace RENRELIO
                             }
                         }
                     }
+                    // SetRotatoryDailButtonStatus made OFF the edited state of the open input: OFF
+                    // is lit and the tabs show its OFF picks.
+                    BindOpenInput(PA640ButtonStatus.OFF);
                 }
             }
             catch (Exception LException)

@@ -777,6 +777,12 @@ namespace RENRELIO
             // the type list of no selection (PropertyType) and keeps its type.
             objPA640ViewModelInstance.DeselectAllControls();
             objPA640ViewModelInstance.Btn_Selected = null;
+            // No input stays open, as at start: no ON/OFF is lit, the step selector is hidden and
+            // the tabs wait for a click on an input (as SSP3000ViewModel.CloseInput leaves them).
+            objPA640ViewModelInstance.BtnStatusOn = objPA640ViewModelInstance.BtnStatusOff = PA640ButtonStatus.None;
+            objPA640ViewModelInstance.NumberOfStepVisibility = Visibility.Collapsed;
+            objPA640ViewModelInstance.PA640OnOffButtonVisibility = Visibility.Visible;
+            ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = false;
             if (lstSiren.CanProperty != null && lstSiren.CanProperty.Count > 0)
             {
                 // Only the first CAN entry's VehicleId is used to choose the vehicle.
@@ -1105,6 +1111,9 @@ namespace RENRELIO
                             break;
                         case 8:
                             ViewModelLocator.Instance.PA640ViewModelInstance.PA640Button9Text = model.PropertiesConfiguration.ButtonName;
+                            break;
+                        case 50:
+                            ViewModelLocator.Instance.PA640ViewModelInstance.PA640Button10Text = model.PropertiesConfiguration.ButtonName;
                             break;
                         case 20:
                             ViewModelLocator.Instance.PA640ViewModelInstance.PA640ParkText = model.PropertiesConfiguration.ButtonName;

@@ -770,12 +770,16 @@ namespace RENRELIO.Common
         }
 
         /// <summary>
-        /// The number in the message uses the same formula as the PA640 limit in
-        /// ValidateNumberOfFunction. Both must be changed together.
+        /// The number in the message is the limit ValidateNumberOfFunction counts for the input: per
+        /// ON/OFF state, or the step formula for a step input. Both must be changed together.
         /// </summary>
         public void ShowErrorMessage()
         {
-            string message = "A Maximum of " + (Session.SIREN_MAX_FUNCTIONS / mainVM.ButtonConfig.PropertiesConfiguration.NumberOfSteps.Value) + " Functions allowed Per Step";
+            string message = "A Maximum of " + Session.SIREN_MAX_ON_OFF_FUNCTIONS + " Functions allowed Per State";
+            if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.TORDALOR_PROP_PA640_SIREN)
+            {
+                message = "A Maximum of " + (Session.SIREN_MAX_FUNCTIONS / mainVM.ButtonConfig.PropertiesConfiguration.NumberOfSteps.Value) + " Functions allowed Per Step";
+            }
 
             string caption = "Button Function Overload";
             MessageBox.Show(message, caption, MessageBoxButton.OK);
