@@ -40,7 +40,8 @@ namespace RENRELIO
 
         /// <summary>
         /// Siren tab picks (by the name SirenViewModel gives them): PID and on data of their MID 115
-        /// records, as PA640DataTree.LoadTree and DataTree.LoadSirenState read them back.
+        /// records (or the MID sirenMids names), as PA640DataTree.LoadTree and DataTree.LoadSirenState
+        /// read them back.
         /// </summary>
         private static readonly Dictionary<string, byte[]> sirenTones = new Dictionary<string, byte[]>
         {
@@ -67,7 +68,20 @@ namespace RENRELIO
             { SirenViewModel.HC_HornRingTransfer, new byte[] { 116, 1 } },
             { SirenViewModel.SC_AutoSweep, new byte[] { 120, 1 } },
             { SirenViewModel.SC_ManualSweep, new byte[] { 121, 1 } },
-            { SirenViewModel.IC_SirenMute, new byte[] { 122, 1 } }
+            { SirenViewModel.IC_SirenMute, new byte[] { 122, 1 } },
+            { SirenViewModel.IC_Alarm, new byte[] { 112, 144 } },
+            { SirenViewModel.SC_SirenDependentDisable, new byte[] { 64, 1 } },
+            { "White Light Cutoff", new byte[] { 56, 1 } }
+        };
+
+        /// <summary>
+        /// Siren tab picks of sirenTones whose records carry another MID than 115: Siren Dependent
+        /// Disable (MID 113) and the input control's White Light Cutoff, the lightbar record below.
+        /// </summary>
+        private static readonly Dictionary<string, byte> sirenMids = new Dictionary<string, byte>
+        {
+            { SirenViewModel.SC_SirenDependentDisable, 113 },
+            { "White Light Cutoff", 114 }
         };
 
         /// <summary>
@@ -187,6 +201,40 @@ namespace RENRELIO
                     // seconds is code 2 and 12 seconds is code 6.
                     Session.AllData[25].Reserve1 = 84;
                     Session.AllData[25].TMRBtn &= (byte)(0xF8);
+                    btnDataFlag = 1;
+                }
+                else if (functionData.Equals(SirenViewModel.SC_OnPowerUp))
+                {
+                    // The siren options below are header bits, read back by PA640DataTree.LoadTree:
+                    // On Power Up is bit 0x10 of the input's TMRBtn, the horn ring options sit in
+                    // array 25 (TMRBtn 0x20 Air Horn or clear for Manual, 0x08 on power up;
+                    // Reserve1 0xFF TAP II, 0x48 Hands Free). They take no function slot.
+                    Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x10;
+                    btnDataFlag = 1;
+                }
+                else if (functionData.Equals(SirenViewModel.HC_HRAirHorn))
+                {
+                    Session.AllData[25].TMRBtn |= (byte)0x20;
+                    btnDataFlag = 1;
+                }
+                else if (functionData.Equals(SirenViewModel.HC_HRManual))
+                {
+                    Session.AllData[25].TMRBtn &= (byte)(0xDF);
+                    btnDataFlag = 1;
+                }
+                else if (functionData.Equals(SirenViewModel.HC_HornRingOnPowerUp))
+                {
+                    Session.AllData[25].TMRBtn |= (byte)0x08;
+                    btnDataFlag = 1;
+                }
+                else if (functionData.Equals(SirenViewModel.HC_TAPIIHornRing))
+                {
+                    Session.AllData[25].Reserve1 = 0xFF;
+                    btnDataFlag = 1;
+                }
+                else if (functionData.Equals(SirenViewModel.HC_HandsFree))
+                {
+                    Session.AllData[25].Reserve1 = 0x48;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("Off W/Ignition"))
@@ -423,8 +471,13 @@ namespace RENRELIO
 
                 //######################################### PID FUNCTION ###########################################
 
+                // A button or timer setting writes no slot, so its pick keeps the bytes of a
+                // blank slot (LastOnPosition -1).
                 if (btnDataFlag == 1)
+                {
+                    LastOnPosition = -1;
                     return;
+                }
 
                 // Warning Command Labels
 
@@ -1238,12 +1291,13 @@ namespace RENRELIO
                     }
                 }
 
-                // Siren tab pick: MID 115 with its PID and data on, data 0 off, at the FunctPosition pair.
+                // Siren tab pick: MID 115 (or its sirenMids MID) with its PID and data on, data 0 off,
+                // at the FunctPosition pair.
                 if (MainViewModel.Instance.ParentNode == ViewModelLocator.Instance.SirenViewModelInstance.CBSiren && sirenTones.TryGetValue(functionData, out byte[] tone))
                 {
                     FunctionData on = Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition];
                     FunctionData off = Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition];
-                    on.FunctMID = off.FunctMID = 115;
+                    on.FunctMID = off.FunctMID = sirenMids.TryGetValue(functionData, out byte mid) ? mid : (byte)115;
                     on.FunctPID = off.FunctPID = tone[0];
                     on.FunctData = tone[1];
                     off.FunctData = 0x00;

@@ -518,7 +518,18 @@ namespace RENRELIO
             { SirenViewModel.HC_HornRingTransfer, x => x.SCHornRingTransferChecked = true },
             { SirenViewModel.SC_AutoSweep, x => x.SSCAutoSweepChecked = true },
             { SirenViewModel.SC_ManualSweep, x => x.SSCManualSweepChecked = true },
-            { SirenViewModel.IC_SirenMute, x => x.ICSirenMuteChecked = true }
+            { SirenViewModel.IC_SirenMute, x => x.ICSirenMuteChecked = true },
+            { SirenViewModel.IC_Alarm, x => x.ICAlarmChecked = true },
+            { "White Light Cutoff", x => x.ICLBWhiteLCChecked = true },
+            { SirenViewModel.SC_OnPowerUp, x => x.SSCOnPowerUpChecked = true },
+            { SirenViewModel.SC_SirenDependentDisable, x => x.SSCDepDisabledChecked = true },
+            { SirenViewModel.HC_HRManual, x => x.HCHRManualChecked = true },
+            { SirenViewModel.HC_HRAirHorn, x => x.HCHRAirHornChecked = true },
+            { SirenViewModel.HC_HornRingOnPowerUp, x => x.SCHROnPowerUpChecked = true },
+            { SirenViewModel.HC_TAPIIHornRing, x => x.HCTapIIHornRingChecked = true },
+            { SirenViewModel.HC_HandsFree, x => x.HCHandsFreeChecked = true },
+            { SirenViewModel.HC_UnitrolSweep, x => x.TickUnitrol(SirenViewModel.HC_UnitrolSweep) },
+            { SirenViewModel.HC_UnitrolIntersection, x => x.TickUnitrol(SirenViewModel.HC_UnitrolIntersection) }
         };
 
         /// <summary>

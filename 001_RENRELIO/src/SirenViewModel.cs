@@ -2454,19 +2454,18 @@ namespace RENRELIO
           switch (value)
           {
             case HC_HRManual:
-              // The other horn-ring option is unchecked before either branch runs, so the test at
-              // 2338 is always true.
+              // The other horn-ring option is unchecked before either branch runs, so the test
+              // below is always true.
               HCHRAirHornChecked = ConvergenceConstants.FALSE;
-              if (Convert.ToBoolean(checkbox.IsChecked))
+              if (Convert.ToBoolean(checkbox.IsChecked) == false)
               {
                 MainViewModel.Instance.SearchSet = true;
                 MainViewModel.Instance.FindString = HC_HRManual;
                 MainViewModel.Instance.SearchTree();
               }
-              // The tree is written when the checkbox reads unchecked. That is the opposite of the
-              // other handlers, so the bound Checked state and the click state are inverted for
-              // this pair.
-              if (Convert.ToBoolean(checkbox.IsChecked) == false)
+              // The command runs after the click has toggled the box, so a tick reads checked and
+              // writes the option, as in the other handlers.
+              if (Convert.ToBoolean(checkbox.IsChecked))
               {
                 if (HCHRAirHornChecked == false)
                 {
@@ -2492,19 +2491,19 @@ namespace RENRELIO
               break;
             case HC_HRAirHorn:
               HCHRManualChecked = ConvergenceConstants.FALSE;
-              if (Convert.ToBoolean(checkbox.IsChecked))
+              if (Convert.ToBoolean(checkbox.IsChecked) == false)
               {
                 MainViewModel.Instance.SearchSet = true;
                 MainViewModel.Instance.FindString = HC_HRAirHorn;
                 MainViewModel.Instance.SearchTree();
-                // Checking HR AirHorn clears bit 0x20 of TMRBtn in entries 25, 1, 2 and 3 of
+                // Unchecking HR AirHorn clears bit 0x20 of TMRBtn in entries 25, 1, 2 and 3 of
                 // Session.AllData.
                 Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn & 0xdf);
                 Session.AllData[1].TMRBtn = (byte)(Session.AllData[1].TMRBtn & 0xdf);
                 Session.AllData[2].TMRBtn = (byte)(Session.AllData[2].TMRBtn & 0xdf);
                 Session.AllData[3].TMRBtn = (byte)(Session.AllData[3].TMRBtn & 0xdf);
               }
-              if (Convert.ToBoolean(checkbox.IsChecked) == false)
+              if (Convert.ToBoolean(checkbox.IsChecked))
               {
                 if (HCHRManualChecked == false)
                 {
@@ -2523,8 +2522,10 @@ namespace RENRELIO
                 }
                 HCHRAirHornChecked = ConvergenceConstants.TRUE;
               }
-              // HCHRAirHornChecked ends false whatever the branch above set.
-              HCHRAirHornChecked = ConvergenceConstants.FALSE;
+              else
+              {
+                HCHRAirHornChecked = ConvergenceConstants.FALSE;
+              }
               break;
             case HC_TAPIIHornRing:
               HCCBTimerVisible = Visibility.Collapsed;
@@ -2562,17 +2563,17 @@ namespace RENRELIO
               }
               break;
             case HC_UnitrolSweep:
-              // The timer list is rebuilt on every click, with 1 to 7 seconds for Unitrol Sweep.
-              // Setting the selected index to 0 below runs TimerIndexChanged, which writes the
-              // first entry into the tree.
+              // The timer list is rebuilt on every click, with 1 to 7 seconds for Unitrol Sweep,
+              // named as DataControl names the times. Setting the selected index to 0 below runs
+              // TimerIndexChanged, which writes the first entry into the tree and the record.
               HCCBTimerList.Clear();
-              HCCBTimerList.Add("1   Second");
-              HCCBTimerList.Add("2   Seconds");
-              HCCBTimerList.Add("3   Seconds");
-              HCCBTimerList.Add("4   Seconds");
-              HCCBTimerList.Add("5   Seconds");
-              HCCBTimerList.Add("6   Seconds");
-              HCCBTimerList.Add("7   Seconds");
+              HCCBTimerList.Add("1 Second");
+              HCCBTimerList.Add("2 Seconds");
+              HCCBTimerList.Add("3 Seconds");
+              HCCBTimerList.Add("4 Seconds");
+              HCCBTimerList.Add("5 Seconds");
+              HCCBTimerList.Add("6 Seconds");
+              HCCBTimerList.Add("7 Seconds");
               HCCBTimerEnabled = true;
               HCCBTimerVisible = Visibility.Visible;
 
@@ -2581,8 +2582,10 @@ namespace RENRELIO
                 MainViewModel.Instance.SearchSet = true;
                 MainViewModel.Instance.FindString = HC_UnitrolSweep;
                 MainViewModel.Instance.SearchTree();
-                // Turning a timed horn option off sets Reserve1 of AllData[25] to 255.
+                // Turning a timed horn option off sets Reserve1 of AllData[25] to 255 and clears
+                // the time bits of its TMRBtn.
                 Session.AllData[25].Reserve1 = 255;
+                Session.AllData[25].TMRBtn &= 0xF8;
               }
 
               if (Convert.ToBoolean(checkbox.IsChecked))
@@ -2619,12 +2622,11 @@ namespace RENRELIO
               break;
             case HC_UnitrolIntersection:
               HCCBTimerList.Clear();
-              // Unitrol Intersection uses 2 to 14 seconds in steps of 2. The labels are padded the
-              // same way as the sweep list so that the index maps to the same position.
-              HCCBTimerList.Add("2   Seconds");
-              HCCBTimerList.Add("4   Seconds");
-              HCCBTimerList.Add("6   Seconds");
-              HCCBTimerList.Add("8   Seconds");
+              // Unitrol Intersection uses 2 to 14 seconds in steps of 2.
+              HCCBTimerList.Add("2 Seconds");
+              HCCBTimerList.Add("4 Seconds");
+              HCCBTimerList.Add("6 Seconds");
+              HCCBTimerList.Add("8 Seconds");
               HCCBTimerList.Add("10 Seconds");
               HCCBTimerList.Add("12 Seconds");
               HCCBTimerList.Add("14 Seconds");
@@ -2637,6 +2639,7 @@ namespace RENRELIO
                 MainViewModel.Instance.FindString = HC_UnitrolIntersection;
                 MainViewModel.Instance.SearchTree();
                 Session.AllData[25].Reserve1 = 255;
+                Session.AllData[25].TMRBtn &= 0xF8;
               }
               if (Convert.ToBoolean(checkbox.IsChecked))
               {
@@ -2718,12 +2721,32 @@ namespace RENRELIO
     /// <summary>
     /// Copies the chosen timer label into the Unitrol Sweep or Unitrol Intersection node as its
     /// only child. This runs on every HCCBTimerSelectedIndex set, so the list must already hold an
-    /// entry at that index. An index of -1 from a cleared combo box would throw.
+    /// entry at that index. An index of -1 from a cleared combo box would throw. On the older heads
+    /// the time is a pick of the Unitrol option, kept with the input: the old time is released and
+    /// the new one written into record 25's TMRBtn (DataControl.FunctionLookUp); a time the node
+    /// already shows (an opened input) is left as it is.
     /// </summary>
     private void TimerIndexChanged()
     {
       string tempValue = null;
       tempValue = HCCBTimerList[HCCBTimerSelectedIndex];
+      if (Session.CurrentDevice != DeviceType.PA640)
+      {
+        TreeItems unitrol = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children.FirstOrDefault(x => x.Name == HC_UnitrolSweep || x.Name == HC_UnitrolIntersection);
+        if (unitrol == null || unitrol.Children.Any(x => x.Name == tempValue))
+        {
+          return;
+        }
+        Session.TreePosition = CBSiren;
+        foreach (TreeItems time in unitrol.Children.ToList())
+        {
+          MainViewModel.Instance.SearchSet = true;
+          MainViewModel.Instance.FindString = time.Name;
+          MainViewModel.Instance.SearchTree();
+        }
+        MainViewModel.Instance.FunctArrayIndex(CBSiren, unitrol.Name, tempValue, -1);
+        return;
+      }
       for (var i = 0; i < ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children.Count; i++)
       {
         if (ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children[i].Name == HC_UnitrolSweep)
@@ -2736,6 +2759,26 @@ namespace RENRELIO
           ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children[i].Children.Clear();
           ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBSiren].Children[i].Children.Add(new TreeItems() { Name = tempValue });
         }
+      }
+    }
+
+    /// <summary>
+    /// Ticks the Unitrol option unitrol (Sweep or Intersection) of an opened input and shows its
+    /// time list with the input's kept time chosen; that time is in the tree already, so
+    /// TimerIndexChanged writes nothing.
+    /// </summary>
+    public void TickUnitrol(string unitrol)
+    {
+      bool sweep = unitrol == HC_UnitrolSweep;
+      HCUSweepChecked = sweep;
+      HCUIntersectionChecked = !sweep;
+      HCCBTimerList = new ObservableCollection<string>(Enumerable.Range(1, 7).Select(n => sweep ? n + (n == 1 ? " Second" : " Seconds") : (n * 2) + " Seconds"));
+      HCCBTimerEnabled = true;
+      HCCBTimerVisible = Visibility.Visible;
+      CommonModel time = MainViewModel.Instance.ButtonConfig.FunctionStepList.FirstOrDefault(x => MainViewModel.IsDataPick(x) && x.ParentTitle == unitrol);
+      if (time != null && HCCBTimerList.Contains(time.Title))
+      {
+        HCCBTimerSelectedIndex = HCCBTimerList.IndexOf(time.Title);
       }
     }
 
