@@ -1651,6 +1651,25 @@ namespace RENRELIO
             int strobe = 0x00;
             int relayData = 0x00;
 
+            // A relay row of the relay tab ("Relay N Active ...") writes the relay's MID (SSP3000
+            // DataTree.SSP3kRelay, SSP2000 DataTree.SSP2kRelay) and PID 111 + N into the on and off
+            // slots at FunctPosition, which its options then fill, and starts the value at 0. The
+            // playback lists below place relay N there (MID 124: relays 11-14 at PIDs 122-125).
+            string[] rowWords = relayPIDData.Split(' ');
+            int relayNumber;
+            if (rowWords[0] == "Relay" && rowWords.Length > 1 && int.TryParse(rowWords[1], out relayNumber))
+            {
+                byte relayMID = (byte)(MainViewModel.Instance.CtrlHDVerSSP2000Flag ? DataTree.SSP2kRelay : DataTree.SSP3kRelay);
+                Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID = relayMID;
+                Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID = (byte)(111 + relayNumber);
+                Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition].FunctMID = relayMID;
+                Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition].FunctPID = (byte)(111 + relayNumber);
+                CalcCkSum(MainViewModel.Instance.FunctPosition);
+                MainViewModel.Instance.PidData = 0;
+                MainViewModel.Instance.RelayFuncFlag = 1;
+                return;
+            }
+
             // The match is on the exact display text: ordinal and case-sensitive. Only the mode
             // entries (Steady On and the Flashing rates) reset RelayPIDFunc. The other options add
             // to the record the mode started.
@@ -2063,14 +2082,15 @@ namespace RENRELIO
                 Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition].FunctData = (byte)(MainViewModel.Instance.PidData);
                 CalcCkSum(MainViewModel.Instance.FunctPosition);
                 MainViewModel.Instance.RelayPIDFunc = MainViewModel.Instance.RelayPIDFunc + 1;
-            }
 
-            // When the count reaches the limit, the record is complete and the cursor moves to the
-            // next slot. Example: with RelayPIDFlag 3, the first and second picks rewrite the
-            // slot, and the third rewrites it and then advances FunctPosition in the same call.
-            if (MainViewModel.Instance.RelayPIDFunc == MainViewModel.Instance.RelayPIDFlag)
-            {
-                MainViewModel.Instance.FunctPosition = MainViewModel.Instance.FunctPosition + 1;
+                // When the count reaches the limit, the record is complete and the cursor moves to
+                // the next slot. Example: with RelayPIDFlag 3, the first and second picks rewrite
+                // the slot, and the third rewrites it and then advances FunctPosition in the same
+                // call. A pick past the limit writes nothing and leaves the cursor where it is.
+                if (MainViewModel.Instance.RelayPIDFunc == MainViewModel.Instance.RelayPIDFlag)
+                {
+                    MainViewModel.Instance.FunctPosition = MainViewModel.Instance.FunctPosition + 1;
+                }
             }
 
         }//end of RelayPid(funcData);

@@ -29,8 +29,8 @@ namespace RENRELIO
         private static bool blnRLowerILS;
         private static int count;
 
-        const ushort SSP2kRelay = 128;
-        const ushort SSP3kRelay = 124;
+        internal const ushort SSP2kRelay = 128;
+        internal const ushort SSP3kRelay = 124;
         const ushort PA640Relay = 148;
 
         //Siren group items

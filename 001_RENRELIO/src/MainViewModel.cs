@@ -470,6 +470,54 @@ namespace RENRELIO
         }
 
         /// <summary>
+        /// Keeps an option of a relay of the SSP3000/SSP2000 relay tab with the open input: in place
+        /// of the relay's kept option named in same (a changed option replaces the old one; any
+        /// other kept option of the relay named in same is freed), else in a free ON slot right
+        /// after the relay's picks, so that DataControl.RelayPid adds it to the value the relay's
+        /// row started. The input's record is then written again (WriteDataPicks) and the option
+        /// keeps the bytes of its relay's slot.
+        /// </summary>
+        public void KeepRelayOption(string relay, string name, params string[] same)
+        {
+            try
+            {
+                List<CommonModel> functions = ButtonConfig.FunctionStepList;
+                CommonModel row = functions.FirstOrDefault(x => IsDataPick(x) && x.Title == relay && string.IsNullOrEmpty(x.ParentTitle));
+                List<CommonModel> old = functions.Where(x => IsDataPick(x) && x.ParentTitle == relay && same.Contains(x.Title)).ToList();
+                CommonModel function = old.FirstOrDefault() ?? functions.FirstOrDefault(x => string.IsNullOrEmpty(x.Title) && x.ButtonState == PA640ButtonStatus.ON);
+                if (row == null || function == null)
+                {
+                    return;
+                }
+                foreach (CommonModel freed in old.Skip(1))
+                {
+                    functions.Remove(freed);
+                    functions.Add(new CommonModel { Id = freed.Id, Step = Convert.ToString(freed.ButtonState), ButtonState = freed.ButtonState });
+                }
+                if (old.Count == 0)
+                {
+                    functions.Remove(function);
+                    functions.Insert(functions.FindLastIndex(x => IsDataPick(x) && (x.Title == relay || x.ParentTitle == relay)) + 1, function);
+                }
+                function.Title = name;
+                function.ParentTitle = relay;
+                function.TabType = row.TabType;
+                function.Step = string.Empty;
+                function.ParentId = row.ParentId;
+                WriteDataPicks();
+                FunctionData data = Session.AllData[Session.ArrayPosition].StrData.FirstOrDefault(x => x.FunctMID == row.FunctMID && x.FunctPID == row.FunctPID) ?? new FunctionData();
+                function.FunctMID = data.FunctMID;
+                function.FunctPID = data.FunctPID;
+                function.FunctData = data.FunctData;
+                MarkChanged();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
+        /// <summary>
         /// On the SSP-style heads, frees the kept pick named name of the open input and the picks
         /// under it (a blank slot of their state goes to the end of the list, as freed slots do) and
         /// writes the input's record again without them.
@@ -892,7 +940,7 @@ namespace RENRELIO
                     // The Siren, Lightbar and ILS tabs tick this input's picks, each free to untick, as
                     // a click on it does, and the kept mode is the mode node a new mode replaces.
                     var siren = ViewModelLocator.Instance.SirenViewModelInstance;
-                    foreach (CommonModel function in config.FunctionStepList.Where(IsDataPick))
+                    foreach (CommonModel function in config.FunctionStepList.Where(IsDataPick).ToList())
                     {
                         if (function.TabType == TabTypes.LIGHTBAR)
                         {
@@ -901,6 +949,14 @@ namespace RENRELIO
                         else if (function.TabType == TabTypes.ILSSYSTEM)
                         {
                             ViewModelLocator.Instance.ILSSystemViewModelInstance.TickPick(function.Title, function.ParentTitle);
+                        }
+                        else if (function.TabType == TabTypes.RELAYSSP3000)
+                        {
+                            ViewModelLocator.Instance.RelaySSP3000ViewModelInstance.TickPick(function.Title, function.ParentTitle);
+                        }
+                        else if (function.TabType == TabTypes.RELAYSSP2000)
+                        {
+                            ViewModelLocator.Instance.RelaySSP2000ViewModelInstance.TickPick(function.Title, function.ParentTitle);
                         }
                         else if (function.TabType == TabTypes.BUTTONCONTROL)
                         {

@@ -3,7 +3,9 @@ namespace RENRELIO
     using GalaSoft.MvvmLight.Command;
     using RENRELIO.Business;
     using System;
+    using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
 
@@ -22,10 +24,22 @@ namespace RENRELIO
         public int RelayPos;
 
         /// <summary>
-        /// Index of the configuration tree node that holds all relay entries; every tree lookup in
-        /// this class goes through it.
+        /// Index of the configuration tree node that holds all relay entries: the root of this tab
+        /// (Relay SSP2000); every tree lookup in this class goes through it.
         /// </summary>
-        public int CBRelay = 5;
+        public int CBRelay
+        {
+            get
+            {
+                var roots = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList;
+                return roots.IndexOf(roots.FirstOrDefault(x => x.TabId == (int)Enums.TabTypes.RELAYSSP2000));
+            }
+        }
+
+        /// <summary>
+        /// The relay functions, the picks one of which a relay keeps (MainViewModel.KeepRelayOption).
+        /// </summary>
+        private static readonly string[] RelayFunctions = { "Steady On", "Flashing (75 FPM)", "Flashing (90 FPM)", "Flashing (120 FPM)", "Flashing (200 FPM)", "Flashing (300 FPM)" };
         /// <summary>
         /// Set once a relay function (steady or flashing) has been chosen for the current relay;
         /// cleared when a new relay is picked.
@@ -1373,6 +1387,8 @@ namespace RENRELIO
                                     {
                                         var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = "Steady On" });
+                                        // Steady On replaces the relay's function and drops its phase.
+                                        KeepOption("Steady On", RelayFunctions.Concat(new[] { "Phase A", "Phase B" }).ToArray());
                                         RFSteadyOnChecked = true;
                                         // Dropping phaseFlag lets the "phase or phase group
                                         // disabled" test pass for a steady relay.
@@ -1439,6 +1455,7 @@ namespace RENRELIO
                     {
                         var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = valueText });
+                        KeepOption(valueText, RelayFunctions);
                         relayState = relaystate;
 
                         CheckRelayComplete();
@@ -1491,6 +1508,7 @@ namespace RENRELIO
                     {
                         var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = activeOptions });
+                        KeepOption(activeOptions, "Active High", "Active Low");
                         IsActiveHLError = false;
                         CheckRelayComplete();
                     }
@@ -1539,6 +1557,7 @@ namespace RENRELIO
                     {
                         var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = phaseOptions });
+                        KeepOption(phaseOptions, "Phase A", "Phase B");
                         IsPhaseABError = false;
                         CheckRelayComplete();
                     }
@@ -1589,12 +1608,78 @@ namespace RENRELIO
                     {
                         var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = offStateOptions });
+                        KeepOption(offStateOptions, "Open Off", "Inverse Off");
                         IsOffStateError = false;
                         CheckRelayComplete();
                     }
                 }
             }
         }
+        /// <summary>
+        /// Keeps the option picked for the relay being edited with the input, in place of the
+        /// relay's kept pick named in same, and writes the input's record again.
+        /// </summary>
+        private void KeepOption(string name, params string[] same)
+        {
+            MainViewModel.Instance.KeepRelayOption(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Name, name, same);
+        }
+
+        /// <summary>
+        /// Ticks a relay pick the opened input keeps (MainViewModel.OpenSlider), as its click does: a
+        /// relay row (no parent) is selected and becomes the relay being edited; an option of it is
+        /// checked and opens the groups its click opens, so an option picked then changes that relay.
+        /// </summary>
+        public void TickPick(string name, string parent)
+        {
+            try
+            {
+                var tri = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay];
+                ActiveRelayHL row = RelayHL_10_AmpOutputList.Concat(RelayActiveHLList).Concat(RelayH_2_AmpOutputList).FirstOrDefault(x => x.OptionName == name);
+                if (string.IsNullOrEmpty(parent) && row != null)
+                {
+                    row.IsSelected = true;
+                    RelayPos = tri.Children.IndexOf(tri.Children.FirstOrDefault(x => x.Name == name)) + 1;
+                    LBHRelayFlag = RelayHiLowEnable = RelayH_2_AmpOutputList.Contains(row);
+                    LBHLRelayFlag = !LBHRelayFlag;
+                    relayFlag = phaseFlag = activeFlag = offStateFlag = false;
+                    ResetSubOptions();
+                    GrpRelayFunctionEnabled = true;
+                    GrpActiveHighLowEnabled = GrpPhaseABEnabled = GrpOffStateEnabled = false;
+                    return;
+                }
+                var ticks = new Dictionary<string, Action>
+                {
+                    { "Steady On", () => RFSteadyOnChecked = true },
+                    { "Flashing (75 FPM)", () => RFFlashing_75_Checked = true },
+                    { "Flashing (90 FPM)", () => RFFlashing_90_Checked = true },
+                    { "Flashing (120 FPM)", () => RFFlashing_120_Checked = true },
+                    { "Flashing (200 FPM)", () => RFFlashing_200_Checked = true },
+                    { "Flashing (300 FPM)", () => RFFlashing_300_Checked = true },
+                    { "Active High", () => AHLHiChecked = activeFlag = true },
+                    { "Active Low", () => AHLLowChecked = activeFlag = true },
+                    { "Phase A", () => PhaseAChecked = phaseFlag = true },
+                    { "Phase B", () => PhaseBChecked = phaseFlag = true },
+                    { "Open Off", () => OSOpenOffChecked = offStateFlag = true },
+                    { "Inverse Off", () => OSInverseOffChecked = offStateFlag = true }
+                };
+                if (ticks.ContainsKey(name))
+                {
+                    ticks[name]();
+                }
+                if (RelayFunctions.Contains(name))
+                {
+                    relayFlag = true;
+                    relayState = name == "Steady On" ? name : "Flashing";
+                    GrpActiveHighLowEnabled = GrpOffStateEnabled = !RelayHiLowEnable;
+                    GrpPhaseABEnabled = relayState == "Flashing";
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
+
         /// <summary>
         /// Returns the screen to its starting state: no errors, option groups disabled, relay lists
         /// enabled, and no entry selected. Completeness flags and RelayPos are left unchanged.

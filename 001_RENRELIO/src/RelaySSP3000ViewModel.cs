@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -17,10 +18,22 @@ namespace RENRELIO
     public class RelaySSP3000ViewModel : ExtendedViewModelBase
     {
         /// <summary>
-        /// Index of the relay branch in the configuration tree's top-level list; every tree access
-        /// in this class goes through it.
+        /// Index of the relay branch in the configuration tree's top-level list: the root of this
+        /// tab (Relay SSP3000); every tree access in this class goes through it.
         /// </summary>
-        public int CBRelay = 5;
+        public int CBRelay
+        {
+            get
+            {
+                var roots = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList;
+                return roots.IndexOf(roots.FirstOrDefault(x => x.TabId == (int)Enums.TabTypes.RELAYSSP3000));
+            }
+        }
+
+        /// <summary>
+        /// The relay functions, the picks one of which a relay keeps (MainViewModel.KeepRelayOption).
+        /// </summary>
+        private static readonly string[] RelayFunctions = { "Steady On", "Flashing (75 FPM)", "Flashing (90 FPM)", "Flashing (120 FPM)", "Flashing (200 FPM)", "Flashing (300 FPM)" };
 
         #region Declaration
         private bool _grpRelayEnabled;
@@ -872,6 +885,8 @@ namespace RENRELIO
                                                 {
                                                     Name = valueText
                                                 });
+                                            // Steady On replaces the relay's function and drops its phase.
+                                            KeepOption(valueText, RelayFunctions.Concat(new[] { "Phase A", "Phase B" }).ToArray());
                                             RFSteadyOnChecked = true;
 
                                             // phaseFlag is cleared because the phase child was
@@ -958,6 +973,7 @@ namespace RENRELIO
                     if (Convert.ToBoolean(isChecked))
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = valueText });
+                        KeepOption(valueText, RelayFunctions);
                         relayState = relaystate;
                         CheckRelayComplete();
                     }
@@ -1019,6 +1035,7 @@ namespace RENRELIO
                     if (Convert.ToBoolean(isChecked))
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = activeHighLow });
+                        KeepOption(activeHighLow, "Active High", "Active Low");
                         IsActiveHLError = false;
                         CheckRelayComplete();
                     }
@@ -1076,6 +1093,7 @@ namespace RENRELIO
                     if (Convert.ToBoolean(isChecked))
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = phaseAB });
+                        KeepOption(phaseAB, "Phase A", "Phase B");
                         IsPhaseABError = false;
                         CheckRelayComplete();
                     }
@@ -1133,6 +1151,7 @@ namespace RENRELIO
                     if (Convert.ToBoolean(isChecked))
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = offState });
+                        KeepOption(offState, "Open Off", "Inverse Off");
                         IsOffStateError = false;
                         CheckRelayComplete();
                     }
@@ -1140,6 +1159,71 @@ namespace RENRELIO
             }
         }
         #endregion
+
+        /// <summary>
+        /// Keeps the option picked for the relay being edited with the input, in place of the
+        /// relay's kept pick named in same, and writes the input's record again.
+        /// </summary>
+        private void KeepOption(string name, params string[] same)
+        {
+            MainViewModel.Instance.KeepRelayOption(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Name, name, same);
+        }
+
+        /// <summary>
+        /// Ticks a relay pick the opened input keeps (MainViewModel.OpenSlider), as its click does: a
+        /// relay row (no parent) is selected and becomes the relay being edited; an option of it is
+        /// checked and opens the groups its click opens, so an option picked then changes that relay.
+        /// </summary>
+        public void TickPick(string name, string parent)
+        {
+            try
+            {
+                var tri = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay];
+                ActiveRelayHL row = RelayHL_10_AmpOutputList.Concat(RelayH_3_AmpOutputList).FirstOrDefault(x => x.OptionName == name);
+                if (string.IsNullOrEmpty(parent) && row != null)
+                {
+                    row.IsSelected = true;
+                    RelayPos = tri.Children.IndexOf(tri.Children.FirstOrDefault(x => x.Name == name)) + 1;
+                    LBHRelayFlag = RelayHiLowEnable = RelayH_3_AmpOutputList.Contains(row);
+                    LBHLRelayFlag = !LBHRelayFlag;
+                    relayFlag = phaseFlag = activeFlag = offStateFlag = false;
+                    ResetSubOptions();
+                    GrpRelayFunctionEnabled = true;
+                    GrpActiveHighLowEnabled = GrpPhaseABEnabled = GrpOffStateEnabled = false;
+                    return;
+                }
+                var ticks = new Dictionary<string, Action>
+                {
+                    { "Steady On", () => RFSteadyOnChecked = true },
+                    { "Flashing (75 FPM)", () => RFFlashing_75_Checked = true },
+                    { "Flashing (90 FPM)", () => RFFlashing_90_Checked = true },
+                    { "Flashing (120 FPM)", () => RFFlashing_120_Checked = true },
+                    { "Flashing (200 FPM)", () => RFFlashing_200_Checked = true },
+                    { "Flashing (300 FPM)", () => RFFlashing_300_Checked = true },
+                    { "Active High", () => AHLHiChecked = activeFlag = true },
+                    { "Active Low", () => AHLLowChecked = activeFlag = true },
+                    { "Phase A", () => PhaseAChecked = phaseFlag = true },
+                    { "Phase B", () => PhaseBChecked = phaseFlag = true },
+                    { "Open Off", () => OSOpenOffChecked = offStateFlag = true },
+                    { "Inverse Off", () => OSInverseOffChecked = offStateFlag = true }
+                };
+                if (ticks.ContainsKey(name))
+                {
+                    ticks[name]();
+                }
+                if (RelayFunctions.Contains(name))
+                {
+                    relayFlag = true;
+                    relayState = name == "Steady On" ? name : "Flashing";
+                    GrpActiveHighLowEnabled = GrpOffStateEnabled = !RelayHiLowEnable;
+                    GrpPhaseABEnabled = relayState == "Flashing";
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex);
+            }
+        }
         #endregion
 
         #region Clear
