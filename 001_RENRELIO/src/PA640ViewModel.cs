@@ -2912,11 +2912,8 @@ namespace RENRELIO
                 {
                     if (ViewModelLocator.Instance.PA640ViewModelInstance.PA640IgnitionDetect)
                     {
-                        // With ignition detect on, OFF reveals the shutdown delay, and on a click
-                        // values below 1 are forced to 0 (which stores 0). Opening an input
-                        // (isOpening) leaves the value to the re-bind below, which shows the stored one.
-                        if (!isOpening && ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutDownValue < 1)
-                        { ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutDownValue = 0; }
+                        // With ignition detect on, OFF reveals the shutdown delay (forced to 0 below
+                        // when the re-bind finds none).
                         ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.SirenShutdownVisibility = Visibility.Visible;
                     }
 
@@ -2937,6 +2934,13 @@ namespace RENRELIO
                     ViewModelLocator.Instance.ExternalRelayViewModelInstance.BindExistingItem();
                     ViewModelLocator.Instance.RelayPA640ViewModelInstance.BindExistingItem();
                     ViewModelLocator.Instance.CNSignalMasterViewModelInstance.BindExistingItems();
+                }
+                // On a click on OFF, a shutdown delay below 1 after the re-bind (none stored) is
+                // forced to 0, which stores 0. Opening an input (isOpening) leaves the value the
+                // re-bind shows, so it stores nothing.
+                if (!isOpening && (PA640ButtonStatus)btn.Tag == PA640ButtonStatus.OFF && PA640IgnitionDetect && eagleEyeVm.ButtonConfig.PropertiesConfiguration.SirenShutDownValue < 1)
+                {
+                    eagleEyeVm.ButtonConfig.PropertiesConfiguration.SirenShutDownValue = 0;
                 }
                 eagleEyeVm.ButtonConfig.PropertiesConfiguration.SetDefaultColorStateValues();
             }
