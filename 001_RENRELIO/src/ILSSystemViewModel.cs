@@ -2209,15 +2209,16 @@ namespace RENRELIO
 
         /// <summary>
         /// Runs the removal search for every entry but the first, which is the "OFF" placeholder.
-        /// For a list of three entries such as SFI_SteadyBurnList, that is two searches. The
-        /// parameter is reassigned locally, so the caller's list is not changed.
+        /// For a list of three entries such as SFI_SteadyBurnList, that is two searches, each armed
+        /// (SearchTree disarms after every call). The parameter is reassigned locally, so the
+        /// caller's list is not changed.
         /// </summary>
         private void ClearcbILS(List<string> list)
         {
-            MainViewModel.Instance.SearchSet = true;
             list = list.Skip(1).Take(list.Count - 1).ToList();
             foreach (var item in list)
             {
+                MainViewModel.Instance.SearchSet = true;
                 MainViewModel.Instance.FindString = item;
                 MainViewModel.Instance.SearchTree();
             }

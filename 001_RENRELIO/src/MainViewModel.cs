@@ -406,7 +406,9 @@ namespace RENRELIO
 
         /// <summary>
         /// Shows TimerList[timerIndex] as the only child of the Timer or Security Timer mode node; an
-        /// index outside the list leaves the mode without a timer.
+        /// index outside the list leaves the mode without a timer. On the SSP-style heads the timer
+        /// is written into the record (DataControl.FunctionLookUp) and kept with the input under its
+        /// mode, in place of the one before.
         /// </summary>
         public void AddRemoveTimerInTreeView(int timerIndex)
         {
@@ -424,9 +426,22 @@ namespace RENRELIO
                 return;
             }
             mode.Children.Clear();
+            bool writeData = !_isRebuilding && Session.CurrentDevice != DeviceType.PA640;
+            CommonModel kept = ButtonConfig.FunctionStepList.FirstOrDefault(x => IsDataPick(x) && x.ParentTitle == mode.Name);
+            if (writeData && kept != null)
+            {
+                ReleasePick(kept.Title);
+            }
             if (TimerList != null && timerIndex >= 0 && timerIndex < TimerList.Count)
             {
                 mode.Children.Add(NewNode(TimerList[timerIndex], root, Convert.ToString(Session.ButtonStatus), "", 0));
+                if (writeData)
+                {
+                    DataControl.FunctionLookUp(TimerList[timerIndex]);
+                    KeepPick(root, TimerList[timerIndex], mode.Name, -1);
+                    CalcRecordCkSum();
+                    MarkChanged();
+                }
             }
         }
 
@@ -484,9 +499,17 @@ namespace RENRELIO
             foreach (CommonModel function in functions)
             {
                 ButtonConfig.FunctionStepList.Remove(function);
-                ButtonConfig.FunctionStepList.Add(new CommonModel { Id = function.Id, Step = Convert.ToString(function.ButtonState), ButtonState = function.ButtonState });
+                ButtonConfig.FunctionStepList.Add(FreeSlot(function));
             }
             WriteDataPicks();
+        }
+
+        /// <summary>
+        /// A blank function slot of the state of function, in its place.
+        /// </summary>
+        private static CommonModel FreeSlot(CommonModel function)
+        {
+            return new CommonModel { Id = function.Id, Step = Convert.ToString(function.ButtonState), ButtonState = function.ButtonState };
         }
 
         /// <summary>
@@ -523,23 +546,28 @@ namespace RENRELIO
 
         /// <summary>
         /// Writes the open input's record of Session.AllData again from its kept picks: the record
-        /// (and record 27, which holds the OFF functions of record 3) is set free (0xFF), then each
-        /// kept pick goes through DataControl.FunctionLookUp again, in the order it was picked, with
-        /// the relay tab and rear-lower ILS state it was picked in; then the checksums are made.
+        /// (and record 27, which holds the OFF functions of record 3) gets back its function slots
+        /// and timer byte as Open, a head load or a download left them (_baseData), then each kept
+        /// pick goes through DataControl.FunctionLookUp again, from the first free slot, in the order
+        /// it was picked, with the tree position, relay tab and rear-lower ILS state it was picked
+        /// in (the caller's are given back); then the checksums are made.
         /// </summary>
         private void WriteDataPicks()
         {
             foreach (int record in OpenRecords())
             {
-                foreach (FunctionData data in Session.AllData[record].StrData.Take(Session.ChildArraySize))
-                {
-                    data.FunctMID = data.FunctPID = data.FunctData = 0xFF;
-                    data.FunctckSum = 0xFF;
-                }
+                // Record 19's TMRBtn holds the security timers of other inputs, so it stays (as
+                // DataControl.ClearAllData keeps it).
+                CopyRecord(_baseData[record], Session.AllData[record], record != 19);
             }
             FunctPosition = 0;
+            while (FunctPosition < FunctionQty && Session.AllData[Session.ArrayPosition].StrData[FunctPosition].FunctMID != 0xFF)
+            {
+                FunctPosition++;
+            }
             var ils = ViewModelLocator.Instance.ILSSystemViewModelInstance;
             bool rearLower = ils.SRI_RearLowerILSChecked;
+            int treePosition = Session.TreePosition;
             foreach (CommonModel function in ButtonConfig.FunctionStepList.Where(IsDataPick).ToList())
             {
                 Session.TreePosition = RootIndex(function.TabType);
@@ -549,7 +577,55 @@ namespace RENRELIO
             }
             _keptRelayDataFlag = null;
             ils.SRI_RearLowerILSChecked = rearLower;
+            Session.TreePosition = treePosition;
             CalcRecordCkSum();
+        }
+
+        /// <summary>
+        /// Each record of Session.AllData as Open, a head load (InitializeDataArray) or a download
+        /// (TakeDownloadedData) left it: the base WriteDataPicks writes an input's picks over.
+        /// </summary>
+        private ButtonConfiguration[] _baseData;
+
+        /// <summary>
+        /// Copies the function slots, and with timer the TMRBtn, of record from into record to.
+        /// </summary>
+        private static ButtonConfiguration CopyRecord(ButtonConfiguration from, ButtonConfiguration to, bool timer)
+        {
+            if (timer)
+            {
+                to.TMRBtn = from.TMRBtn;
+            }
+            for (int i = 0; i < Session.ChildArraySize; i++)
+            {
+                to.StrData[i].FunctMID = from.StrData[i].FunctMID;
+                to.StrData[i].FunctPID = from.StrData[i].FunctPID;
+                to.StrData[i].FunctData = from.StrData[i].FunctData;
+                to.StrData[i].FunctckSum = from.StrData[i].FunctckSum;
+            }
+            return to;
+        }
+
+        /// <summary>
+        /// The records as they now stand become the base of WriteDataPicks.
+        /// </summary>
+        private void TakeBaseData()
+        {
+            _baseData = Session.AllData.Select(x => CopyRecord(x, new ButtonConfiguration(), true)).ToArray();
+        }
+
+        /// <summary>
+        /// After a download the records hold the head's table: it becomes the base an opened input's
+        /// picks are written over, and the inputs' kept picks, which describe the table it replaced,
+        /// are freed.
+        /// </summary>
+        public void TakeDownloadedData()
+        {
+            TakeBaseData();
+            foreach (ButtonConfigViewModel config in Session.ButtonConfiguration)
+            {
+                config.FunctionStepList = config.FunctionStepList.Select(x => IsDataPick(x) ? FreeSlot(x) : x).ToList();
+            }
         }
 
         /// <summary>
@@ -802,8 +878,9 @@ namespace RENRELIO
 
         /// <summary>
         /// Gives Session.AllData new button records (StrData of 60 slots each). The SSP3000-style
-        /// heads then get DataControl.ClearAllData's 0xFF "free" marks and the picks kept by the
-        /// loaded inputs; the PA640 keeps zeros, which PA640DataTree reads as "nothing set".
+        /// heads then get DataControl.ClearAllData's 0xFF "free" marks, the base the picks are
+        /// written over (TakeBaseData), and the picks kept by the loaded inputs; the PA640 keeps
+        /// zeros, which PA640DataTree reads as "nothing set".
         /// </summary>
         public void InitializeDataArray()
         {
@@ -816,6 +893,7 @@ namespace RENRELIO
                 if (Session.CurrentDevice != DeviceType.PA640)
                 {
                     DataControl.ClearAllData();
+                    TakeBaseData();
                     ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks();
                     // The Siren tab marks the tones the loaded inputs already take.
                     DataTree.LoadSirenState();
@@ -869,8 +947,10 @@ namespace RENRELIO
                     {
                         SetSingleSirenStep();
                     }
-                    // The mode radios show this input's kept mode (ticked below), or none.
+                    // The mode radios and the timer drop-down show this input's kept mode and timer
+                    // (ticked below), or none.
                     SetModeRadios(null);
+                    SelectedTimerIndex = -1;
                     // The Siren tab and its function popups show this input's ticks.
                     ViewModelLocator.Instance.SirenViewModelInstance.ButtonStatusChange();
                 }
@@ -884,10 +964,10 @@ namespace RENRELIO
                         FunctArrayIndexAnyState(Convert.ToString(function.ButtonState), index, function.Title, "", -1, function.Step, function.ParentTitle);
                     }
                 }
-                if (isDataHead && config.FunctionStepList.Any(IsDataPick))
+                if (isDataHead)
                 {
-                    // The record the click selected holds this input's picks, and the next pick
-                    // goes after them.
+                    // The record the click selected holds this input's picks over its base, and the
+                    // next pick goes after them.
                     WriteDataPicks();
                     // The Siren, Lightbar and ILS tabs tick this input's picks, each free to untick, as
                     // a click on it does, and the kept mode is the mode node a new mode replaces.
@@ -902,10 +982,15 @@ namespace RENRELIO
                         {
                             ViewModelLocator.Instance.ILSSystemViewModelInstance.TickPick(function.Title, function.ParentTitle);
                         }
+                        else if (function.TabType == TabTypes.BUTTONCONTROL && !string.IsNullOrEmpty(function.ParentTitle))
+                        {
+                            SelectedTimerIndex = TimerList.IndexOf(function.Title);
+                        }
                         else if (function.TabType == TabTypes.BUTTONCONTROL)
                         {
                             Roots[CBButton_Control].Children.First(x => x.Name == function.Title).TreeValueType = TreeValueType.BUTTON_CONTROLS;
                             SetModeRadios(DescriptionToEnum.GetValueFromDescription<ButtonControlType>(function.Title));
+                            SetTimerDropDown();
                         }
                         else if (sirenTicks.ContainsKey(function.Title))
                         {
@@ -1266,15 +1351,7 @@ namespace RENRELIO
                 string text = Enums.GetDescription(type);
                 SetModeRadios(type);
                 ButonControl(CBButton_Control, text);
-
-                bool isTimer = RadioTimer || RadioSecurityTimer;
-                if (isTimer)
-                {
-                    TimerList = new ObservableCollection<string>(Enumerable.Range(1, 5).Select(i => (i * 4) + " Seconds"));
-                }
-                DDTimerEnabled = isTimer;
-                CBTimerVisibility = isTimer ? Visibility.Visible : Visibility.Collapsed;
-                ButtonConfig.PropertiesConfiguration.TimerVisiblity = CBTimerVisibility;
+                SetTimerDropDown();
 
                 if (Session.AllData[Session.ArrayPosition] != null)
                 {
@@ -1293,6 +1370,7 @@ namespace RENRELIO
                         }
                         DataControl.FunctionLookUp(text);
                         KeepPick(Roots[CBButton_Control], text, string.Empty, -1);
+                        CalcRecordCkSum();
                     }
                 }
                 MarkChanged();
@@ -1301,6 +1379,23 @@ namespace RENRELIO
             {
                 Logger.Log(ex);
             }
+        }
+
+        /// <summary>
+        /// Offers the 4-20 second timers, none chosen, enabled and shown when the Timer or Security
+        /// Timer radio is ticked, and hides them otherwise.
+        /// </summary>
+        private void SetTimerDropDown()
+        {
+            SelectedTimerIndex = -1;
+            bool isTimer = RadioTimer || RadioSecurityTimer;
+            if (isTimer)
+            {
+                TimerList = new ObservableCollection<string>(Enumerable.Range(1, 5).Select(i => (i * 4) + " Seconds"));
+            }
+            DDTimerEnabled = isTimer;
+            CBTimerVisibility = isTimer ? Visibility.Visible : Visibility.Collapsed;
+            ButtonConfig.PropertiesConfiguration.TimerVisiblity = CBTimerVisibility;
         }
 
         /// <summary>

@@ -555,13 +555,15 @@ namespace RENRELIO
                             // CHKSum bytes that were just read.
                             TotalUploadCkSum();
                             MainViewModel.Instance.FunctPosition = 0;
-                            // The Siren tab marks the tones the downloaded table already takes, and
-                            // no input stays open on the record position TotalUploadCkSum left (1).
+                            // The Siren tab marks the tones the downloaded table already takes, no
+                            // input stays open on the record position TotalUploadCkSum left (1), and
+                            // the table is the base the inputs' picks are written over.
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
                                 DataTree.LoadSirenState();
                                 ViewModelLocator.Instance.SirenViewModelInstance.SirenState();
                                 ViewModelLocator.Instance.SSP3000ViewModelInstance.CloseInput();
+                                MainViewModel.Instance.TakeDownloadedData();
                             }));
                         }
                     }
