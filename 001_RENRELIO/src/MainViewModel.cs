@@ -627,7 +627,9 @@ namespace RENRELIO
             var ils = ViewModelLocator.Instance.ILSSystemViewModelInstance;
             bool rearLower = ils.SRI_RearLowerILSChecked;
             int treePosition = Session.TreePosition;
-            foreach (CommonModel function in ButtonConfig.FunctionStepList.Where(IsDataPick).ToList())
+            // The mode (and its timer) goes first: Exclusive and Security Timer set the whole
+            // TMRBtn, which the other picks' bits (On Power Up) are added to.
+            foreach (CommonModel function in ButtonConfig.FunctionStepList.Where(IsDataPick).OrderBy(x => x.TabType != TabTypes.BUTTONCONTROL).ToList())
             {
                 Session.TreePosition = RootIndex(function.TabType);
                 _keptRelayDataFlag = function.ParentId;
@@ -953,6 +955,14 @@ namespace RENRELIO
                 {
                     DataControl.ClearAllData();
                     TakeBaseData();
+                    // In the base an input's picks are written over, the header options are off, as
+                    // their unticked boxes show: On Power Up (TMRBtn 0x10) and, on the horn ring's
+                    // record 25, Horn Ring On Power Up (0x08). Their picks alone set them.
+                    foreach (ButtonConfiguration record in _baseData)
+                    {
+                        record.TMRBtn &= 0xEF;
+                    }
+                    _baseData[25].TMRBtn &= 0xF7;
                     ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks();
                     // The Siren tab marks the tones the loaded inputs already take.
                     DataTree.LoadSirenState();
@@ -1435,9 +1445,9 @@ namespace RENRELIO
                         {
                             ReleasePick(mode.Title);
                         }
-                        DataControl.FunctionLookUp(text);
+                        // The record is written again with the mode first, as on reopening.
                         KeepPick(Roots[CBButton_Control], text, string.Empty, -1);
-                        CalcRecordCkSum();
+                        WriteDataPicks();
                     }
                 }
                 MarkChanged();

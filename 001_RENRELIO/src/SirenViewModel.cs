@@ -3324,6 +3324,7 @@ namespace RENRELIO
       SFWailChecked = SFYelpChecked = SFPriorityChecked = SFManualChecked = SFAirHornChecked = PSHiLowChecked = PSWailCDChecked = PSYelpCDChecked = SCDepEnabledChecked =
       SCHornRingTransferChecked = SFRadioChecked = SSCStandbyChecked = SSCOnPowerUpChecked
       = SSCDepDisabledChecked = ICSirenMuteChecked = HCHRManualChecked = HCHRAirHornChecked = ICAlarmChecked = PSUAirHornChecked = ConvergenceConstants.FALSE;
+      PSHiLowCDChecked = PSPriorityCDChecked = SSCAutoSweepChecked = SSCManualSweepChecked = ICLBWhiteLCChecked = ConvergenceConstants.FALSE;
       SCHornRingTransferVisible = Visibility.Collapsed;
 
       HCCBTimerList = new ObservableCollection<string>();
