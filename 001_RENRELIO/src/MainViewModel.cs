@@ -520,7 +520,7 @@ namespace RENRELIO
                 function.Step = string.Empty;
                 function.ParentId = row.ParentId;
                 WriteDataPicks();
-                FunctionData data = Session.AllData[Session.ArrayPosition].StrData.FirstOrDefault(x => x.FunctMID == row.FunctMID && x.FunctPID == row.FunctPID) ?? new FunctionData();
+                FunctionData data = Session.AllData[Session.ArrayPosition].StrData.Take(FunctionQty).LastOrDefault(x => x.FunctMID == row.FunctMID && x.FunctPID == row.FunctPID) ?? new FunctionData();
                 function.FunctMID = data.FunctMID;
                 function.FunctPID = data.FunctPID;
                 function.FunctData = data.FunctData;
@@ -957,12 +957,13 @@ namespace RENRELIO
                     TakeBaseData();
                     // In the base an input's picks are written over, the header options are off, as
                     // their unticked boxes show: On Power Up (TMRBtn 0x10) and, on the horn ring's
-                    // record 25, Horn Ring On Power Up (0x08). Their picks alone set them.
+                    // record 25, Horn Ring On Power Up (0x08) and HR AirHorn (0x20, clear for HR
+                    // Manual). Their picks alone set them.
                     foreach (ButtonConfiguration record in _baseData)
                     {
                         record.TMRBtn &= 0xEF;
                     }
-                    _baseData[25].TMRBtn &= 0xF7;
+                    _baseData[25].TMRBtn &= 0xD7;
                     ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks();
                     // The Siren tab marks the tones the loaded inputs already take.
                     DataTree.LoadSirenState();
@@ -1019,7 +1020,7 @@ namespace RENRELIO
                     // The mode radios and the timer drop-down show this input's kept mode and timer
                     // (ticked below), or none.
                     SetModeRadios(null);
-                    SelectedTimerIndex = -1;
+                    SetTimerDropDown();
                     // The Siren tab and its function popups show this input's ticks.
                     ViewModelLocator.Instance.SirenViewModelInstance.ButtonStatusChange();
                 }
