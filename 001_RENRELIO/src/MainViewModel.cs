@@ -465,13 +465,16 @@ namespace RENRELIO
         /// record, so the input's tree, file and record can be made again from it. ParentId keeps
         /// the RelayDataFlag the lookup saw, which WriteDataPicks gives it again. A slot of -1 (a
         /// mode, which FunctionLookUp writes into the record's CTRLBtn) keeps the bytes of a blank slot.
+        /// With no free ON slot left (picks that take no record slot, such as relay options, use
+        /// slots too) the pick gets a new one.
         /// </summary>
         private void KeepPick(TreeItems root, string name, string parentTitle, int slot)
         {
             CommonModel function = ButtonConfig.FunctionStepList.FirstOrDefault(x => string.IsNullOrEmpty(x.Title) && x.ButtonState == PA640ButtonStatus.ON);
             if (function == null)
             {
-                return;
+                function = new CommonModel { Id = (int)PA640ButtonStatus.ON, ButtonState = PA640ButtonStatus.ON };
+                ButtonConfig.FunctionStepList.Add(function);
             }
             FunctionData data = slot < 0 ? new FunctionData() : Session.AllData[Session.ArrayPosition].StrData[slot];
             function.Title = name;

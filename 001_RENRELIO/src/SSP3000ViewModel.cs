@@ -1682,6 +1682,9 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.FunctPosition = 0;
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 25;
                 Session.AllData[Session.ArrayPosition].MIDhd = 113;
+                // A siren-type input, as the control-head inputs: PA640DataTree.LoadTree reads the
+                // horn ring's Unitrol options and times from a record 25 of CTRLBtn 1.
+                Session.AllData[Session.ArrayPosition].CTRLBtn = 1;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpHornControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.SCHROnPowerUpVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.SCHornRingTransferVisible = Visibility.Collapsed;

@@ -2582,10 +2582,8 @@ namespace RENRELIO
                 MainViewModel.Instance.SearchSet = true;
                 MainViewModel.Instance.FindString = HC_UnitrolSweep;
                 MainViewModel.Instance.SearchTree();
-                // Turning a timed horn option off sets Reserve1 of AllData[25] to 255 and clears
-                // the time bits of its TMRBtn.
+                // Turning a timed horn option off sets Reserve1 of AllData[25] to 255.
                 Session.AllData[25].Reserve1 = 255;
-                Session.AllData[25].TMRBtn &= 0xF8;
               }
 
               if (Convert.ToBoolean(checkbox.IsChecked))
@@ -2639,7 +2637,6 @@ namespace RENRELIO
                 MainViewModel.Instance.FindString = HC_UnitrolIntersection;
                 MainViewModel.Instance.SearchTree();
                 Session.AllData[25].Reserve1 = 255;
-                Session.AllData[25].TMRBtn &= 0xF8;
               }
               if (Convert.ToBoolean(checkbox.IsChecked))
               {
