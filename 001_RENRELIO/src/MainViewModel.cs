@@ -510,7 +510,7 @@ namespace RENRELIO
                 foreach (CommonModel freed in old.Skip(1))
                 {
                     functions.Remove(freed);
-                    functions.Add(new CommonModel { Id = freed.Id, Step = Convert.ToString(freed.ButtonState), ButtonState = freed.ButtonState });
+                    functions.Add(FreeSlot(freed));
                 }
                 if (old.Count == 0)
                 {
