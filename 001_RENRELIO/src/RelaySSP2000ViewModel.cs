@@ -59,18 +59,18 @@ namespace RENRELIO
         /// </summary>
         private bool offStateFlag = false;
         /// <summary>
-        /// True while the relay being edited comes from the Relay 11 to 14 list, which only needs a
-        /// function (and phase when flashing) to be complete.
+        /// True while the relay being edited comes from the Relay 1 to 6 or 11 to 14 list, which only
+        /// needs a function (and phase when flashing) to be complete.
         /// </summary>
         private bool LBHRelayFlag;
         /// <summary>
-        /// True while the relay being edited comes from the Relay 1 to 6 list or is Relay 10, which
-        /// also need active level and off state to be complete.
+        /// True while the relay being edited is Relay 10, which also needs active level and off
+        /// state to be complete.
         /// </summary>
         private bool LBHLRelayFlag;
         /// <summary>
         /// When true, choosing a function leaves the active high/low and off state groups disabled;
-        /// only the Relay 11 to 14 path sets it.
+        /// the Relay 1 to 6 and Relay 11 to 14 paths set it.
         /// </summary>
         private bool RelayHiLowEnable;
         /// <summary>
@@ -1105,17 +1105,19 @@ namespace RENRELIO
                             // All relay lists stay disabled until RelayNodeTree finds the setup
                             // complete and enables them again.
                             ListH_2_AmpOutputEnabled = false;
-                            RelayHiLowEnable = false;
+                            // Relays 1 to 6 are playback relays of DataControl.RelayPid, as Relays
+                            // 11 to 14 are, so they are asked only for a function and a phase.
+                            RelayHiLowEnable = true;
                             ListHL_10_AmpOutputEnabled = false;
-                            LBHRelayFlag = false;
-                            LBHLRelayFlag = true;
+                            LBHRelayFlag = true;
+                            LBHLRelayFlag = false;
                             // With OverLoadBTN set, the lists stay usable and the entry is left
                             // unselected, so another relay can be chosen straight away.
                             if (MainViewModel.Instance.OverLoadBTN)
                             {
                                 ListH_2_AmpOutputEnabled = true;
                                 ListHL_10_AmpOutputEnabled = true;
-                                LBHLRelayFlag = false;
+                                LBHRelayFlag = false;
                                 RelayHL_10_AmpOutputList[i].IsSelected = false;
                             }
                             ViewModelLocator.Instance.SSP3000ViewModelInstance.GrpMainButtonsEnabled = false;
@@ -1134,8 +1136,8 @@ namespace RENRELIO
         }
         /// <summary>
         /// Handles a click on one of Relay 11 to 14. It follows the same flow as the Relay 1 to 6
-        /// handler, but sets LBHRelayFlag and RelayHiLowEnable so that only a function (and a phase
-        /// when flashing) is required.
+        /// handler, and like it sets LBHRelayFlag and RelayHiLowEnable so that only a function (and
+        /// a phase when flashing) is required.
         /// </summary>
         private void RelayH_3_AmpOutputOptionChanged(object clickedItem)
         {
@@ -1359,7 +1361,7 @@ namespace RENRELIO
                             if (Convert.ToBoolean(rdbtn.IsChecked))
                             {
                                 relayFlag = true;
-                                // When RelayHiLowEnable is set (Relay 11 to 14), active high/low
+                                // When RelayHiLowEnable is set (Relays 1-6, 11-14), active high/low
                                 // and off state stay disabled; otherwise they become available.
                                 if (RelayHiLowEnable)
                                 {
@@ -1639,7 +1641,7 @@ namespace RENRELIO
                 {
                     row.IsSelected = true;
                     RelayPos = tri.Children.IndexOf(tri.Children.FirstOrDefault(x => x.Name == name)) + 1;
-                    LBHRelayFlag = RelayHiLowEnable = RelayH_2_AmpOutputList.Contains(row);
+                    LBHRelayFlag = RelayHiLowEnable = !RelayActiveHLList.Contains(row);
                     LBHLRelayFlag = !LBHRelayFlag;
                     relayFlag = phaseFlag = activeFlag = offStateFlag = false;
                     ResetSubOptions();
@@ -1871,7 +1873,7 @@ namespace RENRELIO
             {
                 if (LBHRelayFlag)
                 {
-                    // For Relay 11 to 14, Steady On completes the setup at once. relayState is
+                    // For Relays 1-6 and 11-14, Steady On completes the setup at once. relayState is
                     // then cleared, so a later option click will not re-run this branch.
                     if (relayState == "Steady On")
                     {
@@ -1884,7 +1886,7 @@ namespace RENRELIO
                     }
                     else if (relayState == "Flashing")
                     {
-                        // For Relay 11 to 14, a flashing function also needs a phase; without one,
+                        // For Relays 1-6 and 11-14, a flashing function also needs a phase; without one,
                         // the main buttons stay disabled and the phase group shows an error.
                         if (phaseFlag)
                         {
