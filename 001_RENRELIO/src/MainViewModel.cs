@@ -80,7 +80,7 @@ namespace RENRELIO
         /// One root node per tab value from Button Control (0) to Global Settings (16), aliases
         /// counted once, in value order, with TabId and TabType the value (values above 16 are
         /// captions, not tabs). The values have no gaps, so a root's index equals its TabId: the
-        /// fixed indexes of the callers (lightbar 2, siren 4, relay 5, ILS 7) and the TabId
+        /// fixed indexes of the callers (lightbar 2, siren 4, ILS 7) and the TabId
         /// look-ups find the same nodes.
         /// </summary>
         private static void BuildTree()
@@ -150,7 +150,7 @@ namespace RENRELIO
         /// when sub is given (sub is then the function). A configId of 0 or more replaces the node
         /// with that Id there. For the SSP3000-style heads a pick without step is also written into
         /// Session.AllData (DataControl.FunctionLookUp), and is refused with OverLoadBTN when
-        /// FunctPosition has reached FunctionQty.
+        /// FunctPosition has reached FunctionQty and it takes a slot.
         /// </summary>
         public void FunctArrayIndex(int treeIndex, string title, string sub, int configId, string step = "", string parentTitle = "")
         {
@@ -171,11 +171,7 @@ namespace RENRELIO
                     return;
                 }
                 bool writeData = !_isRebuilding && Session.CurrentDevice != DeviceType.PA640 && string.IsNullOrEmpty(step) && treeIndex != CBButton_Control;
-                if (writeData && FunctionQty > 0 && FunctPosition >= FunctionQty)
-                {
-                    OverLoadBTN = true;
-                    return;
-                }
+                bool full = writeData && FunctionQty > 0 && FunctPosition >= FunctionQty;
                 OverLoadBTN = false;
 
                 TreeItems root = roots[treeIndex];
@@ -202,11 +198,21 @@ namespace RENRELIO
                 {
                     return;
                 }
-                container.Children.Add(NewNode(name, root, buttonState, step, configId >= 0 ? configId : 0));
+                TreeItems node = NewNode(name, root, buttonState, step, configId >= 0 ? configId : 0);
+                container.Children.Add(node);
                 if (writeData)
                 {
                     DataControl.LastOnPosition = FunctPosition;
                     DataControl.FunctionLookUp(name);
+                    // A full input still takes a pick that writes no slot (a header option); one
+                    // that wrote a slot is refused, and the record is written again without it.
+                    if (full && DataControl.LastOnPosition >= 0)
+                    {
+                        container.Children.Remove(node);
+                        OverLoadBTN = true;
+                        WriteDataPicks();
+                        return;
+                    }
                     KeepPick(root, name, string.IsNullOrEmpty(sub) ? parentTitle : title, DataControl.LastOnPosition);
                     CalcRecordCkSum();
                 }
@@ -465,17 +471,10 @@ namespace RENRELIO
         /// record, so the input's tree, file and record can be made again from it. ParentId keeps
         /// the RelayDataFlag the lookup saw, which WriteDataPicks gives it again. A slot of -1 (a
         /// mode, which FunctionLookUp writes into the record's CTRLBtn) keeps the bytes of a blank slot.
-        /// With no free ON slot left (picks that take no record slot, such as relay options, use
-        /// slots too) the pick gets a new one.
         /// </summary>
         private void KeepPick(TreeItems root, string name, string parentTitle, int slot)
         {
-            CommonModel function = ButtonConfig.FunctionStepList.FirstOrDefault(x => string.IsNullOrEmpty(x.Title) && x.ButtonState == PA640ButtonStatus.ON);
-            if (function == null)
-            {
-                function = new CommonModel { Id = (int)PA640ButtonStatus.ON, ButtonState = PA640ButtonStatus.ON };
-                ButtonConfig.FunctionStepList.Add(function);
-            }
+            CommonModel function = FreeOnSlot();
             FunctionData data = slot < 0 ? new FunctionData() : Session.AllData[Session.ArrayPosition].StrData[slot];
             function.Title = name;
             function.ParentTitle = parentTitle;
@@ -485,6 +484,22 @@ namespace RENRELIO
             function.FunctPID = data.FunctPID;
             function.FunctData = data.FunctData;
             function.ParentId = RelayDataFlag;
+        }
+
+        /// <summary>
+        /// The first free ON slot of the open input, where a pick is kept. With none left (picks that
+        /// take no record slot, such as relay options and header options, use slots too) a new one
+        /// is added.
+        /// </summary>
+        private CommonModel FreeOnSlot()
+        {
+            CommonModel function = ButtonConfig.FunctionStepList.FirstOrDefault(x => string.IsNullOrEmpty(x.Title) && x.ButtonState == PA640ButtonStatus.ON);
+            if (function == null)
+            {
+                function = new CommonModel { Id = (int)PA640ButtonStatus.ON, ButtonState = PA640ButtonStatus.ON };
+                ButtonConfig.FunctionStepList.Add(function);
+            }
+            return function;
         }
 
         /// <summary>
@@ -502,11 +517,11 @@ namespace RENRELIO
                 List<CommonModel> functions = ButtonConfig.FunctionStepList;
                 CommonModel row = functions.FirstOrDefault(x => IsDataPick(x) && x.Title == relay && string.IsNullOrEmpty(x.ParentTitle));
                 List<CommonModel> old = functions.Where(x => IsDataPick(x) && x.ParentTitle == relay && same.Contains(x.Title)).ToList();
-                CommonModel function = old.FirstOrDefault() ?? functions.FirstOrDefault(x => string.IsNullOrEmpty(x.Title) && x.ButtonState == PA640ButtonStatus.ON);
-                if (row == null || function == null)
+                if (row == null)
                 {
                     return;
                 }
+                CommonModel function = old.FirstOrDefault() ?? FreeOnSlot();
                 foreach (CommonModel freed in old.Skip(1))
                 {
                     functions.Remove(freed);
@@ -538,7 +553,7 @@ namespace RENRELIO
         /// <summary>
         /// On the SSP-style heads, frees the kept pick named name of the open input and the picks
         /// under it (a blank slot of their state goes to the end of the list, as freed slots do) and
-        /// writes the input's record again without them.
+        /// writes the input's record, and the shared record 19, again without them.
         /// </summary>
         private void ReleasePick(string name)
         {
@@ -553,6 +568,28 @@ namespace RENRELIO
                 ButtonConfig.FunctionStepList.Add(FreeSlot(function));
             }
             WriteDataPicks();
+            WriteSharedTimers();
+        }
+
+        /// <summary>
+        /// Record 19's TMRBtn holds the security timer of every input, and Button 14's own mode,
+        /// timer and options: it is written again as Open writes it, from its base and, input by
+        /// input in the order of their buttons, the picks each keeps that take no slot (modes,
+        /// timers and header options, which write their own record again as it stands).
+        /// </summary>
+        private void WriteSharedTimers()
+        {
+            int open = Session.ArrayPosition;
+            Session.AllData[19].TMRBtn = _baseData[19].TMRBtn;
+            foreach (ButtonConfigViewModel config in Session.ButtonConfiguration.Union(new[] { ButtonConfig }).Where(x => x.Id >= 1 && x.Id <= 26).OrderBy(x => x.Id))
+            {
+                Session.ArrayPosition = config.Id.Value;
+                foreach (CommonModel function in config.FunctionStepList.Where(x => IsDataPick(x) && x.FunctMID == 0).OrderBy(x => x.TabType != TabTypes.BUTTONCONTROL))
+                {
+                    DataControl.FunctionLookUp(function.Title);
+                }
+            }
+            Session.ArrayPosition = open;
         }
 
         /// <summary>
@@ -564,34 +601,35 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// The Siren tab's check boxes, by the name their picks are kept under, with the options a
-        /// tick of them disables (as a click and PA640DataTree.LoadTree disable them).
+        /// The Siren tab's check boxes, by the name their picks are kept under: each is ticked and,
+        /// where another pick's lockout can grey it, enabled, with the options a tick of it disables
+        /// (as a click and PA640DataTree.LoadTree disable them).
         /// </summary>
         private static readonly Dictionary<string, Action<SirenViewModel>> sirenTicks = new Dictionary<string, Action<SirenViewModel>>
         {
-            { SirenViewModel.SF_Wail, x => { x.SFWailChecked = true; x.PSWailCDEnabled = false; } },
-            { SirenViewModel.PS_UnitrolWail, x => { x.PSUWailChecked = true; x.PSWailCDEnabled = false; } },
-            { SirenViewModel.SF_Yelp, x => { x.SFYelpChecked = true; x.PSYelpCDEnabled = false; } },
-            { SirenViewModel.PS_UnitrolYelp, x => { x.PSUYelpChecked = true; x.PSYelpCDEnabled = false; } },
-            { SirenViewModel.SF_Priority, x => x.SFPriorityChecked = true },
-            { SirenViewModel.SF_Manual, x => x.SFManualChecked = true },
-            { SirenViewModel.SF_AirHorn, x => x.SFAirHornChecked = true },
-            { SirenViewModel.PS_UnitrolAirHorn, x => x.PSUAirHornChecked = true },
-            { "HiLow", x => x.PSHiLowChecked = true },
-            { SirenViewModel.PS_UnitrolHiLow, x => x.PSUHiLowChecked = true },
-            { SirenViewModel.PS_UnitrolUltraHiLow, x => x.PSUUHiLowChecked = true },
-            { SirenViewModel.PS_UnitrolHetro, x => x.PSUHetroChecked = true },
-            { SirenViewModel.PS_UnitrolFutura, x => x.PSUFuturaChecked = true },
-            { SirenViewModel.SC_StandBy, x => x.SSCStandbyChecked = true },
-            { SirenViewModel.PS_ManualCoastDown, x => x.PSManualCDChecked = true },
-            { "HiLow Coast Down", x => x.PSHiLowCDChecked = true },
-            { SirenViewModel.PS_YelpCoastDown, x => { x.PSYelpCDChecked = true; x.SFYelpEnabled = x.PSUYelpEnabled = false; } },
-            { SirenViewModel.PS_WailCoastDown, x => { x.PSWailCDChecked = true; x.SFWailEnabled = x.PSUWailEnabled = false; } },
-            { SirenViewModel.PS_PriorityCoastDown, x => x.PSPriorityCDChecked = true },
-            { SirenViewModel.SF_Radio, x => x.SFRadioChecked = true },
+            { SirenViewModel.SF_Wail, x => { x.SFWailChecked = x.SFWailEnabled = true; x.PSWailCDEnabled = false; } },
+            { SirenViewModel.PS_UnitrolWail, x => { x.PSUWailChecked = x.PSUWailEnabled = true; x.PSWailCDEnabled = false; } },
+            { SirenViewModel.SF_Yelp, x => { x.SFYelpChecked = x.SFYelpEnabled = true; x.PSYelpCDEnabled = false; } },
+            { SirenViewModel.PS_UnitrolYelp, x => { x.PSUYelpChecked = x.PSUYelpEnabled = true; x.PSYelpCDEnabled = false; } },
+            { SirenViewModel.SF_Priority, x => x.SFPriorityChecked = x.SFPriorityEnabled = true },
+            { SirenViewModel.SF_Manual, x => x.SFManualChecked = x.SFManualEnabled = true },
+            { SirenViewModel.SF_AirHorn, x => x.SFAirHornChecked = x.SFAirHornEnabled = true },
+            { SirenViewModel.PS_UnitrolAirHorn, x => x.PSUAirHornChecked = x.PSUAirHornEnabled = true },
+            { "HiLow", x => x.PSHiLowChecked = x.PSHiLowEnabled = true },
+            { SirenViewModel.PS_UnitrolHiLow, x => x.PSUHiLowChecked = x.PSUHiLowEnabled = true },
+            { SirenViewModel.PS_UnitrolUltraHiLow, x => x.PSUUHiLowChecked = x.PSUUHiLowEnabled = true },
+            { SirenViewModel.PS_UnitrolHetro, x => x.PSUHetroChecked = x.PSUHetroEnabled = true },
+            { SirenViewModel.PS_UnitrolFutura, x => x.PSUFuturaChecked = x.PSUFuturaEnabled = true },
+            { SirenViewModel.SC_StandBy, x => x.SSCStandbyChecked = x.SSCStandbyEnabled = true },
+            { SirenViewModel.PS_ManualCoastDown, x => x.PSManualCDChecked = x.PSManualCDEnabled = true },
+            { "HiLow Coast Down", x => x.PSHiLowCDChecked = x.PSHiLowCDEnabled = true },
+            { SirenViewModel.PS_YelpCoastDown, x => { x.PSYelpCDChecked = x.PSYelpCDEnabled = true; x.SFYelpEnabled = x.PSUYelpEnabled = false; } },
+            { SirenViewModel.PS_WailCoastDown, x => { x.PSWailCDChecked = x.PSWailCDEnabled = true; x.SFWailEnabled = x.PSUWailEnabled = false; } },
+            { SirenViewModel.PS_PriorityCoastDown, x => x.PSPriorityCDChecked = x.PSPriorityCDEnabled = true },
+            { SirenViewModel.SF_Radio, x => x.SFRadioChecked = x.SFRadioEnabled = true },
             { SirenViewModel.HC_HornRingTransfer, x => x.SCHornRingTransferChecked = true },
-            { SirenViewModel.SC_AutoSweep, x => x.SSCAutoSweepChecked = true },
-            { SirenViewModel.SC_ManualSweep, x => x.SSCManualSweepChecked = true },
+            { SirenViewModel.SC_AutoSweep, x => x.SSCAutoSweepChecked = x.SSCAutoSweepEnabled = true },
+            { SirenViewModel.SC_ManualSweep, x => x.SSCManualSweepChecked = x.SSCManualSweepEnabled = true },
             { SirenViewModel.IC_SirenMute, x => x.ICSirenMuteChecked = true },
             { SirenViewModel.IC_Alarm, x => x.ICAlarmChecked = true },
             { "White Light Cutoff", x => x.ICLBWhiteLCChecked = true },
@@ -680,8 +718,8 @@ namespace RENRELIO
 
         /// <summary>
         /// After a download the records hold the head's table: it becomes the base an opened input's
-        /// picks are written over, and the inputs' kept picks, which describe the table it replaced,
-        /// are freed.
+        /// picks are written over, the inputs' kept picks, which describe the table it replaced,
+        /// are freed, and every input then keeps what its record holds (ReadPicks).
         /// </summary>
         public void TakeDownloadedData()
         {
@@ -690,6 +728,59 @@ namespace RENRELIO
             {
                 config.FunctionStepList = config.FunctionStepList.Select(x => IsDataPick(x) ? FreeSlot(x) : x).ToList();
             }
+            ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks(true);
+        }
+
+        /// <summary>
+        /// Reads the open input's record into its kept picks through PA640DataTree.LoadTree, as if
+        /// the user had picked them: in the state that covers all of the record's slots, each read
+        /// function is written from the first slot on (over slots already read) and kept, and the
+        /// mode LoadTree shows is kept before its timer, as a mode click keeps it. What was read
+        /// then leaves the base: the slots of the kept functions, and the header options, which
+        /// LoadTree reads whether set or not, as the base of a fresh record has them
+        /// (InitializeDataArray); the record is written again from the base and the picks.
+        /// </summary>
+        public void ReadPicks()
+        {
+            int position = Session.ArrayPosition;
+            Session.ButtonStatus = PA640ButtonStatus.OnAndOff;
+            FunctPosition = 0;
+            PA640DataTree.LoadTree();
+            Session.ButtonStatus = PA640ButtonStatus.ON;
+            TreeItems mode = Roots[CBButton_Control].Children.FirstOrDefault(x => x.TreeValueType == TreeValueType.BUTTON_CONTROLS);
+            if (mode != null)
+            {
+                KeepPick(Roots[CBButton_Control], mode.Name, string.Empty, -1);
+                // The time of a security timer, read from record 19, leaves record 19's base.
+                if (mode.Name == Enums.GetDescription(ButtonControlType.SECURITY_TIMER))
+                {
+                    _baseData[19].TMRBtn &= 0xF8;
+                }
+            }
+            List<CommonModel> functions = ButtonConfig.FunctionStepList = ButtonConfig.FunctionStepList.OrderBy(x => !(IsDataPick(x) && x.TabType == TabTypes.BUTTONCONTROL && string.IsNullOrEmpty(x.ParentTitle))).ToList();
+            ButtonConfiguration record = _baseData[position];
+            foreach (CommonModel function in functions.Where(x => IsDataPick(x) && x.FunctMID != 0))
+            {
+                int slot = Array.FindIndex(record.StrData, 0, FunctionQty, x => x.FunctMID == function.FunctMID && x.FunctPID == function.FunctPID && x.FunctData == function.FunctData);
+                if (slot >= 0)
+                {
+                    foreach (FunctionData free in new[] { record.StrData[slot], _baseData[OpenRecords().Last()].StrData[slot + Session.DataOffPosition] })
+                    {
+                        free.FunctMID = free.FunctPID = free.FunctData = 0xFF;
+                        free.FunctckSum = 0xFF;
+                    }
+                }
+            }
+            record.TMRBtn &= 0xEF;
+            if (position == 25)
+            {
+                record.TMRBtn &= 0xD7;
+                if (functions.Exists(x => x.Title == SirenViewModel.HC_UnitrolSweep || x.Title == SirenViewModel.HC_UnitrolIntersection))
+                {
+                    record.TMRBtn |= 0x07;
+                }
+            }
+            WriteDataPicks();
         }
 
         /// <summary>
@@ -943,8 +1034,9 @@ namespace RENRELIO
         /// <summary>
         /// Gives Session.AllData new button records (StrData of 60 slots each). The SSP3000-style
         /// heads then get DataControl.ClearAllData's 0xFF "free" marks, the base the picks are
-        /// written over (TakeBaseData), and the picks kept by the loaded inputs; the PA640 keeps
-        /// zeros, which PA640DataTree reads as "nothing set".
+        /// written over (TakeBaseData), and every input's record as its click writes it, with the
+        /// picks the loaded inputs keep; the PA640 keeps zeros, which PA640DataTree reads as
+        /// "nothing set".
         /// </summary>
         public void InitializeDataArray()
         {
@@ -1076,8 +1168,13 @@ namespace RENRELIO
                         else if (sirenTicks.ContainsKey(function.Title))
                         {
                             siren.CheckBoxEnable(function.Title);
-                            sirenTicks[function.Title](siren);
                         }
+                    }
+                    // The ticks follow every pick's lockout, so each option the input keeps is
+                    // enabled, free to untick.
+                    foreach (CommonModel function in config.FunctionStepList.Where(x => IsDataPick(x) && sirenTicks.ContainsKey(x.Title)))
+                    {
+                        sirenTicks[function.Title](siren);
                     }
                 }
             }

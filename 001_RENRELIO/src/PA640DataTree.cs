@@ -78,6 +78,10 @@ namespace RENRELIO {
                         ViewModelLocator.Instance.SirenViewModelInstance.HCHandsFreeChecked = true;
                     }
                 }
+                // The scan starts with no label: the reads above wrote theirs, and neither a label
+                // left by an earlier load nor the Hands Free set above for any button is written
+                // into this button's tree.
+                Session.TreeChildData = string.Empty;
                 // Scans the stored entries from i up to, but not including, startPosition. For
                 // OnAndOff that is the whole StrData array, for Off the last TotalOffFunction
                 // entries are left out, and for On the first TotalOnFunction entries are skipped.
@@ -88,8 +92,8 @@ namespace RENRELIO {
                     if ((Session.AllData[Session.ArrayPosition].StrData[j].FunctMID == 115)) {
                         // This writes the label left by an earlier step to the tree before it is
                         // cleared, so each label is written when the next MID 115 entry is
-                        // reached. A label set by the last matching entry in the range is not
-                        // written by this loop.
+                        // reached. A label set by the last matching entry in the range is
+                        // written after the loop.
                         MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                         // The label is cleared so that an entry matching no option below leaves
                         // nothing to write on the next pass.
@@ -201,10 +205,10 @@ namespace RENRELIO {
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 66))) {
-                            Session.TreeChildData = "Brivera Wail";
+                            Session.TreeChildData = SirenViewModel.PS_UnitrolWail;
                             ViewModelLocator.Instance.SirenViewModelInstance.PSUWailChecked = true;
-                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Brivera Wail");
-                            // Brivera Wail also disables Wail Coast Down, just as Wail does.
+                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable(SirenViewModel.PS_UnitrolWail);
+                            // Unitrol Wail also disables Wail Coast Down, just as Wail does.
                             ViewModelLocator.Instance.SirenViewModelInstance.PSWailCDEnabled = false;
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
@@ -218,16 +222,16 @@ namespace RENRELIO {
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 34))) {
-                            Session.TreeChildData = "Brivera Yelp";
+                            Session.TreeChildData = SirenViewModel.PS_UnitrolYelp;
                             ViewModelLocator.Instance.SirenViewModelInstance.PSUYelpChecked = true;
-                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Brivera Yelp");
+                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable(SirenViewModel.PS_UnitrolYelp);
                             ViewModelLocator.Instance.SirenViewModelInstance.PSYelpCDEnabled = false;
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 5))) {
-                            Session.TreeChildData = "Brivera Air Horn";
+                            Session.TreeChildData = SirenViewModel.PS_UnitrolAirHorn;
                             ViewModelLocator.Instance.SirenViewModelInstance.PSUAirHornChecked = true;
-                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Brivera Air Horn");
+                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable(SirenViewModel.PS_UnitrolAirHorn);
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 128))) {
@@ -249,27 +253,27 @@ namespace RENRELIO {
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 16))) {
-                            Session.TreeChildData = "Hi/Low";
+                            Session.TreeChildData = "HiLow";
                             ViewModelLocator.Instance.SirenViewModelInstance.PSHiLowChecked = true;
                             ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("HiLow");
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 17))) {
-                            Session.TreeChildData = "Brivera Hi/Low";
+                            Session.TreeChildData = SirenViewModel.PS_UnitrolHiLow;
                             ViewModelLocator.Instance.SirenViewModelInstance.PSUHiLowChecked = true;
-                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Brivera Hi/Low");
+                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable(SirenViewModel.PS_UnitrolHiLow);
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 18))) {
-                            Session.TreeChildData = "Brivera Ultra Hi/Low";
+                            Session.TreeChildData = SirenViewModel.PS_UnitrolUltraHiLow;
                             ViewModelLocator.Instance.SirenViewModelInstance.PSUUHiLowChecked = true;
-                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Brivera Ultra Hi/Low");
+                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable(SirenViewModel.PS_UnitrolUltraHiLow);
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 19))) {
-                            Session.TreeChildData = "Brivera Hetro";
+                            Session.TreeChildData = SirenViewModel.PS_UnitrolHetro;
                             ViewModelLocator.Instance.SirenViewModelInstance.PSUHetroChecked = true;
-                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Brivera Hetro");
+                            ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable(SirenViewModel.PS_UnitrolHetro);
                         }
                         if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 112) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 21))) {
@@ -381,6 +385,7 @@ namespace RENRELIO {
                         Session.TreeChildData = "White Light Cutoff";
                     }
                 }
+                MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                 string parentChildData = string.Empty;
                 // The button-control tree is built here, after the function scan and before
                 // ButonControl and the timer children below add to it. The Children lookups that
@@ -396,12 +401,12 @@ namespace RENRELIO {
                         // to the siren view model's own list instead.
                         MainViewModel.Instance.DDTimerEnabled = false;
                         if ((Session.ArrayPosition == 25)) {
-                            // Reserve1 at position 25 chooses the horn-ring mode. 83 means Brivera
-                            // Sweep and 84 means Brivera Intersection, and each builds a different
+                            // Reserve1 at position 25 chooses the horn-ring mode. 83 means Unitrol
+                            // Sweep and 84 means Unitrol Intersection, and each builds a different
                             // seven-step timer list.
                             if ((Session.AllData[25].Reserve1 == 83)) {
                                 Session.TreePosition = ViewModelLocator.Instance.SirenViewModelInstance.CBSiren;
-                                Session.TreeChildData = "Brivera Sweep";
+                                Session.TreeChildData = SirenViewModel.HC_UnitrolSweep;
                                 MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                                 ViewModelLocator.Instance.SirenViewModelInstance.HCUSweepChecked = true;
                                 // A new collection replaces the old one, so choices from the other
@@ -461,7 +466,7 @@ namespace RENRELIO {
                             }
                             else if ((Session.AllData[25].Reserve1 == 84)) {
                                 Session.TreePosition = ViewModelLocator.Instance.SirenViewModelInstance.CBSiren;
-                                Session.TreeChildData = "Brivera Intersection";
+                                Session.TreeChildData = SirenViewModel.HC_UnitrolIntersection;
                                 MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                                 ViewModelLocator.Instance.SirenViewModelInstance.HCUIntersectionChecked = true;
                                 ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerList = new System.Collections.ObjectModel.ObservableCollection<string>();

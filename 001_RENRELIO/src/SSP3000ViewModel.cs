@@ -714,26 +714,25 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Writes the picks kept by the loaded inputs into Session.AllData, each into the record its
-        /// button selects, as a click on each of those buttons does; then no button is open.
+        /// Writes the record of every input (tags 1 to 30) into Session.AllData as a click on its
+        /// button writes it, with the picks a loaded input keeps, so a later click with no pick
+        /// changes no byte; with read (after a download) each input then keeps what its record
+        /// holds (MainViewModel.ReadPicks). Then no button is open.
         /// </summary>
-        public void WriteLoadedPicks()
+        public void WriteLoadedPicks(bool read = false)
         {
             string header = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader;
-            bool opened = false;
-            foreach (ButtonConfigViewModel config in Session.ButtonConfiguration.ToArray())
+            for (int tag = 1; tag <= 30; tag++)
             {
-                if (config.Id >= 1 && config.Id <= 30 && config.FunctionStepList.Exists(MainViewModel.IsDataPick))
+                ButtonConfigViewModel config = Session.ButtonConfiguration.Find(x => x.Id == tag);
+                ConfigurationBtnClick(new Button { Tag = tag, Content = config == null ? null : config.PropertiesConfiguration.ButtonName });
+                if (read)
                 {
-                    ConfigurationBtnClick(new Button { Tag = config.Id.Value, Content = config.PropertiesConfiguration.ButtonName });
-                    opened = true;
+                    ViewModelLocator.Instance.MainViewModelInstance.ReadPicks();
                 }
             }
-            if (opened)
-            {
-                CloseInput();
-                ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = header;
-            }
+            CloseInput();
+            ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = header;
         }
 
         /// <summary>

@@ -57,6 +57,13 @@ namespace RENRELIO
     public const string HC_HornRingOnPowerUp = "Horn Ring On Power Up";
     public const string HC_HornRingTransfer = "Horn Ring Transfer";
 
+    /// <summary>
+    /// The times of Unitrol Sweep and of Unitrol Intersection, as their click shows them, named as
+    /// DataControl names them.
+    /// </summary>
+    private static readonly string[] UnitrolSweepTimes = { "1 Second", "2 Seconds", "3 Seconds", "4 Seconds", "5 Seconds", "6 Seconds", "7 Seconds" };
+    private static readonly string[] UnitrolIntersectionTimes = { "2 Seconds", "4 Seconds", "6 Seconds", "8 Seconds", "10 Seconds", "12 Seconds", "14 Seconds" };
+
     public SirenViewModel()
     {
       StepList = new ObservableCollection<CommonModel>();
@@ -2567,13 +2574,10 @@ namespace RENRELIO
               // named as DataControl names the times. Setting the selected index to 0 below runs
               // TimerIndexChanged, which writes the first entry into the tree and the record.
               HCCBTimerList.Clear();
-              HCCBTimerList.Add("1 Second");
-              HCCBTimerList.Add("2 Seconds");
-              HCCBTimerList.Add("3 Seconds");
-              HCCBTimerList.Add("4 Seconds");
-              HCCBTimerList.Add("5 Seconds");
-              HCCBTimerList.Add("6 Seconds");
-              HCCBTimerList.Add("7 Seconds");
+              foreach (string time in UnitrolSweepTimes)
+              {
+                HCCBTimerList.Add(time);
+              }
               HCCBTimerEnabled = true;
               HCCBTimerVisible = Visibility.Visible;
 
@@ -2621,13 +2625,10 @@ namespace RENRELIO
             case HC_UnitrolIntersection:
               HCCBTimerList.Clear();
               // Unitrol Intersection uses 2 to 14 seconds in steps of 2.
-              HCCBTimerList.Add("2 Seconds");
-              HCCBTimerList.Add("4 Seconds");
-              HCCBTimerList.Add("6 Seconds");
-              HCCBTimerList.Add("8 Seconds");
-              HCCBTimerList.Add("10 Seconds");
-              HCCBTimerList.Add("12 Seconds");
-              HCCBTimerList.Add("14 Seconds");
+              foreach (string time in UnitrolIntersectionTimes)
+              {
+                HCCBTimerList.Add(time);
+              }
               HCCBTimerEnabled = true;
               HCCBTimerVisible = Visibility.Visible;
 
@@ -2769,7 +2770,7 @@ namespace RENRELIO
       bool sweep = unitrol == HC_UnitrolSweep;
       HCUSweepChecked = sweep;
       HCUIntersectionChecked = !sweep;
-      HCCBTimerList = new ObservableCollection<string>(Enumerable.Range(1, 7).Select(n => sweep ? n + (n == 1 ? " Second" : " Seconds") : (n * 2) + " Seconds"));
+      HCCBTimerList = new ObservableCollection<string>(sweep ? UnitrolSweepTimes : UnitrolIntersectionTimes);
       HCCBTimerEnabled = true;
       HCCBTimerVisible = Visibility.Visible;
       CommonModel time = MainViewModel.Instance.ButtonConfig.FunctionStepList.FirstOrDefault(x => MainViewModel.IsDataPick(x) && x.ParentTitle == unitrol);
