@@ -171,6 +171,10 @@ namespace RENRELIO
                     return;
                 }
                 bool writeData = !_isRebuilding && Session.CurrentDevice != DeviceType.PA640 && string.IsNullOrEmpty(step) && treeIndex != CBButton_Control;
+                if (writeData)
+                {
+                    SkipBaseSlots();
+                }
                 bool full = writeData && FunctionQty > 0 && FunctPosition >= FunctionQty;
                 OverLoadBTN = false;
 
@@ -648,8 +652,8 @@ namespace RENRELIO
         /// Writes the open input's record of Session.AllData again from its kept picks: the record
         /// (and record 27, which holds the OFF functions of record 3) gets back its function slots
         /// and timer byte as Open, a head load or a download left them (_baseData), then each kept
-        /// pick goes through DataControl.FunctionLookUp again, from the first free slot, in the order
-        /// it was picked, with the tree position, relay tab and rear-lower ILS state it was picked
+        /// pick goes through DataControl.FunctionLookUp again, in the slots the base leaves free
+        /// (SkipBaseSlots), in the order it was picked, with the tree position, relay tab and rear-lower ILS state it was picked
         /// in (the caller's are given back); then the checksums are made.
         /// </summary>
         private void WriteDataPicks()
@@ -661,10 +665,6 @@ namespace RENRELIO
                 CopyRecord(_baseData[record], Session.AllData[record], record != 19);
             }
             FunctPosition = 0;
-            while (FunctPosition < FunctionQty && Session.AllData[Session.ArrayPosition].StrData[FunctPosition].FunctMID != 0xFF)
-            {
-                FunctPosition++;
-            }
             var ils = ViewModelLocator.Instance.ILSSystemViewModelInstance;
             bool rearLower = ils.SRI_RearLowerILSChecked;
             int treePosition = Session.TreePosition;
@@ -675,13 +675,34 @@ namespace RENRELIO
                 Session.TreePosition = RootIndex(function.TabType);
                 _keptRelayDataFlag = function.ParentId;
                 ils.SRI_RearLowerILSChecked = function.ParentTitle == "Rear Lower ILS";
+                SkipBaseSlots();
                 DataControl.FunctionLookUp(function.Title);
             }
+            SkipBaseSlots();
             _keptRelayDataFlag = null;
             ils.SRI_RearLowerILSChecked = rearLower;
             Session.TreePosition = treePosition;
             CalcRecordCkSum();
         }
+
+        /// <summary>
+        /// Moves the write cursor past the ON slots the open record's base holds (a download's
+        /// functions no reader decodes, and those left between the slots of picks it read), so a
+        /// pick that starts a slot never writes over them; not while ReadPicks writes the picks it
+        /// reads over the slots they are read from.
+        /// </summary>
+        private void SkipBaseSlots()
+        {
+            while (!_isReading && FunctPosition < FunctionQty && _baseData[Session.ArrayPosition].StrData[FunctPosition].FunctMID != 0xFF)
+            {
+                FunctPosition++;
+            }
+        }
+
+        /// <summary>
+        /// True while ReadPicks reads a record through PA640DataTree.LoadTree.
+        /// </summary>
+        private bool _isReading;
 
         /// <summary>
         /// Each record of Session.AllData as Open, a head load (InitializeDataArray) or a download
@@ -745,14 +766,17 @@ namespace RENRELIO
             int position = Session.ArrayPosition;
             Session.ButtonStatus = PA640ButtonStatus.OnAndOff;
             FunctPosition = 0;
+            _isReading = true;
             PA640DataTree.LoadTree();
+            _isReading = false;
             Session.ButtonStatus = PA640ButtonStatus.ON;
             TreeItems mode = Roots[CBButton_Control].Children.FirstOrDefault(x => x.TreeValueType == TreeValueType.BUTTON_CONTROLS);
             if (mode != null)
             {
                 KeepPick(Roots[CBButton_Control], mode.Name, string.Empty, -1);
-                // The time of a security timer, read from record 19, leaves record 19's base.
-                if (mode.Name == Enums.GetDescription(ButtonControlType.SECURITY_TIMER))
+                // The time of a timer read from record 19 (a security timer's, or Button 14's own)
+                // leaves record 19's base.
+                if (mode.Name == Enums.GetDescription(ButtonControlType.SECURITY_TIMER) || (mode.Name == Enums.GetDescription(ButtonControlType.TIMER) && position == 19))
                 {
                     _baseData[19].TMRBtn &= 0xF8;
                 }

@@ -10,6 +10,9 @@ namespace RENRELIO {
                 // CTRLBtn is read once here. The switch that follows the scan uses this value to
                 // choose the control mode and timer list.
                 byte ButtonPadAssignment = Session.AllData[Session.ArrayPosition].CTRLBtn;
+                // The horn ring's Unitrol time is read from TMRBtn as it is now: the Unitrol pick
+                // below clears those bits in the record before they are tested.
+                byte hornRingTimer = Session.AllData[25].TMRBtn;
                 int i = 0;
                 // The upper bound starts as the full entry count. The On/Off status below may
                 // lower it, or may raise the start index.
@@ -361,11 +364,13 @@ namespace RENRELIO {
                         }
                     }
                     // MID 113 entries are tested outside the MID 115 block, so they are read
-                    // whatever the siren block matched for the same entry.
+                    // whatever the siren block matched for the same entry. The label left by an
+                    // earlier entry is written first, as a MID 115 entry writes it.
                     if (((((Session.AllData[Session.ArrayPosition].StrData[j].FunctMID == 113) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 64)) 
                                     && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 1))))
                     {
+                        MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                         Session.TreeChildData = "Siren Dependent Disable";
                         ViewModelLocator.Instance.SirenViewModelInstance.SSCDepDisabledChecked = true;
                         ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Siren Dependent Disable");
@@ -378,10 +383,13 @@ namespace RENRELIO {
                         ViewModelLocator.Instance.SirenViewModelInstance.SSCDepDisabledChecked = true;
                         ViewModelLocator.Instance.SirenViewModelInstance.CheckBoxEnable("Siren Dependent Disable");
                     }
-                    // This test ignores MID and matches any entry with PID 56 and data 1. It only
-                    // sets the label, which the next MID 115 entry then writes to the tree.
-                    if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 56) 
+                    // This test matches the lightbar record (MID 114) with PID 56 and data 1, the one
+                    // White Light Cutoff writes. It writes the label left by an earlier entry and
+                    // sets its own, which the next MID 115 entry or the end of the scan writes.
+                    if (((Session.AllData[Session.ArrayPosition].StrData[j].FunctMID == 114)
+                                && (Session.AllData[Session.ArrayPosition].StrData[j].FunctPID == 56) 
                                 && (Session.AllData[Session.ArrayPosition].StrData[j].FunctData == 1))) {
+                        MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                         Session.TreeChildData = "White Light Cutoff";
                     }
                 }
@@ -425,7 +433,7 @@ namespace RENRELIO {
                                 // time: value n gives n seconds and list index n-1. For example,
                                 // TMRBtn 0x2B gives 0x2B & 7 = 3, so "3 Seconds" is shown at index
                                 // 2. A value of 0 adds no tree child and selects nothing.
-                                if (((Session.AllData[25].TMRBtn & 0x7) == 1)) {
+                                if (((hornRingTimer & 0x7) == 1)) {
                                     Session.TreeChildData = "1 Second";
                                     // This expects the siren tree node to already have a first
                                     // child. Without it, an ArgumentOutOfRangeException ends the
@@ -433,32 +441,32 @@ namespace RENRELIO {
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 0;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 2)) {
+                                else if (((hornRingTimer & 0x7) == 2)) {
                                     Session.TreeChildData = "2 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 1;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 3)) {
+                                else if (((hornRingTimer & 0x7) == 3)) {
                                     Session.TreeChildData = "3 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 2;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 4)) {
+                                else if (((hornRingTimer & 0x7) == 4)) {
                                     Session.TreeChildData = "4 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 3;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 5)) {
+                                else if (((hornRingTimer & 0x7) == 5)) {
                                     Session.TreeChildData = "5 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 4;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 6)) {
+                                else if (((hornRingTimer & 0x7) == 6)) {
                                     Session.TreeChildData = "6 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 5;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 7)) {
+                                else if (((hornRingTimer & 0x7) == 7)) {
                                     Session.TreeChildData = "7 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 6;
@@ -482,37 +490,37 @@ namespace RENRELIO {
                                 // The same three bits are used as for sweep, but each step counts
                                 // two seconds: value n gives 2n seconds at index n-1. For example,
                                 // 3 gives "6 Seconds" at index 2.
-                                if (((Session.AllData[25].TMRBtn & 0x7) == 1)) {
+                                if (((hornRingTimer & 0x7) == 1)) {
                                     Session.TreeChildData = "2 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 0;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 2)) {
+                                else if (((hornRingTimer & 0x7) == 2)) {
                                     Session.TreeChildData = "4 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 1;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 3)) {
+                                else if (((hornRingTimer & 0x7) == 3)) {
                                     Session.TreeChildData = "6 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 2;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 4)) {
+                                else if (((hornRingTimer & 0x7) == 4)) {
                                     Session.TreeChildData = "8 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 3;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 5)) {
+                                else if (((hornRingTimer & 0x7) == 5)) {
                                     Session.TreeChildData = "10 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 4;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 6)) {
+                                else if (((hornRingTimer & 0x7) == 6)) {
                                     Session.TreeChildData = "12 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 5;
                                 }
-                                else if (((Session.AllData[25].TMRBtn & 0x7) == 7)) {
+                                else if (((hornRingTimer & 0x7) == 7)) {
                                     Session.TreeChildData = "14 Seconds";
                                     ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[ViewModelLocator.Instance.SirenViewModelInstance.CBSiren].Children[0].Children.Add(new TreeItems { Name = Session.TreeChildData });
                                     ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerSelectedIndex = 6;
