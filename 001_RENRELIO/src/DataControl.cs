@@ -39,9 +39,9 @@ namespace RENRELIO
         const byte PA640Relay = 0x94;
 
         /// <summary>
-        /// Siren tab picks (by the name SirenViewModel gives them): PID and on data of their MID 115
-        /// records (or the MID sirenMids names), as PA640DataTree.LoadTree and DataTree.LoadSirenState
-        /// read them back.
+        /// Siren tab picks (by the name SirenViewModel gives them), and the Cycle and Brake functions
+        /// of a download: PID and on data of their MID 115 records (or the MID sirenMids names), as
+        /// PA640DataTree.LoadTree and DataTree.LoadSirenState read them back.
         /// </summary>
         private static readonly Dictionary<string, byte[]> sirenTones = new Dictionary<string, byte[]>
         {
@@ -71,7 +71,9 @@ namespace RENRELIO
             { SirenViewModel.IC_SirenMute, new byte[] { 122, 1 } },
             { SirenViewModel.IC_Alarm, new byte[] { 112, 144 } },
             { SirenViewModel.SC_SirenDependentDisable, new byte[] { 64, 1 } },
-            { "White Light Cutoff", new byte[] { 56, 1 } }
+            { "White Light Cutoff", new byte[] { 56, 1 } },
+            { "Cycle", new byte[] { 124, 1 } },
+            { "Brake", new byte[] { 125, 1 } }
         };
 
         /// <summary>

@@ -591,6 +591,11 @@ namespace RENRELIO
                     // Resets the tabs (and makes the siren timer list) for the new button; the
                     // handlers below then show only the options of its kind.
                     ViewModelLocator.Instance.ModulesTabViewModelInstance.ResetTabContentUI();
+                    // The Button Control panel and its timer radios show as at start; the handler
+                    // then hides what its input lacks, so an earlier click (a load clicks every
+                    // input) hides nothing.
+                    var mainVM = ViewModelLocator.Instance.MainViewModelInstance;
+                    mainVM.ButtonControlVisibility = mainVM.RBTimerVisibility = mainVM.RBSecurityTimerVisibility = Visibility.Visible;
                     // Tag must hold a boxed int. A string such as "17" set in XAML makes this
                     // unboxing cast throw InvalidCastException. The outer catch logs it, but the
                     // header, tab bar and save above have already taken effect and no slot is

@@ -557,7 +557,8 @@ namespace RENRELIO
                             MainViewModel.Instance.FunctPosition = 0;
                             // The Siren tab marks the tones the downloaded table already takes, no
                             // input stays open on the record position TotalUploadCkSum left (1), and
-                            // the table is the base the inputs' picks are written over.
+                            // the table is the base the inputs' picks are written over, each input
+                            // keeping what its record holds as its picks.
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
                                 DataTree.LoadSirenState();
