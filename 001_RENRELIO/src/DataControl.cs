@@ -367,13 +367,14 @@ namespace RENRELIO
                 else if (functionData.Equals("4 Seconds"))
                 {
                     // For 0x10, 0x0D and 0x18 the delay goes into array 19, whatever button is
-                    // selected, and replaces the whole byte. The code is seconds / 4: 4 is 1, 8 is
+                    // selected, and replaces its low three bits; the other bits are Button 14's own
+                    // (On Power Up), which array 19 is. The code is seconds / 4: 4 is 1, 8 is
                     // 2, 12 is 3, 16 is 4 and 20 is 5. For 0x04 and 0x0C the same code is OR-ed
                     // into the current array. Otherwise the array-25 Unitrol tables apply.
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x10 ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0D ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
-                        Session.AllData[19].TMRBtn = 0x01;
+                        Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x01);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
                         Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x01;
@@ -400,7 +401,7 @@ namespace RENRELIO
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x10 ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0D ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
-                        Session.AllData[19].TMRBtn = 0x02;
+                        Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x02);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
                         Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x02;
@@ -422,7 +423,7 @@ namespace RENRELIO
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x10 ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0D ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
-                        Session.AllData[19].TMRBtn = 0x03;
+                        Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x03);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
                         Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x03;
@@ -444,7 +445,7 @@ namespace RENRELIO
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x10 ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0D ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
-                        Session.AllData[19].TMRBtn = 0x04;
+                        Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x04);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
                         Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x04;
@@ -455,7 +456,7 @@ namespace RENRELIO
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x10 ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0D ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
-                        Session.AllData[19].TMRBtn = 0x05;
+                        Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x05);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
                         Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x05;

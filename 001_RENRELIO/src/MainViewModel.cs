@@ -764,9 +764,6 @@ namespace RENRELIO
         public void ReadPicks()
         {
             int position = Session.ArrayPosition;
-            // A security timer read here writes the whole of record 19's TMRBtn, from which Button
-            // 14's own options are still to be read: it is given back below.
-            byte shared = Session.AllData[19].TMRBtn;
             Session.ButtonStatus = PA640ButtonStatus.OnAndOff;
             FunctPosition = 0;
             _isReading = true;
@@ -808,10 +805,6 @@ namespace RENRELIO
                 }
             }
             WriteDataPicks();
-            if (position != 19)
-            {
-                Session.AllData[19].TMRBtn = shared;
-            }
         }
 
         /// <summary>
