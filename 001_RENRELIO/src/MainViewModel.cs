@@ -653,8 +653,9 @@ namespace RENRELIO
         /// (and record 27, which holds the OFF functions of record 3) gets back its function slots
         /// and timer byte as Open, a head load or a download left them (_baseData), then each kept
         /// pick goes through DataControl.FunctionLookUp again, in the slots the base leaves free
-        /// (SkipBaseSlots), in the order it was picked, with the tree position, relay tab and rear-lower ILS state it was picked
-        /// in (the caller's are given back); then the checksums are made.
+        /// (SkipBaseSlots), in the order it was picked, with the tree position, relay tab and
+        /// rear-lower ILS state it was picked in (the caller's are given back); then the checksums
+        /// are made.
         /// </summary>
         private void WriteDataPicks()
         {
@@ -795,16 +796,23 @@ namespace RENRELIO
                     }
                 }
             }
-            record.TMRBtn &= 0xEF;
-            if (position == 25)
+            ClearHeaderOptions(record, position);
+            if (position == 25 && functions.Exists(x => x.Title == SirenViewModel.HC_UnitrolSweep || x.Title == SirenViewModel.HC_UnitrolIntersection))
             {
-                record.TMRBtn &= 0xD7;
-                if (functions.Exists(x => x.Title == SirenViewModel.HC_UnitrolSweep || x.Title == SirenViewModel.HC_UnitrolIntersection))
-                {
-                    record.TMRBtn |= 0x07;
-                }
+                record.TMRBtn |= 0x07;
             }
             WriteDataPicks();
+        }
+
+        /// <summary>
+        /// In the base an input's picks are written over, the header options are off, as their
+        /// unticked boxes show: On Power Up (TMRBtn 0x10) and, on the horn ring's record 25, Horn
+        /// Ring On Power Up (0x08) and HR AirHorn (0x20, clear for HR Manual). Their picks alone set
+        /// them.
+        /// </summary>
+        private static void ClearHeaderOptions(ButtonConfiguration record, int position)
+        {
+            record.TMRBtn &= (byte)(position == 25 ? 0xC7 : 0xEF);
         }
 
         /// <summary>
@@ -1074,15 +1082,10 @@ namespace RENRELIO
                 {
                     DataControl.ClearAllData();
                     TakeBaseData();
-                    // In the base an input's picks are written over, the header options are off, as
-                    // their unticked boxes show: On Power Up (TMRBtn 0x10) and, on the horn ring's
-                    // record 25, Horn Ring On Power Up (0x08) and HR AirHorn (0x20, clear for HR
-                    // Manual). Their picks alone set them.
-                    foreach (ButtonConfiguration record in _baseData)
+                    for (int i = 0; i < _baseData.Length; i++)
                     {
-                        record.TMRBtn &= 0xEF;
+                        ClearHeaderOptions(_baseData[i], i);
                     }
-                    _baseData[25].TMRBtn &= 0xD7;
                     ViewModelLocator.Instance.SSP3000ViewModelInstance.WriteLoadedPicks();
                     // The Siren tab marks the tones the loaded inputs already take.
                     DataTree.LoadSirenState();
