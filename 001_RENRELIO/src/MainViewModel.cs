@@ -1198,7 +1198,10 @@ namespace RENRELIO
                         }
                     }
                     // The ticks follow every pick's lockout, so each option the input keeps is
-                    // enabled, free to untick.
+                    // enabled, free to untick, but for a tone kept with its Coast Down (as a
+                    // download can give, and no click picks): Wail or Unitrol Wail with Wail Coast
+                    // Down, or Yelp or Unitrol Yelp with Yelp Coast Down, where the later tick
+                    // greys the other.
                     foreach (CommonModel function in config.FunctionStepList.Where(x => IsDataPick(x) && sirenTicks.ContainsKey(x.Title)))
                     {
                         sirenTicks[function.Title](siren);

@@ -3336,6 +3336,8 @@ namespace RENRELIO
 
       GrpSirenSweepControlVisible = Visibility.Collapsed;
       SSCManualSweepEnabled = SSCAutoSweepEnabled = SSCOnPowerUpEnabled = ConvergenceConstants.TRUE;
+      GrpHornControlEnabled = HCHRManualEnabled = HCHRAirHornEnabled = HCTapIIHornRingEnabled = HCUSweepEnabled =
+      HCUIntersectionEnabled = HCHandsFreeEnabled = SCHROnPowerUpEnabled = ICAlarmEnabled = ConvergenceConstants.TRUE;
 
       GrpSirenControlVisible = Visibility.Collapsed;
       GrpHornControlVisible = Visibility.Collapsed;
