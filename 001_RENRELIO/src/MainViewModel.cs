@@ -1198,10 +1198,9 @@ namespace RENRELIO
                         }
                     }
                     // The ticks follow every pick's lockout, so each option the input keeps is
-                    // enabled, free to untick, but for a tone kept with its Coast Down (as a
-                    // download can give, and no click picks): Wail or Unitrol Wail with Wail Coast
-                    // Down, or Yelp or Unitrol Yelp with Yelp Coast Down, where the later tick
-                    // greys the other.
+                    // enabled, free to untick, but for a tone kept with its Coast Down: Wail or
+                    // Unitrol Wail with Wail Coast Down, or Yelp or Unitrol Yelp with Yelp Coast
+                    // Down, where the later tick greys the other.
                     foreach (CommonModel function in config.FunctionStepList.Where(x => IsDataPick(x) && sirenTicks.ContainsKey(x.Title)))
                     {
                         sirenTicks[function.Title](siren);
