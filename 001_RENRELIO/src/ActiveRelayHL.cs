@@ -107,6 +107,14 @@ namespace RENRELIO
                 }
                 else if (!_isSelected)
                 {
+                    if (IsCruise)
+                    {
+                        ViewModelLocator.Instance.RelayPA640ViewModelInstance.RemoveExistingItems(2, OptionName, PathFinderRelayID, "Cruise");
+                    }
+                    if (IsLowPower)
+                    {
+                        ViewModelLocator.Instance.RelayPA640ViewModelInstance.RemoveExistingItems(2, OptionName, PathFinderRelayID, "Low Power");
+                    }
                     // _isSelected is already false here, so these setters only clear the flags;
                     // their IsSelected-guarded removals do not run.
                     IsCruise = false;
