@@ -63,9 +63,9 @@ namespace RENRELIO
                 _selectedFlashPatternRearSM = value;
                 if (_selectedFlashPatternRearSM != null)
                 {
-                    // Any non-null pick is saved here. A failed save sets the selection back to
+                    // Only a user pick is saved here. A failed save sets the selection back to
                     // null, so the rear combo box shows no pattern.
-                    if (!SaveFlashPattern(SMType.Rear_SM.GetDescription(), _selectedFlashPatternRearSM.Name, _selectedFlashPatternRearSM.Data))
+                    if (IsCallSaveMethod && !SaveFlashPattern(SMType.Rear_SM.GetDescription(), _selectedFlashPatternRearSM.Name, _selectedFlashPatternRearSM.Data))
                         _selectedFlashPatternRearSM = null;
                 }
                 RaisePropertyChanged("SelectedFlashPatternRearSM");
