@@ -52,8 +52,8 @@ namespace RENRELIO.Common
         /// <summary>
         /// Adds or toggles one function option for the current button state or PA640 step. The
         /// result is written into ButtonConfig.FunctionStepList and mirrored into the configuration
-        /// tree. It returns false when the per-step limit is reached or when neither a free slot
-        /// nor an ON/OFF group update applied.
+        /// tree. It returns false when the per-step limit is reached or when no free slot is
+        /// found, even after an ON/OFF group update frees the other option's slot.
         /// </summary>
         public bool SaveFunction(SirenFunctions selectedItem, SubItems clickedItem, int treeId, int mainSirenFunctionId = 0, bool isSaveButtonPressed = true, int ConfigId = -1)
         {
@@ -83,11 +83,11 @@ namespace RENRELIO.Common
                 {
                     isSaved = SaveItem(selectedItem, clickedItem, treeId, mainSirenFunctionId, isSaveButtonPressed);
                     // A false result from SaveItem means no free slot was taken. ON/OFF options
-                    // get a second chance, because OnOffGroupItemUpdate reuses the slot of the
-                    // option being switched off.
+                    // get a second chance: OnOffGroupItemUpdate frees the slot of the option
+                    // being switched off, and SaveItem then fills it.
                     if (isSaved == false)
                     {
-                        isSaved = OnOffGroupItemUpdate(selectedItem, clickedItem, treeId);
+                        isSaved = OnOffGroupItemUpdate(selectedItem, clickedItem, treeId) && SaveItem(selectedItem, clickedItem, treeId, mainSirenFunctionId, isSaveButtonPressed);
                         if (isSaved)
                         {
                             BindTreeItem(selectedItem, clickedItem, treeId, ConfigId);
@@ -173,7 +173,7 @@ namespace RENRELIO.Common
         /// </summary>
         public bool SaveGlobalItem(SirenFunctions selectedItem, SubItems clickedItem, int treeId, int mainSirenFunctionId)
         {
-            bool result = true;
+            bool result = false;
 
             CommonModel common = Session.ButtonConfiguration[59].FunctionStepList.Where(x => x.Title == clickedItem.Name && x.ParentTitle == selectedItem.Name).FirstOrDefault();
 
@@ -196,7 +196,7 @@ namespace RENRELIO.Common
             int count = 0;
 
             // A slot is free when its Title is empty, and only the first free slot is filled. When
-            // none is free, result stays true and nothing is stored.
+            // none is free, result stays false and nothing is stored.
             List<CommonModel> commonList = Session.ButtonConfiguration[59].FunctionStepList.Where(x => string.IsNullOrEmpty(x.Title)).ToList();
 
             foreach (CommonModel function in commonList)
