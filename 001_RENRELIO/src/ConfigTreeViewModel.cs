@@ -91,7 +91,7 @@ namespace RENRELIO
 
         public void AddChildAtLevel_1(int treeIndex, TreeItems treeItem)
         {
-            if (TreeItemsList != null  && TreeItemsList.Count() > (treeIndex + 1))
+            if (TreeItemsList != null  && TreeItemsList.Count() > treeIndex)
             {
                 ExtentionMethods.Add(TreeItemsList[treeIndex].Children, treeItem);
             }
@@ -99,7 +99,7 @@ namespace RENRELIO
 
         public void AddChildAtLevel_2(int treeIndex, string parentChildName, TreeItems treeItem)
         {
-            if (TreeItemsList != null && TreeItemsList.Count() > (treeIndex + 1))
+            if (TreeItemsList != null && TreeItemsList.Count() > treeIndex)
             {
                 // Level 1 List of children
                 var _childItemList = TreeItemsList[treeIndex].Children;
