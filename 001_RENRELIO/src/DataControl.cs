@@ -671,14 +671,8 @@ namespace RENRELIO
                 // Intersection Pattern Generation.
                 if (MainViewModel.Instance.ParentNode == ViewModelLocator.Instance.ILSSystemViewModelInstance.CBILS_System)
                 {
-                    // These stamps run before PatternPos. They use the dataPosition and
-                    // endDataPostion left from the last pattern lookup; both are static and start
-                    // at 0 before the first one.
-                    Session.AllData[Session.ArrayPosition].StrData[dataPosition].TabType = TabTypes.ILS;
-                    Session.AllData[endArrayPosition].StrData[endDataPostion].TabType = TabTypes.ILS;
-
-                    // Also stamps the FunctPosition pair, which the non-pattern ILS entries below
-                    // write into.
+                    // Stamps the FunctPosition pair, which the non-pattern ILS entries below
+                    // write into; pattern records are stamped in their own branch.
                     Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].TabType = TabTypes.ILS;
                     Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition].TabType = TabTypes.ILS;
 
@@ -705,9 +699,11 @@ namespace RENRELIO
                             // The pattern number goes into FunctData, and the off record keeps the
                             // same MID and PID with data 0.
                             Session.AllData[Session.ArrayPosition].StrData[dataPosition].FunctData = lbPointer;
+                            Session.AllData[Session.ArrayPosition].StrData[dataPosition].TabType = TabTypes.ILS;
                             Session.AllData[endArrayPosition].StrData[endDataPostion].FunctMID = 121;
                             Session.AllData[endArrayPosition].StrData[endDataPostion].FunctPID = 33;
                             Session.AllData[endArrayPosition].StrData[endDataPostion].FunctData = 0;
+                            Session.AllData[endArrayPosition].StrData[endDataPostion].TabType = TabTypes.ILS;
                             // CalcCkSum covers the on record at dataPosition and the record at
                             // dataPosition + DataOffPosition in endArrayPosition.
                             CalcCkSum(dataPosition);
@@ -727,9 +723,11 @@ namespace RENRELIO
                             Session.AllData[Session.ArrayPosition].StrData[dataPosition].FunctMID = 121;
                             Session.AllData[Session.ArrayPosition].StrData[dataPosition].FunctPID = 99;
                             Session.AllData[Session.ArrayPosition].StrData[dataPosition].FunctData = lbPointer;
+                            Session.AllData[Session.ArrayPosition].StrData[dataPosition].TabType = TabTypes.ILS;
                             Session.AllData[endArrayPosition].StrData[endDataPostion].FunctMID = 121;
                             Session.AllData[endArrayPosition].StrData[endDataPostion].FunctPID = 99;
                             Session.AllData[endArrayPosition].StrData[endDataPostion].FunctData = 0;
+                            Session.AllData[endArrayPosition].StrData[endDataPostion].TabType = TabTypes.ILS;
                             CalcCkSum(dataPosition);
                             return;
                         }
@@ -1097,7 +1095,7 @@ namespace RENRELIO
                     {
                         // The rear lower section runs only while SRI_RearLowerILSChecked is set,
                         // and it searches for its own free slot. It writes TabType inside each
-                        // branch, because the stamps at line 468 may point elsewhere.
+                        // branch, as the front section does.
                         PatternPos();
                         endDataPostion = dataPosition + 10;
                         if (Session.ArrayPosition == 3)
@@ -1311,11 +1309,8 @@ namespace RENRELIO
                 // Lightbar Pattern Generation.
                 if (MainViewModel.Instance.ParentNode == ViewModelLocator.Instance.LightbarViewModelInstance.CBLightbar)
                 {
-                    // Same order as the ILS block: stale positions are stamped first, then
-                    // PatternPos finds the slot for this pick.
-                    Session.AllData[Session.ArrayPosition].StrData[dataPosition].TabType = TabTypes.Lightbar;
-                    Session.AllData[endArrayPosition].StrData[endDataPostion].TabType = TabTypes.Lightbar;
-
+                    // Stamps the FunctPosition pair, which the non-pattern lightbar entries
+                    // below write into; pattern records are stamped in their own branch.
                     Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].TabType = TabTypes.Lightbar;
                     Session.AllData[endArrayPosition].StrData[MainViewModel.Instance.FunctPosition + Session.DataOffPosition].TabType = TabTypes.Lightbar;
 
