@@ -416,9 +416,10 @@ namespace RENRELIO
                         // An empty name skips the handler.
                         if (!string.IsNullOrEmpty(Convert.ToString(obj[0])))
                         {
-                            // Checked before any change so that a full function table leaves
-                            // relays 3 and 4 untouched and only unticks the flasher box.
-                            if (!FunctionConfiguration.Instance.ValidateNumberOfFunction())
+                            // Checked before any change when the flasher is turned on, so that a
+                            // full function table leaves relays 3 and 4 untouched and only unticks
+                            // the flasher box.
+                            if (Convert.ToBoolean(obj[1]) && !FunctionConfiguration.Instance.ValidateNumberOfFunction())
                             {
                                 FunctionConfiguration.Instance.ShowErrorMessage();
                                 ActivateFlashChecked = false;
@@ -437,11 +438,12 @@ namespace RENRELIO
                             RelayFunctionsEnabled = Convert.ToBoolean(obj[1]);
                             RelayOptionsEnabled = !Convert.ToBoolean(obj[1]);
                             // Turning the flasher off clears the pattern and the alternate flag
-                            // and removes the flasher node from the tree for this button state.
+                            // and removes the flasher step and its tree node for this button state.
                             if (!Convert.ToBoolean(obj[1]))
                             {
                                 SelectedRelayOption = null;
                                 RFAltRandomFlashChecked = false;
+                                RemoveExistingItems(parent, true);
                                 RemoveParentTreeItem(parent);                                
                             }
                             else
@@ -533,7 +535,7 @@ namespace RENRELIO
                 // new checked state.
                 if (!string.IsNullOrEmpty(Convert.ToString(clickedItem[0])))
                 {
-                    if (!FunctionConfiguration.Instance.ValidateNumberOfFunction())
+                    if (Convert.ToBoolean(clickedItem[1]) && !FunctionConfiguration.Instance.ValidateNumberOfFunction())
                     {
                         // The function table is full, so the clicked relay is unticked again and
                         // nothing is saved.
@@ -560,10 +562,12 @@ namespace RENRELIO
                     IsRemoveExistingItemExecute = true;
                     if (Convert.ToBoolean(clickedItem[1]))
                     {
-                        // Checking relay 3 or 4 cancels the flasher, because the flasher drives
-                        // both of those relays.
+                        // Checking relay 3 or 4 cancels the flasher and removes its step,
+                        // because the flasher drives both of those relays.
                         if (Convert.ToString(clickedItem[0]) == "Relay 3" || Convert.ToString(clickedItem[0]) == "Relay 4")
                         {
+                            if (ActivateFlashChecked)
+                                RemoveExistingItems(parent, true);
                             ActivateFlashChecked = RFAltRandomFlashChecked = RelayFunctionsEnabled = false;
                             SelectedRelayOption = null;
                         }
@@ -916,7 +920,7 @@ namespace RENRELIO
                 if (isFlasher)
                 {
                     // Note the direction: the step title is searched for inside parentTitle. The
-                    // button-panel branch below checks the reverse.
+                    // button-panel branch below checks the same way.
                     commonModel = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.ExternalRelay
                      && x.ButtonState == Session.ButtonStatus && !string.IsNullOrEmpty(x.ParentTitle) && parentTitle.Contains(x.ParentTitle)).ToList();
                 }
@@ -933,7 +937,7 @@ namespace RENRELIO
                 if (isFlasher)
                 {
                     commonModel = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.ExternalRelay
-                     && x.Id == selectedStepId && !String.IsNullOrEmpty(x.ParentTitle) && x.ParentTitle.Contains(parentTitle)).ToList();
+                     && x.Id == selectedStepId && !String.IsNullOrEmpty(x.ParentTitle) && parentTitle.Contains(x.ParentTitle)).ToList();
                 }
                 else
                 {
