@@ -401,6 +401,12 @@ namespace RENRELIO
         public bool ilsFFlag = false;
         public bool ilsRLFlag = false;
         public bool ilsRUFlag = false;
+        private int ilsfIPosition;
+        private int ilsRLIPosition;
+        private int ilsRUIPosition;
+        private bool ilsFIFlag = false;
+        private bool ilsRLIFlag = false;
+        private bool ilsRUIFlag = false;
 
         #endregion Fields
 
@@ -1347,7 +1353,8 @@ namespace RENRELIO
                         MainViewModel.Instance.SearchTree();
                         // Resets the SIFZ options, including the six drop-down visibilities and
                         // both front pattern indexes. Resetting the indexes runs their setters,
-                        // which remove any pattern entry still tracked by ilsFFlag.
+                        // which remove any pattern or intersection entry still tracked by ilsFFlag
+                        // or ilsFIFlag.
                         CheckBoxEnable("Front SIFZ");
                     }
                     else
@@ -1643,8 +1650,8 @@ namespace RENRELIO
 
         /// <summary>
         /// Adds or removes a front option with no drop-down. Unchecking only runs the removal
-        /// search. Checking adds findString under the current ILSParent and returns false when
-        /// FunctArrayIndex sets OverLoadBTN, so the caller unticks the box.
+        /// search. Checking adds findString under the front parent of the current mode and
+        /// returns false when FunctArrayIndex sets OverLoadBTN, so the caller unticks the box.
         /// </summary>
         private bool SFIOptionOperations(bool isChecked, string findString)
         {
@@ -1657,6 +1664,7 @@ namespace RENRELIO
             }
             else
             {
+                ILSParent = ILSType == "Front SIFZ" ? "Front SIFZ" : "Front ILS";
                 // TreeChildData is also read later by SFISelectedIndexChanged to decide which
                 // drop-down holds the lock.
                 Session.TreeChildData = findString;
@@ -1721,6 +1729,8 @@ namespace RENRELIO
                 {
                     isChecked = true;
                     CheckBoxEnable(checkboxString);
+                    // No pick has been made from this list yet.
+                    Session.TreeChildData = "";
                 }
             }
 
@@ -1796,9 +1806,8 @@ namespace RENRELIO
         {
             try
             {
-                // ilsfPosition and ilsFFlag are shared with the front intersection drop-down.
-                // Whichever of the two front drop-downs changed last decides what the flag and
-                // position describe.
+                // ilsfPosition and ilsFFlag describe this drop-down only. The front intersection
+                // drop-down keeps its own position and flag.
                 ilsfPrePosition = ilsfPosition;
                 // The flag is true only when the previous add went through without overload. So a
                 // pick that overloaded is never searched for on the next change.
@@ -1823,8 +1832,8 @@ namespace RENRELIO
                     Session.TreePosition = CBILS_System;
                     ilsfPosition = SFI_ILSFrontPatterSelectedIndex;
                     Session.TreeChildData = "ILS Front Pattern " + Convert.ToString(ilsfPosition);
-                    // ILSParent is not set here. The entry goes under whichever parent the last
-                    // Front ILS/SIFZ command or option call left in ILSParent.
+                    // The entry goes under the front parent of the current mode.
+                    ILSParent = ILSType == "Front SIFZ" ? "Front SIFZ" : "Front ILS";
                     MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, ILSParent, Session.TreeChildData, -1, "", "");
                     // On overload the flag stays false, so this position is not removed on the
                     // next change.
@@ -1844,19 +1853,19 @@ namespace RENRELIO
 
         /// <summary>
         /// Same add/remove cycle as the front pattern drop-down, using "ILS Front Intersection N"
-        /// names. It shares ilsfPosition and ilsFFlag with that drop-down.
+        /// names. It keeps its own position and flag.
         /// </summary>
         private void SFI_ILSIntersectionPatterSelectedIndexChanges()
         {
             try
             {
-                ilsfPrePosition = ilsfPosition;
-                if (ilsFFlag)
+                ilsfPrePosition = ilsfIPosition;
+                if (ilsFIFlag)
                 {
                     MainViewModel.Instance.SearchSet = true;
                     MainViewModel.Instance.FindString = "ILS Front Intersection " + Convert.ToString(ilsfPrePosition);
                     MainViewModel.Instance.SearchTree();
-                    ilsFFlag = false;
+                    ilsFIFlag = false;
                 }
 
                 if (SFI_ILSFrontPatterIntersectionSelectedIndex == 0)
@@ -1864,18 +1873,19 @@ namespace RENRELIO
                     return;
                 }
 
-                if (!ilsFFlag)
+                if (!ilsFIFlag)
                 {
                     Session.TreePosition = CBILS_System;
-                    ilsfPosition = SFI_ILSFrontPatterIntersectionSelectedIndex;
-                    Session.TreeChildData = "ILS Front Intersection " + Convert.ToString(ilsfPosition);
+                    ilsfIPosition = SFI_ILSFrontPatterIntersectionSelectedIndex;
+                    Session.TreeChildData = "ILS Front Intersection " + Convert.ToString(ilsfIPosition);
+                    ILSParent = ILSType == "Front SIFZ" ? "Front SIFZ" : "Front ILS";
                     MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, ILSParent, Session.TreeChildData, -1, "", "");
                     if (MainViewModel.Instance.OverLoadBTN)
                     {
                         return;
                     }
 
-                    ilsFFlag = true;
+                    ilsFIFlag = true;
                 }
             }
             catch (Exception ex)
@@ -1893,8 +1903,7 @@ namespace RENRELIO
         {
             try
             {
-                // ilsRLPosition and ilsRLFlag are shared with the rear-lower intersection
-                // drop-down.
+                // ilsRLPosition and ilsRLFlag describe this drop-down only.
                 ilsRLPrePosition = ilsRLPosition;
                 if (ilsRLFlag)
                 {
@@ -1933,19 +1942,19 @@ namespace RENRELIO
 
         /// <summary>
         /// Same cycle as the rear-lower pattern drop-down, using "ILS Rear Lower Intersection N"
-        /// names and the shared rear-lower flag and position.
+        /// names and its own flag and position.
         /// </summary>
         private void SRI_ILSRearLowerIntersectionPatternSelectedIndexChanged()
         {
             try
             {
-                ilsRLPrePosition = ilsRLPosition;
-                if (ilsRLFlag)
+                ilsRLPrePosition = ilsRLIPosition;
+                if (ilsRLIFlag)
                 {
                     MainViewModel.Instance.SearchSet = true;
                     MainViewModel.Instance.FindString = "ILS Rear Lower Intersection " + Convert.ToString(ilsRLPrePosition);
                     MainViewModel.Instance.SearchTree();
-                    ilsRLFlag = false;
+                    ilsRLIFlag = false;
                 }
 
                 if (SRI_ILSRLIPatternSelectedIndex == 0)
@@ -1953,12 +1962,12 @@ namespace RENRELIO
                     return;
                 }
 
-                if (!ilsRLFlag)
+                if (!ilsRLIFlag)
                 {
                     ILSParent = "Rear Lower ILS";
                     Session.TreePosition = CBILS_System;
-                    ilsRLPosition = SRI_ILSRLIPatternSelectedIndex;
-                    Session.TreeChildData = "ILS Rear Lower Intersection " + Convert.ToString(ilsRLPosition);
+                    ilsRLIPosition = SRI_ILSRLIPatternSelectedIndex;
+                    Session.TreeChildData = "ILS Rear Lower Intersection " + Convert.ToString(ilsRLIPosition);
                     MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, ILSParent, Session.TreeChildData, -1, "", "");
 
                     if (MainViewModel.Instance.OverLoadBTN)
@@ -1966,7 +1975,7 @@ namespace RENRELIO
                         return;
                     }
 
-                    ilsRLFlag = true;
+                    ilsRLIFlag = true;
                 }
             }
             catch (Exception ex)
@@ -2047,8 +2056,7 @@ namespace RENRELIO
         {
             try
             {
-                // ilsRUPosition and ilsRUFlag are shared with the rear-upper intersection
-                // drop-down.
+                // ilsRUPosition and ilsRUFlag describe this drop-down only.
                 ilsRUPrePosition = ilsRUPosition;
                 if (ilsRUFlag)
                 {
@@ -2091,13 +2099,13 @@ namespace RENRELIO
         {
             try
             {
-                ilsRUPrePosition = ilsRUPosition;
-                if (ilsRUFlag)
+                ilsRUPrePosition = ilsRUIPosition;
+                if (ilsRUIFlag)
                 {
                     MainViewModel.Instance.SearchSet = true;
                     MainViewModel.Instance.FindString = "ILS Rear Upper Intersection " + Convert.ToString(ilsRUPrePosition);
                     MainViewModel.Instance.SearchTree();
-                    ilsRUFlag = false;
+                    ilsRUIFlag = false;
                 }
 
                 if (SRU_ILSRUIPatternSelectedIndex == 0)
@@ -2105,19 +2113,19 @@ namespace RENRELIO
                     return;
                 }
 
-                if (!ilsRUFlag)
+                if (!ilsRUIFlag)
                 {
                     ILSParent = "Rear Upper ILS";
                     Session.TreePosition = CBILS_System;
-                    ilsRUPosition = SRU_ILSRUIPatternSelectedIndex;
-                    Session.TreeChildData = "ILS Rear Upper Intersection " + Convert.ToString(ilsRUPosition);
+                    ilsRUIPosition = SRU_ILSRUIPatternSelectedIndex;
+                    Session.TreeChildData = "ILS Rear Upper Intersection " + Convert.ToString(ilsRUIPosition);
                     MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, ILSParent, Session.TreeChildData, -1, "", "");
                     if (MainViewModel.Instance.OverLoadBTN)
                     {
                         return;
                     }
 
-                    ilsRUFlag = true;
+                    ilsRUIFlag = true;
                 }
             }
             catch (Exception ex)
@@ -2236,6 +2244,7 @@ namespace RENRELIO
             CheckBoxEnable("Front ILS");
             CheckBoxEnable("Rear Lower ILS");
             CheckBoxEnable("Rear Upper ILS");
+            CheckBoxEnable("SIFZ drop down");
             SFI_FrontILSChecked = false;
             SRI_RearLowerILSChecked = false;
             SRU_RearUpperILSChecked = false;
@@ -2319,11 +2328,11 @@ namespace RENRELIO
             var lists = new Dictionary<ObservableCollection<string>, Action<int>>
             {
                 { SFI_FrontPatterList, x => { _sFI_ILSFrontPatterSelectedIndex = ilsfPosition = x; ilsFFlag = true; RaisePropertyChanged("SFI_ILSFrontPatterSelectedIndex"); } },
-                { SFI_FrontPatterIntersectionList, x => { _sFI_ILSFrontPatterIntersectionSelectedIndex = ilsfPosition = x; ilsFFlag = true; RaisePropertyChanged("SFI_ILSFrontPatterIntersectionSelectedIndex"); } },
+                { SFI_FrontPatterIntersectionList, x => { _sFI_ILSFrontPatterIntersectionSelectedIndex = ilsfIPosition = x; ilsFIFlag = true; RaisePropertyChanged("SFI_ILSFrontPatterIntersectionSelectedIndex"); } },
                 { SRI_RLPatternList, x => { _sRI_ILSRLPatternSelectedIndex = ilsRLPosition = x; ilsRLFlag = true; RaisePropertyChanged("SRI_ILSRLPatternSelectedIndex"); } },
-                { SRI_RLIPatternList, x => { _sRI_ILSRLIPatternSelectedIndex = ilsRLPosition = x; ilsRLFlag = true; RaisePropertyChanged("SRI_ILSRLIPatternSelectedIndex"); } },
+                { SRI_RLIPatternList, x => { _sRI_ILSRLIPatternSelectedIndex = ilsRLIPosition = x; ilsRLIFlag = true; RaisePropertyChanged("SRI_ILSRLIPatternSelectedIndex"); } },
                 { SRU_RUPatternList, x => { _sRU_ILSRUPatternSelectedIndex = ilsRUPosition = x; ilsRUFlag = true; RaisePropertyChanged("SRU_ILSRUPatternSelectedIndex"); } },
-                { SRU_RUIPatternList, x => { _sRU_ILSRUIPatternSelectedIndex = ilsRUPosition = x; ilsRUFlag = true; RaisePropertyChanged("SRU_ILSRUIPatternSelectedIndex"); } },
+                { SRU_RUIPatternList, x => { _sRU_ILSRUIPatternSelectedIndex = ilsRUIPosition = x; ilsRUIFlag = true; RaisePropertyChanged("SRU_ILSRUIPatternSelectedIndex"); } },
                 { SFI_SceneLightList, x => { _sFI_SceneLightSelectedIndex = x; RaisePropertyChanged("SFI_SceneLightSelectedIndex"); SFI_SceneLightChecked = true; SFI_Cmb_SceneLightVisible = Visibility.Visible; } },
                 { SFI_SceneLeftList, x => { _sFI_SceneLeftSelectedIndex = x; RaisePropertyChanged("SFI_SceneLeftSelectedIndex"); SFI_SceneLeftChecked = true; SFI_Cmb_SceneLeftVisible = Visibility.Visible; } },
                 { SFI_SceneRightList, x => { _sFI_SceneRightSelectedIndex = x; RaisePropertyChanged("SFI_SceneRightSelectedIndex"); SFI_SceneRightChecked = true; SFI_Cmb_SceneRightVisible = Visibility.Visible; } },
@@ -2388,6 +2397,7 @@ namespace RENRELIO
                     SFI_Cmb_TakedownVisible = Visibility.Hidden;
                     SFI_Cmb_SteadyBurnVisible = Visibility.Hidden;
                     SFI_Cmb_CruiseLightVisible = Visibility.Hidden;
+                    CheckBoxEnable("SIFZ drop down");
                     SFI_ILSFrontPatterSelectedIndex = 0;
                     SFI_ILSFrontPatterIntersectionSelectedIndex = 0;
                     break;
