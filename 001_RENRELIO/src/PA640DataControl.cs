@@ -229,27 +229,26 @@ namespace RENRELIO
 
                 else if (functionData.Equals("1 Second"))
                 {
-                    // These labels OR into entry 25 without clearing first. The result equals the
-                    // code only when the field is already zero.
-                    Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b001);
+                    // These labels clear the timer field of entry 25, then OR in the code.
+                    Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b001);
                     btnDataFlag = 1;
                 }
 
                 else if (functionData.Equals("3 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b011);
+                    Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b011);
                     btnDataFlag = 1;
                 }
 
                 else if (functionData.Equals("5 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b101);
+                    Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b101);
                     btnDataFlag = 1;
                 }
 
                 else if (functionData.Equals("7 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b111);
+                    Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b111);
                     btnDataFlag = 1;
                 }
 
@@ -261,11 +260,11 @@ namespace RENRELIO
                     // written, but the flag is still set.
                     if (Session.AllData[25].Reserve1 == 0x53)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b010);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b010);
                     }
                     else if (Session.AllData[25].Reserve1 == 0x54)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b001);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b001);
                     }
                     btnDataFlag = 1;
                 }
@@ -282,7 +281,8 @@ namespace RENRELIO
                 else if (functionData.Equals("4 Seconds"))
                 {
                     // Modes 0x10, 0x0D and 0x18 overwrite the whole TMRBtn of entry 19, not
-                    // ArrayPosition. Modes 0x04 and 0x0C OR into the current entry. Anything else
+                    // ArrayPosition. Modes 0x04 and 0x0C clear the timer field of the current
+                    // entry, then OR in the code. Anything else
                     // falls through to entry 25. In this ladder the code is seconds/4: 4→1, 8→2,
                     // 12→3, 16→4, 20→5.
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x10 || Session.AllData[Session.ArrayPosition].CTRLBtn == 0xD || Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
@@ -292,17 +292,17 @@ namespace RENRELIO
 
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 || Session.AllData[Session.ArrayPosition].CTRLBtn == 0xC)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn | 0b001);
+                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)((Session.AllData[Session.ArrayPosition].TMRBtn & 0xF8) | 0b001);
                     }
 
 
                     else if (Session.AllData[25].Reserve1 == 0x53)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b100);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b100);
                     }
                     else if (Session.AllData[25].Reserve1 == 0x54)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b010);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b010);
                     }
 
                     btnDataFlag = 1;
@@ -312,11 +312,11 @@ namespace RENRELIO
                 {
                     if (Session.AllData[25].Reserve1 == 0x53)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b110);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b110);
                     }
                     else if (Session.AllData[25].Reserve1 == 0x54)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b011);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b011);
                     }
                     btnDataFlag = 1;
                 }
@@ -330,12 +330,12 @@ namespace RENRELIO
 
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x4 || Session.AllData[Session.ArrayPosition].CTRLBtn == 0xC)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn | 0b010);
+                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)((Session.AllData[Session.ArrayPosition].TMRBtn & 0xF8) | 0b010);
                     }
 
                     else if (Session.AllData[25].Reserve1 == 0x54)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b100);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b100);
                     }
                     btnDataFlag = 1;
                 }
@@ -344,7 +344,7 @@ namespace RENRELIO
                 {
                     // There is no Reserve1 check here. This writes code 5, the same as "5
                     // Seconds", and "14 Seconds" writes 7, the same as "7 Seconds".
-                    Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b101);
+                    Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b101);
                     btnDataFlag = 1;
                 }
 
@@ -357,18 +357,18 @@ namespace RENRELIO
 
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x4 || Session.AllData[Session.ArrayPosition].CTRLBtn == 0xC)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn | 0b011);
+                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)((Session.AllData[Session.ArrayPosition].TMRBtn & 0xF8) | 0b011);
                     }
                     else if (Session.AllData[25].Reserve1 == 0x54)
                     {
-                        Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b110);
+                        Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b110);
                     }
                     btnDataFlag = 1;
                 }
 
                 else if (functionData.Equals("14 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn = (byte)(Session.AllData[25].TMRBtn | 0b111);
+                    Session.AllData[25].TMRBtn = (byte)((Session.AllData[25].TMRBtn & 0xF8) | 0b111);
                     btnDataFlag = 1;
                 }
 
@@ -382,7 +382,7 @@ namespace RENRELIO
 
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x4 || Session.AllData[Session.ArrayPosition].CTRLBtn == 0xC)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn | 0b100);
+                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)((Session.AllData[Session.ArrayPosition].TMRBtn & 0xF8) | 0b100);
                     }
 
                     btnDataFlag = 1;
@@ -397,7 +397,7 @@ namespace RENRELIO
 
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x4 || Session.AllData[Session.ArrayPosition].CTRLBtn == 0xC)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn | 0b101);
+                        Session.AllData[Session.ArrayPosition].TMRBtn = (byte)((Session.AllData[Session.ArrayPosition].TMRBtn & 0xF8) | 0b101);
                     }
 
                     btnDataFlag = 1;
