@@ -2257,11 +2257,11 @@ namespace RENRELIO
                            ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = Convert.ToString(btn.Content);
 
                            SetRotatoryDailButtonStatus(btn);
-                           DefaultColorStateBinding(type);
 
-                           // OpenSlider must run after DefaultColorStateBinding, because the tree
-                           // it loads reads the colour/state rows just written.
+                           // DefaultColorStateBinding runs after OpenSlider, so it sets the
+                           // colour/state panel of the newly opened input.
                            ViewModelLocator.Instance.MainViewModelInstance.OpenSlider((int)btn.Tag, btn.Content.ToString(), type);
+                           DefaultColorStateBinding(type);
                            CloseFSVehicleExpander();
                            OpenPropertiesExpander();
                            MainViewModel.Instance.LoadButtonControlITemsTree();
@@ -2307,11 +2307,11 @@ namespace RENRELIO
                                               obj =>
                                               {
                                                   var checkitem = obj as CheckBox;
-                                                  // When horn ring is not the active selection, the
+                                                  // When the horn ring input is already open, the
                                                   // box is forced back to checked and nothing else
                                                   // happens. This stops the checkbox from unchecking
                                                   // itself.
-                                                  if (!PA640HornRing)
+                                                  if (PA640HornRing && checkitem != null && MainViewModel.Instance.ButtonConfig?.Id == (int)checkitem.Tag)
                                                   {
                                                       checkitem.IsChecked = true;
                                                       return;
@@ -2616,10 +2616,10 @@ namespace RENRELIO
                         title = RENRELIO.Business.CommonHelpers.GetAttributeOfType<DescriptionAttribute>(SirenInputs.CAN_9).Description;
                         type = (int)SirenInputs.CAN_9;
                         ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = Session.SIREN_MAX_FUNCTIONS;
-                        // CAN_9 does not set IsCANInputs, so it keeps whatever value the previous
-                        // selection left.
+                        // CAN_9 is a CAN input, so it sets IsCANInputs like the other CAN cases.
                         ViewModelLocator.Instance.MainViewModelInstance.FunctPosition = 0;
                         DeselectAllControls();
+                        IsCANInputs = true;
                         break;
                     case (int)SirenInputs.CAN_10:
                         title = RENRELIO.Business.CommonHelpers.GetAttributeOfType<DescriptionAttribute>(SirenInputs.CAN_10).Description;
@@ -2700,6 +2700,7 @@ namespace RENRELIO
 
                 // for vehicle integration / CAN inputs properties binding
                 if ((int)btn.Tag >= (int)SirenInputs.CAN_1 && (int)btn.Tag <= (int)SirenInputs.CAN_8
+                    || ((int)btn.Tag >= (int)SirenInputs.CAN_9 && (int)btn.Tag <= (int)SirenInputs.CAN_13)
                     || ((int)btn.Tag >= (int)SirenInputs.CAN_14 && (int)btn.Tag <= (int)SirenInputs.CAN_16))
                 {
                     ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.IsCANPropertiesVisible = true;
@@ -3126,6 +3127,7 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 4;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
+                ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter(@"Button");
                 ViewModelLocator.Instance.SirenViewModelInstance.SSCStandbyVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
