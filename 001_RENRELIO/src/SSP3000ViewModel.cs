@@ -1317,6 +1317,7 @@ namespace RENRELIO
                 // Set after the disabling above but before the AllData writes, which must index
                 // the new slot.
                 Session.ArrayPosition = 17;
+                Session.DataOffPosition = 10;
 
                 // Only four functions for this slot, against 10 for most buttons.
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 4;
@@ -1362,6 +1363,7 @@ namespace RENRELIO
             try
             {
                 Session.ArrayPosition = 18;
+                Session.DataOffPosition = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 4;
                 // The flags are cleared before the slot row is written, so no flag left from an
                 // earlier Warn selection stays set.
@@ -1683,6 +1685,7 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 // Set after the disabling steps and before the AllData writes for this slot.
                 Session.ArrayPosition = 25;
+                Session.DataOffPosition = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctPosition = 0;
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 25;
                 Session.AllData[Session.ArrayPosition].MIDhd = 113;
