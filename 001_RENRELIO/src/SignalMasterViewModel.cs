@@ -299,11 +299,13 @@ namespace RENRELIO
                         if (signalMasterType.Name == Convert.ToString(clickedItem[0]))
                         {
                             // The function count is checked before enabling; if it is full, the
-                            // type is unchecked and the loop stops, leaving other types unchanged.
+                            // type is unchecked, every type is enabled again and the loop stops.
                             if (!FunctionConfiguration.Instance.ValidateNumberOfFunction())
                             {
                                 FunctionConfiguration.Instance.ShowErrorMessage();
                                 signalMasterType.SignalMasterTypeChecked = false;
+                                foreach (SignalMasterTypeModel otherType in SignalMasterTypeList)
+                                    otherType.IsSMTypeEnabled = true;
                                 return;
                             }
                             signalMasterType.IsSMTypeEnabled = true;
@@ -386,12 +388,16 @@ namespace RENRELIO
                             {
                                 if (signalMasterVersion.Name == SelectedSignalMasterVersion.Name.ToString())
                                 {
-                                    // If the function limit is reached, the version is unchecked
-                                    // and the method returns before the options are unticked.
+                                    // If the function limit is reached, the version is unchecked,
+                                    // its siblings are enabled again, the pattern options are
+                                    // disabled and the method returns before they are unticked.
                                     if (!FunctionConfiguration.Instance.ValidateNumberOfFunction())
                                     {
                                         FunctionConfiguration.Instance.ShowErrorMessage();
                                         signalMasterVersion.SignalMasterVersionChecked = false;
+                                        foreach (SignalMasterVersionModel siblingVersion in signalMasterType.SignalMasterPatternTypeList)
+                                            siblingVersion.IsSMVersionEnabled = true;
+                                        SignalMasterPatternEnabled = false;
                                         return;
                                     }
                                     signalMasterVersion.IsSMVersionEnabled = true;
@@ -661,10 +667,11 @@ namespace RENRELIO
                                 }
                             }
                         }
-                        // When the title names no pattern type, the selected version name (with
-                        // "Patterns" replaced by a space) is prefixed. This rebuilds the full tree
-                        // label from the shortened title left by BindExistingFunctions.
-                        if (!isSignalMasterVersionExists)
+                        // When the title names no pattern type and is no Fast or Low Power
+                        // entry, the selected version name (with "Patterns" replaced by a space)
+                        // is prefixed. This rebuilds the full tree label from the shortened title
+                        // left by BindExistingFunctions.
+                        if (!isSignalMasterVersionExists && !commonModel.Title.StartsWith("Fast") && !commonModel.Title.StartsWith("Low Power"))
                         {
                             string title = SelectedSignalMasterVersion.Name.Replace("Patterns", " ");
                             if (!commonModel.Title.Contains(title))
