@@ -260,9 +260,11 @@ namespace RENRELIO
                 openDialog = new Microsoft.Win32.OpenFileDialog();
                 openDialog.FileName = "";
                 openDialog.Filter = "SSC files (*.json)|*.json";
-                openDialog.ShowDialog();
-                // The dialog result is not checked. On cancel, FileName is empty, so FilePath is
-                // cleared before the early return below.
+                if (openDialog.ShowDialog() != true)
+                {
+                    return;
+                }
+                // A cancelled dialog returns above, so FilePath keeps the current file.
                 FilePath = openDialog.FileName;
                 FileName = Path.GetFileName(FilePath);
                 if (CommonHelpers.IsEmpty(FilePath))
@@ -336,6 +338,10 @@ namespace RENRELIO
                 // Suggested name for a new save.
                 saveAs.FileName = "203_PA640";
                 bool? Result = saveAs.ShowDialog();
+                if (Result != true)
+                {
+                    return;
+                }
                 FilePath = saveAs.FileName;
 
                 // The save directory is remembered only when the user confirms, so a cancel keeps
@@ -403,6 +409,10 @@ namespace RENRELIO
                 // becomes PA640.json.
                 saveAs.FileName = Path.GetFileName(FilePath).Replace("Default_", string.Empty);
                 bool? Result = saveAs.ShowDialog();
+                if (Result != true)
+                {
+                    return;
+                }
                 FilePath = saveAs.FileName;
                 // The USB read happens only when the dialog is confirmed, and the chosen folder is
                 // remembered first.
@@ -471,10 +481,26 @@ namespace RENRELIO
                                 XMLControl.XMLWrite();
                             }
                         }
+                        else if (!CommonHelpers.IsEmpty(FilePath))
+                        {
+                            SaveFileCommandExecute();
+                        }
 
                         if ((FilePath == Constants.BASE_DIRECTORY + "Documents\\Default.json") || CommonHelpers.IsEmpty(FilePath))
                         {
+                            if (saveAs == null)
+                            {
+                                saveAs = new Microsoft.Win32.SaveFileDialog();
+                                saveAs.InitialDirectory = folder;
+                                saveAs.Filter = "SSC files (*.json)|*.json";
+                            }
                             saveAs.ShowDialog();
+                            FilePath = saveAs.FileName;
+                            if (CommonHelpers.IsEmpty(FilePath))
+                            {
+                                return;
+                            }
+                            SaveFileCommandExecute();
                         }
                     }
                 }
@@ -913,14 +939,14 @@ namespace RENRELIO
                     // running executable, not from the working directory.
                     Cpp.CLI.PA640ConfiguratorWrapper.InitializeLibrary(System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName) + "\\Dll\\PA640Configurator.dll");
                     Cpp.CLI.PA640ConfiguratorWrapper objPA640ConfigWrapper = new Cpp.CLI.PA640ConfiguratorWrapper();
-                    // The device flash is erased before the configuration is written, so it stays
-                    // erased if the write step throws.
-                    objPA640ConfigWrapper.EraseFlashWrapper();
                     // The flash always writes a file named 203_PA640.json into the current file's
                     // folder. FilePath is changed to it, so later plain saves go to that file too.
                     string pathName = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), "203_PA640.json");
                     MainViewModel.Instance.FilePath = pathName;
-                    // The busy flag is cleared only after the write returns.
+                    // The device flash is erased before the configuration is written, so it stays
+                    // erased if the write step throws.
+                    objPA640ConfigWrapper.EraseFlashWrapper();
+                    // The busy flag is cleared after the write returns, or in the handler below on error.
                     XMLControl.PA640XMLWrite("", false, ((rsltMessageBox == MessageBoxResult.Yes)) ? true : false);
                     ViewModelLocator.Instance.MainViewModelInstance.IsBusy = false;
                     // The device is reset only if it is still connected after writing.
@@ -943,6 +969,7 @@ namespace RENRELIO
             catch (Exception ex)
             {
                 Logger.Log(ex);
+                ViewModelLocator.Instance.MainViewModelInstance.IsBusy = false;
             }
         }
 

@@ -159,8 +159,8 @@ namespace RENRELIO
                     ViewModelLocator.Instance.TopMenuViewModelInstance.OpenFileDialogCommandExecute();
                     if (CommonHelpers.IsEmpty(MainViewModel.Instance.FilePath))
                     {
-                        // With no file chosen, it falls back to Default.json next to the startup
-                        // location before the retry.
+                        // Only an empty FilePath falls back to Default.json next to the startup
+                        // location; a cancelled dialog keeps the rejected file for the retry.
                         MainViewModel.Instance.FilePath = System.Windows.Application.Current.StartupUri + @"\Default.json";
                     }
                     XMLReadNew();
