@@ -253,8 +253,8 @@ namespace RENRELIO.ViewModel
             int stepId = 0;
             string title = string.Empty;
             string stateName = Convert.ToString(Session.ButtonStatus);
-            // For the PA1000 siren the tree state node name comes from the empty title, so only
-            // nodes with an empty name match; title is read later but stateName is already set.
+            // For the PA1000 siren the tree state node name comes from the step title, which is
+            // read below.
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.PA1000Siren_e)
                 stateName = title;
             // Other sirens match entries by the current button state; PA1000 matches by the Id of
@@ -269,6 +269,7 @@ namespace RENRELIO.ViewModel
                 // SelectedStepIndex must be a valid index into StepList or this throws.
                 stepId = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Id;
                 title = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Title;
+                stateName = title;
                 tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description) && x.Id == stepId).ToList();
             }
             if (tempCollection != null && tempCollection.Any())
@@ -359,6 +360,7 @@ namespace RENRELIO.ViewModel
                 stepId = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Id;
                 title = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Title;
                 tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description) && x.Id == stepId).ToList();
+                stateName = title;
             }
 
             if (isUpdateONOFF)
