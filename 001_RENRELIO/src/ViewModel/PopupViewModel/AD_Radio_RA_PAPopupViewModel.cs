@@ -158,7 +158,10 @@ namespace RENRELIO.ViewModel.PopupViewModel
         }
         public override void SaveCommandExecute(object objItem)
         {
-            FunctionConfiguration.Instance.ClearTreeItemsByMainSirenFunctionId(this.SirenFunctionID, (int)TabTypes.SirenFunctions);
+            if (IsChecked == null || IsChannel1Checked || IsChannel2Checked)
+            {
+                FunctionConfiguration.Instance.ClearTreeItemsByMainSirenFunctionId(this.SirenFunctionID, (int)TabTypes.SirenFunctions);
+            }
             if (IsChecked != null)
             {
                 SirenFunctions selectedItem = new SirenFunctions();
@@ -179,7 +182,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
                 else
                 {
                     // An ON or OFF choice with no channel cannot be saved; the popup stays open,
-                    // but the clear above has already run.
+                    // and the existing configuration is kept.
                     MessageBox.Show("Please select at least one channel.", "PA640", MessageBoxButton.OK);
                     return;
                 }
