@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using RENRELIO.Business;
@@ -193,9 +194,9 @@ namespace RENRELIO.ViewModel.PopupViewModel
                 LocalSettingManager.Instance.CloseSirenFunctionPopup();
                 ViewModelLocator.Instance.PA640SirenViewModelInstance.SelectedMainSiren.SelectedImageVisibility = Visibility.Visible;
             }
-            // If MISC entries still exist after the save, the marker is collapsed again; this
+            // If no MISC entries exist after the save, the marker is collapsed; this
             // check runs after the visible branch, so it decides the final state.
-            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == TabTypes.SirenFunctions && x.CommonMainFunctionId == (int)MainSiren.MISC))
+            if (!mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == TabTypes.SirenFunctions && x.CommonMainFunctionId == (int)MainSiren.MISC))
             {
                 ViewModelLocator.Instance.PA640SirenViewModelInstance.SelectedMainSiren.SelectedImageVisibility = Visibility.Collapsed;
             }
@@ -329,8 +330,8 @@ namespace RENRELIO.ViewModel.PopupViewModel
                 case MiscellaneousFunctions.BatteryThreshold:
                     {
                         options.PID = (byte)Settings_t.SIREN_BATTERY_THRESHOLD;
-                        // Formatted with two decimals so it round-trips through Title and matches
-                        // the strings in GetBatteryThresholdData.
+                        // Formatted with two decimals in the current culture so it round-trips
+                        // through Title; GetBatteryThresholdData formats the value itself.
                         options.Name = Convert.ToDouble(BatteryThresholdValue).ToString("N2");
                         options.Data = this.GetBatteryThresholdData();
                         break;
@@ -392,9 +393,9 @@ namespace RENRELIO.ViewModel.PopupViewModel
         private byte GetBatteryThresholdData()
         {
             byte result = (byte)BatteryThreshold.BATTERY_10V;
-            // ToString("N2") uses the current culture, so with a comma decimal separator none of
-            // these cases match and the default is used.
-            switch (this.BatteryThresholdValue.ToString("N2"))
+            // Formatted with the invariant culture, so these cases match whatever the current
+            // decimal separator is.
+            switch (this.BatteryThresholdValue.ToString("N2", CultureInfo.InvariantCulture))
             {
                 case "10.00":
                     result = (byte)BatteryThreshold.BATTERY_10V; break;
