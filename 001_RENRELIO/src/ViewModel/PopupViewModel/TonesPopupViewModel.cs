@@ -414,6 +414,13 @@ namespace RENRELIO.ViewModel.PopupViewModel
                     }
                 }
             }
+            // A lone "Channel 2" or "All Channel" tone entry is read into the second selector
+            // above, but Save takes a lone tone from the first, so it is moved there.
+            if (SelectedToneFileIndex < 0 && SelectedToneFileIndex2 > -1)
+            {
+                SelectedToneFileIndex = SelectedToneFileIndex2;
+                SelectedToneFileIndex2 = -1;
+            }
         }
 
         private void BindSirenFunctionStepItem(CommonModel item)
@@ -425,7 +432,8 @@ namespace RENRELIO.ViewModel.PopupViewModel
             {
                 BindToneSelectionChannel(item.ParentTitle.Replace("Continuous", " ").Trim());
                 // Any title without "channel 1" goes to the second tone selector, and that
-                // includes "All Channel" titles.
+                // includes "All Channel" titles; BindExistingItem moves a lone one back to the
+                // first selector.
                 if (item.ParentTitle.ToLower().Contains("channel 1"))
                 {
                     SelectedToneFileIndex = item.ParentId;
@@ -734,14 +742,18 @@ namespace RENRELIO.ViewModel.PopupViewModel
 
         #region "Popup Save & Cancel Button"
         /// <summary>
-        /// Clearing runs before any check below, so a Save that stops on a message box or a failed
-        /// save has already cleared the main siren function 1 entries saved earlier. Each section
-        /// below adds back only what is selected now.
+        /// Clearing runs before the checks below, except when a play mode is picked with no
+        /// channel, so a Save that stops on another message box or a failed save has already
+        /// cleared the main siren function 1 entries saved earlier. Each section below adds back
+        /// only what is selected now.
         /// </summary>
         public override void SaveCommandExecute(object objItem)
         {            
             //Clear items which are not checked in UI.            
-            FunctionConfiguration.Instance.ClearTreeItemsByMainSirenFunctionId(1, (int)TabTypes.Siren);
+            if (SelectedTonePlayIndex < 0 || Channel1Checked || Channel2Checked)
+            {
+                FunctionConfiguration.Instance.ClearTreeItemsByMainSirenFunctionId(1, (int)TabTypes.Siren);
+            }
 
             #region "Tone Selection Save"
             bool toneSelectionSave = false;
@@ -757,9 +769,16 @@ namespace RENRELIO.ViewModel.PopupViewModel
                 }
                 else
                 {
-                    // The title is always "Channel 1" here, whichever boxes are checked. The
-                    // stored PID still follows the checked boxes, because ToneSelectionSave gets
-                    // it from GetSirenFunctionPID(SubItems).
+                    // The title follows the checked boxes, as the stored PID does, because
+                    // ToneSelectionSave gets it from GetSirenFunctionPID(SubItems).
+                    if (Channel1Checked == false)
+                    {
+                        checkedChannel = "Channel 2";
+                    }
+                    else if (Channel2Checked == true && SelectedToneFileIndex2 < 0)
+                    {
+                        checkedChannel = "All Channel";
+                    }
                     toneSelectionSave = ToneSelectionSave(checkedChannel, SelectedToneFileIndex);                    
                     if (toneSelectionSave == false)
                     {
