@@ -111,6 +111,9 @@ namespace RENRELIO.ViewModel
                 _IsChannel1Checked = value;
                 if (!_IsChannel1Checked)
                 {
+                    // Matching tones were saved as one combined row, which RemovedChannel below
+                    // blanks; channel 2 is then saved again on its own.
+                    bool wasCombined = SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower();
                     // Setting null makes SaveChannel1Tone do nothing, because it returns early on
                     // a null tone. The step table entry is removed only by the RemovedChannel call
                     // below.
@@ -118,6 +121,8 @@ namespace RENRELIO.ViewModel
                     if (!IsClear)
                     {
                         RemovedChannel(Enums.SirenChannelType.Channel1);
+                        if (IsChannel2Checked && wasCombined)
+                            SaveChannel2Tone();
                     }
                 }
                 RaisePropertyChanged(nameof(IsChannel1Checked));
@@ -208,10 +213,13 @@ namespace RENRELIO.ViewModel
                 _IsChannel2Checked = value;
                 if (!_IsChannel2Checked)
                 {
+                    bool wasCombined = SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower();
                     SelectedChannel2Tone = null;
                     if (!IsClear)
                     {
                         RemovedChannel(Enums.SirenChannelType.Channel2);
+                        if (IsChannel1Checked && wasCombined)
+                            SaveChannel1Tone();
                     }
                 }
                 RaisePropertyChanged(nameof(IsChannel2Checked));
