@@ -25,6 +25,7 @@ namespace RENRELIO.ViewModel.TabsViewModel
         ConfigTreeViewModel configTreeVM = ViewModelLocator.Instance.ConfigTreeViewModelInstance;
         PA640ViewModel pa640VM = ViewModelLocator.Instance.PA640ViewModelInstance;
         private List<LightbarType> _lightBarTypeList = new List<LightbarType>();
+        private List<LightbarType> _allLightBarTypeList = new List<LightbarType>();
         private List<FlashPatterns> _flashPatternsList = new List<FlashPatterns>();
         private string _TextBinding;
         private bool _IsDropDownOpen;
@@ -44,6 +45,7 @@ namespace RENRELIO.ViewModel.TabsViewModel
             SampleDataSource = new string[] { "india", "usa", "uk", "indonesia" };
             LightBarOptionsList = new List<LightbarXOptionsAlias>();
             BindData();
+            IsCallSaveMethod = true;
         }
 
         #region public variables
@@ -136,8 +138,7 @@ namespace RENRELIO.ViewModel.TabsViewModel
                 _selectedLightbarTypeIndex = value;
                 this.RaisePropertyChanged(propertyName: "SelectedLightbarTypeIndex");
 
-                // Only runs when the index is above 0, because IsCallSaveMethod is read back from
-                // the index, not from the value assigned to it. Index 0 or a restore goes to the
+                // Only runs when IsCallSaveMethod is set. A restore clears it first and goes to the
                 // plain branch below, which loads the type and its options but saves nothing.
                 if (_selectedLightbarTypeIndex > -1 && IsCallSaveMethod)
                 {
@@ -185,12 +186,12 @@ namespace RENRELIO.ViewModel.TabsViewModel
                                 if (!string.IsNullOrEmpty(mainVM.ButtonConfig.FunctionStepList[i].Title))
                                 {
                                     // Titles are stored as "Option : On". Splitting on ':' gives
-                                    // "Option " and " On", so the name is trimmed before
+                                    // "Option " and " On", so both parts are trimmed before
                                     // comparing.
                                     string[] optionLists = mainVM.ButtonConfig.FunctionStepList[i].Title.Split(':');
                                     if (itemXOption.OptionName == optionLists[0].Trim() && itemXOption.IsEnabled)
                                     {
-                                        itemXOption.IsChecked = (optionLists[1] == Convert.ToString(ONOFF.On)) ? true : false;
+                                        itemXOption.IsChecked = (optionLists[1].Trim() == Convert.ToString(ONOFF.On)) ? true : false;
                                         // An option the new type also supports is re-added to the
                                         // tree under the new type name.
                                         mainVM.FunctArrayIndex(LightBarTreeIndex, mainVM.ButtonConfig.FunctionStepList[i].Title, "", -1, mainVM.ButtonConfig.FunctionStepList[i].Step, SelectedLightbarType.Name);
@@ -266,9 +267,8 @@ namespace RENRELIO.ViewModel.TabsViewModel
         {
             get
             {
-                // Reading this always recomputes it as "type index > 0". An assigned value raises
-                // PropertyChanged but is never what a read returns.
-                return _IsCallSaveMethod = (_selectedLightbarTypeIndex > 0) ? true : false;
+                // Returns the value last assigned.
+                return _IsCallSaveMethod;
             }
             set
             {
@@ -322,6 +322,7 @@ namespace RENRELIO.ViewModel.TabsViewModel
                 if (LightBarTypeList == null || !LightBarTypeList.Any())
                 {
                     LightBarTypeList = new List<LightbarType>(LazyInstance<LightbarTypeTasks>.Instance.GetActiveList(1));
+                    _allLightBarTypeList = LightBarTypeList;
                 }
 
                 if (FlashPatternsList == null || !FlashPatternsList.Any())
@@ -350,10 +351,9 @@ namespace RENRELIO.ViewModel.TabsViewModel
         /// <param name="value">The value.</param>
         private void Filter(string value)
         {
-            // This replaces the stored list itself with a case-insensitive prefix match, for
-            // example "ab" keeps "Abc". Typing more text narrows the list further, and clearing
-            // the text does not bring back the items already removed.
-            LightBarTypeList = LightBarTypeList.Where(m => m.Name.ToLower().StartsWith(value.ToLower())).ToList();
+            // This fills the shown list from the full list with a case-insensitive prefix match, for
+            // example "ab" keeps "Abc". Clearing the text brings back every item.
+            LightBarTypeList = _allLightBarTypeList.Where(m => m.Name.ToLower().StartsWith(value.ToLower())).ToList();
             if (LightBarTypeList != null && LightBarTypeList.Count > 0)
             {
                 this.IsDropDownOpen = true;
@@ -414,8 +414,8 @@ namespace RENRELIO.ViewModel.TabsViewModel
         {
             // ClearItems reloads every list through BindData, so existing steps are replayed
             // against fresh data.
-            ClearItems();
             IsCallSaveMethod = false;
+            ClearItems();
             foreach (var commonModel in mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.LightBar).ToList())
             {
                 // Steps for the current button restore the on-screen selections.
@@ -430,6 +430,7 @@ namespace RENRELIO.ViewModel.TabsViewModel
                     mainVM.FunctArrayIndex(LightBarTreeIndex, commonModel.Title, "", -1, commonModel.Step, commonModel.ParentTitle);
                 }
             }
+            IsCallSaveMethod = true;
         }
 
 
