@@ -119,7 +119,7 @@ namespace RENRELIO
                 wrtr.Close();
 
                 string strHo = File.ReadAllText(MainViewModel.Instance.FilePath);
-                RENRELIO.JSon.XmlToJSON(strHo);
+                strHo = RENRELIO.JSon.XmlToJSON(strHo);
                 File.WriteAllText(MainViewModel.Instance.FilePath, strHo);
             }
             catch (Exception ex)
@@ -276,10 +276,10 @@ namespace RENRELIO
                         MainViewModel.Instance.ControlHeadType = objTypeNode.ChildNodes[Session.ArraySize - 1].ChildNodes[20].FirstChild.InnerText;
 
                         //LightBar
-                        ViewModelLocator.Instance.LightbarViewModelInstance.LightBarType = objTypeNode.ChildNodes[Session.ArraySize - 1].ChildNodes[22].FirstChild.Value;
+                        ViewModelLocator.Instance.LightbarViewModelInstance.LightBarType = objTypeNode.ChildNodes[Session.ArraySize - 1].ChildNodes[23].FirstChild.Value;
 
                         //ILS
-                        ViewModelLocator.Instance.ILSSystemViewModelInstance.ILSType = objTypeNode.ChildNodes[Session.ArraySize - 1].ChildNodes[23].FirstChild.InnerText;
+                        ViewModelLocator.Instance.ILSSystemViewModelInstance.ILSType = objTypeNode.ChildNodes[Session.ArraySize - 1].ChildNodes[24].FirstChild.InnerText;
                     }
                     // Only these four head types reset their version flag and refresh the version.
                     // Any other value is left as it is.
@@ -760,6 +760,7 @@ namespace RENRELIO
             {
                 Trace.TraceError(ex.ToString());
                 RENRELIO.Business.Logger.Log(ex);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -944,7 +945,7 @@ namespace RENRELIO
                 if (objAllSirens[iIndex].property.BeepEnable > 0)
                 {
                     model.PropertiesConfiguration.IsBeepEnabled = true;
-                    model.PropertiesConfiguration.BeepEnabled = (double)(objAllSirens[iIndex].property.BeepEnable / 1000);
+                    model.PropertiesConfiguration.BeepEnabled = (double)(objAllSirens[iIndex].property.BeepEnable / 1000.0);
                     // A beep that comes back as 0 s but was enabled is shown as 0.1 s, so the
                     // enabled flag does not sit next to a zero time.
                     if (model.PropertiesConfiguration.BeepEnabled == 0 && model.PropertiesConfiguration.BeepEnabled != null)
@@ -955,19 +956,19 @@ namespace RENRELIO
                 if (objAllSirens[iIndex].property.BeepReminder > 0)
                 {
                     model.PropertiesConfiguration.IsBeepReminderEnabled = true;
-                    model.PropertiesConfiguration.BeepReminder = (double)(objAllSirens[iIndex].property.BeepReminder / 1000);
+                    model.PropertiesConfiguration.BeepReminder = (double)(objAllSirens[iIndex].property.BeepReminder / 1000.0);
                 }
 
                 if (objAllSirens[iIndex].property.VariableOnTimerValue > 0)
                 {
                     model.PropertiesConfiguration.IsDelayOnTimerEnabled = true;
-                    model.PropertiesConfiguration.DelayOnTimer = (double)(objAllSirens[iIndex].property.VariableOnTimerValue / 1000);
+                    model.PropertiesConfiguration.DelayOnTimer = (double)(objAllSirens[iIndex].property.VariableOnTimerValue / 1000.0);
                 }
 
                 if (objAllSirens[iIndex].property.VariableOffTimer > 0)
                 {
                     model.PropertiesConfiguration.IsDelayOffTimerrEnabled = true;
-                    model.PropertiesConfiguration.DelayOffTimer = (double)(objAllSirens[iIndex].property.VariableOffTimer / 1000);
+                    model.PropertiesConfiguration.DelayOffTimer = (double)(objAllSirens[iIndex].property.VariableOffTimer / 1000.0);
                 }
 
                 var objPrimaryOperators = ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.GetPrimaryOperators().ToList();
