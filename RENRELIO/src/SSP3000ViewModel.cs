@@ -778,7 +778,7 @@ namespace RENRELIO
                 // Only the siren control group is shown for slide switches. The siren function
                 // group is collapsed.
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible; //US_1796 
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible;
             }
             catch (Exception ex)
             {
@@ -801,7 +801,7 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.ButtonControlVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Slide");
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 2;
@@ -831,7 +831,7 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Slide");
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 3;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible;
 
             }
             catch (Exception ex)
@@ -859,14 +859,14 @@ namespace RENRELIO
                 // instead, which removes the space.
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCStandbyVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCStandbyVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
                 // RelaySiren is called before the siren visibility flags that follow are set, so
                 // those assignments take effect after whatever it sets.
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 // Buttons 1 to 5, 14 and 15 show the timer check box. Buttons 6 to 13 collapse it.
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
 
@@ -892,10 +892,10 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 5;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
 
             }
@@ -921,10 +921,10 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 6;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
             }
             catch (Exception ex)
@@ -948,10 +948,10 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 7;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
             }
             catch (Exception ex)
@@ -975,10 +975,10 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 8;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
 
             }
@@ -1008,10 +1008,10 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCStandbyVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCStandbyVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
 
             }
@@ -1038,14 +1038,14 @@ namespace RENRELIO
                 // write that indexes AllData here still comes after Session.ArrayPosition is set.
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796 
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible; //US_1796 
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.SirenViewModelInstance.SCDepEnabledVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
             }
@@ -1073,11 +1073,11 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible; //US_1796 
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.SCDepEnabledVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
             }
             catch (Exception ex)
@@ -1104,9 +1104,9 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
 
             }
@@ -1134,9 +1134,9 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
 
             }
@@ -1165,9 +1165,9 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
 
             }
@@ -1195,9 +1195,9 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
 
             }
@@ -1225,9 +1225,9 @@ namespace RENRELIO
                 ViewModelLocator.Instance.MainViewModelInstance.RBSecurityTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBTimerVisibility = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.RBExclusiveVisibility = Visibility.Visible;
 
             }
@@ -1253,10 +1253,10 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 19;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
 
             }
@@ -1281,10 +1281,10 @@ namespace RENRELIO
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 20;
                 ViewModelLocator.Instance.MainViewModelInstance.ActivateButtonsVisibility = Visibility.Hidden;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.CBTimerVisibility = Visibility.Visible;
 
             }
@@ -1426,12 +1426,12 @@ namespace RENRELIO
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 29;
                 Session.AllData[Session.ArrayPosition].CTRLBtn = 1;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
             }
             catch (Exception ex)
             {
@@ -1456,12 +1456,12 @@ namespace RENRELIO
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 28;
                 Session.AllData[Session.ArrayPosition].CTRLBtn = 1;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
             }
             catch (Exception ex)
             {
@@ -1485,12 +1485,12 @@ namespace RENRELIO
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 30;
                 Session.AllData[Session.ArrayPosition].CTRLBtn = 1;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
 
             }
             catch (Exception ex)
@@ -1515,12 +1515,12 @@ namespace RENRELIO
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
-                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren(); //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.RelaySiren();
                 Session.AllData[Session.ArrayPosition].PIDBtnNum = 31;
                 Session.AllData[Session.ArrayPosition].CTRLBtn = 1;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible; // US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed; // US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenSweepControlVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCOnPowerUpVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.SSCManualSweepVisible = Visibility.Collapsed;
 
             }
             catch (Exception ex)
@@ -1539,9 +1539,9 @@ namespace RENRELIO
                 // Session.ArrayPosition changes has no effect on which row is written.
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpInputControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 Session.ArrayPosition = 21;
                 Session.DataOffPosition = 10;
@@ -1569,9 +1569,9 @@ namespace RENRELIO
             {
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpInputControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 Session.ArrayPosition = 22;
@@ -1600,9 +1600,9 @@ namespace RENRELIO
             {
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpInputControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 Session.ArrayPosition = 23;
@@ -1630,9 +1630,9 @@ namespace RENRELIO
             {
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpInputControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Visible;
                 ViewModelLocator.Instance.MainViewModelInstance.Pattern_Inter("Button");
                 ViewModelLocator.Instance.MainViewModelInstance.FunctionQty = 10;
                 Session.ArrayPosition = 24;
@@ -1697,7 +1697,7 @@ namespace RENRELIO
                 ViewModelLocator.Instance.SirenViewModelInstance.SCHornRingTransferVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.SirenViewModelInstance.SCDepEnabledVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenControlVisible = Visibility.Visible;
                 // Exact, case-sensitive comparison. Any other value, including null, takes the
                 // else branch and collapses all five horn options.
                 if (ViewModelLocator.Instance.MainViewModelInstance.ControlHeadType == "SSP3000" || ViewModelLocator.Instance.MainViewModelInstance.ControlHeadType == "SSP2000")
@@ -1711,15 +1711,15 @@ namespace RENRELIO
                         ViewModelLocator.Instance.SirenViewModelInstance.HCUSweepVisible = Visibility.Visible;
                         ViewModelLocator.Instance.SirenViewModelInstance.HCUIntersectionVisible = Visibility.Visible;
                         ViewModelLocator.Instance.SirenViewModelInstance.HCHandsFreeVisible = Visibility.Visible;
-                        ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerVisible = Visibility.Visible; //US_1011
+                        ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerVisible = Visibility.Visible;
                     }
                     else
                     {
-                        ViewModelLocator.Instance.SirenViewModelInstance.HCTapIIHornRingVisible = Visibility.Visible; //US_1302
-                        ViewModelLocator.Instance.SirenViewModelInstance.HCUSweepVisible = Visibility.Visible; //US_1302
-                        ViewModelLocator.Instance.SirenViewModelInstance.HCUIntersectionVisible = Visibility.Visible; //US_1302
-                        ViewModelLocator.Instance.SirenViewModelInstance.HCHandsFreeVisible = Visibility.Visible; //US_1302
-                        ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerVisible = Visibility.Collapsed; //US_1302
+                        ViewModelLocator.Instance.SirenViewModelInstance.HCTapIIHornRingVisible = Visibility.Visible;
+                        ViewModelLocator.Instance.SirenViewModelInstance.HCUSweepVisible = Visibility.Visible;
+                        ViewModelLocator.Instance.SirenViewModelInstance.HCUIntersectionVisible = Visibility.Visible;
+                        ViewModelLocator.Instance.SirenViewModelInstance.HCHandsFreeVisible = Visibility.Visible;
+                        ViewModelLocator.Instance.SirenViewModelInstance.HCCBTimerVisible = Visibility.Collapsed;
                     }
                 }
                 else
@@ -1748,8 +1748,8 @@ namespace RENRELIO
                 // The alarm option is also collapsed again at the end of this method. Both
                 // assignments set Collapsed, so the final state is the same.
                 ViewModelLocator.Instance.SirenViewModelInstance.ICAlarmVisible = Visibility.Collapsed;
-                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible; //US_1796
-                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible; //US_1796
+                ViewModelLocator.Instance.SirenViewModelInstance.ICLBWhiteLCVisible = Visibility.Visible;
+                ViewModelLocator.Instance.SirenViewModelInstance.ICTextLightCutOffVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpInputControlVisible = Visibility.Visible;
                 ViewModelLocator.Instance.SirenViewModelInstance.GrpSirenFuncVisible = Visibility.Collapsed;
                 ViewModelLocator.Instance.SirenViewModelInstance.SCHROnPowerUpVisible = Visibility.Visible;
