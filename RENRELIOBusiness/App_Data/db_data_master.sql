@@ -50,7 +50,7 @@ INSERT INTO "LightbarType" ("Id", "Name", "Description", "MID", "Status") VALUES
 INSERT INTO "LightbarType" ("Id", "Name", "Description", "MID", "Status") VALUES (2, 'Mini Lightbar', 'Mini roof lightbar', 0x72, 1);
 INSERT INTO "LightbarType" ("Id", "Name", "Description", "MID", "Status") VALUES (3, 'Interior Lightbar', 'Interior windshield lightbar', 0x72, 1);
 
--- Link table with no entity class, used only in raw SQL (BlinkTasks.cs).
+-- Link table with no entity class, used only in raw SQL (LightbarTasks.cs).
 CREATE TABLE "DeviceLightBarType" ("Id" integer primary key autoincrement not null, "DeviceID" integer, "LightBarTypeId" integer);
 INSERT INTO "DeviceLightBarType" VALUES (1, 1, 1);
 INSERT INTO "DeviceLightBarType" VALUES (2, 1, 2);

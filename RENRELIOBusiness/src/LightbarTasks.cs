@@ -80,7 +80,7 @@ namespace RENRELIO.Business
                     // Every flash pattern uses the same MID and PID. Only Data changes from one
                     // entry to the next.
                     flashPattern.MID = 0x72;
-                    flashPattern.PID = 0x21;
+                    flashPattern.PID = (byte)Enums.ILSSystemPID.FlashCode;
                     if (i == 0)
                     {
                         flashPattern.Data = 0x00;
