@@ -69,7 +69,7 @@ namespace RENRELIO.Business.Tasks
 		/// fails, this returns a default-constructed object rather than null, so callers must check
 		/// fields such as MessageId.
 		/// </summary>
-		public VehicleEventCanConfiguration GetCanConfigurationByVehicleIdAndEventId(int vehicleId, int configurationId)
+		public VehicleEventCanConfiguration GetCanConfigurationByVehicleIdAndEventId(int vehicleId, int eventId)
 		{
 			var result = new VehicleEventCanConfiguration();
 			try
@@ -78,26 +78,26 @@ namespace RENRELIO.Business.Tasks
 				{
 					// The ids are inlined into the SQL text, which is sound only because both are
 					// ints. Only the first matching configuration row is used.
-					var query = $"select cc.* from CANMessage cm inner join CanConfiguration cc on cm.Id = CANMessageId where cc.EventId = {configurationId} AND cm.VehicleId = {vehicleId}";
+					var query = $"select cc.* from CANMessage cm inner join CanConfiguration cc on cm.Id = CANMessageId where cc.EventId = {eventId} AND cm.VehicleId = {vehicleId}";
 					var canConfig = connection.Query<CanConfiguration>(query).FirstOrDefault();
 					if (canConfig != null)
 					{
 						query = $"SELECT * FROM CANMessage cm where cm.Id={canConfig.CANMessageId}";
 						var canMessage = connection.Query<CANMessage>(query).FirstOrDefault();
 						// Event values are looked up by the configuration's own Id, not by
-						// configurationId.
+						// eventId.
 						query = $"SELECT * FROM CANEventValues cm where cm.EventId={canConfig.Id}";
 						var canEventValues = connection.Query<CANEventValues>(query).ToList();
 						if (canMessage != null && canConfig != null)
 						{
 							result.VehicleId = vehicleId;
-							result.VehicleEventId = configurationId;
+							result.VehicleEventId = eventId;
 							result.Bus = 0;
 							result.Frame = canMessage.FrameFormat;
 							// Frame keeps the raw stored value, and FrameFormat holds the name of
 							// the CanFrameFormat_t enum member. A value with no defined member
 							// yields its number as text.
-							result.FrameFormat = Convert.ToString((Enums.CanFrameFormat_t)(Convert.ToInt32(canMessage.FrameFormat)));
+							result.FrameFormat = Convert.ToString((Enums.CanFrameFormat_t)canMessage.FrameFormat);
 							result.MessageId = canMessage.MessageId;
 							result.DataLength = canConfig.SignalLength;
 							result.ByteIndex = canConfig.StartByteNumber;
@@ -111,7 +111,7 @@ namespace RENRELIO.Business.Tasks
 							else
 								result.DefaultVal = 0;
 							// Any nonzero ByteOrder counts as little-endian.
-							result.LittleEndian = (canConfig.ByteOrder == 0) ? false : true;
+							result.LittleEndian = canConfig.ByteOrder != 0;
 						}
 					}
 					connection.Close();
