@@ -18,9 +18,9 @@ namespace RENRELIO.Business
             // master file under App_Data. The file names match DATABASE_NAME and
             // MASTER_DATABASE_NAME in Constants.
             if (dbType == Enums.DBType.USERDB)
-                return new SQLiteConnection(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "db_convergence_master.sqlite"), false);
+                return new SQLiteConnection(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Constants.DATABASE_NAME), false);
             else
-                return new SQLiteConnection(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "db_data_master.sqlite"), false);
+                return new SQLiteConnection(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", Constants.MASTER_DATABASE_NAME), false);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace RENRELIO.Business
         {
             var list = new List<SirenFunction>();
             int id = 1;
-            foreach (var option in new[] { Tuple.Create("Horn Ring", (byte)0x84), Tuple.Create("Radio Re-Broadcast", (byte)0x85), Tuple.Create("PA (Public Address)", (byte)0x86) })
+            foreach (var option in new[] { Tuple.Create("Horn Ring", (byte)Settings_t.HORN_RING), Tuple.Create("Radio Re-Broadcast", (byte)0x85), Tuple.Create("PA (Public Address)", (byte)0x86) })
             {
                 var function = new SirenFunction { Id = id++, Name = option.Item1 };
                 function.Options.Add(new SubItems { Name = Constants.ONString, MID = SirenMID, PID = option.Item2, Data = Constants.Siren_ON, ParentID = function.Id });
@@ -39,17 +39,17 @@ namespace RENRELIO.Business
             // Name, PID and the slider's maximum (0 keeps the slider default of 100).
             var sliders = new[]
             {
-                Tuple.Create("Battery Threshold", (byte)0xC9, 160),
+                Tuple.Create("Battery Threshold", (byte)Settings_t.SIREN_BATTERY_THRESHOLD, 160),
                 Tuple.Create("Volume Select All Channels", (byte)0xC3, 100),
                 Tuple.Create("Volume Select Ch. 1", (byte)0xC4, 100),
                 Tuple.Create("Volume Select Ch. 2", (byte)0xC5, 100),
                 Tuple.Create("AMP under current threshold", (byte)0xCA, 255),
                 Tuple.Create("AMP over current threshold", (byte)0xCB, 255),
-                Tuple.Create("Factory reset", (byte)0xD3, 1),
+                Tuple.Create("Factory reset", (byte)Settings_t.SIREN_FACTORY_RESET, 1),
                 Tuple.Create("Force Play Timer", (byte)0xD3, 255),
                 Tuple.Create("Amp Diag High Threshold", (byte)0xD4, 255),
                 Tuple.Create("Amp Diag Low Threshold", (byte)0xD5, 255),
-                Tuple.Create("Beep on Init", (byte)0xD8, 0)
+                Tuple.Create("Beep on Init", (byte)Settings_t.START_SIREN_WITH_BEEP, 0)
             };
             foreach (var slider in sliders)
             {

@@ -114,7 +114,7 @@ namespace RENRELIO.Business.Tasks
                     var globalSetting = connection.Query<GlobalSettings>(query).FirstOrDefault();
                     if (globalSetting != null && !string.IsNullOrEmpty(globalSetting.Value))
                     {
-                        xmitValue = Convert.ToUInt32((Convert.ToDouble(globalSetting.Value) * 2.55));
+                        xmitValue = Convert.ToUInt32(Convert.ToDouble(globalSetting.Value) * Constants.BackLightLevelSliderRatio);
                     }
                     connection.Close();
                 }
@@ -137,7 +137,7 @@ namespace RENRELIO.Business.Tasks
             {
                 using (var connection = LazyInstance<DatabaseService>.Instance.GetConnection(Enums.DBType.USERDB))
                 {
-                    if (inputColorStateType == Convert.ToInt32(Enums.CombinedGlobalSettingsType.ONInputColorState))
+                    if (inputColorStateType == (int)Enums.CombinedGlobalSettingsType.ONInputColorState)
                     {
                         var query = $"SELECT * FROM GlobalSettings AS GS where GS.Key={"'" + Convert.ToString(Enums.GlobalSettingType.ONInputState) + "'"}";
                         // Rows with an empty Value are skipped, so that Convert.ToInt32 is only
@@ -195,8 +195,7 @@ namespace RENRELIO.Business.Tasks
             }
             // This runs even after a failure, so whatever bytes were gathered before the error are
             // still combined.
-            var datByteValue = CommonHelpers.ConvertByteArraytoByte(datArr.ToArray());
-            return datByteValue;
+            return CommonHelpers.ConvertByteArraytoByte(datArr.ToArray());
         }
     }
 }
