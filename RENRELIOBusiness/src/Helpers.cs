@@ -31,8 +31,7 @@ namespace RENRELIO.Business
 
                 if (dbTableAttribute != null)
                 {
-                    string tableName = dbTableAttribute.Name;
-                    return tableName;
+                    return dbTableAttribute.Name;
                 }
             }
             // Falls back to the class name, which matches SQLite-net's own default table naming.

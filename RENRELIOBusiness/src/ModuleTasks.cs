@@ -22,8 +22,7 @@ namespace RENRELIO.Business
             {
                 using (var conn =LazyInstance<DatabaseService>.Instance.GetConnection(Enums.DBType.MASTERDB))
                 {
-                    var result = conn.Table<ModuleType>().ToList();
-                    return result;
+                    return conn.Table<ModuleType>().ToList();
                 }
             }
             catch (Exception ex)

@@ -22,8 +22,7 @@ namespace RENRELIO.Business.Tasks
                     var result = connection.Table<PathFinderRelays>().ToList();
                     if (result != null && result.Count > 0)
                     {
-                        var relayslist = result.Where(x => x.Status == 1).ToList();
-                        return relayslist;
+                        return result.Where(x => x.Status == 1).ToList();
                     }
                 }
             }

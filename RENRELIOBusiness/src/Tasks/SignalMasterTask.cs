@@ -16,11 +16,9 @@ namespace RENRELIO.Business.Tasks
             {
                 using (var connection = LazyInstance<DatabaseService>.Instance.GetConnection(Enums.DBType.MASTERDB))
                 {
-                    var result = new List<SignalMasterType>();
                     // Only rows with Status 1 are returned, and the same filter applies to pattern
                     // types.
-                    result = connection.Table<SignalMasterType>().Where(x => x.Status == 1).ToList();
-                    return result;
+                    return connection.Table<SignalMasterType>().Where(x => x.Status == 1).ToList();
                 }
             }
             catch (Exception ex)

@@ -96,7 +96,7 @@ namespace RENRELIO.Business.Tasks
                     toneModifiersPhase = new ToneModifiersPhase();
                     toneModifiersPhase.Id = i;
                     toneModifiersPhase.Value = i * (360 / 8);
-                    toneModifiersPhase.Dat = Convert.ToByte(i);
+                    toneModifiersPhase.Dat = (byte)i;
                     tonePhases.Add(toneModifiersPhase);
                 }
             }

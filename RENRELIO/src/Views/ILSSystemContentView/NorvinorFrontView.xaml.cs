@@ -18,9 +18,8 @@ namespace RENRELIO.Views.ILSSystemContentView
                 // NorvinorFrontOptions.
                 InitializeComponent();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.Message.ToString();
             }
         }
         private void Cmb_KeyDown(object sender, KeyEventArgs e)
