@@ -41,7 +41,7 @@ namespace RENRELIO
         #region Constructor
         /// <summary>
         /// constructor
-        /// CA640X-383-2 Set default values for global settings
+        /// Sets the default values of the global settings
         /// </summary>
         public GlobalSettingsViewModel()
         {
@@ -297,7 +297,7 @@ namespace RENRELIO
         public List<InputState> ButtonStateList { get; set; }
 
         /// <summary>
-        /// To fetch already saved value of Siren Beep on inialize [Approval CA640X-172_5]
+        /// To fetch already saved value of Siren Beep on inialize
         /// </summary>
         public double SirenBeepInitialize
         {
@@ -332,16 +332,16 @@ namespace RENRELIO
             // Entry 59 of ButtonConfiguration holds the global settings, so this method assumes
             // the list has at least 60 entries whenever it is not empty.
             if (Session.ButtonConfiguration != null && Session.ButtonConfiguration.Count > 0 && 
-                Session.ButtonConfiguration[59].FunctionStepList.Count > 0)
+                Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Count > 0)
             {
-                var sirenFunction = Session.ButtonConfiguration[59].FunctionStepList.Where(x => x.ParentTitle == Enums.GetDescription(GlobalSettingType.SirenBeepOnInitialize)).FirstOrDefault();
+                var sirenFunction = Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Where(x => x.ParentTitle == Enums.GetDescription(GlobalSettingType.SirenBeepOnInitialize)).FirstOrDefault();
                 if (sirenFunction != null)
                 {
                     // The old step is replaced by a blank one that keeps its Id, Step and
                     // ButtonState, so the step layout stays fixed while the stored function is
                     // cleared.
-                    Session.ButtonConfiguration[59].FunctionStepList.Remove(sirenFunction);
-                    Session.ButtonConfiguration[59].FunctionStepList.Add(new CommonModel()
+                    Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Remove(sirenFunction);
+                    Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Add(new CommonModel()
                     {
                         Id = sirenFunction.Id,
                         Step = sirenFunction.Step,
@@ -369,10 +369,10 @@ namespace RENRELIO
                 function.Name = Enums.GetDescription(GlobalSettingType.SirenBeepOnInitialize);
 
                 SubItems subItem = new SubItems();
-                subItem.MID = (byte)115;
+                subItem.MID = Constants.PA640_SirenFunction_MID;
                 subItem.ParentID = Convert.ToInt32(GlobalSettingType.SirenBeepOnInitialize);
                 subItem.IsChecked = true;
-                subItem.PID = (byte)216;
+                subItem.PID = 216;
                 // The slider value is divided by 10 for both the label and the data byte. Example:
                 // 50 is stored as "5" and 5. BindExistingFunctions multiplies by 10 when it loads
                 // the value back. Convert.ToByte throws for values above 2550.
@@ -401,9 +401,9 @@ namespace RENRELIO
 
             // These are the built-in defaults, used when the database has no row for a key. The
             // backlight level and siren beep are never read from the database here.
-            _backLightLevel = 16; 
-            _sliderMinimumValue = 0;
-            _sliderMaximumValue = 255;
+            _backLightLevel = Constants.DefaultBackLightLevel; 
+            _sliderMinimumValue = Constants.SliderMinimumValue;
+            _sliderMaximumValue = Constants.SliderMaximumValue;
 
             foreach (GlobalSettings data in globalSettingsDatabaseList)
             {
@@ -434,7 +434,7 @@ namespace RENRELIO
             this._defaultOffButtonColor = StaticDataProvider.GetSelectedColorItem(DefaultButtonOffColorList, offButtonColor);
             this._defaultOnButtonState = StaticDataProvider.GetSelectedStateItem(DefaultButtonOnStateList, onButtonState);
             this._defaultOffButtonState = StaticDataProvider.GetSelectedStateItem(DefaultButtonOffStateList, offButtonState);
-            this._sirenBeepInitialize = sirenBeepInitialize; // CA640X-172_5 
+            this._sirenBeepInitialize = sirenBeepInitialize;
 
             if (PolarityList != null && PolarityList.Count > 0)
             {
@@ -532,9 +532,9 @@ namespace RENRELIO
         }
 
         /// <summary>
-        /// Set Global Function at position 59
+        /// Sets the global setting functions in the global settings entry (Constants.GlobalSettingFeature)
         /// </summary>
-        public void SetGlobalFunction59()
+        public void SetGlobalSettingFunctions()
         {
             var viewModel = ViewModelLocator.Instance.GlobalSettingsViewModelInstance;
             var sirenFunction = new SirenFunctions();
@@ -545,11 +545,11 @@ namespace RENRELIO
             sirenFunction.Name = "BackLight Level";
             sirenFunction.Id = 2; 
 
-            subItem.MID = (byte)148;
+            subItem.MID = Constants.GlobalSettingsMID;
             subItem.ParentID = sirenFunction.Id;
             subItem.IsChecked = true;
-            subItem.PID = 96;
-            subItem.Name = viewModel.BackLightLevel.ToString() + " Level"; //CA640X-238
+            subItem.PID = Constants.BackLightLevelPID;
+            subItem.Name = viewModel.BackLightLevel.ToString() + " Level";
             subItem.Data = Convert.ToByte(viewModel.BackLightLevel);
 
             // Each setting is removed before it is saved again, so repeated saves replace the
@@ -561,11 +561,10 @@ namespace RENRELIO
             subItem = new SubItems();
             sirenFunction.Name = "Global Button Color";
             sirenFunction.Id = 3;
-            subItem.MID = 148;
+            subItem.MID = Constants.GlobalSettingsMID;
             subItem.ParentID = sirenFunction.Id;
             subItem.IsChecked = true;
-            subItem.PID = 97;
-            //CA640X-238
+            subItem.PID = Constants.ColorStatePID;
             subItem.Name = viewModel.DefaultOnButtonColor.InputColor.ColorText + " Color";
             subItem.Data = Convert.ToByte(viewModel.DefaultOnButtonColor.InputColor.Id);
 
@@ -614,10 +613,10 @@ namespace RENRELIO
             sirenFunction.Id = KeypadType.TypeId;
 
             var subItem = new SubItems();
-            subItem.MID = 115;
+            subItem.MID = Constants.GlobalSettingKeypadMID;
             subItem.ParentID = KeypadType.TypeId;
             subItem.IsChecked = true;
-            subItem.PID = 220;
+            subItem.PID = Constants.GlobalSettingKeypadPID;
             subItem.Name = KeypadType.Description;
             subItem.Data = KeypadType.DAT;
 
@@ -653,7 +652,7 @@ namespace RENRELIO
                 //Remove if existing in Session
                 if (Session.ButtonConfiguration != null && Session.ButtonConfiguration.Count > 0)
                 {
-                    var commonModel = Session.ButtonConfiguration[59].FunctionStepList.ToList();
+                    var commonModel = Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.ToList();
                     if (commonModel != null && commonModel.Count > 0)
                     {
                         var checkParentTitle = commonModel.Where(x => x.ParentTitle == ParentTitle).
@@ -663,9 +662,9 @@ namespace RENRELIO
                         {
                             // The entry is replaced at the same index so that step order in entry
                             // 59 is kept, and the blank entry keeps its Id, Step and ButtonState.
-                            int Index = Session.ButtonConfiguration[59].FunctionStepList.IndexOf(checkParentTitle);
-                            Session.ButtonConfiguration[59].FunctionStepList.RemoveAt(Index);
-                            Session.ButtonConfiguration[59].FunctionStepList.Insert(Index, new CommonModel()
+                            int Index = Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.IndexOf(checkParentTitle);
+                            Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.RemoveAt(Index);
+                            Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Insert(Index, new CommonModel()
                             {
                                 Id = checkParentTitle.Id,
                                 Step = checkParentTitle.Step,
@@ -684,7 +683,7 @@ namespace RENRELIO
         /// </summary>
         public void ClearCheckBox()
         {
-            this.SirenBeepInitialize = -1; // CA640X-172_5
+            this.SirenBeepInitialize = -1;
             //clear checked items
             ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[GlobalSettingIndex].Children.Clear();
             PolarityList = new ObservableCollection<SirenFunctions>();
@@ -699,7 +698,7 @@ namespace RENRELIO
             // Clearing first means that bound items replace, rather than add to, any polarity
             // checks and tree nodes that are already there.
             ClearCheckBox();
-            foreach (var commonModel in Session.ButtonConfiguration[59].FunctionStepList.ToList())
+            foreach (var commonModel in Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.ToList())
             {
                 BindExistingFunctions(commonModel);
                 // Entries with no title or parent title are blank step slots and get no tree node.
@@ -854,7 +853,7 @@ namespace RENRELIO
                     }
                 }
 
-                var commonModel = Session.ButtonConfiguration[59].FunctionStepList.ToList();
+                var commonModel = Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.ToList();
                 if (commonModel != null && commonModel.Count > 0)
                 {
                     var checkParentTitle = commonModel.Where(x => x.ParentTitle == _ParentTitle && x.Title == _SubTitle).
@@ -902,8 +901,8 @@ namespace RENRELIO
 
             LazyInstance<GlobalSettingsTask>.Instance.SaveGlobalConfiguration(globalSettingsList);
 
-            // CA640X-242_4 To Update these settings to all buttons
-            SetGlobalFunction59();
+            // Apply these settings to all buttons
+            SetGlobalSettingFunctions();
             // The global function entries are written before the defaults are applied to the
             // buttons.
             SaveGlobaSettingsInButtons();

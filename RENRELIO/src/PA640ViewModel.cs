@@ -473,7 +473,7 @@ namespace RENRELIO
         /// The default of 4 matches the initial images, where SS3 uses the On handle. Every set
         /// redraws the switch through ConfigSlideSwitch.
         /// </summary>
-        private int _pa640SlideSwitchStep = 4;
+        private int _pa640SlideSwitchStep = Constants.DEFAULT_PA640_SLIDESWITCH_STEP;
         public int PA640SlideSwitchStep
         {
             get
@@ -1147,7 +1147,7 @@ namespace RENRELIO
         }
 
 
-        private string _pa640SS1Img = "/RENRELIO;component/Images/SelectedHandle_1.png";
+        private string _pa640SS1Img = Constants.SLIDESWITCH_SELECTED_IMG;
 
         public string PA640SS1Img
         {
@@ -1158,7 +1158,7 @@ namespace RENRELIO
                 RaisePropertyChanged("PA640SS1Img");
             }
         }
-        private string _pa640SS2Img = "/RENRELIO;component/Images/SelectedHandle_1.png";
+        private string _pa640SS2Img = Constants.SLIDESWITCH_SELECTED_IMG;
         public string PA640SS2Img
         {
             get { return _pa640SS2Img; }
@@ -1168,7 +1168,7 @@ namespace RENRELIO
                 RaisePropertyChanged("PA640SS2Img");
             }
         }
-        private string _pa640SS3Img = "/RENRELIO;component/Images/OnHandle.png";
+        private string _pa640SS3Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
         public string PA640SS3Img
         {
             get { return _pa640SS3Img; }
@@ -2055,9 +2055,9 @@ namespace RENRELIO
         /// <summary>
         /// Holds the step last chosen through SelectedStepIndex.
         /// </summary>
-        public CommonModel _selectedStep { get; set; }
+        public CommonModel SelectedStep { get; set; }
 
-        public TypeModel _selectedType { get; set; }
+        public TypeModel SelectedType { get; set; }
 
         private RelayCommand<object> _stepChangeCommond;
 
@@ -2102,7 +2102,7 @@ namespace RENRELIO
                 {
                     if (StepList != null && StepList.Count > 0)
                     {
-                        _selectedStep = StepList[_selectedStepIndex];
+                        SelectedStep = StepList[_selectedStepIndex];
                     }
                 }
             }
@@ -2226,31 +2226,31 @@ namespace RENRELIO
                                // -125 is also the initial angle and the value other controls reset
                                // to, so TWO is the rest position.
                                case (int)SirenInputs.HF:
-                                   RotaryAngle = Convert.ToDouble(0);
+                                   RotaryAngle = 0;
                                    type = (int)SirenInputs.HF;
                                    break;
                                case (int)SirenInputs.YELP:
-                                   RotaryAngle = Convert.ToDouble(-45);
+                                   RotaryAngle = -45;
                                    type = (int)SirenInputs.YELP;
                                    break;
                                case (int)SirenInputs.WAIL:
-                                   RotaryAngle = Convert.ToDouble(-70);
+                                   RotaryAngle = -70;
                                    type = (int)SirenInputs.WAIL;
                                    break;
                                case (int)SirenInputs.MANUAL:
-                                   RotaryAngle = Convert.ToDouble(-100);
+                                   RotaryAngle = -100;
                                    type = (int)SirenInputs.MANUAL;
                                    break;
                                case (int)SirenInputs.TWO:
-                                   RotaryAngle = Convert.ToDouble(-125);
+                                   RotaryAngle = -125;
                                    type = (int)SirenInputs.TWO;
                                    break;
                                case (int)SirenInputs.TONE1:
-                                   RotaryAngle = Convert.ToDouble(45);
+                                   RotaryAngle = 45;
                                    type = (int)SirenInputs.TONE1;
                                    break;
                                case (int)SirenInputs.TONE2:
-                                   RotaryAngle = Convert.ToDouble(80);
+                                   RotaryAngle = 80;
                                    type = (int)SirenInputs.TONE2;
                                    break;
                            }
@@ -2273,7 +2273,7 @@ namespace RENRELIO
         /// <summary>
         /// Set when the volume control is released and never cleared in this class.
         /// </summary>
-        public bool _isPressed { get; set; }
+        public bool IsPressed { get; set; }
 
         private RelayCommand _volumeMouseLeftButtonUpCommand;
         public RelayCommand VolumeMouseLeftButtonUpCommand
@@ -2282,7 +2282,7 @@ namespace RENRELIO
             {
                 return _volumeMouseLeftButtonUpCommand ?? (_volumeMouseLeftButtonUpCommand = new RelayCommand(() =>
                 {
-                    _isPressed = true;
+                    IsPressed = true;
                 }));
             }
         }
@@ -3569,7 +3569,7 @@ namespace RENRELIO
                 if (title != "OFF")
                 {
                     PA640SSOff = false;
-                    ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = Convert.ToString(title);
+                    ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeHeader = title;
 
                     // Selecting a non-OFF step stores the configuration and opens the slider a
                     // second time, now with the step title as the tree header.
@@ -3607,7 +3607,7 @@ namespace RENRELIO
 
             PA640SS1Img = PA640SS2Img = PA640SS3Img =
                 PA640SS4Img = PA640SS5Img = PA640SS6Img =
-                    PA640SS7Img = PA640SS8Img = "/RENRELIO;component/Images/SelectedHandle_1.png";
+                    PA640SS7Img = PA640SS8Img = Constants.SLIDESWITCH_SELECTED_IMG;
 
             switch (PA640SlideSwitchStep)
             {
@@ -3622,7 +3622,7 @@ namespace RENRELIO
                     PA640SS4Visibility =
                     PA640SS3Visibility =
                     PA640SS2Visibility = Visibility.Collapsed;
-                    PA640SS1Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS1Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 2:
                     PA640SS8Visibility =
@@ -3632,7 +3632,7 @@ namespace RENRELIO
                     PA640SS4Visibility =
                     PA640SS3Visibility =
                     PA640SS2Visibility = Visibility.Collapsed;
-                    PA640SS1Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS1Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 3:
                     PA640SS8Visibility =
@@ -3641,7 +3641,7 @@ namespace RENRELIO
                     PA640SS5Visibility =
                     PA640SS4Visibility =
                     PA640SS3Visibility = Visibility.Collapsed;
-                    PA640SS2Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS2Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 4:
                     PA640SS8Visibility =
@@ -3649,32 +3649,32 @@ namespace RENRELIO
                     PA640SS6Visibility =
                     PA640SS5Visibility =
                     PA640SS4Visibility = Visibility.Collapsed;
-                    PA640SS3Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS3Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 5:
                     PA640SS8Visibility =
                     PA640SS7Visibility =
                     PA640SS6Visibility =
                     PA640SS5Visibility = Visibility.Collapsed;
-                    PA640SS4Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS4Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 6:
                     PA640SS8Visibility =
                     PA640SS7Visibility =
                     PA640SS6Visibility = Visibility.Collapsed;
-                    PA640SS5Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS5Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 7:
                     PA640SS8Visibility =
                     PA640SS7Visibility = Visibility.Collapsed;
-                    PA640SS6Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS6Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 8:
                     PA640SS8Visibility = Visibility.Collapsed;
-                    PA640SS7Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS7Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
                 case 9:
-                    PA640SS8Img = "/RENRELIO;component/Images/OnHandle.png";
+                    PA640SS8Img = Constants.SLIDESWITCH_SELECTED_ON_IMG;
                     break;
             }
         }
@@ -4203,10 +4203,10 @@ namespace RENRELIO
             var localinputStateList = StaticDataProvider.DefaultStateList(inputStateList, "OFF State");
 
             var onDefaultButtonColor = StaticDataProvider.GetSelectedColorItem(localinputColorList, onColor.ToLower());
-            var onDefaultButtonState = StaticDataProvider.GetSelectedStateItem(localinputStateList, @on.ToLower());
+            var onDefaultButtonState = StaticDataProvider.GetSelectedStateItem(localinputStateList, on.ToLower());
 
             var offDefaultButtonColor = StaticDataProvider.GetSelectedColorItem(localinputColorList, offColor.ToLower());
-            var offDefaultButtonState = StaticDataProvider.GetSelectedStateItem(localinputStateList, @off.ToLower());
+            var offDefaultButtonState = StaticDataProvider.GetSelectedStateItem(localinputStateList, off.ToLower());
 
             // The order matters to callers: index 0 is the ON pair and index 1 is the OFF pair,
             // and SetColorStateGlobalSettings relies on that position.

@@ -96,17 +96,17 @@ namespace RENRELIO
             }
         }
 
-        private int ConfigId;
+        private int _configId;
         public string ButtonState { get; set; }
 
         //Holds the button Id 
-        public int _configId
+        public int ConfigId
         {
-            get { return ConfigId; }
+            get { return _configId; }
             set
             {
-                ConfigId = value;
-                RaisePropertyChanged(() => _configId);
+                _configId = value;
+                RaisePropertyChanged(() => ConfigId);
             }
         }
 
@@ -538,13 +538,13 @@ namespace RENRELIO
                     if (!string.IsNullOrEmpty(descr))
                     {
                         // Writes "Type: ..." with ConfigId 3. The inline assignment also changes
-                        // this instance's ConfigId field, as does every FunctArrayIndex call here
-                        // that passes "ConfigId = n".
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Type: {descr}", "", ConfigId = 3, "");
+                        // this instance's _configId field, as does every FunctArrayIndex call here
+                        // that passes "_configId = ...".
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Type: {descr}", "", _configId = (int)TreeItem.Type, "");
                     }
                     else
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Type: {Convert.ToString(value)}", "", ConfigId = 3, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Type: {Convert.ToString(value)}", "", _configId = (int)TreeItem.Type, "");
                     }
 
                     ButtonGlobalSettingsSave();
@@ -566,9 +566,9 @@ namespace RENRELIO
                 _isEnabled = value;
                 RaisePropertyChanged(() => IsEnabled);
                 if (value)
-                    MainViewModel.Instance.FunctArrayIndex(0, $"{ButtonName} : Enabled", "", ConfigId = 1, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"{ButtonName} : Enabled", "", _configId = (int)TreeItem.IsEnabled, "");
                 else
-                    MainViewModel.Instance.FunctArrayIndex(0, $"{ButtonName} : Disabled", "", ConfigId = 1, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"{ButtonName} : Disabled", "", _configId = (int)TreeItem.IsEnabled, "");
             }
         }
 
@@ -582,7 +582,7 @@ namespace RENRELIO
                 _priority = value;
                 RaisePropertyChanged(() => Priority);
                 if (value.HasValue)
-                    MainViewModel.Instance.FunctArrayIndex(0, $"Priority {value.Value}", "", ConfigId = 2, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"Priority {value.Value}", "", _configId = (int)TreeItem.Priority, "");
             }
         }
 
@@ -618,12 +618,12 @@ namespace RENRELIO
                     ButtonGlobalSettingsSave();
                     if (Type == SirenPropertyType_t.STEP)
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Number of Steps {value.Value}", "", ConfigId = 4, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Number of Steps {value.Value}", "", _configId = (int)TreeItem.NumberOfSteps, "");
                         // Without double press, the OFF-step count is recorded as 0 alongside the
                         // step count.
                         if (!IsDoublePress)
                         {
-                            MainViewModel.Instance.FunctArrayIndex(0, $"Number of OFF Steps {0}", "", ConfigId = 5, "");
+                            MainViewModel.Instance.FunctArrayIndex(0, $"Number of OFF Steps {0}", "", _configId = (int)TreeItem.NumberOfOffSteps, "");
                         }
                     }
                 }
@@ -659,7 +659,7 @@ namespace RENRELIO
                 {
                     NumberOfOffSteps = 0;
                 }
-                MainViewModel.Instance.FunctArrayIndex(0, $"Number of OFF Steps {NumberOfOffSteps}", "", ConfigId = 5, "");
+                MainViewModel.Instance.FunctArrayIndex(0, $"Number of OFF Steps {NumberOfOffSteps}", "", _configId = (int)TreeItem.NumberOfOffSteps, "");
                 RaisePropertyChanged(() => IsDoublePress);
             }
         }
@@ -673,7 +673,7 @@ namespace RENRELIO
                 _beepEnabled = value;
                 RaisePropertyChanged(() => BeepEnabled);
                 if (value.HasValue)
-                    MainViewModel.Instance.FunctArrayIndex(0, $"Beep Enabled {value} Seconds", "", ConfigId = 6, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"Beep Enabled {value} Seconds", "", _configId = (int)TreeItem.BeepEnabled, "");
             }
         }
 
@@ -686,7 +686,7 @@ namespace RENRELIO
                 _beepReminder = value;
                 RaisePropertyChanged(() => BeepReminder);
                 if (value.HasValue)
-                    MainViewModel.Instance.FunctArrayIndex(0, $"Beep reminder {value.Value} Seconds", "", ConfigId = 7, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"Beep reminder {value.Value} Seconds", "", _configId = (int)TreeItem.BeepReminder, "");
             }
         }
 
@@ -699,7 +699,7 @@ namespace RENRELIO
                 _delayOnTimer = value;
                 RaisePropertyChanged(() => DelayOnTimer);
                 if (value.HasValue)
-                    MainViewModel.Instance.FunctArrayIndex(0, $"Delay ON timer {value.Value} Seconds", "", ConfigId = 8, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"Delay ON timer {value.Value} Seconds", "", _configId = (int)TreeItem.DelayOnTimer, "");
             }
         }
 
@@ -712,7 +712,7 @@ namespace RENRELIO
                 _delayOffTimer = value;
                 RaisePropertyChanged(() => DelayOffTimer);
                 if (value.HasValue)
-                    MainViewModel.Instance.FunctArrayIndex(0, $"Delay OFF timer {value.Value} Seconds", "", ConfigId = 9, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"Delay OFF timer {value.Value} Seconds", "", _configId = (int)TreeItem.DelayOffTimer, "");
             }
         }
 
@@ -754,11 +754,11 @@ namespace RENRELIO
                     string desc = value.Description;
                     if (!string.IsNullOrEmpty(desc))
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Operator : {desc}", "", ConfigId = 10, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Operator : {desc}", "", _configId = (int)TreeItem.PrimaryOper, "");
                     }
                     else
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Operator : {value.ToString()}", "", ConfigId = 10, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Operator : {value.ToString()}", "", _configId = (int)TreeItem.PrimaryOper, "");
                     }
                 }
             }
@@ -837,7 +837,7 @@ namespace RENRELIO
                 PrimaryValue = primaryVal;
                 if (!string.IsNullOrEmpty(_canEventValueTextValue) && IsCANPropertiesVisible)
                 {
-                    MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {SelectedCANSignal + _canEventValueTextValue}", "", ConfigId = 11, "");
+                    MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {SelectedCANSignal + _canEventValueTextValue}", "", _configId = (int)TreeItem.PrimaryValue, "");
                 }
                 RaisePropertyChanged(() => CanEventValueTextValue);
             }
@@ -1019,15 +1019,15 @@ namespace RENRELIO
                     // description, and finally the bare number.
                     if (ViewModelLocator.Instance.PA640ViewModelInstance.PA640BatteryVDetect && SelectedBatteryVoltagePrimaryValue != null && !string.IsNullOrEmpty(SelectedBatteryVoltagePrimaryValue.Description))
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {SelectedBatteryVoltagePrimaryValue.Description}", "", ConfigId = 11, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {SelectedBatteryVoltagePrimaryValue.Description}", "", _configId = (int)TreeItem.PrimaryValue, "");
                     }
                     else if (SelectedVehicleEventValue != null && !string.IsNullOrEmpty(SelectedCANSignal))
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {SelectedCANSignal + SelectedVehicleEventValue.Description}", "", ConfigId = 11, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {SelectedCANSignal + SelectedVehicleEventValue.Description}", "", _configId = (int)TreeItem.PrimaryValue, "");
                     }
                     else
                     {
-                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {value.Value}", "", ConfigId = 11, "");
+                        MainViewModel.Instance.FunctArrayIndex(0, $"Primary Value : {value.Value}", "", _configId = (int)TreeItem.PrimaryValue, "");
                     }
                 }
             }

@@ -590,8 +590,8 @@ namespace RENRELIO
     }
 
     //DropDown Starts
-    public CommonModel _selectedStep { get; set; }
-    public TypeModel _selectedType { get; set; }
+    public CommonModel SelectedStep { get; set; }
+    public TypeModel SelectedType { get; set; }
     private ObservableCollection<CommonModel> _stepList;
     private ObservableCollection<TypeModel> _typeList = new ObservableCollection<TypeModel>();
     private int _selectedStepIndex, _selectedTypeIndex;
@@ -625,7 +625,7 @@ namespace RENRELIO
         RaisePropertyChanged("SelectedStepIndex");
         if (_selectedStepIndex > -1 && StepList != null && StepList.Count > 0)
         {
-          _selectedStep = StepList[_selectedStepIndex];
+          SelectedStep = StepList[_selectedStepIndex];
         }
       }
     }
@@ -639,12 +639,12 @@ namespace RENRELIO
         RaisePropertyChanged("SelectedTypeIndex");
         if (_selectedTypeIndex > -1)
         {
-          _selectedType = TypeList[SelectedTypeIndex];
+          SelectedType = TypeList[SelectedTypeIndex];
         }
       }
     }
 
-    public int CBSiren = 4;
+    public int CBSiren = (int)TabTypes.SIREN;
     //DropDown Ends
     //SirenOption,HornOption,SetupoptionsInternalStart
     private bool _grpSirenSweepControlEnabled = true;
@@ -1685,7 +1685,7 @@ namespace RENRELIO
                 {
                   // Every named slider function shares FunctMID 0x73. Only FunctPID tells them
                   // apart, and FunctData carries the slider value.
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xc9; //M_CAR_BATTTHRESHOLD = 201, // Battery Threshold
                   // Convert.ToByte throws OverflowException above 255. The slider tops out at
                   // MaxValue (100 by default, or the function's Max), so a Max above 255 would
@@ -1694,37 +1694,37 @@ namespace RENRELIO
                 }
                 else if (SelectedSiren.Name == "Volume Select All Channels")
                 {
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xc3;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "Volume Select Ch. 1")
                 {
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xc4;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "Volume Select Ch. 2")
                 {
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xc5;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "AMP under current threshold")
                 {
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xca;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "AMP over current threshold")
                 {
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xcb;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "Factory reset")
                 {
-                  _commonModel.FunctMID = 0x73; //M_CAR = 115,
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctPID = 0xd3;
                   // Factory reset ignores the slider and always sends 0x01 as its data.
                   _commonModel.FunctData = 0x01;
@@ -1744,18 +1744,18 @@ namespace RENRELIO
                   // Force Play Timer is written with the same PID, 0xd3, as Factory reset. Only
                   // FunctData tells them apart.
                   _commonModel.FunctPID = 0xd3;
-                  _commonModel.FunctMID = 0x73;
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                 }
                 else if (SelectedSiren.Name == "Amp Diag High Threshold")
                 {
                   _commonModel.FunctPID = 0xd4;
-                  _commonModel.FunctMID = 0x73;
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "Amp Diag Low Threshold")
                 {
                   _commonModel.FunctPID = 0xd5;
-                  _commonModel.FunctMID = 0x73;
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                   _commonModel.FunctData = Convert.ToByte(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider);
                 }
                 else if (SelectedSiren.Name == "Beep on Init")
@@ -1771,7 +1771,7 @@ namespace RENRELIO
                     _commonModel.FunctData = Convert.ToByte(Convert.ToString(ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider));
                   }
                   _commonModel.FunctPID = 0xd8;
-                  _commonModel.FunctMID = 0x73;
+                  _commonModel.FunctMID = Constants.PA640_SirenFunction_MID;
                 }
                 else
                 {
@@ -1889,7 +1889,7 @@ namespace RENRELIO
           if (existItemInner != null)
           {
             ViewModelLocator.Instance.SirenViewModelInstance.SelectedSiren.SelectedText = "Selected value: " + existItemInner.FunctData;
-            ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider = Convert.ToInt32(existItemInner.FunctData);
+            ViewModelLocator.Instance.SirenViewModelInstance.ValueSlider = existItemInner.FunctData;
 
           }
         }
@@ -3277,8 +3277,7 @@ namespace RENRELIO
         }
         if (!string.IsNullOrEmpty(item.Title) && !string.IsNullOrEmpty(item.ParentTitle))
         {
-          // The literal 4 is the tree position, the same value CBSiren starts with.
-          ViewModelLocator.Instance.MainViewModelInstance.FunctArrayIndex(4, item.Title, string.Empty, -1, item.Step, item.ParentTitle);
+          ViewModelLocator.Instance.MainViewModelInstance.FunctArrayIndex(CBSiren, item.Title, string.Empty, -1, item.Step, item.ParentTitle);
         }
       }
     }

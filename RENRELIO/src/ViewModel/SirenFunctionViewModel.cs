@@ -113,7 +113,7 @@ namespace RENRELIO.ViewModel
                 {
                     // Matching tones were saved as one combined row, which RemovedChannel below
                     // blanks; channel 2 is then saved again on its own.
-                    bool wasCombined = SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower();
+                    bool wasCombined = SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower();
                     // Setting null makes SaveChannel1Tone do nothing, because it returns early on
                     // a null tone. The step table entry is removed only by the RemovedChannel call
                     // below.
@@ -213,7 +213,7 @@ namespace RENRELIO.ViewModel
                 _IsChannel2Checked = value;
                 if (!_IsChannel2Checked)
                 {
-                    bool wasCombined = SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower();
+                    bool wasCombined = SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower();
                     SelectedChannel2Tone = null;
                     if (!IsClear)
                     {
@@ -374,7 +374,7 @@ namespace RENRELIO.ViewModel
                 // Recomputed on every read as the position of the tree item whose TabId is 14. If
                 // that item is missing, the result is -1, and every TreeItemsList[SirenTreeIndex]
                 // lookup in this class will throw.
-                return _sirenTreeIndex = configTreeVM.TreeItemsList.IndexOf(configTreeVM.TreeItemsList.Where(x => x.TabId == 14).FirstOrDefault());
+                return _sirenTreeIndex = configTreeVM.TreeItemsList.IndexOf(configTreeVM.TreeItemsList.Where(x => x.TabId == (int)Enums.TabTypes.SirenFunction).FirstOrDefault());
             }
             set
             {
@@ -550,7 +550,7 @@ namespace RENRELIO.ViewModel
 
                     // This is the combined case: both channels are checked and their tone names
                     // match, ignoring case.
-                    if (IsChannel2Checked && IsChannel1Checked && SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower())
+                    if (IsChannel2Checked && IsChannel1Checked && SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower())
                     {
                         // By default the step comes from the button status. For linear pattern
                         // buttons, it comes from the step currently selected in the PA640 step
@@ -589,7 +589,7 @@ namespace RENRELIO.ViewModel
                                 stepId = pa640VM.StepList[0].Id;
                                 stepTitle = pa640VM.StepList[0].Title;
                             }
-                            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)))
+                            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2))
                             {
                                 function.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
                                 clickedItem.ParentID = (int)Enums.SirenChannelType.Channel1_AND_2;
@@ -622,7 +622,7 @@ namespace RENRELIO.ViewModel
                             stepId = pa640VM.StepList[0].Id;
                             stepTitle = pa640VM.StepList[0].Title;
                         }
-                        if (!mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel2) && x.Title=="Tone Off"))
+                        if (!mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel2 && x.Title=="Tone Off"))
                         {
                             // Checking channel 2 and assigning its tone sets off that channel's
                             // save path. It finds the names matching and writes the combined
@@ -696,7 +696,7 @@ namespace RENRELIO.ViewModel
 
                     clickedItem.PID = SelectedChannel2Tone.PID;
 
-                    if (IsChannel1Checked && IsChannel2Checked && SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower())
+                    if (IsChannel1Checked && IsChannel2Checked && SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower())
                     {
                         int stepId = (int)Session.ButtonStatus;
                         string stepTitle = Convert.ToString(Session.ButtonStatus);
@@ -707,7 +707,7 @@ namespace RENRELIO.ViewModel
                         }
                         if (stepTitle.IndexOf("OFF") < 0)
                         {
-                            function.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description);
+                            function.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
                             clickedItem.ParentID = (int)Enums.SirenChannelType.Channel1_AND_2;
                             
                             // This uses the channel 1 PID, not the channel 2 PID. For example, 145
@@ -727,9 +727,9 @@ namespace RENRELIO.ViewModel
                                 stepId = pa640VM.StepList[0].Id;
                                 stepTitle = pa640VM.StepList[0].Title;
                             }
-                            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)))
+                            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2))
                             {
-                                function.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description);
+                                function.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
                                 clickedItem.ParentID = (int)Enums.SirenChannelType.Channel1_AND_2;
                                 clickedItem.PID = Convert.ToByte(SelectedChannel1Tone.PID - 1);
 
@@ -759,7 +759,7 @@ namespace RENRELIO.ViewModel
                             stepId = pa640VM.StepList[0].Id;
                             stepTitle = pa640VM.StepList[0].Title;
                         }
-                        if (!mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1) && x.Title == "Tone Off"))
+                        if (!mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1 && x.Title == "Tone Off"))
                         {
                             // The combined entries are blanked before channel 1 is set, so the
                             // save set off by the assignment below starts from a blank combined
@@ -818,11 +818,11 @@ namespace RENRELIO.ViewModel
             }
             // The combined entry takes priority. Splitting a pair has to clear it before either
             // channel can be saved on its own.
-            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)))
+            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2))
             {
                 foreach (var function in mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction
                  && x.CommonMainFunctionId == 1 && x.Id == stepId
-                 || x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)))
+                 || x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2))
                 {
                     foreach (var parent in configTreeVM.TreeItemsList[SirenTreeIndex].Children.Where(x => x.Name == stepName))
                     {
@@ -848,7 +848,7 @@ namespace RENRELIO.ViewModel
                 }
 
                 var channelFunction = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction
-                 && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)).FirstOrDefault();
+                 && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2).FirstOrDefault();
 
                 // The row is replaced in the same position instead of being deleted, so the step
                 // keeps its place in the table. If no combined row exists for this step id,
@@ -874,9 +874,9 @@ namespace RENRELIO.ViewModel
             // other steps are kept.
             if (channel == Enums.SirenChannelType.Channel1)
             {
-                if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1)))
+                if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1))
                 {
-                    var Channelobj = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1)).FirstOrDefault();
+                    var Channelobj = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1).FirstOrDefault();
                     int row = mainVM.ButtonConfig.FunctionStepList.IndexOf(Channelobj);
                     mainVM.ButtonConfig.FunctionStepList.RemoveAt(row);
 
@@ -912,9 +912,9 @@ namespace RENRELIO.ViewModel
             }
             else if (channel == Enums.SirenChannelType.Channel2)
             {
-                if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel2)))
+                if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel2))
                 {
-                    var Channelobj = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel2)).FirstOrDefault();
+                    var Channelobj = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel2).FirstOrDefault();
                     int row = mainVM.ButtonConfig.FunctionStepList.IndexOf(Channelobj);
                     mainVM.ButtonConfig.FunctionStepList.RemoveAt(row);
 
@@ -959,28 +959,28 @@ namespace RENRELIO.ViewModel
                 stepId = pa640VM.StepList[pa640VM.SelectedStepIndex].Id;
                 stepName = pa640VM.StepList[pa640VM.SelectedStepIndex].Title;
             }
-            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && (x.ParentId == Convert.ToInt32(channel)
-                || x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)) && x.Id == stepId))
+            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && (x.ParentId == (int)channel
+                || x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2) && x.Id == stepId))
             {
                 // ToList takes a snapshot of the matching rows. The tree is then edited without
                 // changing the step table while it is being read.
                 foreach (var function in mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction
-                && (x.ParentId == Convert.ToInt32(channel) || x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)) && x.CommonMainFunctionId == 1 && x.Id == stepId).ToList())
+                && (x.ParentId == (int)channel || x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2) && x.CommonMainFunctionId == 1 && x.Id == stepId).ToList())
                 {
                     foreach (var parent in configTreeVM.TreeItemsList[SirenTreeIndex].Children.Where(x => x.Name == stepName))
                     {
-                        foreach (var child in parent.Children.Where(x => x.Name == Convert.ToString(function.ParentTitle)))
+                        foreach (var child in parent.Children.Where(x => x.Name == function.ParentTitle))
                         {
                             child.Children.Clear();
                         }
 
                         if (parent.Children.Count > 0)
                         {
-                            if (parent.Children.Where(x => x.Name == Convert.ToString(function.ParentTitle)).FirstOrDefault() != null)
+                            if (parent.Children.Where(x => x.Name == function.ParentTitle).FirstOrDefault() != null)
                             {
-                                if (parent.Children.Where(x => x.Name == Convert.ToString(function.ParentTitle)).FirstOrDefault().Children.Count() == 0)
+                                if (parent.Children.Where(x => x.Name == function.ParentTitle).FirstOrDefault().Children.Count() == 0)
                                 {
-                                    parent.Children.Remove(parent.Children.Where(x => x.Name == Convert.ToString(function.ParentTitle)).FirstOrDefault());
+                                    parent.Children.Remove(parent.Children.Where(x => x.Name == function.ParentTitle).FirstOrDefault());
                                 }
                             }
                         }
@@ -995,7 +995,7 @@ namespace RENRELIO.ViewModel
                     if (mainVM.ButtonConfig.FunctionStepList[i].TabType == Enums.TabTypes.SirenFunction && !string.IsNullOrEmpty(mainVM.ButtonConfig.FunctionStepList[i].Title)
                         && mainVM.ButtonConfig.FunctionStepList[i].CommonMainFunctionId == 1 && mainVM.ButtonConfig.FunctionStepList[i].Id == stepId)
                     {
-                        if (mainVM.ButtonConfig.FunctionStepList[i].ParentId == Convert.ToInt32(channel) || mainVM.ButtonConfig.FunctionStepList[i].ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2))
+                        if (mainVM.ButtonConfig.FunctionStepList[i].ParentId == (int)channel || mainVM.ButtonConfig.FunctionStepList[i].ParentId == (int)Enums.SirenChannelType.Channel1_AND_2)
                         {
                             if (channel == Enums.SirenChannelType.Channel1)
                             {
@@ -1053,7 +1053,7 @@ namespace RENRELIO.ViewModel
                 objSubItem.MID = SelectedChannel1Tone.MID;
                 objSubItem.PID = SelectedChannel1Tone.PID;
                 objSubItem.Name = SelectedChannel1Tone.Name;
-                objSubItem.ParentID = Convert.ToInt32(Enums.SirenChannelType.Channel1);
+                objSubItem.ParentID = (int)Enums.SirenChannelType.Channel1;
             }
             else if (IsChannel2Checked && !IsChannel1Checked)
             {
@@ -1061,9 +1061,9 @@ namespace RENRELIO.ViewModel
                 objSubItem.MID = SelectedChannel2Tone.MID;
                 objSubItem.PID = SelectedChannel2Tone.PID;
                 objSubItem.Name = SelectedChannel2Tone.Name;
-                objSubItem.ParentID = Convert.ToInt32(Enums.SirenChannelType.Channel2);
+                objSubItem.ParentID = (int)Enums.SirenChannelType.Channel2;
             }
-            else if (IsChannel1Checked && IsChannel2Checked && SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower())
+            else if (IsChannel1Checked && IsChannel2Checked && SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower())
             {
                 int stepId = (int)Session.ButtonStatus;
                 string stepTitle = Convert.ToString(Session.ButtonStatus);
@@ -1084,7 +1084,7 @@ namespace RENRELIO.ViewModel
                     // minus one. For example, 146 becomes 144 here, but 145 in the save methods.
                     objSubItem.PID = GetPID(SelectedChannel1Tone.PID);
                     objSubItem.Name = SelectedChannel1Tone.Name;
-                    objSubItem.ParentID = Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2);
+                    objSubItem.ParentID = (int)Enums.SirenChannelType.Channel1_AND_2;
                 }
                 else
                 {
@@ -1095,7 +1095,7 @@ namespace RENRELIO.ViewModel
                         stepId = pa640VM.StepList[0].Id;
                         stepTitle = pa640VM.StepList[0].Title;
                     }
-                    if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2)))
+                    if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId && x.ParentId == (int)Enums.SirenChannelType.Channel1_AND_2))
                     {
                         RemoveExistingItems(Enums.SirenChannelType.Channel1);
                         RemoveExistingItems(Enums.SirenChannelType.Channel2);
@@ -1103,7 +1103,7 @@ namespace RENRELIO.ViewModel
                         objSubItem.MID = SelectedChannel1Tone.MID;
                         objSubItem.PID = GetPID(SelectedChannel1Tone.PID);
                         objSubItem.Name = SelectedChannel1Tone.Name;
-                        objSubItem.ParentID = Convert.ToInt32(Enums.SirenChannelType.Channel1_AND_2);
+                        objSubItem.ParentID = (int)Enums.SirenChannelType.Channel1_AND_2;
                     }
                     else
                     {
@@ -1161,24 +1161,24 @@ namespace RENRELIO.ViewModel
             function.Name = Enums.GetDescription(Enums.MainSiren.HornOrRing);
             // The option list reflects both properties as they are at call time. For this reason
             // the setters store their own field before calling here.
-            function.Options.Add(new SubItems { Name = "ON", MID = 0x73, PID = 0x84, Data = 0x01, IsChecked = HornringON});
-            function.Options.Add(new SubItems { Name = "OFF", MID = 0x73, PID = 0x84, Data = 0x00, IsChecked = HornringOFF });
+            function.Options.Add(new SubItems { Name = "ON", MID = Constants.PA640_SirenFunction_MID, PID = 0x84, Data = Constants.Siren_ON, IsChecked = HornringON});
+            function.Options.Add(new SubItems { Name = "OFF", MID = Constants.PA640_SirenFunction_MID, PID = 0x84, Data = Constants.Siren_OFF, IsChecked = HornringOFF });
 
-            clickedItem.MID = 0x73;
+            clickedItem.MID = Constants.PA640_SirenFunction_MID;
             clickedItem.PID = 0x84;
             clickedItem.IsChecked = true;
 
             if (HornringState == false)
             {
                 clickedItem.Name = "OFF";
-                clickedItem.Data = 0x00;
+                clickedItem.Data = Constants.Siren_OFF;
 
 
             }
             else if (HornringState == true)
             {
                 clickedItem.Name = "ON";
-                clickedItem.Data = 0x01;
+                clickedItem.Data = Constants.Siren_ON;
 
 
             }
@@ -1203,11 +1203,11 @@ namespace RENRELIO.ViewModel
                 stepName = pa640VM.StepList[pa640VM.SelectedStepIndex].Title;     // siren 2.0 linear pattern
             }
             if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.Id == stepId &&
-                x.CommonMainFunctionId == 3 && x.Title == _title))
+                x.CommonMainFunctionId == (int)Enums.MainSiren.HornOrRing && x.Title == _title))
             {
                 // This query is deferred, so it is evaluated again each time it is enumerated. The
                 // loop below enumerates it once for every index it reads.
-                var collection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.CommonMainFunctionId == 3 && x.Id == stepId &&
+                var collection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.CommonMainFunctionId == (int)Enums.MainSiren.HornOrRing && x.Id == stepId &&
                 x.Title == _title);
                 foreach (var function in collection)
                 {
@@ -1364,7 +1364,7 @@ namespace RENRELIO.ViewModel
 
                         // For matching tones on both channels, one combined OFF entry is written.
                         // Otherwise each checked channel gets its own entry.
-                        if (SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower())
+                        if (SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower())
                         {
                             parentId = (int)Enums.SirenChannelType.Channel1_AND_2;
                             if (SelectedChannel1Tone.Id == 0)
@@ -1399,7 +1399,7 @@ namespace RENRELIO.ViewModel
                                     }
                                 }
                                 objSirenFunction.Id = (int)Enums.SirenChannelType.Channel1_AND_2;
-                                objSirenFunction.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description);
+                                objSirenFunction.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
 
                                 // The combined PID comes from the selected ON tone, mapped through
                                 // GetPID. The data and MID come from the off tone.
@@ -1446,7 +1446,7 @@ namespace RENRELIO.ViewModel
                                         }
                                         parentId = (int)Enums.SirenChannelType.Channel1;
                                         objSirenFunction.Id = parentId;
-                                        objSirenFunction.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description);
+                                        objSirenFunction.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description;
 
                                         // This branch does not set Data, so it stays at the 0x00
                                         // from the initializer. The PID is the ON tone's PID, and
@@ -1491,7 +1491,7 @@ namespace RENRELIO.ViewModel
                                         }
                                         parentId = (int)Enums.SirenChannelType.Channel2;
                                         objSirenFunction.Id = parentId;
-                                        objSirenFunction.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description);
+                                        objSirenFunction.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description;
 
                                         newitem.PID = SelectedChannel2Tone.PID;
                                         newitem.MID = channelOff.MID;
@@ -1526,7 +1526,7 @@ namespace RENRELIO.ViewModel
                         SirenFunctions objSirenFunction = new SirenFunctions();
                         SubItems newitem = new SubItems();
 
-                        if (SelectedChannel1Tone != null && SelectedChannel2Tone != null && Convert.ToString(SelectedChannel1Tone.Name).ToLower() == Convert.ToString(SelectedChannel2Tone.Name).ToLower())
+                        if (SelectedChannel1Tone != null && SelectedChannel2Tone != null && SelectedChannel1Tone.Name.ToLower() == SelectedChannel2Tone.Name.ToLower())
                         {
                             parentId = (int)Enums.SirenChannelType.Channel1_AND_2;
 
@@ -1534,7 +1534,7 @@ namespace RENRELIO.ViewModel
                             // none, reading from it throws, and the catch logs the error.
                             var channelOff = Channel1Tone.Where(x => x.Id == 0).FirstOrDefault();
                             objSirenFunction.Id = (int)Enums.SirenChannelType.Channel1_AND_2;
-                            objSirenFunction.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description);
+                            objSirenFunction.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
 
                             newitem.PID = GetPID(SelectedChannel1Tone.PID);
                             newitem.Data = channelOff.Dat;
@@ -1552,7 +1552,7 @@ namespace RENRELIO.ViewModel
                             {
                                 parentId = (int)Enums.SirenChannelType.Channel1;
                                 objSirenFunction.Id = parentId;
-                                objSirenFunction.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description);
+                                objSirenFunction.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description;
 
                                 newitem.PID = SelectedChannel1Tone.PID;
                                 newitem.MID = SelectedChannel1Tone.MID;
@@ -1570,7 +1570,7 @@ namespace RENRELIO.ViewModel
                             {
                                 parentId = (int)Enums.SirenChannelType.Channel2;
                                 objSirenFunction.Id = parentId;
-                                objSirenFunction.Name = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description);
+                                objSirenFunction.Name = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description;
 
                                 newitem.PID = SelectedChannel2Tone.PID;
                                 newitem.MID = SelectedChannel2Tone.MID;
@@ -1600,7 +1600,7 @@ namespace RENRELIO.ViewModel
         public void BindOFFSirenFunctionSession(SirenFunctions objSirenFunction, SubItems clickedItem, int parentId)
         {
             var offstate = Enums.PA640ButtonStatus.Off;
-            int stepId = Convert.ToInt32(offstate);
+            int stepId = (int)offstate;
             string stepTitle = Convert.ToString(offstate);
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.LinearPatternPattenSelection)
             {
@@ -1620,12 +1620,12 @@ namespace RENRELIO.ViewModel
                     if (i == 1)
                     {
                         channelID = (int)Enums.SirenChannelType.Channel1;
-                        parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description);
+                        parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description;
                     }
                     else if (i == 2)
                     {
                         channelID = (int)Enums.SirenChannelType.Channel2;
-                        parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description);
+                        parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description;
                     }
                     var lstCommonModel = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction
                         && x.Id == stepId && x.ParentId == channelID).ToList();
@@ -1682,18 +1682,18 @@ namespace RENRELIO.ViewModel
                     int channelID = 0;
                     if (i == 0)
                     {
-                        parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description);
+                        parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
                         channelID = (int)Enums.SirenChannelType.Channel1_AND_2;
                     }
                     else if (i == 1 && parentId == (int)Enums.SirenChannelType.Channel1)
                     {
                         channelID = (int)Enums.SirenChannelType.Channel1;
-                        parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description);
+                        parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description;
                     }
                     else if (i == 1 && parentId == (int)Enums.SirenChannelType.Channel2)
                     {
                         channelID = (int)Enums.SirenChannelType.Channel2;
-                        parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description);
+                        parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description;
                     }
 
                     var lstCommonModel = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction
@@ -1838,7 +1838,7 @@ namespace RENRELIO.ViewModel
         public void RemovedOFFSirenFunction(Enums.SirenChannelType channel)
         {
             var offstate = Enums.PA640ButtonStatus.Off;
-            int stepId = Convert.ToInt32(offstate);
+            int stepId = (int)offstate;
             string stepTitle = Convert.ToString(offstate);
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.LinearPatternPattenSelection)
             {
@@ -1851,18 +1851,18 @@ namespace RENRELIO.ViewModel
                 int channelID = 0;
                 if (i == 0 && channel == Enums.SirenChannelType.Channel1_AND_2)
                 {
-                    parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description);
+                    parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description;
                     channelID = (int)Enums.SirenChannelType.Channel1_AND_2;
                 }
                 else if (i == 1 && channel == Enums.SirenChannelType.Channel1)
                 {
                     channelID = (int)Enums.SirenChannelType.Channel1;
-                    parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description);
+                    parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description;
                 }
                 else if (i == 2 && channel == Enums.SirenChannelType.Channel2)
                 {
                     channelID = (int)Enums.SirenChannelType.Channel2;
-                    parenttitle = Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description);
+                    parenttitle = CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description;
                 }
                 // channelID stays 0 on passes that do not match the given channel, and those
                 // passes are skipped.
@@ -1924,7 +1924,7 @@ namespace RENRELIO.ViewModel
             ClearCheckBox();
             // ToList snapshots the rows, because ticking a tone re-saves it and rewrites rows in
             // this table.
-            foreach (var item in mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.CommonMainFunctionId != 8).ToList())
+            foreach (var item in mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == Enums.TabTypes.SirenFunction && x.CommonMainFunctionId != (int)Enums.MainSirenFunctionId.Inputs).ToList())
             {
                 if (!string.IsNullOrEmpty(item.ParentTitle) && item.ButtonState == Session.ButtonStatus)
                 {
@@ -1935,14 +1935,14 @@ namespace RENRELIO.ViewModel
                     // While the button is On, channel entries from other states are not indexed
                     // here. They are rebuilt from the ON selection through the OFF binding.
                     if (!(Session.ButtonStatus == Enums.PA640ButtonStatus.On
-                    && (item.ParentTitle == Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description)
-                    || item.ParentTitle == Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description)
-                    || item.ParentTitle == Convert.ToString(CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description))))
+                    && (item.ParentTitle == CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1_AND_2).Description
+                    || item.ParentTitle == CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel1).Description
+                    || item.ParentTitle == CommonHelpers.GetAttributeOfType<DescriptionAttribute>(Enums.SirenChannelType.Channel2).Description)))
                         mainVM.FunctArrayIndexAnyState(Convert.ToString(item.ButtonState), SirenTreeIndex, item.Title, "", -1, item.Step, item.ParentTitle);
                 }
 
             }
-            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.CommonMainFunctionId == 8))
+            if (mainVM.ButtonConfig.FunctionStepList.Any(x => x.TabType == Enums.TabTypes.SirenFunction && x.CommonMainFunctionId == (int)Enums.MainSirenFunctionId.Inputs))
             {
                 ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.PropertiesConfiguration.BindExistingItem();
             }
@@ -1958,12 +1958,12 @@ namespace RENRELIO.ViewModel
             // name) and horn/ring rows (main function 3).
             if (commonModel.CommonMainFunctionId == 1 && commonModel.ParentTitle == CommonHelpers.GetAttributeOfType<DescriptionAttribute>((Enums.SirenChannelType)commonModel.ParentId)?.Description)
             {
-                if (commonModel.ParentId == 1)
+                if (commonModel.ParentId == (int)Enums.SirenChannelType.Channel1)
                 {
                     IsChannel1Checked = true;
                     SelectedChannel1Tone = Channel1Tone.Where(x => x.Name == commonModel.Title).FirstOrDefault();
                 }
-                else if (commonModel.ParentId == 2)
+                else if (commonModel.ParentId == (int)Enums.SirenChannelType.Channel2)
                 {
                     IsChannel2Checked = true;
                     SelectedChannel2Tone = Channel2Tone.Where(x => x.Name == commonModel.Title).FirstOrDefault();
@@ -1982,7 +1982,7 @@ namespace RENRELIO.ViewModel
                     }
                 }
             }
-            else if (commonModel.CommonMainFunctionId == 3)
+            else if (commonModel.CommonMainFunctionId == (int)Enums.MainSiren.HornOrRing)
             {
                 if (commonModel.Title == "ON")
                 {
