@@ -45,12 +45,12 @@ namespace RENRELIO
                 {
                     // IndexOf(null) gives -1 when no ActiveRelayHL tab node exists, so the removal
                     // is skipped.
-                    var items = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.IndexOf(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.Where(x => x.TabId == (int)TabTypes.ActiveRelayHL).FirstOrDefault());
-                    if (items >= 0)
+                    var relayTabIndex = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.IndexOf(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.Where(x => x.TabId == (int)TabTypes.ActiveRelayHL).FirstOrDefault());
+                    if (relayTabIndex >= 0)
                     {
                         // Only the branch for the current Session.ButtonStatus is touched; other
                         // button states keep their nodes.
-                        foreach (var tree in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[items].Children.Where(x => x.Name == Convert.ToString(Session.ButtonStatus)).ToList())
+                        foreach (var tree in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[relayTabIndex].Children.Where(x => x.Name == Convert.ToString(Session.ButtonStatus)).ToList())
                         {
                             var item = tree.Children.Where(x => x.Name == oldname).FirstOrDefault();
                             if (item != null)
@@ -142,10 +142,10 @@ namespace RENRELIO
                         SelectedPhaseOption = null;
                         SelectedPatternOption = null;                        
                     }
-                    var items = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.IndexOf(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.Where(x => x.TabId == (int)TabTypes.ActiveRelayHL).FirstOrDefault());
-                    if (items >= 0)
+                    var relayTabIndex = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.IndexOf(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList.Where(x => x.TabId == (int)TabTypes.ActiveRelayHL).FirstOrDefault());
+                    if (relayTabIndex >= 0)
                     {
-                        foreach (var tree in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[items].Children.Where(x => x.Name == Convert.ToString(Session.ButtonStatus)).ToList())
+                        foreach (var tree in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[relayTabIndex].Children.Where(x => x.Name == Convert.ToString(Session.ButtonStatus)).ToList())
                         {
                             var item = tree.Children.Where(x => x.Name == OptionName).FirstOrDefault();
                             if (item != null)
@@ -170,11 +170,11 @@ namespace RENRELIO
                 _selectedPhaseOption = value;
                
                 // Assigning while unselected only stores the value, so no save happens.
-                if (value != null && value!=null && IsSelected)
+                if (value != null && IsSelected)
                 {
                     SirenFunctions function = new SirenFunctions();
                     SubItems aItem = new SubItems();
-                    aItem.MID = 0x93;
+                    aItem.MID = Constants.PathFinder_RelayMID;
                     aItem.ParentID = this.PathFinderRelayID;                    
                     function.Name = OptionName;
                     function.Id = this.PathFinderRelayID;
@@ -214,15 +214,15 @@ namespace RENRELIO
                 {
                     _phaseOptions = new ObservableCollection<SubItems>();
                     // ParentID is what GetRelayFunctionDATValue reads, so it must stay 0..7 in
-                    // 45-degree steps. MID 147 is the same 0x93 used for saves.
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 0", ParentID = 0, Data = 0, MID=147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 45", ParentID = 1, Data = 1, MID = 147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 90", ParentID = 2, Data = 2, MID = 147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 135", ParentID = 3, Data = 3, MID = 147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 180", ParentID = 4, Data = 4, MID = 147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 225", ParentID = 5, Data = 5, MID = 147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 270", ParentID = 6, Data = 6, MID = 147 });
-                    _phaseOptions.Add(new SubItems() { Name = "Phase 315", ParentID = 7, Data = 7, MID = 147 });
+                    // 45-degree steps. MID is the same PathFinder_RelayMID used for saves.
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 0", ParentID = 0, Data = 0, MID=Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 45", ParentID = 1, Data = 1, MID = Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 90", ParentID = 2, Data = 2, MID = Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 135", ParentID = 3, Data = 3, MID = Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 180", ParentID = 4, Data = 4, MID = Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 225", ParentID = 5, Data = 5, MID = Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 270", ParentID = 6, Data = 6, MID = Constants.PathFinder_RelayMID });
+                    _phaseOptions.Add(new SubItems() { Name = "Phase 315", ParentID = 7, Data = 7, MID = Constants.PathFinder_RelayMID });
                 }
                 return _phaseOptions;
             }
@@ -243,7 +243,7 @@ namespace RENRELIO
             set
             {
                 _selectedPatternOption = value;
-                if (value != null && value!=null && IsSelected)
+                if (value != null && IsSelected)
                 {
                     // OFF and ON have no flash, so phase is disabled and forced to Phase 0. The
                     // phase setter below already sees the new pattern, because the field was
@@ -268,7 +268,7 @@ namespace RENRELIO
                     }                    
                     SirenFunctions function = new SirenFunctions();
                     SubItems aItem = new SubItems();
-                    aItem.MID = 0x93;                  
+                    aItem.MID = Constants.PathFinder_RelayMID;                  
                     function.Name = OptionName;
                     function.Id = this.PathFinderRelayID;
                     aItem.IsChecked = true;
@@ -304,31 +304,31 @@ namespace RENRELIO
                 if (_patternOptions == null || (_patternOptions != null && _patternOptions.Count == 0))
                 {
                     _patternOptions = new ObservableCollection<SubItems>();
-                    _patternOptions.Add(new SubItems() { Name = "OFF", ParentID = 0, Data = 0, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "ON", ParentID = 1, Data = 1, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Triple 92.3", ParentID = 2, Data = 2, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Triple 90", ParentID = 3, Data = 3, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Single 122", ParentID = 4, Data = 4, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Single 75", ParentID = 5, Data = 5, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Single 90", ParentID = 6, Data = 6, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Single 113", ParentID = 7, Data = 7, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Random", ParentID = 8, Data = 8, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Single 75", ParentID = 9, Data = 9, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Single 120", ParentID = 10, Data = 10, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Double 80", ParentID = 11, Data = 11, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Double 120", ParentID = 12, Data = 12, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Triple 80", ParentID = 13, Data = 13, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Triple 120", ParentID = 14, Data = 14, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Quad 60", ParentID = 15, Data = 15, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Quad 75", ParentID = 16, Data = 16, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Quad 95", ParentID = 17, Data = 17, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Federal Pulse Quad 75", ParentID = 18, Data = 18, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Quint 75", ParentID = 19, Data = 19, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common 7x", ParentID = 20, Data = 20, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Single Quad", ParentID = 21, Data = 21, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Decelerating", ParentID = 22, Data = 22, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Common Accelerating", ParentID = 23, Data = 23, MID = 147 });
-                    _patternOptions.Add(new SubItems() { Name = "Cruise Flicker", ParentID = 24, Data = 24, MID = 147 });
+                    _patternOptions.Add(new SubItems() { Name = "OFF", ParentID = 0, Data = 0, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "ON", ParentID = 1, Data = 1, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Triple 92.3", ParentID = 2, Data = 2, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Triple 90", ParentID = 3, Data = 3, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Single 122", ParentID = 4, Data = 4, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Single 75", ParentID = 5, Data = 5, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Single 90", ParentID = 6, Data = 6, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Single 113", ParentID = 7, Data = 7, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Random", ParentID = 8, Data = 8, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Single 75", ParentID = 9, Data = 9, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Single 120", ParentID = 10, Data = 10, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Double 80", ParentID = 11, Data = 11, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Double 120", ParentID = 12, Data = 12, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Triple 80", ParentID = 13, Data = 13, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Triple 120", ParentID = 14, Data = 14, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Quad 60", ParentID = 15, Data = 15, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Quad 75", ParentID = 16, Data = 16, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Quad 95", ParentID = 17, Data = 17, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Federal Pulse Quad 75", ParentID = 18, Data = 18, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Quint 75", ParentID = 19, Data = 19, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common 7x", ParentID = 20, Data = 20, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Single Quad", ParentID = 21, Data = 21, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Decelerating", ParentID = 22, Data = 22, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Common Accelerating", ParentID = 23, Data = 23, MID = Constants.PathFinder_RelayMID });
+                    _patternOptions.Add(new SubItems() { Name = "Cruise Flicker", ParentID = 24, Data = 24, MID = Constants.PathFinder_RelayMID });
                 }
                 return _patternOptions;
             }
@@ -365,7 +365,7 @@ namespace RENRELIO
                     }
                     SirenFunctions function = new SirenFunctions();
                     SubItems aItem = new SubItems();
-                    aItem.MID = 0x93;
+                    aItem.MID = Constants.PathFinder_RelayMID;
                     aItem.ParentID = this.PathFinderRelayID;
                     aItem.PID = this.PWMPID;
                     aItem.Data = this.PWMCruiseValue;
@@ -412,7 +412,7 @@ namespace RENRELIO
                     }
                     SirenFunctions function = new SirenFunctions();
                     SubItems aItem = new SubItems();
-                    aItem.MID = 0x93;
+                    aItem.MID = Constants.PathFinder_RelayMID;
                     aItem.ParentID = this.PathFinderRelayID;
                     function.Name = OptionName;
                     function.Id = this.PathFinderRelayID;
@@ -444,7 +444,7 @@ namespace RENRELIO
             // The same item object is reused for the group 2 save; Name, PID and Data are
             // overwritten there.
             SubItems item = new SubItems();
-            item.MID = 0x93;
+            item.MID = Constants.PathFinder_RelayMID;
             item.ParentID = this.PathFinderRelayID;
             aFunction.Name = this.OptionName;
             aFunction.Id = this.PathFinderRelayID;

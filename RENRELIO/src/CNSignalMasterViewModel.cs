@@ -269,7 +269,7 @@ namespace RENRELIO
             // valid index into StepList.
             int stepId = Convert.ToInt32(Session.ButtonStatus);
             string stepTitle = Convert.ToString(Session.ButtonStatus);
-            string titleString = isFront ? Convert.ToString(SMType.Front_SM.GetDescription()) : Convert.ToString(SMType.Rear_SM.GetDescription());
+            string titleString = isFront ? SMType.Front_SM.GetDescription() : SMType.Rear_SM.GetDescription();
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.SG_Speaker_2)
             {
                 stepId = ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex].Id;
@@ -306,9 +306,9 @@ namespace RENRELIO
                     {
                         Id = funcItem.Id,
                         Step = funcItem.Step,
-                        FunctData = Convert.ToByte(0),
-                        FunctMID = Convert.ToByte(0),
-                        FunctPID = Convert.ToByte(0),
+                        FunctData = 0,
+                        FunctMID = 0,
+                        FunctPID = 0,
                         ButtonState = funcItem.ButtonState
                     });
                 }
@@ -347,7 +347,7 @@ namespace RENRELIO
 
                 // The front bar's functions use MID 135 and the rear bar's use MID 133. These
                 // values match the ones SaveFlashPattern assigns to each parent title.
-                if (!UpdateFunctions(item, radioButton.Content.ToString(), 135, true))
+                if (!UpdateFunctions(item, radioButton.Content.ToString(), Constants.FrontSM_MID, true))
                 {
                     FunctionConfiguration.Instance.ShowErrorMessage();
                     // When the save is rejected, the radio button is unchecked so the screen does
@@ -365,7 +365,7 @@ namespace RENRELIO
             {
                 CNSignalMaster item = RearSMOptionList.Where(x => x.Id == Convert.ToInt32(radionButton.Tag)).FirstOrDefault();
 
-                if (!UpdateFunctions(item, radionButton.Content.ToString(), 133, false))
+                if (!UpdateFunctions(item, radionButton.Content.ToString(), Constants.RearSM_MID, false))
                 {
                     FunctionConfiguration.Instance.ShowErrorMessage();
                     radionButton.IsChecked = false;
@@ -406,12 +406,12 @@ namespace RENRELIO
                     if (parentTitle == "Front SM")
                     {
                         sirenFncFlash.ParentID = (int)SMType.Front_SM;
-                        sirenFncFlash.MID = 135;
+                        sirenFncFlash.MID = Constants.FrontSM_MID;
                     }
                     else if (parentTitle == "Rear SM")
                     {
                         sirenFncFlash.ParentID = (int)SMType.Rear_SM;
-                        sirenFncFlash.MID = 133;
+                        sirenFncFlash.MID = Constants.RearSM_MID;
                     }
 
                     sirenFncFlash.PID = 33;
@@ -462,9 +462,9 @@ namespace RENRELIO
                     {
                         Id = funcItem.Id,
                         Step = funcItem.Step,
-                        FunctData = Convert.ToByte(0),
-                        FunctMID = Convert.ToByte(0),
-                        FunctPID = Convert.ToByte(0),
+                        FunctData = 0,
+                        FunctMID = 0,
+                        FunctPID = 0,
                         ButtonState = funcItem.ButtonState
                     });
                 }
@@ -548,7 +548,7 @@ namespace RENRELIO
                     sirenFncSub.MID = MID;
                     // The data byte is 1 only when the button content equals ONOFF.ON as a string.
                     // Any other content gives 0.
-                    sirenFncSub.Data = (content == Convert.ToString(ONOFF.ON)) ? Convert.ToByte(1) : Convert.ToByte(0);
+                    sirenFncSub.Data = (content == Convert.ToString(ONOFF.ON)) ? Constants.CN_SignalMaster_ON_DAT : Constants.CN_SignalMaster_OFF_DAT;
 
                     sirenFnc.Name = titleString;
 
@@ -624,9 +624,9 @@ namespace RENRELIO
                     {
                         Id = funcItem.Id,
                         Step = funcItem.Step,
-                        FunctData = Convert.ToByte(0),
-                        FunctMID = Convert.ToByte(0),
-                        FunctPID = Convert.ToByte(0),
+                        FunctData = 0,
+                        FunctMID = 0,
+                        FunctPID = 0,
                         ButtonState = funcItem.ButtonState
                     });
                 }

@@ -642,96 +642,96 @@ namespace RENRELIO
         /// </summary>
         private byte GetRelayFresherData(int selectedRelayFunction, bool isAltFlash)
         {
-            byte PGF = 0;
+            byte flasherData = 0;
             switch (selectedRelayFunction)
             {
                 case 0:  //Off
-                    PGF = 0;
+                    flasherData = 0;
                     break;
 
                 case 1:  //Fed Pulse                                                         
                     if (isAltFlash)
-                        PGF = (byte)FresherData.fpf75Alt;
+                        flasherData = (byte)FresherData.fpf75Alt;
                     else
-                        PGF = (byte)FresherData.fpf75;                    
+                        flasherData = (byte)FresherData.fpf75;                    
                     break;
 
                 case 2:  //Quad Flash 75
                     if (isAltFlash)
-                        PGF = (byte)FresherData.qf75Alt;
+                        flasherData = (byte)FresherData.qf75Alt;
                     else
-                        PGF = (byte)FresherData.qf75;
+                        flasherData = (byte)FresherData.qf75;
                     break;
 
                 case 3:  //Doubleflash
                     if (isAltFlash)
-                        PGF = (byte)FresherData.df150Alt;
+                        flasherData = (byte)FresherData.df150Alt;
                     else
-                        PGF = (byte)FresherData.df150;
+                        flasherData = (byte)FresherData.df150;
                     break;
 
                 case 4:  //Action Flash
                     if (isAltFlash)
-                        PGF = (byte)FresherData.afAlt;
+                        flasherData = (byte)FresherData.afAlt;
                     else
-                        PGF = (byte)FresherData.af;
+                        flasherData = (byte)FresherData.af;
                     break;
 
                 case 5:  //Variable Flash
                     if (isAltFlash)
-                        PGF = (byte)FresherData.hfAlt;
+                        flasherData = (byte)FresherData.hfAlt;
                     else
-                        PGF = (byte)FresherData.hf;
+                        flasherData = (byte)FresherData.hf;
                     break;
 
                 case 6: //Steady Pulse                    
                     if (isAltFlash)
-                        PGF = (byte)FresherData.spf70Alt;
+                        flasherData = (byte)FresherData.spf70Alt;
                     else
-                        PGF = (byte)FresherData.spf70;
+                        flasherData = (byte)FresherData.spf70;
                     break;
 
                 case 7: //Flashing 75
                     if (isAltFlash)
-                        PGF = (byte)FresherData.pf75Alt;
+                        flasherData = (byte)FresherData.pf75Alt;
                     else
-                        PGF = (byte)FresherData.pf75;
+                        flasherData = (byte)FresherData.pf75;
                     break;
 
                 case 8: //Flashing 90
                     if (isAltFlash)
-                        PGF = (byte)FresherData.pf90Alt;
+                        flasherData = (byte)FresherData.pf90Alt;
                     else
-                        PGF = (byte)FresherData.pf90;
+                        flasherData = (byte)FresherData.pf90;
                     break;
 
                 case 9: //Flashing 120                    
                     if (isAltFlash)
-                        PGF = (byte)FresherData.pf120Alt;
+                        flasherData = (byte)FresherData.pf120Alt;
                     else
-                        PGF = (byte)FresherData.pf120;
+                        flasherData = (byte)FresherData.pf120;
                     break;
 
                 case 10: //Flashing 200
                     if (isAltFlash)
-                        PGF = (byte)FresherData.pf200Alt;
+                        flasherData = (byte)FresherData.pf200Alt;
                     else
-                        PGF = (byte)FresherData.pf200;
+                        flasherData = (byte)FresherData.pf200;
                     break;
 
                 case 11: //Flashing 300                    
                     if (isAltFlash)
-                        PGF = (byte)FresherData.pf300Alt;
+                        flasherData = (byte)FresherData.pf300Alt;
                     else
-                        PGF = (byte)FresherData.pf300;
+                        flasherData = (byte)FresherData.pf300;
                     break;
 
                 default:
-                    PGF = 0;
+                    flasherData = 0;
                     break;
             }
 
-            return PGF;
+            return flasherData;
         }
 
         /// <summary>
@@ -747,8 +747,8 @@ namespace RENRELIO
             {
                 outputBytes[0] = 1; //T
             }
-            outputBytes[1] = Convert.ToByte(0);            // Should be sent current JB value. currently puttingg 0.
-            outputBytes[2] = Convert.ToByte(0);            // Should be sent current JB value. currently puttingg 0.
+            outputBytes[1] = 0;            // Should be sent current JB value. currently puttingg 0.
+            outputBytes[2] = 0;            // Should be sent current JB value. currently puttingg 0.
             if (isAltFlash)
                 outputBytes[2] = 1; // Set flash profile to flash A or B.
 
@@ -812,7 +812,7 @@ namespace RENRELIO
                         {
                             subItem.Name = SelectedRelay1PatternOption.Name;
                             subItem.Data = SelectedRelay1PatternOption.Data;
-                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, Convert.ToByte(0x0), true);
+                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, 0, true);
                             if (!result)
                             {
                                 FunctionConfiguration.Instance.ShowErrorMessage();
@@ -826,7 +826,7 @@ namespace RENRELIO
                         {
                             subItem.Name = SelectedRelay2PatternOption.Name;
                             subItem.Data = SelectedRelay2PatternOption.Data;
-                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, Convert.ToByte(0x0), true);
+                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, 0, true);
                             if (!result)
                             {
                                 FunctionConfiguration.Instance.ShowErrorMessage();
@@ -838,7 +838,7 @@ namespace RENRELIO
                         {
                             subItem.Name = SelectedRelay3PatternOption.Name;
                             subItem.Data = SelectedRelay3PatternOption.Data;
-                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, Convert.ToByte(0x0), true);
+                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, 0, true);
                             if (!result)
                             {
                                 FunctionConfiguration.Instance.ShowErrorMessage();
@@ -850,7 +850,7 @@ namespace RENRELIO
                         {
                             subItem.Name = SelectedRelay4PatternOption.Name;
                             subItem.Data = SelectedRelay4PatternOption.Data;
-                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, Convert.ToByte(0x0), true);
+                            bool result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, 0, true);
                             if (!result)
                             {
                                 FunctionConfiguration.Instance.ShowErrorMessage();
@@ -878,15 +878,15 @@ namespace RENRELIO
                     SubItems subItem = new SubItems();
                     // Same MID as the single relays, with PID 131 shared by all flasher functions
                     // in AddRelayFunctions.
-                    subItem.MID = 119;
+                    subItem.MID = Constants.External_RelayMID;
                     subItem.IsChecked = true;
-                    subItem.PID = 131;
+                    subItem.PID = Constants.External_Relay_Flasher_PID;
                     subItem.Name = SelectedRelayOption.Name;
                     // ParentID of the chosen function is the index that GetRelayFresherData
                     // expects. For example, "Quad Flash 75" (ParentID 2) with alternate on gives
                     // FresherData.qf75Alt.
                     subItem.Data = GetRelayFresherData(SelectedRelayOption.ParentID, RFAltRandomFlashChecked);
-                    var result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, Convert.ToByte(0x0), true);
+                    var result = FunctionConfiguration.Instance.SaveFunction(parentFunction, subItem, (int)TabTypes.ExternalRelay, 0, true);
                     if (!result)
                     {
                         FunctionConfiguration.Instance.ShowErrorMessage();                        
@@ -953,7 +953,7 @@ namespace RENRELIO
                     // positions of other steps stay the same.
                     int removeFuncIndex = mainVM.ButtonConfig.FunctionStepList.IndexOf(val);
                     mainVM.ButtonConfig.FunctionStepList.RemoveAt(removeFuncIndex);
-                    mainVM.ButtonConfig.FunctionStepList.Insert(removeFuncIndex, new CommonModel() { Id = val.Id, Step = val.Step, FunctData = Convert.ToByte(0x0), FunctMID = Convert.ToByte(0x0), FunctPID = Convert.ToByte(0x0), ButtonState = val.ButtonState });
+                    mainVM.ButtonConfig.FunctionStepList.Insert(removeFuncIndex, new CommonModel() { Id = val.Id, Step = val.Step, FunctData = 0, FunctMID = 0, FunctPID = 0, ButtonState = val.ButtonState });
                 }
             }
             // Button-panel tree nodes are named by the selected step title, not by the button
@@ -1230,17 +1230,17 @@ namespace RENRELIO
         private void AddRelayOptions()
         {
             RelayOptionList = new List<SubItems>();
-            RelayOptionList.Add(new SubItems() { Name = "Relay 1", ParentID = 1, PID = 127, MID = 119 });
-            RelayOptionList.Add(new SubItems() { Name = "Relay 2", ParentID = 2, PID = 128, MID = 119 });
-            RelayOptionList.Add(new SubItems() { Name = "Relay 3", ParentID = 3, PID = 129, MID = 119 });
-            RelayOptionList.Add(new SubItems() { Name = "Relay 4", ParentID = 4, PID = 130, MID = 119 });
+            RelayOptionList.Add(new SubItems() { Name = "Relay 1", ParentID = 1, PID = Constants.External_Relay1_PID, MID = Constants.External_RelayMID });
+            RelayOptionList.Add(new SubItems() { Name = "Relay 2", ParentID = 2, PID = Constants.External_Relay2_PID, MID = Constants.External_RelayMID });
+            RelayOptionList.Add(new SubItems() { Name = "Relay 3", ParentID = 3, PID = Constants.External_Relay3_PID, MID = Constants.External_RelayMID });
+            RelayOptionList.Add(new SubItems() { Name = "Relay 4", ParentID = 4, PID = Constants.External_Relay4_PID, MID = Constants.External_RelayMID });
         }
 
         private void BindPatternOptions()
         {
             PatternOptions = new ObservableCollection<SubItems>();
-            PatternOptions.Add(new SubItems() { Name = "OFF", Data = 0, MID = 119 });
-            PatternOptions.Add(new SubItems() { Name = "Steady ON", Data = 1, MID = 119 });            
+            PatternOptions.Add(new SubItems() { Name = "OFF", Data = Constants.External_Relay_OFF_DAT, MID = Constants.External_RelayMID });
+            PatternOptions.Add(new SubItems() { Name = "Steady ON", Data = Constants.External_Relay_ON_DAT, MID = Constants.External_RelayMID });            
         }
 
         /// <summary>
@@ -1250,18 +1250,18 @@ namespace RENRELIO
         private void AddRelayFunctions()
         {
             RelayFunctionList = new ObservableCollection<SubItems>();
-            RelayFunctionList.Add(new SubItems() { Name = "OFF", ParentID = 0, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Fed Pulse 75", ParentID = 1, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Quad Flash 75", ParentID = 2, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Double Flash 150", ParentID = 3, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Action Flash", ParentID = 4, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Variable Flash", ParentID = 5, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Steady Pulse 75", ParentID = 6, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Flashing (75 FPM)", ParentID = 7, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Flashing (90 FPM)", ParentID = 8, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Flashing (120 FPM)", ParentID = 9, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Flashing (200 FPM)", ParentID = 10, PID = 131, MID = 119 });
-            RelayFunctionList.Add(new SubItems() { Name = "Flashing (300 FPM)", ParentID = 11, PID = 131, MID = 119 });            
+            RelayFunctionList.Add(new SubItems() { Name = "OFF", ParentID = 0, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Fed Pulse 75", ParentID = 1, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Quad Flash 75", ParentID = 2, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Double Flash 150", ParentID = 3, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Action Flash", ParentID = 4, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Variable Flash", ParentID = 5, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Steady Pulse 75", ParentID = 6, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Flashing (75 FPM)", ParentID = 7, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Flashing (90 FPM)", ParentID = 8, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Flashing (120 FPM)", ParentID = 9, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Flashing (200 FPM)", ParentID = 10, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });
+            RelayFunctionList.Add(new SubItems() { Name = "Flashing (300 FPM)", ParentID = 11, PID = Constants.External_Relay_Flasher_PID, MID = Constants.External_RelayMID });            
         }
 
         #endregion // Methods

@@ -365,7 +365,7 @@ namespace RENRELIO
         /// Index of the ILS node in the config tree's top-level items. Every add in this class goes
         /// under TreeItemsList at this index, and it is also written into Session.TreePosition.
         /// </summary>
-        public int CBILS_System = 7;
+        public int CBILS_System = (int)Enums.TabTypes.ILSSystem;
 
         private RelayCommand<object> _sFI_FrontILSCommand;
 
@@ -1754,7 +1754,7 @@ namespace RENRELIO
                 // The list without its first ("OFF") entry. For the four-entry scene lists that
                 // leaves three names. It is used only to tell whether the last child added came
                 // from this list.
-                List<string> structList = list.Skip(1).Take(list.Count - 1).ToList();
+                List<string> structList = list.Skip(1).ToList();
 
                 if (selectedIndex == 0)
                 {
@@ -2223,7 +2223,7 @@ namespace RENRELIO
         /// </summary>
         private void ClearcbILS(List<string> list)
         {
-            list = list.Skip(1).Take(list.Count - 1).ToList();
+            list = list.Skip(1).ToList();
             foreach (var item in list)
             {
                 MainViewModel.Instance.SearchSet = true;

@@ -354,8 +354,8 @@ internal void BindLightbarType ()
 			LightBarTypeList.Insert (0, new LightbarType () { Id = 0, Name = "None" });
 		}
 		SelectedLightbarTypeIndex = 0;
-	} catch (Exception obj) {
-		Logger.Log (obj);
+	} catch (Exception ex) {
+		Logger.Log (ex);
 	}
 }
 
@@ -383,8 +383,8 @@ private void BindLightbarPatternAndOptions ()
 		CMLBPatternEnabled = true;
 		LightBarOptionsList = new ObservableCollection<LightbarXOptionsAlias> (LazyInstance<LightbarXOptionsTasks>.Instance.GetLightbarTypeWiseList (
 			_selectedLightbarType.Id));
-	} catch (Exception obj) {
-		Logger.Log (obj);
+	} catch (Exception ex) {
+		Logger.Log (ex);
 	}
 }
 /// <summary>
@@ -415,8 +415,8 @@ private void LightbarOptionSelectionChanged (object clickedItem)
 					MainViewModel.Instance.SearchTree ();
 			}
 		}
-	} catch (Exception obj) {
-		Logger.Log (obj);
+	} catch (Exception ex) {
+		Logger.Log (ex);
 	}
 }
 
@@ -447,8 +447,8 @@ private void AddRemovePatternInTreeView () //Updates All Child Nodes
 				break;
 			}
 		}
-	} catch (Exception obj) {
-		Logger.Log (obj);
+	} catch (Exception ex) {
+		Logger.Log (ex);
 	}
 }
 /// <summary>
@@ -499,8 +499,8 @@ private void PatternChanged ()
 				LBFlag = true;
 			}
 		}
-	} catch (Exception obj) {
-		Logger.Log (obj);
+	} catch (Exception ex) {
+		Logger.Log (ex);
 	}
 }
 
@@ -515,9 +515,8 @@ public void FixPatternRange()
 	MessageBoxResult result = MessageBoxResult.None;
 	string caption = "Unavailable Features !!!";
 	int patternCount = LightBarTypePatternList.Count;
-	int listCount = LightBarTypePatternList.Count;
 
-	if (patternCount > 31 || listCount > 31) {
+	if (patternCount > 31) {
 		DeletePatterns ();
 	}
 	// Any index above 28 means pattern 29 or 30 is selected, and the user is warned before the

@@ -95,16 +95,16 @@ namespace RENRELIO
         {
             if (RelayRelayList != null)
             {
-                foreach (var relaylst in RelayRelayList)
+                foreach (var relay in RelayRelayList)
                 {
-                    relaylst.PhaseEnabled = false;
-                    relaylst.IsSelected = false;
-                    relaylst.IsCruise = false;
-                    relaylst.IsLowPower = false;
+                    relay.PhaseEnabled = false;
+                    relay.IsSelected = false;
+                    relay.IsCruise = false;
+                    relay.IsLowPower = false;
                     // Empty SubItems instances are used instead of null, so bindings that read the
                     // selected option still get an object.
-                    relaylst.SelectedPhaseOption = new SubItems();
-                    relaylst.SelectedPatternOption = new SubItems();
+                    relay.SelectedPhaseOption = new SubItems();
+                    relay.SelectedPatternOption = new SubItems();
                 }
             }
         }
@@ -285,7 +285,7 @@ namespace RENRELIO
 
                                     if (commonModel.Title.Split('-').Length > 1)
                                     {
-                                        string phasestr = Convert.ToString(commonModel.Title.Split('-')[1]);
+                                        string phasestr = commonModel.Title.Split('-')[1];
                                         var selectedphaseItem = relaylistItem.PhaseOptions.Where(x => x.Name.Contains(phasestr)).FirstOrDefault();
                                         if (selectedphaseItem != null)
                                             relaylistItem.SelectedPhaseOption = selectedphaseItem;

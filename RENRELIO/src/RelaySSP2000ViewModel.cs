@@ -1020,10 +1020,10 @@ namespace RENRELIO
         {
             try
             {
-                var listBox = clickedItem as ActiveRelayHL;
-                if (listBox != null)
+                var relay = clickedItem as ActiveRelayHL;
+                if (relay != null)
                 {
-                    string valueText = listBox.OptionName;
+                    string valueText = relay.OptionName;
                     GrpRelayFunctionEnabled = true;
                     GrpActiveHighLowEnabled = false;
                     GrpPhaseABEnabled = false;
@@ -1143,11 +1143,10 @@ namespace RENRELIO
         {
             try
             {
-                var listBox = clickedItem as ActiveRelayHL;
-                if (listBox != null)
+                var relay = clickedItem as ActiveRelayHL;
+                if (relay != null)
                 {
-                    string valueText = Convert.ToString(listBox.OptionName);
-                    bool isSelected = Convert.ToBoolean(listBox.IsSelected);
+                    string valueText = relay.OptionName;
                     GrpRelayFunctionEnabled = true;
                     GrpActiveHighLowEnabled = false;
                     GrpPhaseABEnabled = false;
@@ -1253,10 +1252,10 @@ namespace RENRELIO
         {
             try
             {
-                var listBox = clickedItem as ActiveRelayHL;
-                if (listBox != null)
+                var relay = clickedItem as ActiveRelayHL;
+                if (relay != null)
                 {
-                    string valueText = Convert.ToString(listBox.OptionName);
+                    string valueText = relay.OptionName;
                     GrpRelayFunctionEnabled = true;
                     GrpActiveHighLowEnabled = false;
                     GrpPhaseABEnabled = false;
@@ -1387,7 +1386,6 @@ namespace RENRELIO
                                     RelayNodeTree("", " ", "", "");
                                     if (Convert.ToBoolean(rdbtn.IsChecked))
                                     {
-                                        var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = "Steady On" });
                                         // Steady On replaces the relay's function and drops its phase.
                                         KeepOption("Steady On", RelayFunctions.Concat(new[] { "Phase A", "Phase B" }).ToArray());
@@ -1433,7 +1431,7 @@ namespace RENRELIO
         /// </summary>
         private void RelayFunctionOperation(bool isChecked, string valueText, string relaystate)
         {
-            if (Convert.ToBoolean(isChecked))
+            if (isChecked)
             {
                 relayFlag = true;
                 if (RelayHiLowEnable)
@@ -1453,9 +1451,8 @@ namespace RENRELIO
                     // Removes an earlier function child before adding the new one, so at most one
                     // function node exists per relay as long as RelayNodeTree finds it.
                     RelayNodeTree(valueText, "", "", "");
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
-                        var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = valueText });
                         KeepOption(valueText, RelayFunctions);
                         relayState = relaystate;
@@ -1506,9 +1503,8 @@ namespace RENRELIO
                 if (RelayPos >= 1)
                 {
                     RelayNodeTree("", "", activeOptions, "");
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
-                        var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = activeOptions });
                         KeepOption(activeOptions, "Active High", "Active Low");
                         IsActiveHLError = false;
@@ -1555,9 +1551,8 @@ namespace RENRELIO
                 if (RelayPos >= 1)
                 {
                     RelayNodeTree("", phaseOptions, "", "");
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
-                        var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = phaseOptions });
                         KeepOption(phaseOptions, "Phase A", "Phase B");
                         IsPhaseABError = false;
@@ -1606,9 +1601,8 @@ namespace RENRELIO
                 if (RelayPos >= 1)
                 {
                     RelayNodeTree("", "", "", offStateOptions);
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
-                        var firstOption = ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1];
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = offStateOptions });
                         KeepOption(offStateOptions, "Open Off", "Inverse Off");
                         IsOffStateError = false;

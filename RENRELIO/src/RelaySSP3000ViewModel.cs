@@ -595,8 +595,7 @@ namespace RENRELIO
                 var selectionChange = clickedItem as ActiveRelayHL;
                 if (selectionChange != null)
                 {
-                    var menuControl = Convert.ToString(selectionChange.OptionName);
-                    var valueChecked = selectionChange.IsSelected;
+                    var menuControl = selectionChange.OptionName;
                     // Only the function group opens at first. The other groups are enabled by the
                     // chosen function.
                     GrpRelayFunctionEnabled = true;
@@ -727,8 +726,7 @@ namespace RENRELIO
                 var selectionChange = clickedItem as ActiveRelayHL;
                 if (selectionChange != null)
                 {
-                    var menuControl = Convert.ToString(selectionChange.OptionName);
-                    var valueChecked = Convert.ToBoolean(selectionChange.IsSelected);
+                    var menuControl = selectionChange.OptionName;
                     GrpRelayFunctionEnabled = true;
                     GrpActiveHighLowEnabled = false;
                     GrpPhaseABEnabled = false;
@@ -946,7 +944,7 @@ namespace RENRELIO
         /// </summary>
         private void RelayFunctionOperation(bool isChecked,string valueText, string relaystate)
         {
-            if (Convert.ToBoolean(isChecked))
+            if (isChecked)
             {
              
                 relayFlag = true;
@@ -970,7 +968,7 @@ namespace RENRELIO
                     // Removes the previous function child before the new rate is added, so the
                     // relay keeps one function.
                     RelayNodeTree(valueText, "", "", "");
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = valueText });
                         KeepOption(valueText, RelayFunctions);
@@ -1021,7 +1019,7 @@ namespace RENRELIO
         /// </summary>
         private void ActiveHighLowOptionOperations(bool isChecked, string valueText)
         {
-            if (Convert.ToBoolean(isChecked))
+            if (isChecked)
             {
                 string activeHighLow = null;
                 activeFlag = true;
@@ -1032,7 +1030,7 @@ namespace RENRELIO
                     // Only the active level category is cleared, so function, phase and off-state
                     // children stay.
                     RelayNodeTree("", "", activeHighLow, "");
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = activeHighLow });
                         KeepOption(activeHighLow, "Active High", "Active Low");
@@ -1081,7 +1079,7 @@ namespace RENRELIO
         /// </summary>
         private void PhaseABOptionChangedOptionOperations(bool isChecked, string valueText)
         {
-            if (Convert.ToBoolean(isChecked))
+            if (isChecked)
             {
                 string phaseAB = null;
                 phaseFlag = true;
@@ -1090,7 +1088,7 @@ namespace RENRELIO
                 if (RelayPos >= 1)
                 {
                     RelayNodeTree("", phaseAB, "", "");
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = phaseAB });
                         KeepOption(phaseAB, "Phase A", "Phase B");
@@ -1139,7 +1137,7 @@ namespace RENRELIO
         /// </summary>
         private void OffStateOptionChangedOptionOperations(bool isChecked, string valueText)
         {
-            if (Convert.ToBoolean(isChecked))
+            if (isChecked)
             {
                 string offState = null;
                 offStateFlag = true;
@@ -1148,7 +1146,7 @@ namespace RENRELIO
                 if (RelayPos >= 1)
                 {
                     RelayNodeTree("", "", "", offState);
-                    if (Convert.ToBoolean(isChecked))
+                    if (isChecked)
                     {
                         ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[CBRelay].Children[RelayPos - 1].Children.Add(new TreeItems { Name = offState });
                         KeepOption(offState, "Open Off", "Inverse Off");

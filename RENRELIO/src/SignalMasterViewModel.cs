@@ -327,8 +327,7 @@ namespace RENRELIO
                 // functions are cleared.
                 if (!Convert.ToBoolean(Convert.ToString(clickedItem[1])))
                 {
-                    ObservableCollection<SignalMasterOptionModel> q = new ObservableCollection<SignalMasterOptionModel>();
-                    q = SignalMasterOptionSAEList;
+                    ObservableCollection<SignalMasterOptionModel> q = SignalMasterOptionSAEList;
                     for (int i = 0; i < q.Count(); i++)
                         q[i].IsPatternChecked = false;
                     
@@ -418,8 +417,7 @@ namespace RENRELIO
                         }
                     }
 
-                    ObservableCollection<SignalMasterOptionModel> q = new ObservableCollection<SignalMasterOptionModel>();
-                    q = SignalMasterOptionSAEList;
+                    ObservableCollection<SignalMasterOptionModel> q = SignalMasterOptionSAEList;
                     for (int i = 0; i < q.Count(); i++)
                         q[i].IsPatternChecked = false;
                     
@@ -528,7 +526,7 @@ namespace RENRELIO
             }
             // The selected version's Id is passed along for both main and Fast/Low Power
             // functions.
-            return FunctionConfiguration.Instance.SaveFunction(sirenFunctions, subItems, 3, SelectedSignalMasterVersion.Id, true);
+            return FunctionConfiguration.Instance.SaveFunction(sirenFunctions, subItems, (int)TabTypes.SignalMaster, SelectedSignalMasterVersion.Id, true);
         }
 
         #endregion
@@ -681,7 +679,7 @@ namespace RENRELIO
                         }
                     }
 
-                    mainVM.FunctArrayIndex((int)SignalMasterTreeIndex, commonModel.Title, "", -1, commonModel.Step, commonModel.ParentTitle);
+                    mainVM.FunctArrayIndex(SignalMasterTreeIndex, commonModel.Title, "", -1, commonModel.Step, commonModel.ParentTitle);
                 }
             }
         }
@@ -852,13 +850,13 @@ namespace RENRELIO
             // IndividualOutput that title is the selected PA640 step's title, otherwise it is the
             // button state text. Under each, the entries for the selected type are trimmed and
             // emptied nodes are pruned.
-            foreach (TreeItems treeItem in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[(int)SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle))
+            foreach (TreeItems treeItem in ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle))
             {
                 if (!string.IsNullOrEmpty(fastLow))
                 {
                     foreach (TreeItems treeItem1 in treeItem.Children.Where(x => x.Name == SelectedSignalMasterType.Name).ToList())
                     {
-                        var ritem = treeItem1.Children.Where(x => x.Name == Convert.ToString(fastLow + " " + SelectedSignalMasterOption.Name)).FirstOrDefault();
+                        var ritem = treeItem1.Children.Where(x => x.Name == fastLow + " " + SelectedSignalMasterOption.Name).FirstOrDefault();
                         if (ritem != null)
                         {
                             treeItem1.Children.Remove(ritem);
@@ -884,10 +882,10 @@ namespace RENRELIO
 
             // Removes the step node from the Signal Master branch once it has no children left, so
             // a button state or step with no remaining functions disappears from the tree.
-            if (ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[(int)SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle).FirstOrDefault() != null
-                       && ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[(int)SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle).FirstOrDefault().Children.Count() == 0)
+            if (ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle).FirstOrDefault() != null
+                       && ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle).FirstOrDefault().Children.Count() == 0)
             {
-                ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[(int)SignalMasterTreeIndex].Children.Remove(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[(int)SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle).FirstOrDefault());
+                ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[SignalMasterTreeIndex].Children.Remove(ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[SignalMasterTreeIndex].Children.Where(x => x.Name == stepTitle).FirstOrDefault());
             }
         }
         /// <summary>
@@ -896,7 +894,7 @@ namespace RENRELIO
         /// </summary>
         public void Clear()
         {
-            ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[(int)SignalMasterTreeIndex].Children.Clear();
+            ViewModelLocator.Instance.ConfigTreeViewModelInstance.TreeItemsList[SignalMasterTreeIndex].Children.Clear();
             SignalMasterTypeList = new ObservableCollection<SignalMasterTypeModel>();
             SignalMasterOptionSAEList = new ObservableCollection<SignalMasterOptionModel>();
             SignalMasterOptionNonSAEList = new ObservableCollection<SignalMasterOptionModel>();

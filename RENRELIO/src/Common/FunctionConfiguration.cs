@@ -120,8 +120,9 @@ namespace RENRELIO.Common
         }
 
         /// <summary>
-        /// Same flow as SaveFunction, but it writes into the shared list of ButtonConfiguration[59]
-        /// and the global tree, and it passes mainSirenFunctionId through as the tree ConfigId.
+        /// Same flow as SaveFunction, but it writes into the shared list of
+        /// ButtonConfiguration[Constants.GlobalSettingFeature] and the global tree, and it passes
+        /// mainSirenFunctionId through as the tree ConfigId.
         /// </summary>
         public bool SaveGlobalSettings(SirenFunctions selectedItem, SubItems clickedItem, int treeId, int mainSirenFunctionId = 0)
         {
@@ -175,18 +176,18 @@ namespace RENRELIO.Common
         {
             bool result = false;
 
-            CommonModel common = Session.ButtonConfiguration[59].FunctionStepList.Where(x => x.Title == clickedItem.Name && x.ParentTitle == selectedItem.Name).FirstOrDefault();
+            CommonModel common = Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Where(x => x.Title == clickedItem.Name && x.ParentTitle == selectedItem.Name).FirstOrDefault();
 
             if (common != null)
             {
-                Session.ButtonConfiguration[59].FunctionStepList.Remove(common);
-                Session.ButtonConfiguration[59].FunctionStepList.Add(new CommonModel()
+                Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Remove(common);
+                Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Add(new CommonModel()
                 {
                     Id = common.Id,
                     Step = common.Step,
-                    FunctData = (byte)0,
-                    FunctMID = (byte)0,
-                    FunctPID = (byte)0,
+                    FunctData = 0,
+                    FunctMID = 0,
+                    FunctPID = 0,
                     ButtonState = common.ButtonState
                 });
                 result = true;
@@ -197,7 +198,7 @@ namespace RENRELIO.Common
 
             // A slot is free when its Title is empty, and only the first free slot is filled. When
             // none is free, result stays false and nothing is stored.
-            List<CommonModel> commonList = Session.ButtonConfiguration[59].FunctionStepList.Where(x => string.IsNullOrEmpty(x.Title)).ToList();
+            List<CommonModel> commonList = Session.ButtonConfiguration[Constants.GlobalSettingFeature].FunctionStepList.Where(x => string.IsNullOrEmpty(x.Title)).ToList();
 
             foreach (CommonModel function in commonList)
             {
@@ -243,7 +244,6 @@ namespace RENRELIO.Common
 
             int tabId = treeId;
             string childData = clickedItem.Name;
-            string step1 = stepName;
             string parent = selectedItem.Name;
             TreeItems item;
 
@@ -255,7 +255,7 @@ namespace RENRELIO.Common
                     TabId = tabId,
                     Id = ConfigId,
                     ButtonState = stepName,
-                    Step = step1
+                    Step = stepName
                 };
             }
             else
@@ -265,7 +265,7 @@ namespace RENRELIO.Common
                     Name = childData,
                     TabId = tabId,
                     ButtonState = stepName,
-                    Step = step1
+                    Step = stepName
                 };
             }
 
@@ -391,7 +391,7 @@ namespace RENRELIO.Common
         /// <returns>Returns true only for on/off items</returns>
         public bool OnOffGroupItemUpdate(SirenFunctions selectedItem, SubItems clickedItem, int treeId)
         {
-            bool IsApiValue = false;
+            bool isSaved = false;
             // Any other option name returns false without changing anything.
             if (clickedItem.Name.ToString() == "ON" || clickedItem.Name.ToString() == "OFF")
             {
@@ -437,9 +437,9 @@ namespace RENRELIO.Common
                                     Id = Convert.ToInt32(Session.ButtonStatus),
                                     Step = function.Step,
                                     ButtonState = function.ButtonState,
-                                    FunctData = (byte)0,
-                                    FunctMID = (byte)0,
-                                    FunctPID = (byte)0
+                                    FunctData = 0,
+                                    FunctMID = 0,
+                                    FunctPID = 0
                                 });
                             }
                         }
@@ -490,9 +490,9 @@ namespace RENRELIO.Common
                                 {
                                     Id = stepId,
                                     Step = function.Step,
-                                    FunctData = (byte)0,
-                                    FunctMID = (byte)0,
-                                    FunctPID = (byte)0
+                                    FunctData = 0,
+                                    FunctMID = 0,
+                                    FunctPID = 0
                                 });
                             }
                         }
@@ -502,9 +502,9 @@ namespace RENRELIO.Common
                         }
                     }
                 }
-                IsApiValue = true;
+                isSaved = true;
             }
-            return IsApiValue;
+            return isSaved;
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace RENRELIO.Common
         /// </summary>
         public bool SaveItem(SirenFunctions selectedItem, SubItems clickedItem, int treeId, int mainSirenFunctionId = 0, bool isSaveButtonPressed = true)
         {
-            bool IsApiValue = false;
+            bool isSaved = false;
             if (mainVM.ButtonConfig.FunctionStepList != null && mainVM.ButtonConfig.FunctionStepList.Count > 0)
             {
                 CommonModel common = new CommonModel();
@@ -539,14 +539,14 @@ namespace RENRELIO.Common
                     {
                         Id = common.Id,
                         Step = common.Step,
-                        FunctData = (byte)0,
-                        FunctMID = (byte)0,
-                        FunctPID = (byte)0,
+                        FunctData = 0,
+                        FunctMID = 0,
+                        FunctPID = 0,
                         ButtonState = common.ButtonState
                     });
-                    IsApiValue = true;
+                    isSaved = true;
 
-                    return IsApiValue;
+                    return isSaved;
                 }
 
                 int count = 0;
@@ -576,14 +576,14 @@ namespace RENRELIO.Common
                             function.ButtonState = Session.ButtonStatus;
                             function.ParentId = clickedItem.ParentID;
                             count = 1;
-                            IsApiValue = true;
+                            isSaved = true;
                             break;
                         }
                     }
 
                     if (count == 0)
                     {
-                        IsApiValue = false;
+                        isSaved = false;
                     }
                 }
                 else// (PA640)
@@ -608,14 +608,14 @@ namespace RENRELIO.Common
                             function.ParentTitle = selectedItem.Name;
                             function.ParentId = clickedItem.ParentID;
                             count1 = 1;
-                            IsApiValue = true;
+                            isSaved = true;
                             break;
                         }
                     }
 
                     if (count1 == 0)
                     {
-                        IsApiValue = false;
+                        isSaved = false;
                     }
                 }
             }
@@ -624,9 +624,9 @@ namespace RENRELIO.Common
                 // A null or empty list is replaced by a new empty list and reported as saved,
                 // without storing the option.
                 mainVM.ButtonConfig.FunctionStepList = new List<CommonModel>();
-                IsApiValue = true;
+                isSaved = true;
             }
-            return IsApiValue;
+            return isSaved;
         }
 
         /// <summary>
@@ -738,9 +738,9 @@ namespace RENRELIO.Common
                                 {
                                     Id = removedFunction.Id,
                                     Step = removedFunction.Step,
-                                    FunctData = (byte)0,
-                                    FunctMID = (byte)0,
-                                    FunctPID = (byte)0,
+                                    FunctData = 0,
+                                    FunctMID = 0,
+                                    FunctPID = 0,
                                     ButtonState = removedFunction.ButtonState
                                 });
                             }
@@ -757,9 +757,9 @@ namespace RENRELIO.Common
                                 {
                                     Id = removedFunction.Id,
                                     Step = removedFunction.Step,
-                                    FunctData = (byte)0,
-                                    FunctMID = (byte)0,
-                                    FunctPID = (byte)0,
+                                    FunctData = 0,
+                                    FunctMID = 0,
+                                    FunctPID = 0,
                                     ButtonState = removedFunction.ButtonState
                                 });
                             }

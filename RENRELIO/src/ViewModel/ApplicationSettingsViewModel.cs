@@ -90,10 +90,10 @@ namespace RENRELIO.ViewModel
         public void SetDefaultValues()
         {
             // Buttons default one step smaller than the other controls: 12 against 14.
-            double defaultLabelFontSize = 14;
-            double defaultDropDownFontSize = 14;
-            double defaultTextBoxFontSize = 14;
-            double defaultButtonFontSize = 12;
+            double defaultLabelFontSize = Business.Constants.DefaultLabelFontSize;
+            double defaultDropDownFontSize = Business.Constants.DefaultDropDownFontSize;
+            double defaultTextBoxFontSize = Business.Constants.DefaultTextBoxFontSize;
+            double defaultButtonFontSize = Business.Constants.DefaultButtonFontSize;
             // With a null or empty list the four selections stay at their previous values, which
             // are null on first construction.
             if (FontSizeList != null && FontSizeList.Count > 0)

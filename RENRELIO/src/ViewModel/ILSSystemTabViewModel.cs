@@ -32,17 +32,17 @@ namespace RENRELIO.ViewModel
 
         #region Access Property
 
-        //ILSSystem Tree Index of the Particular tab from the tab Tree using the tabId 7.
+        //ILSSystem Tree Index of the Particular tab from the tab Tree using the ILSSystem tabId.
         private int _ILSSystemTreeIndex;
         public int ILSSystemTreeIndex
         {
             get
             {
                 // Recomputed on every read, so the stored field is overwritten each time and a
-                // value set through the setter is never returned. If no tree item has TabId 7,
-                // IndexOf gets null and returns -1, and the indexing into TreeItemsList that
-                // follows would throw.
-                return _ILSSystemTreeIndex = configTreeVM.TreeItemsList.IndexOf(configTreeVM.TreeItemsList.Where(x => x.TabId == 7).FirstOrDefault());
+                // value set through the setter is never returned. If no tree item has the
+                // ILSSystem TabId, IndexOf gets null and returns -1, and the indexing into
+                // TreeItemsList that follows would throw.
+                return _ILSSystemTreeIndex = configTreeVM.TreeItemsList.IndexOf(configTreeVM.TreeItemsList.Where(x => x.TabId == (int)TabTypes.ILSSystem).FirstOrDefault());
             }
 
             // Setter method to assinged ILSSystemTreeIndex on Change.
@@ -315,15 +315,15 @@ namespace RENRELIO.ViewModel
                     // default value.
                     if (currentTab == ILSSystemTabTypes.NorvinorFront)
                     {
-                        subItem.MID = 0x79;
+                        subItem.MID = Constants.NorviNor_Front_SIFLILS;
                     }
                     else if (currentTab == ILSSystemTabTypes.NorvinorRearLower)
                     {
-                        subItem.MID = 0x7a;
+                        subItem.MID = Constants.NorviNor_Rear_Lower_ILS;
                     }
                     else if (currentTab == ILSSystemTabTypes.NorvinorRearUpper)
                     {
-                        subItem.MID = 0x7b;
+                        subItem.MID = Constants.NorviNor_Rear_Upper_ILS;
                     }
                     subItem.PID = (byte)ILSSystemPID.FlashCode;
                     subItem.Data = dat;

@@ -226,7 +226,7 @@ namespace RENRELIO.ViewModel
         /// This holds the option last clicked. RemoveExistingItems reads its Name to find
         /// duplicates, so it must be set before UpdateSpectaluxFrontILSOption runs.
         /// </summary>
-        public CommonNorvinorILS _selectedFrontNorvinorILSList { get; set; }
+        public CommonNorvinorILS _selectedFrontNorvinorILS { get; set; }
         public ObservableCollection<CommonNorvinorILS> FrontNorvinorILSList
         {
             get
@@ -284,7 +284,7 @@ namespace RENRELIO.ViewModel
                 {
                     // The radio button's Tag is converted to an int and matched against option
                     // Ids. If no option matches, the selection becomes null.
-                    _selectedFrontNorvinorILSList = FrontNorvinorILSList.FirstOrDefault(i => i.Id == Convert.ToInt32(radioButton.Tag));
+                    _selectedFrontNorvinorILS = FrontNorvinorILSList.FirstOrDefault(i => i.Id == Convert.ToInt32(radioButton.Tag));
                     if (!UpdateSpectaluxFrontILSOption())
                     {
                         FunctionConfiguration.Instance.ShowErrorMessage();
@@ -321,22 +321,22 @@ namespace RENRELIO.ViewModel
                 }
                 // A null IsChecked means the option is unset, so nothing is saved and the method
                 // reports success.
-                if (_selectedFrontNorvinorILSList.IsChecked.HasValue)
+                if (_selectedFrontNorvinorILS.IsChecked.HasValue)
                 {
                     sirenFunction.Name = Business.Enums.GetDescription(SFI_FrontILSChecked.HasValue && SFI_FrontILSChecked.Value == true ? NorvinorFrontType.NorvinorFrontSPM : NorvinorFrontType.NorvinorFrontSIFZ);
-                    SubItem.Name = _selectedFrontNorvinorILSList.Name + " : " + (_selectedFrontNorvinorILSList.IsChecked.Value == true ? Convert.ToString(ONOFF.ON) : Convert.ToString(ONOFF.OFF));
+                    SubItem.Name = _selectedFrontNorvinorILS.Name + " : " + (_selectedFrontNorvinorILS.IsChecked.Value == true ? Convert.ToString(ONOFF.ON) : Convert.ToString(ONOFF.OFF));
                     // This is HasValue, not the checked state, so inside this block it is always
                     // true. The ON/OFF state is carried by Name and Data.
-                    SubItem.IsChecked = _selectedFrontNorvinorILSList.IsChecked.HasValue;
+                    SubItem.IsChecked = _selectedFrontNorvinorILS.IsChecked.HasValue;
                     // ParentID is the integer value of the active mode's enum member, SPM when ILS
                     // is checked and SIFZ otherwise.
                     SubItem.ParentID = Convert.ToInt32(SFI_FrontILSChecked.HasValue && SFI_FrontILSChecked.Value == true ? NorvinorFrontType.NorvinorFrontSPM : NorvinorFrontType.NorvinorFrontSIFZ);
-                    SubItem.MID = 121;
-                    SubItem.PID = (byte)_selectedFrontNorvinorILSList.PID;
+                    SubItem.MID = Constants.NorviNor_Front_SIFLILS;
+                    SubItem.PID = _selectedFrontNorvinorILS.PID;
                     // When the option is ON it sends the option's DAT byte, and when OFF it sends
                     // 0. Convert.ToByte throws if DAT lies outside 0 to 255; the catch below then
                     // logs it and isOk stays true.
-                    SubItem.Data = _selectedFrontNorvinorILSList.IsChecked.Value == true ? Convert.ToByte(_selectedFrontNorvinorILSList.DAT) : Convert.ToByte(0);
+                    SubItem.Data = _selectedFrontNorvinorILS.IsChecked.Value == true ? Convert.ToByte(_selectedFrontNorvinorILS.DAT) : Convert.ToByte(0);
 
                     isOk = FunctionConfiguration.Instance.SaveFunction(sirenFunction, SubItem, Convert.ToInt32(TabTypes.ILSSystemTab), ViewModelLocator.Instance.ILSSystemTabViewModelInstance.SelectedTabIndex, false);
                 }
@@ -526,7 +526,7 @@ namespace RENRELIO.ViewModel
                 lstCommonModel = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.ILSSystemTab && x.Id == stepId && x.ParentTitle == Business.Enums.GetDescription(SFI_FrontILSChecked.HasValue && SFI_FrontILSChecked.Value == true ? NorvinorFrontType.NorvinorFrontSPM : NorvinorFrontType.NorvinorFrontSIFZ)).ToList();
             }
 
-            string dupTitle = _selectedFrontNorvinorILSList.Name;
+            string dupTitle = _selectedFrontNorvinorILS.Name;
             // Saved titles are compared to the option name with the ON/OFF suffix stripped. For
             // example, "Takedown : ON" becomes "Takedown" after ON and ":" are replaced by spaces,
             // then trimmed and lowercased, so both the ON and OFF entries match.
@@ -581,7 +581,7 @@ namespace RENRELIO.ViewModel
             SFI_FrontSIFZChecked = null;
             FrontNorvinorILSList = new ObservableCollection<CommonNorvinorILS>();
             FlashPatternsList = new ObservableCollection<FlashPatterns>();
-            _selectedFrontNorvinorILSList = new CommonNorvinorILS();
+            _selectedFrontNorvinorILS = new CommonNorvinorILS();
             ILSLightBarOptionList = new List<ILSLightBarOption>();
             BindData();
         }

@@ -231,8 +231,8 @@ namespace RENRELIO.ViewModel
                 // ON/OFF choice travels in Name and Data.
                 subItem.IsChecked = _selectedRearLowerNorvinorILS.IsChecked != null;
                 subItem.ParentID = _selectedRearLowerNorvinorILS.Id;
-                subItem.MID = 122;
-                subItem.PID = (byte)_selectedRearLowerNorvinorILS.PID;
+                subItem.MID = Constants.NorviNor_Rear_Lower_ILS;
+                subItem.PID = _selectedRearLowerNorvinorILS.PID;
                 // Data is 1 for ON and 0 for OFF; for example an ON option saves Name "<option> :
                 // ON" with Data 1.
                 if ((_selectedRearLowerNorvinorILS.IsChecked ?? false))
@@ -262,7 +262,7 @@ namespace RENRELIO.ViewModel
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type != SirenPropertyType_t.PA1000Siren_e)
             {
                 //clear norvinor item from all steps
-                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description) && x.ButtonState == Session.ButtonStatus).ToList();
+                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description && x.ButtonState == Session.ButtonStatus).ToList();
             }
             else
             {
@@ -270,7 +270,7 @@ namespace RENRELIO.ViewModel
                 stepId = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Id;
                 title = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Title;
                 stateName = title;
-                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description) && x.Id == stepId).ToList();
+                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description && x.Id == stepId).ToList();
             }
             if (tempCollection != null && tempCollection.Any())
             {
@@ -300,7 +300,7 @@ namespace RENRELIO.ViewModel
                         item1.Children.Where(
                             x =>
                                 x.Name ==
-                                Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description))
+                                NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description)
                             .ToList();
                     foreach (var item2 in tempCollection1)
                     {
@@ -353,13 +353,13 @@ namespace RENRELIO.ViewModel
             {
 
                 //clear norvinor item from all available hsteps
-                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description) && x.ButtonState == Session.ButtonStatus).ToList();
+                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description && x.ButtonState == Session.ButtonStatus).ToList();
             }
             else
             {
                 stepId = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Id;
                 title = (ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex]).Title;
-                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description) && x.Id == stepId).ToList();
+                tempCollection = mainVM.ButtonConfig.FunctionStepList.Where(x => x.TabType == TabTypes.Norvinor && x.ParentTitle == NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description && x.Id == stepId).ToList();
                 stateName = title;
             }
 
@@ -396,7 +396,7 @@ namespace RENRELIO.ViewModel
                     item1.Children.Where(
                         x =>
                             x.Name ==
-                            Convert.ToString(NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description))
+                            NorvinorILSSystemType.RearLowerILS.GetAttributeOfType<DescriptionAttribute>().Description)
                         .ToList();
                     foreach (var item2 in tempCollection1)
                     {

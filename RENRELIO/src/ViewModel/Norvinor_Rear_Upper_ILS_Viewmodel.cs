@@ -229,14 +229,14 @@ namespace RENRELIO.ViewModel
             // An option left in the null state writes nothing and counts as success.
             if (_selectedRearUpperNorvinorILS.IsChecked != null && _selectedRearUpperNorvinorILS.IsChecked.HasValue)
             {
-                functionItem.Name = Convert.ToString(NorvinorILSSystemType.NorviNor_Rear_Upper.GetAttributeOfType<DescriptionAttribute>().Description);
+                functionItem.Name = NorvinorILSSystemType.NorviNor_Rear_Upper.GetAttributeOfType<DescriptionAttribute>().Description;
                 subItem.Name = _selectedRearUpperNorvinorILS.Name + " : " + (_selectedRearUpperNorvinorILS.IsChecked.Value ? Convert.ToString(ONOFF.ON) : Convert.ToString(ONOFF.OFF));
                 // HasValue is always true here, so the sub item is always marked checked, whether
                 // ON or OFF.
                 subItem.IsChecked = _selectedRearUpperNorvinorILS.IsChecked.HasValue;
                 subItem.ParentID = _selectedRearUpperNorvinorILS.Id;
-                subItem.MID = 0x7B;//123
-                subItem.PID = (byte)_selectedRearUpperNorvinorILS.PID;
+                subItem.MID = Constants.NorviNor_Rear_Upper_ILS;
+                subItem.PID = _selectedRearUpperNorvinorILS.PID;
 
                 if (_selectedRearUpperNorvinorILS.IsChecked.Value)
                 {

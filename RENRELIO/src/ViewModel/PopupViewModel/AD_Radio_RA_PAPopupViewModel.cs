@@ -244,16 +244,16 @@ namespace RENRELIO.ViewModel.PopupViewModel
             switch (this.SirenFunctionID)
             {
                 case (int)MainSiren.ADRadio:
-                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>((Enum)MainSiren.ADRadio).Name;
+                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>(MainSiren.ADRadio).Name;
                     break;
                 case (int)MainSiren.RA1:
-                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>((Enum)MainSiren.RA1).Name;
+                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>(MainSiren.RA1).Name;
                     break;
                 case (int)MainSiren.RA2:
-                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>((Enum)MainSiren.RA2).Name;
+                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>(MainSiren.RA2).Name;
                     break;
                 case (int)MainSiren.PA:
-                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>((Enum)MainSiren.PA).Name;
+                    name = CommonHelpers.GetAttributeOfType<DisplayAttribute>(MainSiren.PA).Name;
                     break;
                 default:
                     break;

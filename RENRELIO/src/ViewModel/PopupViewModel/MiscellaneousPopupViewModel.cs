@@ -219,7 +219,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
                     {
                         // ParentId holds the MiscellaneousFunctions value that GetSirenFunctions
                         // stored in options.ParentID.
-                        MiscellaneousFunctions title = (MiscellaneousFunctions)Convert.ToInt32(model.ParentId);
+                        MiscellaneousFunctions title = (MiscellaneousFunctions)model.ParentId;
                         this.BindMiscellaneousFunctions(title, model);
                     }
                 }
@@ -227,7 +227,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
                 {
                     if (model.Id == (int)Session.ButtonStatus)
                     {
-                        MiscellaneousFunctions title = (MiscellaneousFunctions)Convert.ToInt32(model.ParentId);
+                        MiscellaneousFunctions title = (MiscellaneousFunctions)model.ParentId;
                         this.BindMiscellaneousFunctions(title, model);
                     }
                 }
@@ -310,7 +310,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             SirenFunctions model = new SirenFunctions();
             // The entry name comes from the enum's Display attribute; a member without one would
             // fail here.
-            model.Name = CommonHelpers.GetAttributeOfType<DisplayAttribute>((Enum)title).Name;
+            model.Name = CommonHelpers.GetAttributeOfType<DisplayAttribute>(title).Name;
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.OutputStep)
             {
                 model.Id = ViewModelLocator.Instance.PA640ViewModelInstance.StepList[ViewModelLocator.Instance.PA640ViewModelInstance.SelectedStepIndex].Id;
@@ -332,7 +332,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
                         options.PID = (byte)Settings_t.SIREN_BATTERY_THRESHOLD;
                         // Formatted with two decimals in the current culture so it round-trips
                         // through Title; GetBatteryThresholdData formats the value itself.
-                        options.Name = Convert.ToDouble(BatteryThresholdValue).ToString("N2");
+                        options.Name = BatteryThresholdValue.ToString("N2");
                         options.Data = this.GetBatteryThresholdData();
                         break;
                     }

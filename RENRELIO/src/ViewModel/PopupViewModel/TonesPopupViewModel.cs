@@ -286,7 +286,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
         #region "TonePhase delete button click event"
         /// <summary>
         /// The phase settings are reset, the "Phase" node under this step is removed from the Siren
-        /// tree (the item with TabId 14), and the stored phase entry is swapped for a zeroed
+        /// tree (the item with the Siren TabId), and the stored phase entry is swapped for a zeroed
         /// placeholder that keeps Id, Step and ButtonState.
         /// </summary>
         private void TonePhaseDeleteBtnClickEvent(object parameter)
@@ -298,9 +298,9 @@ namespace RENRELIO.ViewModel.PopupViewModel
 
             int stepId=0;
             string stepTitle = string.Empty;
-            // The node with TabId 14 is the Siren branch of the configuration tree. Its children
-            // are named after step titles.
-            int siren_idx = configVM.TreeItemsList.IndexOf(configVM.TreeItemsList.Where(x => x.TabId == 14).FirstOrDefault());
+            // The node with the Siren TabId is the Siren branch of the configuration tree. Its
+            // children are named after step titles.
+            int siren_idx = configVM.TreeItemsList.IndexOf(configVM.TreeItemsList.Where(x => x.TabId == (int)TabTypes.Siren).FirstOrDefault());
             if (mainVM.ButtonConfig.PropertiesConfiguration.Type != SirenPropertyType_t.PA640_TYPE)
             {
                 stepTitle = Convert.ToString(Session.ButtonStatus);
@@ -312,12 +312,12 @@ namespace RENRELIO.ViewModel.PopupViewModel
                 stepTitle = pa640VM.StepList[pa640VM.SelectedStepIndex].Title;
             }
 
-            TreeItems objHapticTTItem = configVM.TreeItemsList[siren_idx].Children.Where(x => x.Name == stepTitle).FirstOrDefault();
-            if (objHapticTTItem != null)
+            TreeItems stepNode = configVM.TreeItemsList[siren_idx].Children.Where(x => x.Name == stepTitle).FirstOrDefault();
+            if (stepNode != null)
             {
                 // Only the first child whose name contains "Phase" is removed. Remove with null
                 // does nothing when there is no such child.
-                objHapticTTItem.Children.Remove(objHapticTTItem.Children.Where(x => x.Name != null && x.Name.Contains("Phase")).FirstOrDefault());
+                stepNode.Children.Remove(stepNode.Children.Where(x => x.Name != null && x.Name.Contains("Phase")).FirstOrDefault());
             }
 
             CommonModel item = new CommonModel();
@@ -564,7 +564,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             SirenFunctions objSirenFunction = new SirenFunctions();
             if (toneFileIndex > -1)
             {
-                objSirenFunction.Name = TonePlays[Convert.ToInt32(SelectedTonePlayIndex)].Name + " " + title;
+                objSirenFunction.Name = TonePlays[SelectedTonePlayIndex].Name + " " + title;
                 if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.PA640_TYPE)
                 {
                     objSirenFunction.Id = pa640VM.StepList[pa640VM.SelectedStepIndex].Id;
@@ -576,7 +576,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
 
                 SubItems objItem = new SubItems();
                 objItem = GetSirenFunctionPID(objItem);
-                objItem.MID = 115;
+                objItem.MID = (byte)ModbusFunctions_t.MFT_SIREN_FUNCTION;
                 objItem.ParentID = toneFileIndex;
                 objItem.Name = ToneSelections[toneFileIndex].Name;
                 objItem.Data = ToneSelections[toneFileIndex].Dat;
@@ -589,14 +589,14 @@ namespace RENRELIO.ViewModel.PopupViewModel
                     Session.SelectedToneFiles = new List<int>();
                     if (toneFileIndex != 0)
                     {
-                        Session.SelectedToneFiles.Add(ToneSelections[Convert.ToInt32(toneFileIndex)].Id);
+                        Session.SelectedToneFiles.Add(ToneSelections[toneFileIndex].Id);
                     }
                 }
                 else
                 {
-                    if (Session.SelectedToneFiles.Any(x => x == ToneSelections[Convert.ToInt32(toneFileIndex)].Id) == false && toneFileIndex != 0)
+                    if (Session.SelectedToneFiles.Any(x => x == ToneSelections[toneFileIndex].Id) == false && toneFileIndex != 0)
                     {
-                        Session.SelectedToneFiles.Add(ToneSelections[Convert.ToInt32(toneFileIndex)].Id);
+                        Session.SelectedToneFiles.Add(ToneSelections[toneFileIndex].Id);
                     }
                 }
                 #endregion
@@ -627,10 +627,10 @@ namespace RENRELIO.ViewModel.PopupViewModel
             // The name has the form "Phase " plus the channel text, which must match a case in
             // GetSirenFunctionPID(string). Any other name gives PID 0.
             objItem.PID = GetSirenFunctionPID(objSirenFunction.Name.Trim());
-            objItem.MID = 115;
-            objItem.ParentID = Convert.ToInt32(SelectedTonePhaseIndex);
-            objItem.Name = Convert.ToString(ToneModifiersPhaseList[Convert.ToInt32(SelectedTonePhaseIndex)].Value);
-            objItem.Data = ToneModifiersPhaseList[Convert.ToInt32(SelectedTonePhaseIndex)].Dat;
+            objItem.MID = (byte)ModbusFunctions_t.MFT_SIREN_FUNCTION;
+            objItem.ParentID = SelectedTonePhaseIndex;
+            objItem.Name = Convert.ToString(ToneModifiersPhaseList[SelectedTonePhaseIndex].Value);
+            objItem.Data = ToneModifiersPhaseList[SelectedTonePhaseIndex].Dat;
 
             return FunctionConfiguration.Instance.SaveFunction(objSirenFunction, objItem, (int)TabTypes.Siren, 1);
         }
@@ -656,7 +656,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             objSirenFunction.Options.Add(new SubItems
             {
                 Name = "ON",
-                MID = 115,
+                MID = (byte)ModbusFunctions_t.MFT_SIREN_FUNCTION,
                 PID = 116,
                 Data = 0x01,
                 IsChecked = IsRepeatDelayON ?? false
@@ -665,7 +665,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             objSirenFunction.Options.Add(new SubItems
             {
                 Name = "OFF",
-                MID = 115,
+                MID = (byte)ModbusFunctions_t.MFT_SIREN_FUNCTION,
                 PID = 116,
                 Data = 0x00,
                 IsChecked = !IsRepeatDelayON ?? false
@@ -673,7 +673,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             #endregion
 
             SubItems objItem = new SubItems();
-            objItem.MID = 115;
+            objItem.MID = (byte)ModbusFunctions_t.MFT_SIREN_FUNCTION;
             objItem.PID = GetSirenFunctionPID(objSirenFunction.Name);
             // A null state is stored as OFF with data 0.
             if (IsRepeatDelayON != null)
@@ -707,8 +707,8 @@ namespace RENRELIO.ViewModel.PopupViewModel
             }
 
             SubItems objItem = new SubItems();
-            objItem.MID = 115;
-            objItem.PID = (byte)201;
+            objItem.MID = (byte)ModbusFunctions_t.MFT_SIREN_FUNCTION;
+            objItem.PID = 201;
             // Convert.ToInt32 rounds halves to even, so a value of 25 gives 2.5, which becomes 2.
             // The name and the data byte are worked out separately, so for values that are not
             // whole tens they can round differently.
@@ -943,7 +943,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             if (Channel1Checked == true && Channel2Checked == false)
             {
                 #region "Channel 1"
-                switch (TonePlays[Convert.ToInt32(SelectedTonePlayIndex)].Name)
+                switch (TonePlays[SelectedTonePlayIndex].Name)
                 {
                     case "Continuous":
                         objItem.PID = 145;break;
@@ -959,7 +959,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             else if (Channel2Checked == true && Channel1Checked == false)
             {
                 #region "Channel 2"
-                switch (TonePlays[Convert.ToInt32(SelectedTonePlayIndex)].Name)
+                switch (TonePlays[SelectedTonePlayIndex].Name)
                 {
                     case "Continuous":
                         objItem.PID = 146;break;
@@ -975,7 +975,7 @@ namespace RENRELIO.ViewModel.PopupViewModel
             else if (Channel1Checked == true && Channel2Checked == true)
             {
                 #region "Channel 1 & Channel 2"
-                switch (TonePlays[Convert.ToInt32(SelectedTonePlayIndex)].Name)
+                switch (TonePlays[SelectedTonePlayIndex].Name)
                 {
                     case "Continuous":
                         objItem.PID = 144;break;

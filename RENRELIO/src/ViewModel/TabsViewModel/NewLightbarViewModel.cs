@@ -157,7 +157,6 @@ namespace RENRELIO.ViewModel.TabsViewModel
                     BindLightbarPatternAndOptions(SelectedLightbarType.Id);
 
                     var ButtonState = Convert.ToString(Session.ButtonStatus);
-                    List<CommonModel> CommonModelList = new List<CommonModel>();
                     if (mainVM.ButtonConfig.PropertiesConfiguration.Type == SirenPropertyType_t.Siren_PT_PA640)
                     {
                         ButtonState = pa640VM.StepList[pa640VM.SelectedStepIndex].Title;
