@@ -39,7 +39,7 @@ namespace RENRELIO
 
                 ThemeHelper.InitMaterialThme();
 
-                ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute(Convert.ToInt32(Business.Enums.DeviceMenuId.PA640));
+                ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute((int)Business.Enums.DeviceMenuId.PA640);
 
                 // Load the navigation process.  Everything used Navigate from this global variable instead.
                 // It allows for cleaner passing of parameters.

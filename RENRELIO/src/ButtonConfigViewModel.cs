@@ -295,7 +295,7 @@ namespace RENRELIO
                             {
                                 // Every listed member must carry a Description attribute for its
                                 // text.
-                                var description = Convert.ToString(((SirenInputs)i).GetAttributeOfType<DescriptionAttribute>().Description);
+                                var description = ((SirenInputs)i).GetAttributeOfType<DescriptionAttribute>().Description;
                                 modelList.Add(new Business.Common.DependencyInputValuesModel { Value = i, Description = description });
                             }
                             break;

@@ -124,9 +124,9 @@ namespace RENRELIO
                     // 4..20 second entries. Array 19 marks the setting by adding 0x08 to CTRLBtn
                     // instead.
                     if (Session.ArrayPosition != 19)
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                     else
-                        Session.AllData[Session.ArrayPosition].CTRLBtn += (byte)0x08;
+                        Session.AllData[Session.ArrayPosition].CTRLBtn += 0x08;
                     // From here on the pick counts as a button setting: FunctionLookUp returns
                     // before the PID section and does not advance FunctPosition.
                     btnDataFlag = 1;
@@ -137,52 +137,52 @@ namespace RENRELIO
                     // other array clears the timer bits.
                     Session.AllData[Session.ArrayPosition].CTRLBtn = (byte)ButtonControlType.Start;
                     if (Session.ArrayPosition != 19)
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                     else
-                        Session.AllData[Session.ArrayPosition].CTRLBtn += (byte)0x08;
+                        Session.AllData[Session.ArrayPosition].CTRLBtn += 0x08;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(ButtonControlType.StopMoment.GetAttributeOfType<DescriptionAttribute>().Description))
                 {
                     // At array 19 this becomes 0x8A after the 0x08 is added at line 54.
-                    Session.AllData[Session.ArrayPosition].CTRLBtn = (byte)0x82;
+                    Session.AllData[Session.ArrayPosition].CTRLBtn = 0x82;
                     // Unlike Stop and Start, TMRBtn is replaced whole here, at array 19 too.
-                    Session.AllData[Session.ArrayPosition].TMRBtn = (byte)0;
+                    Session.AllData[Session.ArrayPosition].TMRBtn = 0;
                     btnDataFlag = 1;
                     if (Session.ArrayPosition == 19)
-                        Session.AllData[Session.ArrayPosition].CTRLBtn += (byte)0x08;
+                        Session.AllData[Session.ArrayPosition].CTRLBtn += 0x08;
                 }
                 else if (functionData.Equals(ButtonControlType.StopToggle.GetAttributeOfType<DescriptionAttribute>().Description))
                 {
                     // At array 19 this becomes 0x0C. That is why the timer entries below test for
                     // both 0x04 and 0x0C.
-                    Session.AllData[Session.ArrayPosition].CTRLBtn = (byte)0x04;
+                    Session.AllData[Session.ArrayPosition].CTRLBtn = 0x04;
                     // The mask runs at array 19 too, so the low TMRBtn bits are cleared even
                     // there.
-                    Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                    Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                     if (Session.ArrayPosition == 19)
-                        Session.AllData[Session.ArrayPosition].CTRLBtn += (byte)0x08;
+                        Session.AllData[Session.ArrayPosition].CTRLBtn += 0x08;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(ButtonControlType.StartMoment.GetAttributeOfType<DescriptionAttribute>().Description))
                 {
                     // At array 19 this becomes 0x18. That is why the timer entries below test for
                     // both 0x10 and 0x18.
-                    Session.AllData[Session.ArrayPosition].CTRLBtn = (byte)0x10;
+                    Session.AllData[Session.ArrayPosition].CTRLBtn = 0x10;
                     // TMRBtn is replaced whole with code 1, at array 19 too.
-                    Session.AllData[Session.ArrayPosition].TMRBtn = (byte)0x01;
+                    Session.AllData[Session.ArrayPosition].TMRBtn = 0x01;
                     btnDataFlag = 1;
                     if (Session.ArrayPosition == 19)
-                        Session.AllData[Session.ArrayPosition].CTRLBtn += (byte)0x08;
+                        Session.AllData[Session.ArrayPosition].CTRLBtn += 0x08;
                 }
                 else if (functionData.Equals(ButtonControlType.StartCancel.GetAttributeOfType<DescriptionAttribute>().Description))
                 {
                     // 0x40 gets no 0x08 at array 19. The hour entries test for exactly 0x40, so
                     // they work at array 19 too.
-                    Session.AllData[Session.ArrayPosition].CTRLBtn = (byte)0x40;
+                    Session.AllData[Session.ArrayPosition].CTRLBtn = 0x40;
                     // Clears any earlier hour code, so the button starts with no timeout until an
                     // hour entry sets one.
-                    Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                    Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("Unitrol Sweep"))
@@ -194,7 +194,7 @@ namespace RENRELIO
                     // This is the only place the array-25 timer bits are cleared. The seconds
                     // entries OR their code in, so a Unitrol entry must come before a seconds
                     // entry for TMRBtn to hold just that code.
-                    Session.AllData[25].TMRBtn &= (byte)(0xF8);
+                    Session.AllData[25].TMRBtn &= 0xF8;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("Unitrol Intersection"))
@@ -202,7 +202,7 @@ namespace RENRELIO
                     // Reserve1 84 selects the table where the code is seconds / 2. Example: 4
                     // seconds is code 2 and 12 seconds is code 6.
                     Session.AllData[25].Reserve1 = 84;
-                    Session.AllData[25].TMRBtn &= (byte)(0xF8);
+                    Session.AllData[25].TMRBtn &= 0xF8;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(SirenViewModel.SC_OnPowerUp))
@@ -211,22 +211,22 @@ namespace RENRELIO
                     // On Power Up is bit 0x10 of the input's TMRBtn, the horn ring options sit in
                     // array 25 (TMRBtn 0x20 Air Horn or clear for Manual, 0x08 on power up;
                     // Reserve1 0xFF TAP II, 0x48 Hands Free). They take no function slot.
-                    Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x10;
+                    Session.AllData[Session.ArrayPosition].TMRBtn |= 0x10;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(SirenViewModel.HC_HRAirHorn))
                 {
-                    Session.AllData[25].TMRBtn |= (byte)0x20;
+                    Session.AllData[25].TMRBtn |= 0x20;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(SirenViewModel.HC_HRManual))
                 {
-                    Session.AllData[25].TMRBtn &= (byte)(0xDF);
+                    Session.AllData[25].TMRBtn &= 0xDF;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(SirenViewModel.HC_HornRingOnPowerUp))
                 {
-                    Session.AllData[25].TMRBtn |= (byte)0x08;
+                    Session.AllData[25].TMRBtn |= 0x08;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals(SirenViewModel.HC_TAPIIHornRing))
@@ -244,7 +244,7 @@ namespace RENRELIO
                     // Off W/Ignition is hour code 0, written only when CTRLBtn is exactly 0x40.
                     // The pick still counts as a button setting either way.
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("0.5 Hours"))
@@ -254,11 +254,11 @@ namespace RENRELIO
                     // PID section below.
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                         // Hour codes: 0.5 h is 1, 1.0 is 2, 1.5 is 3, 2.0 is 4, 2.5 is 5 and 3.0
                         // is 6, then 4.0 jumps to 7, with no 3.5. Example: on a cleared TMRBtn of
                         // 0xFF, the mask gives 0xF8 and 2.5 h makes it 0xFD.
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x01;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x01;
                         btnDataFlag = 1;
                     }
                 }
@@ -266,8 +266,8 @@ namespace RENRELIO
                 {
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x02;
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x02;
                         btnDataFlag = 1;
                     }
                 }
@@ -275,8 +275,8 @@ namespace RENRELIO
                 {
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x03;
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x03;
                         btnDataFlag = 1;
                     }
                 }
@@ -284,8 +284,8 @@ namespace RENRELIO
                 {
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x04;
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x04;
                         btnDataFlag = 1;
                     }
                 }
@@ -293,10 +293,10 @@ namespace RENRELIO
                 {
                     // Masking a byte with 0xFF leaves it unchanged, so this test is the same as
                     // the other hour entries.
-                    if ((byte)(Session.AllData[Session.ArrayPosition].CTRLBtn & 0xFF) == 0x40)
+                    if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x05;
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x05;
                         btnDataFlag = 1;
                     }
                 }
@@ -304,8 +304,8 @@ namespace RENRELIO
                 {
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x06;
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x06;
                         btnDataFlag = 1;
                     }
                 }
@@ -313,9 +313,9 @@ namespace RENRELIO
                 {
                     if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                         // 7 is the largest value the three timer bits can hold.
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x07;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x07;
                         btnDataFlag = 1;
                     }
                 }
@@ -323,22 +323,22 @@ namespace RENRELIO
                 {
                     // The code is OR-ed into array 25 with no mask first. 1, 3, 5 and 7 seconds
                     // give the same code in both Unitrol tables, so Reserve1 is not tested.
-                    Session.AllData[25].TMRBtn |= (byte)0x01;
+                    Session.AllData[25].TMRBtn |= 0x01;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("3 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn |= (byte)0x03;
+                    Session.AllData[25].TMRBtn |= 0x03;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("5 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn |= (byte)0x05;
+                    Session.AllData[25].TMRBtn |= 0x05;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("7 Seconds"))
                 {
-                    Session.AllData[25].TMRBtn |= (byte)0x07;
+                    Session.AllData[25].TMRBtn |= 0x07;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("2 Seconds"))
@@ -348,9 +348,9 @@ namespace RENRELIO
                     // With any other Reserve1 nothing is written, but the pick still counts as a
                     // button setting.
                     if (Session.AllData[25].Reserve1 == 83)
-                        Session.AllData[25].TMRBtn |= (byte)0x02;
+                        Session.AllData[25].TMRBtn |= 0x02;
                     else if (Session.AllData[25].Reserve1 == 84)
-                        Session.AllData[25].TMRBtn |= (byte)0x01;
+                        Session.AllData[25].TMRBtn |= 0x01;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("OFF"))
@@ -362,7 +362,7 @@ namespace RENRELIO
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C ||
                         Session.AllData[Session.ArrayPosition].CTRLBtn == 0x18)
-                        Session.AllData[Session.ArrayPosition].TMRBtn &= (byte)(0xF8);
+                        Session.AllData[Session.ArrayPosition].TMRBtn &= 0xF8;
                 }
                 else if (functionData.Equals("4 Seconds"))
                 {
@@ -377,11 +377,11 @@ namespace RENRELIO
                         Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x01);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x01;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x01;
                     else if (Session.AllData[25].Reserve1 == 83)
-                        Session.AllData[25].TMRBtn |= (byte)0x04;
+                        Session.AllData[25].TMRBtn |= 0x04;
                     else if (Session.AllData[25].Reserve1 == 84)
-                        Session.AllData[25].TMRBtn |= (byte)0x02;
+                        Session.AllData[25].TMRBtn |= 0x02;
                     // The flag is set even if no branch above wrote anything, so this text never
                     // reaches the PID section.
                     btnDataFlag = 1;
@@ -390,9 +390,9 @@ namespace RENRELIO
                 {
                     // 6 seconds has only Unitrol codes: 6 for sweep and 3 for intersection.
                     if (Session.AllData[25].Reserve1 == 83)
-                        Session.AllData[25].TMRBtn |= (byte)0x06;
+                        Session.AllData[25].TMRBtn |= 0x06;
                     else if (Session.AllData[25].Reserve1 == 84)
-                        Session.AllData[25].TMRBtn |= (byte)0x03;
+                        Session.AllData[25].TMRBtn |= 0x03;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("8 Seconds"))
@@ -404,16 +404,16 @@ namespace RENRELIO
                         Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x02);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x02;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x02;
                     else if (Session.AllData[25].Reserve1 == 84)
-                        Session.AllData[25].TMRBtn |= (byte)0x04;
+                        Session.AllData[25].TMRBtn |= 0x04;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("10 Seconds"))
                 {
                     // 10 seconds is OR-ed as code 5 whatever Reserve1 is. That is the
                     // intersection-table value (10 / 2).
-                    Session.AllData[25].TMRBtn |= (byte)0x05;
+                    Session.AllData[25].TMRBtn |= 0x05;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("12 Seconds"))
@@ -426,16 +426,16 @@ namespace RENRELIO
                         Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x03);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x03;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x03;
                     else if (Session.AllData[25].Reserve1 == 84)
-                        Session.AllData[25].TMRBtn |= (byte)0x06;
+                        Session.AllData[25].TMRBtn |= 0x06;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("14 Seconds"))
                 {
                     // 14 seconds is OR-ed as code 7 whatever Reserve1 is. That is the
                     // intersection-table value (14 / 2), and 7 is the largest code the bits hold.
-                    Session.AllData[25].TMRBtn |= (byte)0x07;
+                    Session.AllData[25].TMRBtn |= 0x07;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("16 Seconds"))
@@ -448,7 +448,7 @@ namespace RENRELIO
                         Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x04);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x04;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x04;
                     btnDataFlag = 1;
                 }
                 else if (functionData.Equals("20 Seconds"))
@@ -459,7 +459,7 @@ namespace RENRELIO
                         Session.AllData[19].TMRBtn = (byte)((Session.AllData[19].TMRBtn & 0xF8) | 0x05);
                     else if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x04 ||
                             Session.AllData[Session.ArrayPosition].CTRLBtn == 0x0C)
-                        Session.AllData[Session.ArrayPosition].TMRBtn |= (byte)0x05;
+                        Session.AllData[Session.ArrayPosition].TMRBtn |= 0x05;
                     // Like the other seconds entries, the pick counts as a button setting even
                     // when no condition matched.
                     btnDataFlag = 1;
@@ -1737,7 +1737,7 @@ namespace RENRELIO
                     // The playback test reads the on record at the current FunctPosition. Its MID
                     // and PID must already have been written by an earlier pick into that same
                     // slot, or the tests below see 0xFF or stale values and leave playBk at 0.
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 124)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP3kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 122 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 123 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 124 ||
@@ -1749,7 +1749,7 @@ namespace RENRELIO
 
                     // MID 128 has a longer PID list than MID 124: 112..117 and 122..125. A match
                     // sets the playback bit and lowers the write limit to 1.
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 128)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP2kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 112 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 113 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 114 ||
@@ -1803,7 +1803,7 @@ namespace RENRELIO
                     strobe = 0x10;
                     MainViewModel.Instance.RelayPIDFlag = 4;
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 124)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP3kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 122 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 123 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 124 ||
@@ -1815,7 +1815,7 @@ namespace RENRELIO
                             playBk = 0x02;
                         }
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 128)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP2kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 112 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 113 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 114 ||
@@ -1859,7 +1859,7 @@ namespace RENRELIO
                     strobe = 0x20;
                     MainViewModel.Instance.RelayPIDFlag = 4;
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 124)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP3kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 122 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 123 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 124 ||
@@ -1869,7 +1869,7 @@ namespace RENRELIO
                             playBk = 0x02;
                         }
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 128)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP2kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 112 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 113 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 114 ||
@@ -1913,7 +1913,7 @@ namespace RENRELIO
                     strobe = 0x30;
                     MainViewModel.Instance.RelayPIDFlag = 4;
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 124)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP3kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 122 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 123 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 124 ||
@@ -1923,7 +1923,7 @@ namespace RENRELIO
                             playBk = 0x02;
                         }
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 128)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP2kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 112 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 113 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 114 ||
@@ -1967,7 +1967,7 @@ namespace RENRELIO
                     strobe = 0x40;
                     MainViewModel.Instance.RelayPIDFlag = 4;
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 124)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP3kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 122 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 123 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 124 ||
@@ -1977,7 +1977,7 @@ namespace RENRELIO
                             playBk = 0x02;
                         }
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 128)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP2kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 112 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 113 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 114 ||
@@ -2021,7 +2021,7 @@ namespace RENRELIO
                     strobe = 0x50;
                     MainViewModel.Instance.RelayPIDFlag = 4;
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 124)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP3kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 122 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 123 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 124 ||
@@ -2031,7 +2031,7 @@ namespace RENRELIO
                             playBk = 0x02;
                         }
 
-                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == 128)
+                    if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctMID == DataTree.SSP2kRelay)
                         if (Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 112 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 113 ||
                             Session.AllData[Session.ArrayPosition].StrData[MainViewModel.Instance.FunctPosition].FunctPID == 114 ||
@@ -2288,9 +2288,9 @@ namespace RENRELIO
             int calcCkSum3 = 0x00;
             int calcSum = 0x00;
 
-            calcCkSum1 = (int)Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctMID;
-            calcCkSum2 = (int)Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctPID;
-            calcCkSum3 = (int)Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctData;
+            calcCkSum1 = Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctMID;
+            calcCkSum2 = Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctPID;
+            calcCkSum3 = Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctData;
 
             // Each term is at most 255, so the sum is at most 765. The (byte) cast below keeps
             // only its low 8 bits. Example: 121 + 99 + 28 = 248 gives a checksum of 8, while an
@@ -2304,9 +2304,9 @@ namespace RENRELIO
             // For array 3 the off record sits in array 27, because FunctionLookUp sets
             // endArrayPosition to 27 in that case. For every other array it is the same array,
             // DataOffPosition slots higher.
-            calcCkSum1 = (int)Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctMID;
-            calcCkSum2 = (int)Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctPID;
-            calcCkSum3 = (int)Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctData;
+            calcCkSum1 = Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctMID;
+            calcCkSum2 = Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctPID;
+            calcCkSum3 = Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctData;
 
             calcSum = calcCkSum1 + calcCkSum2 + calcCkSum3;
             Session.AllData[endArrayPosition].StrData[positionCK + Session.DataOffPosition].FunctckSum = ((0x00 - (byte)calcSum + 0x00) & 0xFF);
@@ -2326,9 +2326,9 @@ namespace RENRELIO
             byte calcCkSum4 = 0x00;
             int calcSum = 0x00;
 
-            calcCkSum4 = (byte)Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctMID;
-            calcCkSum2 = (int)Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctPID;
-            calcCkSum3 = (int)Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctData;
+            calcCkSum4 = Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctMID;
+            calcCkSum2 = Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctPID;
+            calcCkSum3 = Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctData;
 
             calcSum = calcCkSum4 + calcCkSum2 + calcCkSum3;
             Session.AllData[Session.ArrayPosition].StrData[positionCK].FunctckSum = ((0x00 - (byte)calcSum + 0x00) & 0xFF);
@@ -2337,18 +2337,18 @@ namespace RENRELIO
             // untouched and only the first and last are recomputed.
             if (positionMomenOffBK != 99)
             {
-                calcCkSum4 = (byte)Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctMID;
-                calcCkSum2 = (int)Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctPID;
-                calcCkSum3 = (int)Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctData;
+                calcCkSum4 = Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctMID;
+                calcCkSum2 = Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctPID;
+                calcCkSum3 = Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctData;
 
                 calcSum = calcCkSum4 + calcCkSum2 + calcCkSum3;
                 Session.AllData[endArrayPosition].StrData[positionMomenOffBK].FunctckSum = ((0x00 - (byte)calcSum + 0x00) & 0xFF);
             }
 
             // The final off record is recomputed on every call, whatever positionMomenOffBK is.
-            calcCkSum4 = (byte)Session.AllData[endArrayPosition].StrData[positionOffCK].FunctMID;
-            calcCkSum2 = (int)Session.AllData[endArrayPosition].StrData[positionOffCK].FunctPID;
-            calcCkSum3 = (int)Session.AllData[endArrayPosition].StrData[positionOffCK].FunctData;
+            calcCkSum4 = Session.AllData[endArrayPosition].StrData[positionOffCK].FunctMID;
+            calcCkSum2 = Session.AllData[endArrayPosition].StrData[positionOffCK].FunctPID;
+            calcCkSum3 = Session.AllData[endArrayPosition].StrData[positionOffCK].FunctData;
 
             calcSum = calcCkSum4 + calcCkSum2 + calcCkSum3;
             Session.AllData[endArrayPosition].StrData[positionOffCK].FunctckSum = ((0x00 - (byte)calcSum + 0x00) & 0xFF);

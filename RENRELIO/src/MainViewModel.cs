@@ -1364,7 +1364,7 @@ namespace RENRELIO
             {
                 id = DeviceMenuId.Default_PA300CN;
             }
-            Application.Current.Dispatcher.Invoke(new Action(() => ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute(Convert.ToInt32(id))));
+            Application.Current.Dispatcher.Invoke(new Action(() => ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute((int)id)));
         }
 
         /// <summary>

@@ -197,7 +197,7 @@ namespace RENRELIO
                 {
                     // Masking a byte with 0xFF changes nothing, so this test matches the other
                     // hour labels.
-                    if ((Session.AllData[Session.ArrayPosition].CTRLBtn & 0xFF) == 0x40)
+                    if (Session.AllData[Session.ArrayPosition].CTRLBtn == 0x40)
                     {
                         Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn & 0b11111000);
                         Session.AllData[Session.ArrayPosition].TMRBtn = (byte)(Session.AllData[Session.ArrayPosition].TMRBtn | 0b101);

@@ -50,7 +50,6 @@ namespace RENRELIO
         { 
             get
             {
-                var type = CurrentDevice;
                 return 33;
             }
             set

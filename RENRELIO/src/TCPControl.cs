@@ -346,7 +346,7 @@ namespace RENRELIO
                     // regional settings.
                     var date = DateTime.Now;
                     ObjectData = "";
-                    ObjectData = MainViewModel.Instance.FileName + " " + date + 0.ToString();
+                    ObjectData = MainViewModel.Instance.FileName + " " + date + "0";
 
                     // DateStamp reads this text and can rewrite MainViewModel.FileName and
                     // ControlHead2Status. The bytes sent below still come from ObjectData
@@ -799,12 +799,11 @@ namespace RENRELIO
 
                             string controlHeadSW = MainViewModel.Instance.responseData;
                             System.Diagnostics.Trace.TraceInformation("Control Head Sensed : " + controlHeadSW);
-                            string currentVersion = APP_VERSION;
-                            currentVersion = "Control Head Rev " + currentVersion;
+                            string currentVersion = "Control Head Rev " + APP_VERSION;
                             // Keeps the characters from index 25 to the end. With a full 29-byte
                             // reply that is 4 characters. A reply of 25 characters or fewer makes
                             // Remove throw, which goes to the TCP_RR006 catch.
-                            string controlHeadVersionData = controlHeadSW.Remove(0, 0 + 25);
+                            string controlHeadVersionData = controlHeadSW.Remove(0, 25);
                             // A single character. Substring throws if the reply has 17 characters
                             // or fewer, and Convert.ToInt32 throws if the character is not a
                             // digit. Both cases end in the TCP_RR006 catch.
@@ -900,8 +899,8 @@ namespace RENRELIO
                                     // chString is computed from the reply before responseData is
                                     // trimmed on the next line. The order matters, because the
                                     // next line shortens responseData.
-                                    MainViewModel.Instance.chString = MainViewModel.Instance.responseData.Remove(0 + 24, 3);
-                                    MainViewModel.Instance.responseData = MainViewModel.Instance.responseData.Remove(0 + 20, 7);
+                                    MainViewModel.Instance.chString = MainViewModel.Instance.responseData.Remove(24, 3);
+                                    MainViewModel.Instance.responseData = MainViewModel.Instance.responseData.Remove(20, 7);
 
                                     string controlHeadString = MainViewModel.Instance.responseData;
 
@@ -969,8 +968,8 @@ namespace RENRELIO
                                         Session.ArraySize = 27;
                                         MessageBox.Show("Software will be limited to 1.0 features, Please Upgrade Firmware", "Upgrade Firmware TCP_RR003", MessageBoxButton.OK);
 
-                                        MainViewModel.Instance.chString = MainViewModel.Instance.responseData.Remove(0 + 24, 3);
-                                        MainViewModel.Instance.responseData = MainViewModel.Instance.responseData.Remove(0 + 20, 7);
+                                        MainViewModel.Instance.chString = MainViewModel.Instance.responseData.Remove(24, 3);
+                                        MainViewModel.Instance.responseData = MainViewModel.Instance.responseData.Remove(20, 7);
 
                                         if (currentVersion == MainViewModel.Instance.responseData)
                                         {
@@ -1083,8 +1082,8 @@ namespace RENRELIO
                 {
                     // Remove(x + 5) keeps everything up to and including ".json", which is the 5
                     // characters at x. Remove(0, x + 5) keeps everything after it.
-                    MainViewModel.Instance.FileName = timeDate.Remove(0 + x + 5);
-                    timeDateStamp = timeDate.Remove(0, (x + 5));
+                    MainViewModel.Instance.FileName = timeDate.Remove(x + 5);
+                    timeDateStamp = timeDate.Remove(0, x + 5);
 
                     if (!(IsEmpty(timeDateStamp)))
                     {
