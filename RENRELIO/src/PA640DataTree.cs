@@ -13,26 +13,26 @@ namespace RENRELIO {
                 // The horn ring's Unitrol time is read from TMRBtn as it is now: the Unitrol pick
                 // below clears those bits in the record before they are tested.
                 byte hornRingTimer = Session.AllData[25].TMRBtn;
-                int i = 0;
+                int startPosition = 0;
                 // The upper bound starts as the full entry count. The On/Off status below may
                 // lower it, or may raise the start index.
-                int startPosition = Session.AllData[Session.ArrayPosition].StrData.Length;
+                int endPosition = Session.AllData[Session.ArrayPosition].StrData.Length;
                 // Every "HR" and horn-ring label below is added to the siren tree node selected
                 // here.
                 Session.TreePosition = ViewModelLocator.Instance.SirenViewModelInstance.CBSiren;
                 switch (Session.ButtonStatus) {
                     case PA640ButtonStatus.OnAndOff:
-                        i = 0;
+                        startPosition = 0;
                         break;
                     case PA640ButtonStatus.Off:
-                        i = 0;
+                        startPosition = 0;
                         // The Off entries sit at the end of the array, so cutting TotalOffFunction
                         // from the end leaves only the earlier entries in the range.
-                        startPosition = startPosition - Session.TotalOffFunction;
+                        endPosition = endPosition - Session.TotalOffFunction;
                         break;
                     case PA640ButtonStatus.On:
                         // The On entries come first, so starting at TotalOnFunction skips them.
-                        i = Session.TotalOnFunction;
+                        startPosition = Session.TotalOnFunction;
                         break;
                 }
                 // This test of Reserve1 is made before the position 25 check below. It can
@@ -70,7 +70,7 @@ namespace RENRELIO {
                         ViewModelLocator.Instance.SirenViewModelInstance.SCHROnPowerUpChecked = true;
                     }
                     // This needs all eight low bits of Reserve1 to be set.
-                    if (((Session.AllData[25].Reserve1 & 0xff) == 0xff)) {
+                    if ((Session.AllData[25].Reserve1 == 0xff)) {
                         Session.TreeChildData = "TAP II Horn Ring";
                         MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                         ViewModelLocator.Instance.SirenViewModelInstance.HCTapIIHornRingChecked = true;
@@ -85,10 +85,10 @@ namespace RENRELIO {
                 // left by an earlier load nor the Hands Free set above for any button is written
                 // into this button's tree.
                 Session.TreeChildData = string.Empty;
-                // Scans the stored entries from i up to, but not including, startPosition. For
+                // Scans the stored entries from startPosition up to, but not including, endPosition. For
                 // OnAndOff that is the whole StrData array, for Off the last TotalOffFunction
                 // entries are left out, and for On the first TotalOnFunction entries are skipped.
-                for (int j = i; (j < startPosition); j++) {
+                for (int j = startPosition; (j < endPosition); j++) {
                     // Only MID 115 entries carry the siren function codes tested in this block.
                     // PID 112 selects a tone, 118 a coast-down, and the other PIDs the single
                     // options whose data value is 1.
@@ -116,8 +116,7 @@ namespace RENRELIO {
                         // any of them already holds the alarm entry (PID 112, data 144).
                         if (((Session.ArrayPosition >= 21) 
                                     && (Session.ArrayPosition <= 24))) {
-                            int ICAlarmSelection = Session.ArrayPosition;
-                            switch (ICAlarmSelection) {
+                            switch (Session.ArrayPosition) {
                                 case 21:
                                     // Only entries 0 to 9 of each position are read, so positions
                                     // 21 to 24 must each hold at least ten StrData entries.

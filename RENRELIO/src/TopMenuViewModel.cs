@@ -300,7 +300,7 @@ namespace RENRELIO
                 // The button currently being edited is merged into the configuration before
                 // writing, so unsaved edits reach the file.
                 MainViewModel.Instance.AddConfiguration(MainViewModel.Instance.ButtonConfig);
-                XMLControl.PA640XMLWrite();
+                XMLControl.PA640JSONWrite();
             }
             catch (Exception ex)
             {
@@ -366,7 +366,7 @@ namespace RENRELIO
                     // Same merge as in the plain save, done before writing so edits on the open
                     // button are included.
                     MainViewModel.Instance.AddConfiguration(MainViewModel.Instance.ButtonConfig);
-                    XMLControl.PA640XMLWrite(pathName);
+                    XMLControl.PA640JSONWrite(pathName);
                 }
             }
             catch (Exception ex)
@@ -528,7 +528,7 @@ namespace RENRELIO
         {
             // Settings ids open a window instead of loading a configuration. The main window is
             // dimmed and disabled, and the return skips the device load.
-            if (id == Convert.ToInt32(DeviceMenuId.ControlHead))
+            if (id == (int)DeviceMenuId.ControlHead)
             {
                 GlobalSettingsPage objWindow = new GlobalSettingsPage();
                 objWindow.Owner = Application.Current.MainWindow;
@@ -538,7 +538,7 @@ namespace RENRELIO
                 return;
             }
 
-            if (id == Convert.ToInt32(DeviceMenuId.AppSettings))
+            if (id == (int)DeviceMenuId.AppSettings)
             {
                 ApplicationSettingsPage objWindow = new ApplicationSettingsPage();
                 objWindow.Owner = Application.Current.MainWindow;
@@ -552,7 +552,7 @@ namespace RENRELIO
             String fileName = "";
             // Each device id picks a display name, a file under Documents and the session device.
             // PA640 ids set the device and its limits through SetPA640Configuration.
-            if (id == Convert.ToInt32(DeviceMenuId.Default_SSP3000))
+            if (id == (int)DeviceMenuId.Default_SSP3000)
             {
                 message = "SSP3000 Default";
                 fileName = "Default_SSP3000";
@@ -560,7 +560,7 @@ namespace RENRELIO
                 //SSP3000
                 Session.CurrentDevice = DeviceType.SSP3000;
             }
-            else if (id == Convert.ToInt32(DeviceMenuId.Blank_SSP3000))
+            else if (id == (int)DeviceMenuId.Blank_SSP3000)
             {
                 message = "SSP3000 Blank";
                 fileName = "Blank_SSP3000";
@@ -569,7 +569,7 @@ namespace RENRELIO
                 Session.CurrentDevice = DeviceType.SSP3000;
             }
 
-            else if (id == Convert.ToInt32(DeviceMenuId.Default_SSP2000))
+            else if (id == (int)DeviceMenuId.Default_SSP2000)
             {
                 message = "SSP2000 Default";
                 fileName = "Default_SSP2000";
@@ -577,7 +577,7 @@ namespace RENRELIO
                 //SSP2000
                 Session.CurrentDevice = DeviceType.SSP2000;
             }
-            else if (id == Convert.ToInt32(DeviceMenuId.Blank_SSP2000))
+            else if (id == (int)DeviceMenuId.Blank_SSP2000)
             {
                 message = "SSP2000 Blank";
                 fileName = "Blank_SSP2000";
@@ -585,7 +585,7 @@ namespace RENRELIO
                 //SSP2000
                 Session.CurrentDevice = DeviceType.SSP2000;
             }
-            else if (id == Convert.ToInt32(DeviceMenuId.Default_PA300CN))
+            else if (id == (int)DeviceMenuId.Default_PA300CN)
             {
                 message = "PA300-CN Default";
                 fileName = "Default_PA300-CN";
@@ -593,7 +593,7 @@ namespace RENRELIO
                 //PA300CN
                 Session.CurrentDevice = DeviceType.PA300CN;
             }
-            else if (id == Convert.ToInt32(DeviceMenuId.Blank_PA300CN))
+            else if (id == (int)DeviceMenuId.Blank_PA300CN)
             {
                 message = "PA300-CN Blank";
                 fileName = "Blank_PA300-CN";
@@ -601,7 +601,7 @@ namespace RENRELIO
                 //PA300CN
                 Session.CurrentDevice = DeviceType.PA300CN;
             }
-            else if (id == Convert.ToInt32(DeviceMenuId.Default_PA640))
+            else if (id == (int)DeviceMenuId.Default_PA640)
             {
                 message = "PA640 Default";
                 fileName = "Default_PA640";
@@ -611,7 +611,7 @@ namespace RENRELIO
                 IsPA640_DEFAULTSelected = true;
                 SetPA640Configuration(message);
             }
-            else if (id == Convert.ToInt32(DeviceMenuId.Blank_PA640))
+            else if (id == (int)DeviceMenuId.Blank_PA640)
             {
                 message = "PA640 Blank";
                 fileName = "Blank_PA640";
@@ -895,7 +895,7 @@ namespace RENRELIO
 
                     // Runs the full PA640 default load, including its save prompt if configChange
                     // is still set.
-                    ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute(Convert.ToInt32(DeviceMenuId.Default_PA640));
+                    ViewModelLocator.Instance.TopMenuViewModelInstance.LoadConfigCommandExecute((int)DeviceMenuId.Default_PA640);
 
                     // The expanders are collapsed after the reload so they end up closed whatever
                     // the load left open.
@@ -928,7 +928,7 @@ namespace RENRELIO
             {
                 // Two prompts are shown. The first gates the whole flash. The second only decides
                 // whether CAN configuration is included, and it is passed as the last argument of
-                // PA640XMLWrite.
+                // PA640JSONWrite.
                 MessageBoxResult responseResult = MessageBox.Show("Are you sure want to execute flash?", "Confirmation", System.Windows.MessageBoxButton.OKCancel);
                 if (responseResult == MessageBoxResult.OK)
                 {
@@ -941,13 +941,13 @@ namespace RENRELIO
                     Cpp.CLI.PA640ConfiguratorWrapper objPA640ConfigWrapper = new Cpp.CLI.PA640ConfiguratorWrapper();
                     // The flash always writes a file named 203_PA640.json into the current file's
                     // folder. FilePath is changed to it, so later plain saves go to that file too.
-                    string pathName = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), "203_PA640.json");
+                    string pathName = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), Constants.PA640_JSONConfig);
                     MainViewModel.Instance.FilePath = pathName;
                     // The device flash is erased before the configuration is written, so it stays
                     // erased if the write step throws.
                     objPA640ConfigWrapper.EraseFlashWrapper();
                     // The busy flag is cleared after the write returns, or in the handler below on error.
-                    XMLControl.PA640XMLWrite("", false, ((rsltMessageBox == MessageBoxResult.Yes)) ? true : false);
+                    XMLControl.PA640JSONWrite("", false, rsltMessageBox == MessageBoxResult.Yes);
                     ViewModelLocator.Instance.MainViewModelInstance.IsBusy = false;
                     // The device is reset only if it is still connected after writing.
                     if (DeviceHelper.IsDeviceConnected())

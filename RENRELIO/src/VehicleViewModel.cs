@@ -55,7 +55,7 @@ namespace RENRELIO
         /// Kept in step with SelectedVehicleIndex; BindVehicleEventList reads its Id, so it must be
         /// set before that call.
         /// </summary>
-        public Vehicle _selectedVehicle { get; set; }
+        public Vehicle SelectedVehicle { get; set; }
 
         private ObservableCollection<Vehicle> _vehicleList;
         /// <summary>
@@ -87,7 +87,7 @@ namespace RENRELIO
                 // are. Any other value must lie inside VehicleList or the indexer throws.
                 if (_selectedVehicleIndex > -1)
                 {
-                    _selectedVehicle = VehicleList[_selectedVehicleIndex];
+                    SelectedVehicle = VehicleList[_selectedVehicleIndex];
                     Logger.WriteLine("Bind Vehicle Event Start");
                     BindVehicleEventList();
                     Logger.WriteLine("Bind Vehicle Event End");
@@ -143,7 +143,7 @@ namespace RENRELIO
         /// <param name="eventid"></param>
         private ObservableCollection<CANEventValues> BindVehicleEventValuesList(int eventid)
         {
-            // The vehicle Id comes from SelectedVehicleIndex, not from _selectedVehicle, so this
+            // The vehicle Id comes from SelectedVehicleIndex, not from SelectedVehicle, so this
             // needs a valid index into VehicleList.
             return new ObservableCollection<CANEventValues>(LazyInstance<VehicleTask>.Instance.GetVehicleEventValues(eventid, VehicleList[SelectedVehicleIndex].Id));
         }
@@ -183,7 +183,7 @@ namespace RENRELIO
                 // Setting the index already binds the events when the list has items; with an
                 // empty list the indexer throws, the catch below logs it and the rest is skipped.
                 this.SelectedVehicleIndex = 0;
-                _selectedVehicle = VehicleList.FirstOrDefault();
+                SelectedVehicle = VehicleList.FirstOrDefault();
                 // This runs the event binding again even when the index setter above has just done
                 // it.
                 BindVehicleEventList();
@@ -199,8 +199,8 @@ namespace RENRELIO
         /// </summary>
         public void BindVehicleEventList()
         {
-            // Needs _selectedVehicle to be set; with a null vehicle this throws.
-            VehicleEventList = new ObservableCollection<VehicleEvents>(LazyInstance<VehicleTask>.Instance.GetActiveVehicleEventList(_selectedVehicle.Id));
+            // Needs SelectedVehicle to be set; with a null vehicle this throws.
+            VehicleEventList = new ObservableCollection<VehicleEvents>(LazyInstance<VehicleTask>.Instance.GetActiveVehicleEventList(SelectedVehicle.Id));
             VehicleCANConfigList = new ObservableCollection<VehicleCANConfig>();
 
             // The CAN config rows come from a list that does not depend on the vehicle; only the

@@ -138,11 +138,7 @@ namespace RENRELIO
             {
                 string sFlag = null;
                 string Type = null;
-                string HD = null;
                 string strBtnfunchd = null;
-                string Btnfunchd = null;
-                string hd_MID_0 = null;
-                string hd_CHK_0 = null;
 
                 XmlDocument xDoc = new XmlDocument();
                 String xmlJSONString = File.ReadAllText(MainViewModel.Instance.FilePath);
@@ -180,7 +176,7 @@ namespace RENRELIO
                             // ArraySize squared checks in all.
                             for (btncnt = 1; btncnt < Session.ArraySize; btncnt++)//Button
                             {
-                                sFlag = Convert.ToString("Button" + Convert.ToString(Session.AllData[Session.ArrayPosition].PIDBtnNum));
+                                sFlag = "Button" + Convert.ToString(Session.AllData[Session.ArrayPosition].PIDBtnNum);
                                 Type = objTypeNode.ChildNodes[btncnt - 1].LocalName;
                                 if (sFlag == Type)// compare for button like button1..15
                                 {
@@ -210,18 +206,14 @@ namespace RENRELIO
                                     // block and is used for every button.
                                     for (iCnt = 1; iCnt <= objTypeNode.FirstChild.LastChild.ChildNodes.Count; iCnt++)//Button header
                                     {
-                                        strBtnfunchd = Convert.ToString("Func" + Convert.ToString(iCnt));
+                                        strBtnfunchd = "Func" + Convert.ToString(iCnt);
                                         Type = objTypeNode.FirstChild.LastChild.ChildNodes[iCnt - 1].LocalName;
                                         if (strBtnfunchd == Type)
                                         {
-                                            Btnfunchd = objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[0].FirstChild.InnerText;
-                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctMID = Convert.ToByte(Btnfunchd);
-                                            HD = objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[1].FirstChild.InnerText;
-                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctPID = Convert.ToByte(HD);
-                                            hd_MID_0 = objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[2].FirstChild.InnerText;
-                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctData = Convert.ToByte(hd_MID_0);
-                                            hd_CHK_0 = objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[3].FirstChild.InnerText;
-                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctckSum = Convert.ToByte(hd_CHK_0);
+                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctMID = Convert.ToByte(objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[0].FirstChild.InnerText);
+                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctPID = Convert.ToByte(objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[1].FirstChild.InnerText);
+                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctData = Convert.ToByte(objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[2].FirstChild.InnerText);
+                                            Session.AllData[Session.ArrayPosition].StrData[ilength].FunctckSum = Convert.ToByte(objTypeNode.ChildNodes[btncnt - 1].LastChild.ChildNodes[iCnt - 1].ChildNodes[3].FirstChild.InnerText);
                                             ilength++;
                                         }
                                     }
@@ -369,7 +361,7 @@ namespace RENRELIO
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
 
             }
         }
@@ -381,7 +373,7 @@ namespace RENRELIO
         /// isSaveOnly is false, it also sends the binary files and the selected tone files to the
         /// device.
         /// </summary>
-        public static void PA640XMLWrite(string FileName = "", bool isSaveOnly = true, bool isCanFileSave = false)
+        public static void PA640JSONWrite(string FileName = "", bool isSaveOnly = true, bool isCanFileSave = false)
         {
             try
             {
@@ -389,7 +381,7 @@ namespace RENRELIO
                 var objFeature = new Feature();
                 // The binary file name is fixed and sits in the folder of FilePath, so each save
                 // replaces the previous binary rather than adding a new one.
-                string strjsonBinFilePath = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), "200_PathFinderConfig.fscfg");
+                string strjsonBinFilePath = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), Constants.PA640_Config);
 
                 if (File.Exists(strjsonBinFilePath))
                 {
@@ -404,11 +396,11 @@ namespace RENRELIO
                     Siren_St objKeyPad = new Siren_St();
 
                     //Store the header
-                    char[] aFileName = "200_PathFinderConfig.fscfg".ToCharArray();
+                    char[] aFileName = Constants.PA640_Config.ToCharArray();
                     // The file name goes into the header as a fixed 64-char block. Unused slots
                     // stay '\0', so the name must be no longer than 64 characters or the copy loop
                     // throws.
-                    char[] fixedArr = new char[64];
+                    char[] fixedArr = new char[Constants.FILE_NAME_MAX];
 
                     for (int arrIndex = 0; arrIndex < aFileName.Length; arrIndex++)
                     {
@@ -416,8 +408,8 @@ namespace RENRELIO
                     }
                     //Type, Version, Size.
                     bwHeader.Write(Convert.ToUInt32(FileType.CONFIGURATOR));  //Type.
-                    bwHeader.Write(Convert.ToUInt32(1));      //Version .
-                    bwHeader.Write(Convert.ToUInt32(14528));   //Size.
+                    bwHeader.Write(1u);      //Version .
+                    bwHeader.Write(14528u);   //Size.
                     //Paddig 
                     bwHeader.Write(new byte[52]);
                     // After the header, each button's record follows in the order of
@@ -452,7 +444,7 @@ namespace RENRELIO
                             // "Step" becomes "STEP". A text that matches no SirenPropertyType_t
                             // member makes Enum.Parse throw, and the outer catch then ends the
                             // whole save.
-                            iBtn.property.Type = (SirenPropertyType_t)(Enum.Parse(typeof(SirenPropertyType_t), Convert.ToString(Convert.ToString(lstAllButtonConfig[iIndex].PropertiesConfiguration.Type).Replace(' ', '_').Replace('/', '_').ToUpper())));
+                            iBtn.property.Type = (SirenPropertyType_t)(Enum.Parse(typeof(SirenPropertyType_t), Convert.ToString(lstAllButtonConfig[iIndex].PropertiesConfiguration.Type).Replace(' ', '_').Replace('/', '_').ToUpper()));
                         }
                         else
                         {
@@ -515,9 +507,9 @@ namespace RENRELIO
                         for (int iIndex1 = 0; iIndex1 < orderFunctionSteps.Count; iIndex1++)
                         {
                             var objFun = new Functions();
-                            objFun.MID = (uint)lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].FunctMID;
-                            objFun.PID = (uint)lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].FunctPID;
-                            objFun.Data = (uint)lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].FunctData;
+                            objFun.MID = lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].FunctMID;
+                            objFun.PID = lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].FunctPID;
+                            objFun.Data = lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].FunctData;
                             objFun.MainFunctionId = lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].CommonMainFunctionId;
                             objFun.TabType = lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].TabType;
                             objFun.ParentId = lstAllButtonConfig[iIndex].FunctionStepList[iIndex1].ParentId;
@@ -550,7 +542,7 @@ namespace RENRELIO
                         }
                         else
                         {
-                            bwHeader.Write(Convert.ToUInt32(0));
+                            bwHeader.Write(0u);
                         }
                         bwHeader.Write(Convert.ToUInt32(iBtn.property.NumStepOff));
                         bwHeader.Write(Convert.ToUInt32(iBtn.property.BeepEnable));
@@ -617,7 +609,7 @@ namespace RENRELIO
                 // The second binary file uses the same header layout with CAN_CONFIGURATOR as its
                 // type. The same delete-then-create rule applies, so no stale bytes are left
                 // behind.
-                string strVehicleBinFilePath = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), "201_PathFinderCan.fscfg");
+                string strVehicleBinFilePath = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), Constants.PA640_CanConfig);
                 if (File.Exists(strVehicleBinFilePath))
                 {
                     File.Delete(strVehicleBinFilePath);
@@ -630,8 +622,8 @@ namespace RENRELIO
                     int EventId = 0;
                     BinaryWriter bwHeader1 = new BinaryWriter(fs1);
                     //Store the header
-                    char[] aFileName1 = "201_PathFinderCan.fscfg".ToCharArray();
-                    char[] fixedArr1 = new char[64];
+                    char[] aFileName1 = Constants.PA640_CanConfig.ToCharArray();
+                    char[] fixedArr1 = new char[Constants.FILE_NAME_MAX];
 
 
                     for (int arrIndex = 0; arrIndex < aFileName1.Length; arrIndex++)
@@ -640,15 +632,15 @@ namespace RENRELIO
                     }
                     //Type, Version, Size.
                     bwHeader1.Write(Convert.ToUInt32(FileType.CAN_CONFIGURATOR));  //Type.
-                    bwHeader1.Write(Convert.ToUInt32(2));      //Version .
-                    bwHeader1.Write(Convert.ToUInt32(256));   //Size.
+                    bwHeader1.Write(2u);      //Version .
+                    bwHeader1.Write(256u);   //Size.
 
                     //Paddig 
                     bwHeader1.Write(new byte[52]);
                     bwHeader1.Write(fixedArr1);
                     // Throws a NullReferenceException when no vehicle is selected, and the outer
                     // catch then ends the save before the JSON is written.
-                    vehicleId = ViewModelLocator.Instance.VehicleViewModelInstance._selectedVehicle.Id;
+                    vehicleId = ViewModelLocator.Instance.VehicleViewModelInstance.SelectedVehicle.Id;
 
                     var lstCanConfiguration = ViewModelLocator.Instance.VehicleViewModelInstance.VehicleCANConfigList;
 
@@ -676,18 +668,18 @@ namespace RENRELIO
                         }
                     }
 
-                    var model = ViewModelLocator.Instance.VehicleViewModelInstance._selectedVehicle;
+                    var model = ViewModelLocator.Instance.VehicleViewModelInstance.SelectedVehicle;
                     // The match is on the exact "year model" text after trimming. Only these two
                     // models write 4 here, and every other vehicle writes 0. This word comes right
                     // after the header and before the CAN records.
                     if (Convert.ToString(model.Year + " " + model.Model).Trim() == "2018 Charger Pursuit" ||
                         Convert.ToString(model.Year + " " + model.Model).Trim() == "2018 Police Interceptor Utility")
                     {
-                        bwHeader1.Write(Convert.ToUInt32(4));
+                        bwHeader1.Write(4u);
                     }
                     else
                     {
-                        bwHeader1.Write(Convert.ToUInt32(0));
+                        bwHeader1.Write(0u);
                     }
 
                     foreach (VehicleEventCanConfiguration objCanConfiguration in lstVehicleCan)
@@ -766,12 +758,12 @@ namespace RENRELIO
 
         /// <summary>
         /// Rebuilds the CAN selections, the buttons and the global settings from the JSON written
-        /// by PA640XMLWrite. Nothing here catches exceptions, so a bad file reaches the caller.
+        /// by PA640JSONWrite. Nothing here catches exceptions, so a bad file reaches the caller.
         /// </summary>
         public static void PA640JSONRead()
         {
             string existingLightBar = string.Empty;
-            var lstSiren = JsonConvert.DeserializeObject<Feature>(File.ReadAllText(MainViewModel.Instance.FilePath));
+            var feature = JsonConvert.DeserializeObject<Feature>(File.ReadAllText(MainViewModel.Instance.FilePath));
             var objPA640ViewModelInstance = ViewModelLocator.Instance.PA640ViewModelInstance;
             var objMainViewmodelInstance = MainViewModel.Instance;
             // No panel control is selected while the file is read, as at start, so every input gets
@@ -784,24 +776,24 @@ namespace RENRELIO
             objPA640ViewModelInstance.NumberOfStepVisibility = Visibility.Collapsed;
             objPA640ViewModelInstance.PA640OnOffButtonVisibility = Visibility.Visible;
             ViewModelLocator.Instance.ModulesTabViewModelInstance.TabBarEnabled = false;
-            if (lstSiren.CanProperty != null && lstSiren.CanProperty.Count > 0)
+            if (feature.CanProperty != null && feature.CanProperty.Count > 0)
             {
                 // Only the first CAN entry's VehicleId is used to choose the vehicle.
-                var objCANVehicle = lstSiren.CanProperty.FirstOrDefault();
+                var objCANVehicle = feature.CanProperty.FirstOrDefault();
                 if (objCANVehicle != null && objCANVehicle.VehicleId > 0)
                 {
                     var vehicleList = ViewModelLocator.Instance.VehicleViewModelInstance.VehicleList.Where(x => x.Id == objCANVehicle.VehicleId);
-                    ViewModelLocator.Instance.VehicleViewModelInstance._selectedVehicle = vehicleList.FirstOrDefault();
+                    ViewModelLocator.Instance.VehicleViewModelInstance.SelectedVehicle = vehicleList.FirstOrDefault();
                     ViewModelLocator.Instance.VehicleViewModelInstance.SelectedVehicleIndex = ViewModelLocator.Instance.VehicleViewModelInstance.VehicleList.IndexOf
-                        (ViewModelLocator.Instance.VehicleViewModelInstance._selectedVehicle);
+                        (ViewModelLocator.Instance.VehicleViewModelInstance.SelectedVehicle);
                 }
 
                 // The CAN entries are matched to VehicleCANConfigList by position, so that list
                 // must have at least as many rows as the file holds entries. Each index from 0 to
                 // 15 turns on the matching CAN slot, and entries past 15 only set their event.
-                for (int i = 0; i < lstSiren.CanProperty.Count; i++)
+                for (int i = 0; i < feature.CanProperty.Count; i++)
                 {
-                    objCANVehicle = lstSiren.CanProperty[i];
+                    objCANVehicle = feature.CanProperty[i];
                     // An event id of 0 or less leaves the row's current selection unchanged.
                     if (objCANVehicle.VehicleEventId > 0)
                     {
@@ -882,7 +874,7 @@ namespace RENRELIO
             }
             // The buttons are rebuilt in the order of the dictionary values, which is the order
             // they were saved in.
-            var objAllSirens = lstSiren.InputList.Values.ToList();
+            var objAllSirens = feature.InputList.Values.ToList();
 
             for (int iIndex = 0; iIndex < objAllSirens.Count; iIndex++)
             {
@@ -945,7 +937,7 @@ namespace RENRELIO
                 if (objAllSirens[iIndex].property.BeepEnable > 0)
                 {
                     model.PropertiesConfiguration.IsBeepEnabled = true;
-                    model.PropertiesConfiguration.BeepEnabled = (double)(objAllSirens[iIndex].property.BeepEnable / 1000.0);
+                    model.PropertiesConfiguration.BeepEnabled = objAllSirens[iIndex].property.BeepEnable / 1000.0;
                     // A beep that comes back as 0 s but was enabled is shown as 0.1 s, so the
                     // enabled flag does not sit next to a zero time.
                     if (model.PropertiesConfiguration.BeepEnabled == 0 && model.PropertiesConfiguration.BeepEnabled != null)
@@ -956,19 +948,19 @@ namespace RENRELIO
                 if (objAllSirens[iIndex].property.BeepReminder > 0)
                 {
                     model.PropertiesConfiguration.IsBeepReminderEnabled = true;
-                    model.PropertiesConfiguration.BeepReminder = (double)(objAllSirens[iIndex].property.BeepReminder / 1000.0);
+                    model.PropertiesConfiguration.BeepReminder = objAllSirens[iIndex].property.BeepReminder / 1000.0;
                 }
 
                 if (objAllSirens[iIndex].property.VariableOnTimerValue > 0)
                 {
                     model.PropertiesConfiguration.IsDelayOnTimerEnabled = true;
-                    model.PropertiesConfiguration.DelayOnTimer = (double)(objAllSirens[iIndex].property.VariableOnTimerValue / 1000.0);
+                    model.PropertiesConfiguration.DelayOnTimer = objAllSirens[iIndex].property.VariableOnTimerValue / 1000.0;
                 }
 
                 if (objAllSirens[iIndex].property.VariableOffTimer > 0)
                 {
                     model.PropertiesConfiguration.IsDelayOffTimerrEnabled = true;
-                    model.PropertiesConfiguration.DelayOffTimer = (double)(objAllSirens[iIndex].property.VariableOffTimer / 1000.0);
+                    model.PropertiesConfiguration.DelayOffTimer = objAllSirens[iIndex].property.VariableOffTimer / 1000.0;
                 }
 
                 var objPrimaryOperators = ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.GetPrimaryOperators().ToList();
@@ -1035,7 +1027,7 @@ namespace RENRELIO
                                 if (model.DependencyCANConfigList[depCount].InputValueSelection != null && model.DependencyCANConfigList[depCount].InputValueSelection.Count > 0)
                                 {
                                     var selection = model.DependencyCANConfigList[depCount].InputValueSelection.Where(x => x.Value ==
-                                            (long)(model.DependencyCANConfigList[depCount].PrimaryValue)).FirstOrDefault();
+                                            model.DependencyCANConfigList[depCount].PrimaryValue).FirstOrDefault();
                                     if (selection != null)
                                     {
                                         model.DependencyCANConfigList[depCount].SelectedInputValueItem = selection;
@@ -1050,7 +1042,7 @@ namespace RENRELIO
                             {
                                 model.DependencyCANConfigList[depCount].SelectedCANEventValue =
                                 model.DependencyCANConfigList[depCount].CanEventValueSelection.Where(x => x.Value ==
-                                        (long)model.DependencyCANConfigList[depCount].PrimaryValue).FirstOrDefault();
+                                        model.DependencyCANConfigList[depCount].PrimaryValue).FirstOrDefault();
                             }
                         }
                     }
@@ -1152,7 +1144,7 @@ namespace RENRELIO
 
             // The entry with Id 49 carries the global settings, and its function steps are bound
             // back into the global settings view.
-            var objGlobalSetting = Session.ButtonConfiguration.FirstOrDefault(x => x.Id == 49);
+            var objGlobalSetting = Session.ButtonConfiguration.FirstOrDefault(x => x.Id == (int)SirenInputs.SIREN_INITIALIZATION_INPUT);
             if (objGlobalSetting != null)
             {
                 ViewModelLocator.Instance.GlobalSettingsViewModelInstance.ClearCheckBox();
@@ -1219,7 +1211,7 @@ namespace RENRELIO
         {
             try
             {
-                string strjsonBinFilePath = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), "203_PA640.json");
+                string strjsonBinFilePath = Path.Combine(Path.GetDirectoryName(MainViewModel.Instance.FilePath), Constants.PA640_JSONConfig);
                 if (File.Exists(strjsonBinFilePath))
                 {
                     // The attributes are reset before the delete because File.Delete fails on a
