@@ -971,7 +971,7 @@ namespace RENRELIO.Business
             /// Step
             /// </summary>
             [Description("Step")]
-            STEP = 7,
+            STEP = 8,
 
             /// <summary>
             /// The names DataControl and PA640DataControl give the modes, by the control byte they

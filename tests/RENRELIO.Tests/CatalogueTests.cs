@@ -93,5 +93,18 @@ namespace RENRELIO.Tests
                 Assert.All(frontILS, x => Assert.Null(x.IsChecked));
             }
         }
+
+        /// <summary>
+        /// A Button Control radio hands its caption to the mode command, which finds the mode by
+        /// that caption and shows the mode's own caption in the tree.
+        /// </summary>
+        [Fact]
+        public void ButtonControlRadioCaptionsReadBackAsTheirOwnMode()
+        {
+            foreach (var caption in new[] { "Momentory", "Push On/Off", "Exclusive", "Timer", "Security Timer", "Ignition Timer", "Advanced Mode", "Step" })
+            {
+                Assert.Equal(caption, Enums.GetDescription(DescriptionToEnum.GetValueFromDescription<ButtonControlType>(caption)));
+            }
+        }
     }
 }
