@@ -35,10 +35,9 @@ namespace RENRELIO {
                         startPosition = Session.TotalOnFunction;
                         break;
                 }
-                // This test of Reserve1 is made before the position 25 check below. It can
-                // therefore check Hands Free for any button, though only position 25 adds a tree
-                // entry for it.
-                if (((Session.AllData[25].Reserve1 | 0x48) == 0x48)) {
+                // Hands Free is position 25's option, so it is checked only while position 25 is
+                // loaded; the position 25 block below adds its tree entry.
+                if (((Session.ArrayPosition == 25) && (Session.AllData[25].Reserve1 == 0x48))) {
                     Session.TreeChildData = "Hands Free";
                     ViewModelLocator.Instance.SirenViewModelInstance.HCHandsFreeChecked = true;
                 }
@@ -75,15 +74,15 @@ namespace RENRELIO {
                         MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                         ViewModelLocator.Instance.SirenViewModelInstance.HCTapIIHornRingChecked = true;
                     }
-                    if (((Session.AllData[25].Reserve1 | 0x48) == 0x48)) {
+                    if ((Session.AllData[25].Reserve1 == 0x48)) {
                         Session.TreeChildData = "Hands Free";
                         MainViewModel.Instance.FunctArrayIndex(Session.TreePosition, Session.TreeChildData, "", -1, "", "");
                         ViewModelLocator.Instance.SirenViewModelInstance.HCHandsFreeChecked = true;
                     }
                 }
                 // The scan starts with no label: the reads above wrote theirs, and neither a label
-                // left by an earlier load nor the Hands Free set above for any button is written
-                // into this button's tree.
+                // left by an earlier load nor the Hands Free set above is written again into this
+                // button's tree.
                 Session.TreeChildData = string.Empty;
                 // Scans the stored entries from startPosition up to, but not including, endPosition. For
                 // OnAndOff that is the whole StrData array, for Off the last TotalOffFunction
