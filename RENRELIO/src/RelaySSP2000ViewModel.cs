@@ -1303,6 +1303,7 @@ namespace RENRELIO
                             // OptionName given in the constructor.
                             MainViewModel.Instance.FindString = "Relay 10 Active H/L";
                             MainViewModel.Instance.SearchTree();
+                            GrpRelayFunctionEnabled = false;
                             return;
                         }
                     }
@@ -1900,10 +1901,10 @@ namespace RENRELIO
                     if (relayState == "Steady On")
                     {
                         IsRelayFunctionError = false;
-                        // Steady On on an LBHL relay marks IsPhaseABError true even though no
-                        // phase is used. The main buttons are enabled only when both active level
-                        // and off state are set.
-                        IsPhaseABError = true;
+                        // Steady On on an LBHL relay uses no phase, so the phase group shows no
+                        // error. The main buttons are enabled only when both active level and off
+                        // state are set.
+                        IsPhaseABError = false;
                         if (offStateFlag && activeFlag)
                         {
                             ViewModelLocator.Instance.SSP3000ViewModelInstance.GrpMainButtonsEnabled = true;
@@ -1927,13 +1928,13 @@ namespace RENRELIO
                     {
                         IsRelayFunctionError = false;
                         // In the flashing branch, each error flag is set to true when its choice
-                        // is present. The main buttons are enabled only when all three choices are
+                        // is missing. The main buttons are enabled only when all three choices are
                         // set.
-                        if (activeFlag)
+                        if (!activeFlag)
                         { IsActiveHLError = true; }
-                        if (phaseFlag)
+                        if (!phaseFlag)
                         { IsPhaseABError = true; }
-                        if (offStateFlag)
+                        if (!offStateFlag)
                         { IsOffStateError = true; }
                         if (offStateFlag && activeFlag && phaseFlag)
                             ViewModelLocator.Instance.SSP3000ViewModelInstance.GrpMainButtonsEnabled = true;
