@@ -995,8 +995,8 @@ namespace RENRELIO
 
         /// <summary>
         /// Loads one saved step back into the UI. A ParentTitle of "Relay 1".."Relay 4" checks that
-        /// relay and looks up its pattern by data. A title equal to the current flasher title
-        /// restores the flasher and reverses the FresherData mapping.
+        /// relay and looks up its pattern by data. The flasher title, plain or alternate, restores
+        /// the flasher and reverses the FresherData mapping.
         /// </summary>
         public void BindRelayFunctions(CommonModel item)
         {
@@ -1039,8 +1039,11 @@ namespace RENRELIO
                     // than duplicated.
                     return;
                 }
-                else if (item.ParentTitle == parent)
+                else if (item.ParentTitle?.Replace(" Alternate", "") == parent.Replace(" Alternate", ""))
                 {
+                    // The flasher title is taken as saved, plain or alternate, so the save below
+                    // replaces this step under its own title.
+                    parent = item.ParentTitle;
                     RelayFunctionsEnabled = true;
                     ActivateFlashChecked = RFAltRandomFlashChecked = true;
                     int funcData = 0;
