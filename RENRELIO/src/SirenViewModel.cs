@@ -2013,14 +2013,18 @@ namespace RENRELIO
               }
               else
               {
-                sub.IsChecked = true;
+                sub.IsChecked = checkbox.IsChecked == true;
               }
             }
           }
 
 
           #endregion
-          MainViewModel.Instance.FunctArrayIndex(CBSiren, checkbox.Content.ToString(), string.Empty, -1, Convert.ToString(Session.ButtonStatus), SelectedSiren.Name.ToString());
+          // Unticking ON or OFF leaves the function with no option, so no node is added again.
+          if (checkbox.IsChecked == true)
+          {
+            MainViewModel.Instance.FunctArrayIndex(CBSiren, checkbox.Content.ToString(), string.Empty, -1, Convert.ToString(Session.ButtonStatus), SelectedSiren.Name.ToString());
+          }
         }
         else
         {
@@ -2041,9 +2045,9 @@ namespace RENRELIO
               if (sub.Name != checkbox.Content.ToString())
               {
                 sub.IsChecked = false;
-                // In the simple-type branch this lookup does not filter by step. A slot with the
-                // same option title on another step can be the one blanked here.
-                var existItem = ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.FunctionStepList.Where(x => x.ParentTitle == SelectedSiren.Name.ToString() && x.Title == sub.Name).FirstOrDefault();
+                // Simple-type slots are keyed by the selected step's Id, so only this step's slot
+                // of the option is blanked.
+                var existItem = ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.FunctionStepList.Where(x => x.ParentTitle == SelectedSiren.Name.ToString() && x.Title == sub.Name && x.Id == StepList[SelectedStepIndex].Id).FirstOrDefault();
                 if (existItem != null)
                 {
                   ViewModelLocator.Instance.MainViewModelInstance.ButtonConfig.FunctionStepList.Remove(existItem);
@@ -2052,14 +2056,18 @@ namespace RENRELIO
               }
               else
               {
-                sub.IsChecked = true;
+                sub.IsChecked = checkbox.IsChecked == true;
               }
             }
           }
 
 
           #endregion
-          MainViewModel.Instance.FunctArrayIndex(CBSiren, checkbox.Content.ToString(), string.Empty, -1, StepList[SelectedStepIndex].Title.ToString(), SelectedSiren.Name.ToString());
+          // Unticking ON or OFF leaves the function with no option, so no node is added again.
+          if (checkbox.IsChecked == true)
+          {
+            MainViewModel.Instance.FunctArrayIndex(CBSiren, checkbox.Content.ToString(), string.Empty, -1, StepList[SelectedStepIndex].Title.ToString(), SelectedSiren.Name.ToString());
+          }
         }
         flag = true;
       }
