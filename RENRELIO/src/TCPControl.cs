@@ -73,7 +73,7 @@ namespace RENRELIO
             switch (tcpSelect)
             {
                 // Upload of the button table. It sends command PID 3, pauses, streams every record
-                // as decimal text, then waits for the device to reply "Finished".
+                // as raw bytes, then waits for the device to reply "Finished".
                 case "Send_TCP":
                     ClientSocket = new System.Net.Sockets.TcpClient();
                     DeviceIP = ControlHeadAddress;
@@ -161,31 +161,32 @@ namespace RENRELIO
                     FunctionPosition = 1;
 
                     // Records 1 to ArraySize - 1 are sent. Each one is 8 header fields followed by
-                    // 20 function entries (StrData[0..19]) of 4 fields. Like the command, each
-                    // value is written as decimal text with no separators.
+                    // 20 function entries (StrData[0..19]) of 4 fields. Unlike the command, each
+                    // value is sent as its raw byte, the layout Receive_TCP reads back.
+                    List<byte> table = new List<byte>();
                     for (; FunctionPosition < Session.ArraySize; FunctionPosition++)
                     {
-                        ObjectData = ObjectData + Session.AllData[FunctionPosition].MIDhd.ToString() +
-                                                  Session.AllData[FunctionPosition].PIDBtnNum.ToString() +
-                                                  Session.AllData[FunctionPosition].CTRLBtn.ToString() +
-                                                  Session.AllData[FunctionPosition].TMRBtn.ToString() +
-                                                  Session.AllData[FunctionPosition].CHKSum.ToString() +
-                                                  Session.AllData[FunctionPosition].Reserve1.ToString() +
-                                                  Session.AllData[FunctionPosition].Reserve2.ToString() +
-                                                  Session.AllData[FunctionPosition].Reserve3.ToString();
+                        table.AddRange(new[] { Session.AllData[FunctionPosition].MIDhd,
+                                               Session.AllData[FunctionPosition].PIDBtnNum,
+                                               Session.AllData[FunctionPosition].CTRLBtn,
+                                               Session.AllData[FunctionPosition].TMRBtn,
+                                               (byte)Session.AllData[FunctionPosition].CHKSum,
+                                               Session.AllData[FunctionPosition].Reserve1,
+                                               Session.AllData[FunctionPosition].Reserve2,
+                                               Session.AllData[FunctionPosition].Reserve3 });
 
                         // Fixed at 20 entries regardless of ChildArraySize, so each StrData array
                         // must hold at least 20 items.
                         for (x = 0; x <= 19; x++)
                         {
-                            ObjectData = ObjectData + Session.AllData[FunctionPosition].StrData[x].FunctMID.ToString() +
-                                                      Session.AllData[FunctionPosition].StrData[x].FunctPID.ToString() +
-                                                      Session.AllData[FunctionPosition].StrData[x].FunctData.ToString() +
-                                                      Session.AllData[FunctionPosition].StrData[x].FunctckSum.ToString();
+                            table.AddRange(new[] { Session.AllData[FunctionPosition].StrData[x].FunctMID,
+                                                   Session.AllData[FunctionPosition].StrData[x].FunctPID,
+                                                   Session.AllData[FunctionPosition].StrData[x].FunctData,
+                                                   (byte)Session.AllData[FunctionPosition].StrData[x].FunctckSum });
                         }
                     }
 
-                    BufferData = Encoding.Default.GetBytes(ObjectData);
+                    BufferData = table.ToArray();
                     
                     try
                     {
@@ -520,7 +521,7 @@ namespace RENRELIO
                             // The byte layout mirrors the upload: for each record 1 to ArraySize -
                             // 1, 8 header bytes then 20 x 4 function bytes. That is 88 bytes per
                             // record, or 2816 bytes for 32 records. The bytes are read as raw
-                            // values, whereas the upload sends decimal text.
+                            // values, as the upload sends them.
                             while (Session.ArrayPosition < Session.ArraySize)
                             {
                                 // Stream.ReadByte returns -1 at end of stream, and the byte cast
