@@ -157,7 +157,6 @@ namespace RENRELIO
 
                     x = 0;
                     FunctionPosition = 0;
-                    ObjectData = "";
                     FunctionPosition = 1;
 
                     // Records 1 to ArraySize - 1 are sent. Each one is 8 header fields followed by
